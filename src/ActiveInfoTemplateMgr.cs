@@ -1,0 +1,11 @@
+using SimpleJson;
+
+public class ActiveInfoTemplateMgr : FrameWork.TemplateMgr<ActiveInfoTemplateMgr, ActiveInfoTemplate>
+{
+
+	public ActiveInfoTemplateMgr()
+	{
+		Load("activeInfo");
+	}
+
+}

@@ -1,0 +1,11 @@
+using SimpleJson;
+
+public class ActivityTemplateMgr : FrameWork.TemplateMgr<ActivityTemplateMgr, ActivityTemplate>
+{
+
+	public ActivityTemplateMgr()
+	{
+		Load("active");
+	}
+
+}

@@ -1,0 +1,11 @@
+using SimpleJson;
+
+public class ActivityTitleTemplateMgr : FrameWork.TemplateMgr<ActivityTitleTemplateMgr, ActivityTitleTemplate>
+{
+
+	public ActivityTitleTemplateMgr()
+	{
+		Load("activityTitle");
+	}
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIMonthCardPanel : MonoBehaviour 
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

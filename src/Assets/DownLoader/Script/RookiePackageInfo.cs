@@ -1,0 +1,9 @@
+ 
+using UnityEngine;
+
+public class RookiePackageInfo
+{
+    public bool isActive;
+    public int id = 0;
+    public long leftSecond = 0;
+}

@@ -1,0 +1,6 @@
+public class ScriptsMgr : Singleton<ScriptsMgr>
+{
+    public ScriptsMgr()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+public enum AWARDTYPE
+{
+
+    NONE,
+    EQUIPMENTLEVEL, //装备
+    FORGELEVEL, //器械
+
+}

@@ -1,0 +1,7 @@
+public enum Active1026FlipType
+{
+
+    ONCE,
+        ALL,
+
+}

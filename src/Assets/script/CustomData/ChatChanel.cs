@@ -1,0 +1,6 @@
+public enum ChatChanel
+{
+    GM = 2,
+    Guild = 4,
+    World = 8
+}

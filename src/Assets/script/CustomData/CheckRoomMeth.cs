@@ -1,0 +1,5 @@
+public enum CheckRoomMeth
+{
+    JoinRoom = 1,
+    CheckSelf = 2
+}

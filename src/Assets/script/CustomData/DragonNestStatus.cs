@@ -1,0 +1,8 @@
+public enum DragonNestStatus
+{
+
+    Challenging = 0,
+
+    Challenged = 1,
+
+}

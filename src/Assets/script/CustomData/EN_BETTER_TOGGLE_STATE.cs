@@ -1,0 +1,8 @@
+public enum EN_BETTER_TOGGLE_STATE
+{
+
+    SELECT = 0,
+
+        UNSELECT,
+
+}

@@ -1,0 +1,6 @@
+public enum EN_FISH_DEAD_ACTION
+{
+    NONE = 0,
+
+    PRECIOUS = 1001, //珍珠鱼
+}

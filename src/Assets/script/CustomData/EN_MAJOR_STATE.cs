@@ -1,0 +1,19 @@
+public enum EN_MAJOR_STATE
+{
+
+    WAIT = 0,
+
+    GETSCORE,
+
+    SCORERUN,
+
+    CHECK,
+
+    SPEEDCHECK,
+
+    SHOWRESULT,
+
+    WAITFORNET,
+    NONE,
+    SHOWLASTSCORE,
+}

@@ -1,0 +1,12 @@
+public enum EN_POPLINEDIRECTION
+{
+    NONE,
+    RIGHT,
+    LEFT,
+    RIGHTANDUP,
+    LEFTANDDOWN,
+    UP,
+    DOWN,
+    LEFTANDUP,
+    RIGHTANDDOWN,
+}

@@ -1,0 +1,8 @@
+public enum EN_POS
+{
+    TOP = 0,
+    BOTTOM,
+    LEFT,
+    RIGHT,
+    NONE
+}

@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class FishTemplateMgr : TemplateMgr<FishTemplateMgr, FishTemplate>
+{
+    public FishTemplateMgr()
+    {
+        this.Load("fishtemplate");
+    }
+}

@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class GoodsTemplateMgr : TemplateMgr<GoodsTemplateMgr, GoodsTemplate>
+{
+    public GoodsTemplateMgr()
+    {
+        this.Load("goods");
+    }
+}

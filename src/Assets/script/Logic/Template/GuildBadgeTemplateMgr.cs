@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class GuildBadgeTemplateMgr : TemplateMgr<GuildBadgeTemplateMgr, GuildBadgeTemplate>
+{
+    public GuildBadgeTemplateMgr()
+    {
+        this.Load("GuildBadge");
+    }
+}

@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class GunAttitudeTemplateMgr : TemplateMgr<GunAttitudeTemplateMgr, GunAttitudeTemplate>
+{
+    public GunAttitudeTemplateMgr()
+    {
+        this.Load("GunAttitude");
+    }
+}

@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class InviteRoomScoreLevelTemplateMgr : TemplateMgr<InviteRoomScoreLevelTemplateMgr, InviteRoomScoreLevelTemplate>
+{
+    public InviteRoomScoreLevelTemplateMgr()
+    {
+        this.Load("inviteRoomScoreLevel");
+    }
+}

@@ -1,0 +1,10 @@
+using FrameWork;
+using SimpleJson;
+
+public class LotteryTemplateMgr : TemplateMgr<LotteryTemplateMgr, LotteryTemplate>
+{
+    public LotteryTemplateMgr()
+    {
+        this.Load("LotteryConfig");
+    }
+}

@@ -1,0 +1,10 @@
+using SimpleJson;
+
+public class BGTemplateMgr : FrameWork.TemplateMgr<BGTemplateMgr, BGTemplate>
+{
+	
+	public BGTemplateMgr()
+	{
+		Load("bgConfig");
+	}
+}

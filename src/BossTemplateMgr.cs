@@ -1,0 +1,11 @@
+using SimpleJson;
+
+public class BossTemplateMgr : FrameWork.TemplateMgr<BossTemplateMgr, BossTemplate>
+{
+
+	public BossTemplateMgr()
+	{
+		Load("Boss");
+	}
+
+}

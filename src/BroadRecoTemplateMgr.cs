@@ -1,0 +1,10 @@
+using SimpleJson;
+using UnityEngine;
+
+public class BroadRecoTemplateMgr:FrameWork.TemplateMgr<BroadRecoTemplateMgr,BroadRecoTemplate>
+{
+   public BroadRecoTemplateMgr()
+   {
+        Load("quanfubobao");
+   }
+}

@@ -1,0 +1,11 @@
+using SimpleJson;
+
+public class BulletTemplateMgr:FrameWork.TemplateMgr<BulletTemplateMgr, BulletTemplate>
+{
+	
+	public BulletTemplateMgr()
+	{
+		Load("Bullet");
+	}
+
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+public class CaiJinTemplateMgr : FrameWork.TemplateMgr<CaiJinTemplateMgr, CaiJinTemplate>
+{
+	public CaiJinTemplateMgr()
+	{
+		Load("rankAwardPool");
+	}
+}

@@ -1,0 +1,7 @@
+public class LuaUIActiveBase : UIActiveBase
+{
+    public override void InitView(int activeId)
+    {
+        Singleton<GlobalCSharpCallLua>.Instance().ShowActivityContent(transform, activeId);
+    }
+}

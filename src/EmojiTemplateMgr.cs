@@ -1,0 +1,10 @@
+using SimpleJson;
+
+public class EmojiTemplateMgr : FrameWork.TemplateMgr<EmojiTemplateMgr, EmojiTemplate>
+{
+	
+	public EmojiTemplateMgr() 
+	{ 
+		Load("emoji");
+	}
+}

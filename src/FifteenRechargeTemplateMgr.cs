@@ -1,0 +1,10 @@
+using SimpleJson;
+
+public class FifteenRechargeTemplateMgr : FrameWork.TemplateMgr<FifteenRechargeTemplateMgr, FifteenRechargeTemplate>
+{
+	
+	public FifteenRechargeTemplateMgr()
+	{
+		Load("fifteenRecharge");
+	}
+}

@@ -1,0 +1,10 @@
+using SimpleJson;
+
+public class FishKingTemplateMgr : FrameWork.TemplateMgr<FishKingTemplateMgr, FishKingTemplate>
+{
+
+	public FishKingTemplateMgr()
+	{
+		Load("fishKing");
+	}
+}

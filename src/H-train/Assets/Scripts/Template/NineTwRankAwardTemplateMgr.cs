@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NineTwRankAwardTemplateMgr : FrameWork.TemplateMgr<NineTwRankAwardTemplateMgr, NineTwRankAwardTemplate> {
+
+	public NineTwRankAwardTemplateMgr()
+	{
+		Load ("ninetowerRankaward");
+	}
+}

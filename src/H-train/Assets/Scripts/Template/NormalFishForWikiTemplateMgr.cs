@@ -1,0 +1,7 @@
+public class NormalFishForWikiTemplateMgr : FrameWork.TemplateMgr<NormalFishForWikiTemplateMgr, NormalFishForWikiTemplate> {
+
+	public NormalFishForWikiTemplateMgr ()
+	{
+		Load ("normalFishListForWiki");
+	}
+}

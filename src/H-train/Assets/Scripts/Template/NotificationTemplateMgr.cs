@@ -1,0 +1,7 @@
+public class NotificationTemplateMgr : FrameWork.TemplateMgr<NotificationTemplateMgr, NotificationTemplate>
+{
+    public NotificationTemplateMgr()
+    {
+        Load("NotificationTemplate");
+    }
+}

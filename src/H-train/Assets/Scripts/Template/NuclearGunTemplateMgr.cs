@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NuclearGunTemplateMgr : FrameWork.TemplateMgr<NuclearGunTemplateMgr,NuclearGunTemplate> {
+
+	public NuclearGunTemplateMgr()
+	{
+		Load ("nuclearGunV2");
+	}
+}

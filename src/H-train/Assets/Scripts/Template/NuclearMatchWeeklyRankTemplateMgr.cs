@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NuclearMatchWeeklyRankTemplateMgr : FrameWork.TemplateMgr<NuclearMatchWeeklyRankTemplateMgr, NuclearMatchWeeklyRankTemplate> {
+	
+	public NuclearMatchWeeklyRankTemplateMgr()
+	{
+		Load ("nuclearMatchWeeklyRank");
+	}
+}

@@ -1,0 +1,4 @@
+public class OnLineTemplateMgr : FrameWork.TemplateMgr<OnLineTemplateMgr, OnLineTemplate>
+{
+	public OnLineTemplateMgr() { Load( "online" ); }
+}

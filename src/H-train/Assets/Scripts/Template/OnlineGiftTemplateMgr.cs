@@ -1,0 +1,7 @@
+public class OnlineGiftTemplateMgr : FrameWork.TemplateMgr<OnlineGiftTemplateMgr, OnlineGiftTemplate>
+{
+    public OnlineGiftTemplateMgr()
+    {
+        Load("online");
+    }
+}

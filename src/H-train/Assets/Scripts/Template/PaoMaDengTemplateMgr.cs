@@ -1,0 +1,9 @@
+public class PaoMaDengTemplateMgr : FrameWork.TemplateMgr<PaoMaDengTemplateMgr, PaoMaDengTemplate>
+{
+
+	public PaoMaDengTemplateMgr( )
+	{
+		Load( "paomadeng" );
+	}
+
+}

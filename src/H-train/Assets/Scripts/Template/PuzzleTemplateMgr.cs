@@ -1,0 +1,6 @@
+public class PuzzleTemplateMgr : FrameWork.TemplateMgr<PuzzleTemplateMgr, PuzzleTemplate>
+{
+
+	public PuzzleTemplateMgr() { Load( "puzzle" ); }
+
+}

@@ -1,0 +1,4 @@
+public class RankTemplateMgr : FrameWork.TemplateMgr<RankTemplateMgr, RankTemplate>
+{
+	public RankTemplateMgr() { Load( "rankConfigure" ); }
+}

@@ -1,0 +1,7 @@
+public class RookiePackageTemplateMgr : FrameWork.TemplateMgr<RookiePackageTemplateMgr, RookiePackageTemplate>
+{
+    public RookiePackageTemplateMgr()
+    {
+        Load("rookiePackage");
+    }
+}

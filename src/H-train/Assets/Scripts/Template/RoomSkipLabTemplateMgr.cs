@@ -1,0 +1,5 @@
+public class RoomSkipLabTemplateMgr : FrameWork.TemplateMgr<RoomSkipLabTemplateMgr, RoomSkipLabTemplate>
+{
+	public RoomSkipLabTemplateMgr() { Load( "roomLab" ); }
+
+}

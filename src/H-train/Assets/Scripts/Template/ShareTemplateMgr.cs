@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShareTemplateMgr : FrameWork.TemplateMgr<ShareTemplateMgr, ShareTemplate> {
+
+	public ShareTemplateMgr()
+	{
+		Load ("share");
+	}
+}

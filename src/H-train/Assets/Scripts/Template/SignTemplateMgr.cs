@@ -1,0 +1,4 @@
+public class SignTemplateMgr : FrameWork.TemplateMgr<SignTemplateMgr, SignTemplate>
+{
+	public SignTemplateMgr() { Load( "signAward" ); }
+}

@@ -1,0 +1,4 @@
+public class SkillTemplateMgr : FrameWork.TemplateMgr<SkillTemplateMgr, SkillTemplate>
+{
+	public SkillTemplateMgr() { Load( "Skill" ); }
+}

@@ -1,0 +1,4 @@
+public class SupplyTemplateMgr : FrameWork.TemplateMgr<SupplyTemplateMgr, SupplyTemplate>
+{
+	public SupplyTemplateMgr() { Load( "supply" ); }
+}

@@ -1,0 +1,4 @@
+public class VipTemplateMgr : FrameWork.TemplateMgr<VipTemplateMgr, VipTemplate>
+{
+	public VipTemplateMgr() { Load( "vip" ); }
+}

@@ -1,0 +1,32 @@
+using SimpleJson;
+using System.Text;
+using FrameWork;
+using Utils;
+
+public class InteractiveItemTemplate : ITemplate
+{
+    public int templateId;
+    public string desc;
+    public string icon;
+    public int vipLevel;
+    public int effect;
+    public int sound;
+
+    public void Analysic(int id, SimpleJson.JsonObject js)
+    {
+        templateId = id;
+        desc = Utils.Utils.GetString(js, "desc", "");
+        icon = Utils.Utils.GetString(js, "icon", "");
+        vipLevel = Utils.Utils.GetInt(js, "vipLevel", -1);
+        effect = Utils.Utils.GetInt(js, "effect", -1);
+        sound = Utils.Utils.GetInt(js, "sound", -1);
+    }
+}
+
+public class InteractiveItemTemplateMgr : TemplateMgr<InteractiveItemTemplateMgr, InteractiveItemTemplate>
+{
+    public InteractiveItemTemplateMgr()
+    {
+        Load("InteractiveItem");
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class UIMainViewLeft : MonoBehaviour
+{
+    [SerializeField]
+    UIDrawerButton btnControl;
+
+    private void OnEnable()
+    {
+        btnControl.RefreshUI();
+    }
+
+    private void OnDisable()
+    {
+        btnControl.RefreshUI();
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using FrameWork;
+
+public class UIRookiePacketButton : UIOpenHelper
+{
+    protected override void Onload()
+    {
+        gameObject.SetActive(MonoSingleton<RechargeCommonApi>.Instance().mRookiePackageInfo.isActive);
+        Utils.Register(UIGameMsgType.UINotify_Close_RookiePackage, this, OnCloseRookiePackage);
+    }
+
+    void OnCloseRookiePackage(object obj)
+    {
+        gameObject.SetActive(false);
+    }
+}

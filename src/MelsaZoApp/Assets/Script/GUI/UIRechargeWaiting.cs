@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIRechargeWaiting : UIWaiting {
+	void Awake(){
+		base.Awake();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using FrameWork;
+
+public class UIVipComePop : MonoBehaviour
+{
+	public void OnFinished ()
+	{
+		DestroyObject (gameObject);
+	}
+}

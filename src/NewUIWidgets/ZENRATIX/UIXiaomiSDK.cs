@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UIXiaoMiEnable : MonoBehaviour
+{
+    void Awake ()
+    {
+        var enable = Singleton<VersionSwitch>.Instance().IsXiaoMi;
+        gameObject.SetActive(!enable);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using static Utils;
+
+public class UIRandomShow : MonoBehaviour {
+    public Transform[] rfs;
+    void OnEnable ()
+    {
+        int rnd = Random.Range(0, rfs.Length);
+        ForEach(rfs.Length, (i) => { SetActive(rfs[i], i == rnd); });
+    }
+	
+}

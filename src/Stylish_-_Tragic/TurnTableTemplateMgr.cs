@@ -1,0 +1,9 @@
+using FrameWork;
+
+public class TurnTableTemplateMgr : TemplateMgr<TurnTableTemplateMgr, TurnTableTemplate>
+{
+    public TurnTableTemplateMgr()
+    {
+        Load("lunpan");
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class XianHuaEffect : InteractiveEffect
+{
+
+    [SerializeField]
+    Transform m_trXianHuaFX;
+
+    public void SetXianHuafx(Vector3 pos)
+    {
+        m_trXianHuaFX.localPosition = pos;
+    }
+
+    public void ShowXianHua(bool isTrue)
+    {
+        Utils.Utils.SetActive(m_trXianHuaFX, isTrue);
+    }
+}
