@@ -1,0 +1,119 @@
+// Stand-in for the Unity engine (UnityEngine): Resources.Load (text assets from <output>/Resources, placeholder prefabs, blank assets) and TextAsset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        static Dictionary<string, Type> scripts;
+        static int scriptAssemblies;
+
+        public static Object Load(string path) => Load(path, null);
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        // Text files load as TextAsset; GameObject/component types as a placeholder prefab; other asset types as blank instances.
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = path + "|" + systemTypeInstance;
+            if (cache.TryGetValue(key, out Object hit) && hit) return hit;
+            string file = FindFile(path);
+            Type type = systemTypeInstance == null || systemTypeInstance == typeof(Object) ? (file != null ? typeof(TextAsset) : typeof(GameObject)) : systemTypeInstance;
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            Object result = null;
+            if (type == typeof(TextAsset))
+            {
+                if (file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = name };
+            }
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject prefab = Prefab(path, name);
+                result = type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+            }
+            else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                result = (Object)Activator.CreateInstance(type, true);
+                result.name = name;
+            }
+            return cache[key] = result;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+        internal static void Reset() => cache.Clear();
+
+        static GameObject Prefab(string path, string name)
+        {
+            if (cache.TryGetValue(path + "|prefab", out Object o) && o) return (GameObject)o;
+            var prefab = new GameObject(name, true) { placeholder = true };
+            Type script = ScriptType(name);
+            if (script != null) prefab.AddComponent(script);
+            cache[path + "|prefab"] = prefab;
+            return prefab;
+        }
+
+        // The MonoBehaviour class named like the prefab file, in any loaded assembly.
+        static Type ScriptType(string name)
+        {
+            Assembly[] asms = AppDomain.CurrentDomain.GetAssemblies();
+            if (scripts == null || asms.Length != scriptAssemblies)
+            {
+                scripts = new Dictionary<string, Type>();
+                scriptAssemblies = asms.Length;
+                foreach (Assembly a in asms)
+                {
+                    Type[] types;
+                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                    foreach (Type t in types)
+                        if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition && !t.IsNested
+                            && (!scripts.ContainsKey(t.Name) || t.Namespace == null))
+                            scripts[t.Name] = t;
+                }
+            }
+            return scripts.TryGetValue(name, out Type type) ? type : null;
+        }
+
+        // <output>/Resources/<path>.<text extension>, matching names without regard to case.
+        static string FindFile(string path)
+        {
+            string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
+            string[] parts = path.Replace('\\', '/').Split('/', StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (!Directory.Exists(dir)) return null;
+                if (i < parts.Length - 1)
+                {
+                    dir = Directory.GetDirectories(dir).FirstOrDefault(d => string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase));
+                    if (dir == null) return null;
+                    continue;
+                }
+                var files = Directory.GetFiles(dir).Where(f => textExtensions.Contains(Path.GetExtension(f).ToLowerInvariant())
+                    && string.Equals(Path.GetFileNameWithoutExtension(f), parts[i], StringComparison.OrdinalIgnoreCase)).ToList();
+                return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == parts[i]) ?? files.FirstOrDefault();
+            }
+            return null;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+        public string text
+        {
+            get
+            {
+                int bom = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, bom, data.Length - bom);
+            }
+        }
+        public byte[] bytes => data;
+        public override string ToString() => text;
+    }
+}
