@@ -89,6 +89,10 @@ namespace UnityEngine
         public void Play(string stateName) => Play(stateName, -1, 0);
         public void Play(string stateName, int layer) => Play(stateName, layer, 0);
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; stateStart = Time.time - normalizedTime; }
+        public void Play(int stateNameHash) => Play(stateNameHash, -1, 0);
+        public void Play(int stateNameHash, int layer, float normalizedTime = 0) => Play(hashes.TryGetValue(stateNameHash, out string n) ? n : stateNameHash.ToString(), layer, normalizedTime);
+        static readonly Dictionary<int, string> hashes = new Dictionary<int, string>();
+        public static int StringToHash(string name) { int h = name.GetHashCode(); lock (hashes) hashes[h] = name; return h; }
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool value) => parameters[name] = value;

@@ -141,7 +141,7 @@ namespace UnityEngine
 
     // ---- immediate-mode GUI (draws nothing) ----
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public class GUIStyleState { public Color textColor { get; set; } }
+    public class GUIStyleState { public Color textColor { get; set; } public Texture2D background { get; set; } }
     public class GUIStyle
     {
         public TextAnchor alignment { get; set; }
