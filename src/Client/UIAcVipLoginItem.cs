@@ -1,4 +1,5 @@
 using UnityEngine;
+using FrameWork;
 using SimpleJson;
 using System.Collections.Generic;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FrameWork;
 using System.Collections;
 using System;
 using System.Collections.Generic;

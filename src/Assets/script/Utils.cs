@@ -5,7 +5,6 @@ using FrameWork;
 using SimpleJson;
 using System;
 using System.Text;
-using Debuger = FrameWork.Debuger;
 using System.Text.RegularExpressions;
 
 public delegate bool GetComponentDele<T>(T com);

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using FrameWork;
 using SimpleJson;
-using Debuger = Debuger;
 using Hashtable = System.Collections.Hashtable;
 public class FishPoolMngr : MonoBehaviour {
     

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using FrameWork;
 
 public class UIFifteenCostItem : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger = FrameWork.Debuger;
 using UIGameMsg = FrameWork.UIGameMsgType;
 
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FrameWork;
 
 /// <summary>
 /// 得分

@@ -5,7 +5,6 @@ using UnityEngine;
 using Utils;
 using FrameWork;
 using SimpleJson;
-using Debuger;
 
 public class UIRechargeView : MonoBehaviour
 {

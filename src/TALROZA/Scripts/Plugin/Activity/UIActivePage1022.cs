@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DragonBones;
 using SimpleJson;
 using UnityEngine;
-using Debuger = Utils.Debuger;
 
 public class UIActivePage1022 : UIActiveBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Debuger = Utils.Debuger;
 
 public class UIActivePopView : MonoBehaviour {
     private Transform m_transform;

@@ -3,7 +3,6 @@ using FrameWork;
 using System.Collections;
 using System.Collections.Generic;
 using Utils = Define.Utils;
-using Debuger = Define.Debuger;
 using UnityEngine;
 
 public class BuffObj<T>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FrameWork;
 using System;
 /// <summary>
 /// 在线奖励 双倍领取
