@@ -73,15 +73,15 @@ public class UIActivityPage1026 : UIActiveBase
         Utils.SetActive(this.mPageZero, false, false);
         Utils.SetActive(this.mPageOne, false, false);
         Utils.SetActive(this.mPageTwo, false, false);
-        if (this.mToggleZero.state == UIBetterToggle.STATE.ACTIVE)
+        if (this.mToggleZero.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(this.mPageZero, true, false);
         }
-        if (this.mToggleOne.state == UIBetterToggle.STATE.ACTIVE)
+        if (this.mToggleOne.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(this.mPageOne, true, false);
         }
-        if (this.mToggleTwo.state == UIBetterToggle.STATE.ACTIVE)
+        if (this.mToggleTwo.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(this.mPageTwo, true, false);
         }

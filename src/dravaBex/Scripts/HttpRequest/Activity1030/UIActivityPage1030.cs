@@ -59,12 +59,12 @@ public class UIActivityPage1030 : UIActiveBase
 
     void OnToggle(UnityEngine.GameObject obj)
     {
-        if (mToggleZero.state == UIBetterToggle.State.On)
+        if (mToggleZero.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(mPageZero, true);
             Utils.SetActive(mPageOne, false);
         }
-        if (mToggleOne.state == UIBetterToggle.State.On)
+        if (mToggleOne.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(mPageZero, false);
             Utils.SetActive(mPageOne, true);
