@@ -53,7 +53,14 @@ namespace GameServer
                 if (context.WebSockets.IsWebSocketRequest)
                 {
                     using WebSocket socket = await context.WebSockets.AcceptWebSocketAsync();
-                    await Serve(socket, routes, fallback);
+                    try
+                    {
+                        await Serve(socket, routes, fallback);
+                    }
+                    catch (WebSocketException)
+                    {
+                        // the client went away without a close handshake
+                    }
                     return;
                 }
                 // a path answers by its exact name, or by the end of it (CDN files sit under a versioned folder)
