@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using FrameWork;
-using FrameWork.Net;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Game;
