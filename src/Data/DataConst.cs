@@ -546,6 +546,7 @@ public enum EN_RANKLSITTYPE
 public enum EN_SKILL_STATUS
 {
     NONE = 0,
+    ORIGIN = 0,
     ACTIVE = 1,
     CLICK = 2,
     FIRE = 3,
@@ -930,6 +931,8 @@ public enum EN_PREFAB_TYPE
     PAOTAI_13,
     PAOTAI_14,
     TONGLEIZHADAN_EFFECT_01,  //同类炸弹特效
+    CASHCOIN_GOLD,
+    CASHCOIN_SILVER,
 }
 
 /// <summary>

@@ -341,6 +341,8 @@ public class MusicDefine : ResLoadManager<EN_MUSIC_TYPE,AudioClip>
 		uiDic.Add(EN_MUSIC_TYPE.CASH_MUSIC_SLIVERCOIN, "Sounds/CashSound/SilverCoin");
 		uiDic.Add(EN_MUSIC_TYPE.CASH_MUSIC_SMALLFISHCAUGHT, "Sounds/CashSound/SmallFishCaught");
 		uiDic.Add(EN_MUSIC_TYPE.CASH_MUSIC_SUPERBOMB, "Sounds/CashSound/SuperBomb");
+		uiDic.Add(EN_MUSIC_TYPE.MUSIC_BG_FISHROOM2, "Sounds/BGSound/BG_FishRoom2");
+		uiDic.Add(EN_MUSIC_TYPE.MUSIC_BG_LEVEL2, "Sounds/BGSound/BG_Level2");
 	}
 	
 }

@@ -36,6 +36,7 @@ namespace FrameWork {
 		FISHING = 3,
 		MAJOR = 4,
 		POP = 5,
+		ChangeBG_NuclearWar = 20,
 	}
 
 	public enum EnterRoomResult {
@@ -103,6 +104,8 @@ namespace FrameWork {
 
 	public enum FishType {
 		Fish_TYPE_NONE = 0,
+		Common = 0,
+		Fish_Formation = 0,
 		Fish_Shrimp = 1,
 		Fish_Grass = 2,
 		Fish_Zebra = 3,
@@ -160,7 +163,9 @@ namespace FrameWork {
 		twentyY_Bill = 55,
 		fiftyY_Bill = 56,
 		oneHundredY_Bill = 57,
+		fish_swordfish = 58,
 		Fish_Dolphin = 61,
+		fish_dolphin = 61,
 		Gold_Toad = 62,
 		PangXie = 63,
 		Puzzle_Fish_01 = 64,
@@ -222,6 +227,7 @@ namespace FrameWork {
 		YQS_Fish_GoldenArrow_Group = 121,
 		YQS_Fish_Knife_Butterfly_Group = 122,
 		FishMax = 123,
+		Fish_Type_MAX = 123,
 	}
 
 	public enum GRADEUP_TYPE {
@@ -240,17 +246,22 @@ namespace FrameWork {
 		Prize_Room = 1002,
 		Regular_Room = 1003,
 		Free_Room = 1004,
+		Prize_Room_Daily = 1004,
 		Major_Room = 1006,
 		Pop_Room = 1007,
 		Inivite_Room = 1013,
 		Match_Room = 1014,
+		Match = 1014,
 		Nuclear_War = 1015,
 		DragonNest_Room = 1016,
+		MIRROR_MERMAID = 1016,
 		NineTw_Room = 1017,
 		CashCow_Room = 1018,
 		Room_Max = 1019,
 		Room_Bankrupt = 1020,
 		Room_ForceQuit = 1021,
+		HAPPY_NUCLEAR = 1070,
+		NuclearWar = 1070,
 	}
 
 	public enum GuideGetAwardType {
@@ -355,6 +366,7 @@ namespace FrameWork {
 		None = 0,
 		Dizzy = 1,
 		Clear = 2,
+		Fire = 3,
 	}
 
 	public static class PoolName {

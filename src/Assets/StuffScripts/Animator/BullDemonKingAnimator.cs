@@ -419,8 +419,8 @@ public class BullDemonKingAnimator : BossObj {
     public void StartCountDown(float countTime = 10f) {
         GameObject countDown = NGUITools.AddChild(m_parentUIRoot, m_countDown);
         countDown.transform.localPosition = new Vector3(0, 2, 0);
-        CountDown tempCountDown = countDown.GetComponent<CountDown>();
-        tempCountDown.startToCount(countTime);
+        UICountDown tempCountDown = countDown.GetComponent<UICountDown>();
+        tempCountDown.OnStart(countTime);
     }
     #endregion
 

@@ -177,6 +177,8 @@ public class PrefabDefine : ResLoadManager<EN_PREFAB_TYPE, Transform> {
 		uiDic.Add(EN_PREFAB_TYPE.PAOTAI_13,"Prefabs/PaoTai/PaoTai_13");
 		uiDic.Add(EN_PREFAB_TYPE.PAOTAI_14,"Prefabs/PaoTai/PaoTai_14");
 		uiDic.Add(EN_PREFAB_TYPE.TONGLEIZHADAN_EFFECT_01,"Prefabs/Effect/tongleizhadan_effect_01");
+		uiDic.Add(EN_PREFAB_TYPE.CASHCOIN_GOLD,"Prefabs/Effect/CashCoinGold");
+		uiDic.Add(EN_PREFAB_TYPE.CASHCOIN_SILVER,"Prefabs/Effect/CashCoinSilver");
 	}
 	
 }

@@ -2234,7 +2234,8 @@ public class NetMgr : MonoSingleton<NetMgr>
 
             GameObject dragonObj = FishPoolMngr.Instance().Fish_ID_Dictionary[fish.FishId];
             dragonObj.GetComponent<ISwimObj>().hunterID = fish.ChairId;
-            dragonObj.GetComponent<FishBossDragon3D>().GoldFall(money);
+            if (fish.FishType == FishType.Fish_Boss_Dragon)
+                dragonObj.GetComponent<FishBossDragon3D>().GoldFall(money);
         }
 
         if (instance.CheckUserPlayerChairId(chairId))

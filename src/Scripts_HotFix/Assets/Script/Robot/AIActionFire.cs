@@ -74,7 +74,7 @@ public class AIActionFireALookAt : AIAction
         {
             return;
         }
-        PlayerInfoBase player = gameMgr.GetPlayer(data.player.ChairId);
+        Player player = gameMgr.GetPlayer(data.player.ChairId);
         if (!player.IsRobot)
         {
             return;
@@ -177,7 +177,7 @@ public class AIActionFireFixedAngle : AIAction
         {
             return;
         }
-        PlayerInfoBase player = gameMgr.GetPlayer(data.player.ChairId);
+        Player player = gameMgr.GetPlayer(data.player.ChairId);
         if (!player.IsRobot)
         {
             return;

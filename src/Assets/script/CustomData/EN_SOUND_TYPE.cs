@@ -1,0 +1,4 @@
+public enum EN_SOUND_TYPE
+{
+    NonStop
+}
