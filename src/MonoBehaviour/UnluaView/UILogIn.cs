@@ -146,7 +146,7 @@ internal class UILogIn : MonoBehaviour
     void OnQuickLogin()
     {
         var sdkMgr = MonoSingleton<SDKManager>.Instance();
-        if (Main.Instance().GameStatus == EN_GAME_STATUS.START)
+        if (Main.Instance().GameStatus == global::GameStatus.GameStatus_AccountUnLogin)
         {
             PlayerHandleGet.Instance().UpLoad(EN_PLAYER_HANDLE_TYPE.ButtonClick, "快速开始按钮");
             TimeDebug.Log("点击快速登录，时间：{0}");
@@ -245,7 +245,7 @@ internal class UILogIn : MonoBehaviour
 
     void OnWechatLogin()
     {
-        if (Main.Instance().GameStatus == EN_GAME_STATUS.START)
+        if (Main.Instance().GameStatus == global::GameStatus.GameStatus_AccountUnLogin)
         {
             PlayerHandleGet.Instance().UpLoad(EN_PLAYER_HANDLE_TYPE.ButtonClick, "快速开始按钮");
             TimeDebug.Log("点击快速登录，时间：{0}");
@@ -258,7 +258,7 @@ internal class UILogIn : MonoBehaviour
 
     void OnQQLogin()
     {
-        if (Main.Instance().GameStatus == EN_GAME_STATUS.START)
+        if (Main.Instance().GameStatus == global::GameStatus.GameStatus_AccountUnLogin)
         {
             PlayerHandleGet.Instance().UpLoad(EN_PLAYER_HANDLE_TYPE.ButtonClick, "快速开始按钮");
             TimeDebug.Log("点击快速登录，时间：{0}");

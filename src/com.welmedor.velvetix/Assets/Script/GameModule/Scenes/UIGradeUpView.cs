@@ -44,7 +44,7 @@ public class UIGradeUpView : UIPopBase
     {
         gameObject.transform.localScale = Vector3.one;
         //切换到每日礼物
-        if (m_levelTemp == 2 && Singleton<UITommorrowMgr>.Instance().mTommorrowAward.AwardStatus == EN_AwardStatus.None)
+        if (m_levelTemp == 2 && Singleton<UITommorrowMgr>.Instance().mTommorrowAward.AwardStatus == WelFareAwardStatus.NOTCAN)
         {
             UIPopBase.AddAction(delegate
             {

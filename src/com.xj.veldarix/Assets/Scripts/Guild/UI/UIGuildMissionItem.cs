@@ -178,13 +178,13 @@ public class UIGuildMissionItem : MonoBehaviour
 	{	
 		switch (m_MissionInfo.Status)
 		{
-		case GuildMissionInfoCls.DOING:
+		case (int)GuildMission_Status.DOING:
 			OnGoto();
 			break;
-		case GuildMissionInfoCls.FINISH_NONAWARD:
+		case (int)GuildMission_Status.FINISH_NONAWARD:
 			OnGetAward();
 			break;
-		case GuildMissionInfoCls.FINISH_AWARD:
+		case (int)GuildMission_Status.END:
 			Singleton<UIPopsMgr>.Instance().CreateNormalPop("POPS_GUILD_MESSAGE_24");
 			m_bcMissionBtn.enabled = false;
 			break;
