@@ -56,6 +56,7 @@ namespace UnityEngine
         internal static GameObject[] SceneObjects() => objects.ToArray();
         internal static void ScheduleDestroy(Object obj, float t) => destroyQueue.Add((obj, Time.time + t));
         internal static void Track(MonoBehaviour mb) => tracked.Add(mb);
+        internal static void Untrack(MonoBehaviour mb) => tracked.Remove(mb);
         static IEnumerable<MonoBehaviour> Running() => tracked.ToArray().Where(mb => mb.running && mb.started && !mb.destroyed);
 
         // Runs the life cycle of the scripts on go and below it after its active state (or parent) changed.

@@ -45,6 +45,7 @@ namespace UnityEngine
             Engine.CancelInvokes(this, null);
             if (awoken) { awoken = false; Engine.Call(this, "OnDestroy"); }
             destroyed = true;
+            Engine.Untrack(this);
         }
 
         // ---- coroutines ----

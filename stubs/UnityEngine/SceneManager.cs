@@ -27,6 +27,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public GameObject[] GetRootGameObjects() => Array.FindAll(Engine.SceneObjects(), go => go.transform.parent == null);
     }
 
     public static class SceneManager
