@@ -37,7 +37,6 @@ namespace UnityEngine
             ResumeCoroutines(c => c.waitOn is WaitForEndOfFrame);
             foreach (var d in destroyQueue.ToArray())
                 if (d.due <= Time.time) { destroyQueue.Remove(d); if (d.obj) d.obj.DestroyNow(); }
-            Input.EndFrame();
             Time.Advance();
         }
 
@@ -141,7 +140,12 @@ namespace UnityEngine
         {
             while (!co.done)
             {
-                if (co.stack.Count == 0) { co.done = true; return; }
+                if (co.stack.Count == 0)
+                {
+                    co.done = true;
+                    foreach (Coroutine w in coroutines.ToArray()) if (!w.done && w.waitOn == co) Step(w); // a waiting parent goes on at once
+                    return;
+                }
                 IEnumerator top = co.stack.Peek();
                 bool moved;
                 try { moved = top.MoveNext(); }

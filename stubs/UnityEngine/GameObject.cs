@@ -270,6 +270,8 @@ namespace UnityEngine
                     var nl = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object e in l) nl.Add(CopyValue(e, map));
                     return nl;
+                case IDictionary d when v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>):
+                    return Activator.CreateInstance(v.GetType(), d);
                 default: return v;
             }
         }

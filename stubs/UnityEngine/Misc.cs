@@ -69,7 +69,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) => false;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => new Touch { position = mousePosition, fingerId = index };
-        internal static void EndFrame() { }
         internal static void Reset() { pressFrame = -10; keys.Clear(); mousePosition = Vector3.zero; }
     }
 
