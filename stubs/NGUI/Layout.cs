@@ -88,7 +88,7 @@ public class UIGrid : MonoBehaviour
         {
             int x = maxPerLine > 0 ? i % maxPerLine : i;
             int y = maxPerLine > 0 ? i / maxPerLine : 0;
-            list[i].localPosition = new Vector3(cellWidth * x, -cellHeight * y, list[i].localPosition.z);
+            list[i].localPosition = new Vector3(cellWidth * x, cellHeight * -y, list[i].localPosition.z);
         }
         if (onReposition != null) onReposition();
     }
