@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// 倒计时：按 EN_CLOCK_TYPE 存放，跟随帧时间每秒减一；
-/// 每秒调用 funUpdateClock / funElapsed，并发 UINotify_Fresh_Time（参数为 Clock）。
-/// autoStop 为 true 时到 0 停止并调用 funStopClock，为 false 时继续计为负数，由调用者停止。
+/// 每秒调用 funUpdateClock / funElapsed，并发 UINotify_Fresh_Time（参数为 Clock），到 0 时停止并调用 funStopClock。
+/// realTime 为 true 时按系统时间计（截止时间固定，卡帧也不会变慢）。
 /// </summary>
 public class Clock
 {
@@ -21,7 +21,8 @@ public class Clock
     private Action<Clock> m_funUpdateClock;
     private Action<Clock> m_funStopClock;
     private ElapsedEventHandler m_funElapsed;
-    private bool m_autoStop;
+    private bool m_realTime;
+    private DateTime m_endTime;
     private float m_passTime;
 
     /// <summary>当前时间戳（毫秒）</summary>
@@ -42,7 +43,7 @@ public class Clock
         get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
     }
 
-    public static Clock CreateClock(EN_CLOCK_TYPE key, int totalSecond, Action<Clock> funUpdateClock = null, Action<Clock> funStopClock = null, ElapsedEventHandler funElapsed = null, bool autoStop = true)
+    public static Clock CreateClock(EN_CLOCK_TYPE key, int totalSecond, Action<Clock> funUpdateClock = null, Action<Clock> funStopClock = null, ElapsedEventHandler funElapsed = null, bool realTime = false)
     {
         if (m_runner == null)
         {
@@ -56,7 +57,8 @@ public class Clock
         clock.m_funUpdateClock = funUpdateClock;
         clock.m_funStopClock = funStopClock;
         clock.m_funElapsed = funElapsed;
-        clock.m_autoStop = autoStop;
+        clock.m_realTime = realTime;
+        clock.m_endTime = DateTime.UtcNow.AddSeconds(totalSecond);
         m_clocks[key] = clock;
         return clock;
     }
@@ -103,10 +105,19 @@ public class Clock
             {
                 continue;
             }
-            clock.m_passTime += deltaTime;
-            while (clock.m_passTime >= 1f && GetClock(clock.Key) == clock)
+            int target;
+            if (clock.m_realTime)
             {
-                clock.m_passTime -= 1f;
+                target = (int)Math.Ceiling((clock.m_endTime - DateTime.UtcNow).TotalSeconds);
+            }
+            else
+            {
+                clock.m_passTime += deltaTime;
+                target = clock.leftSecond - (int)clock.m_passTime;
+                clock.m_passTime -= (int)clock.m_passTime;
+            }
+            while (clock.leftSecond > target && GetClock(clock.Key) == clock)
+            {
                 clock.Tick();
             }
         }
@@ -124,7 +135,7 @@ public class Clock
             m_funElapsed(this, null);
         }
         Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Fresh_Time, this);
-        if (m_autoStop && leftSecond <= 0 && GetClock(Key) == this)
+        if (leftSecond <= 0 && GetClock(Key) == this)
         {
             StopClock(Key);
             if (m_funStopClock != null)
