@@ -9,7 +9,7 @@ public class UIFishKingNextInfo : UIOpenHelper
     protected override void Onload()
     {
         NguiBuf.Instance.DeSerilize(this, gameObject);
-        Utils.Register(UIGameMsgType.UINotify_Fresh_Time, this, OnRefreshTime);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Fresh_Time, this, OnRefreshTime);
     }
 
     private void OnRefreshTime(object obj)

@@ -8,8 +8,8 @@ public class UIMonthCardButton : UIOpenHelper
     {
         mNew = transform.Find("new");
         Utils.SetActive(mNew, Singleton<MonthCardMgr>.Instance().IsGained);
-        Utils.Register(UIGameMsgType.UINotify_Recharge_Sucess, this, ChangeMontCardInfo);
-        Utils.Register(UIGameMsgType.UINotify_Change_Welfare_Status, this, ChangeMontCardInfo);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Recharge_Sucess, this, ChangeMontCardInfo);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Change_Welfare_Status, this, ChangeMontCardInfo);
     }
 
     private void ChangeMontCardInfo(object obj)

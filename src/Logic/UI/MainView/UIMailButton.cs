@@ -13,8 +13,8 @@ public class UIMailButton : UIOpenHelper
     {
         mNew = transform.Find("new");
         Utils.SetActive(mNew,Singleton<EmailMgr>.Instance().HasNew);
-        Utils.Register(UIGameMsgType.UINotify_New_Email, this, OnTipNewEmail);
-        Utils.Register(UIGameMsgType.UINotify_Refresh_EmailView, this, (o) => { OnEnable(); });
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_New_Email, this, OnTipNewEmail);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Refresh_EmailView, this, (o) => { OnEnable(); });
         gameObject.SetActive(Singleton<ServerSwitch>.Instance().OpenEmail);
     }
 

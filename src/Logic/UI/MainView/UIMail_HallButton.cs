@@ -27,7 +27,7 @@ public class UIMailHallButton : UIOpenHelper
         gameObject.SetActive(Singleton<ServerSwitch>.Instance().OpenEmail);
         if (Singleton<ServerSwitch>.Instance().OpenEmail)
         {
-            Utils.Register(UIGameMsgType.UINotify_New_Email, this, OnTipNewEmail);
+            Utils.Register(FrameWork.UIGameMsgType.UINotify_New_Email, this, OnTipNewEmail);
         }
     }
 

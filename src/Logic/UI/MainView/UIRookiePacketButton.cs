@@ -6,7 +6,7 @@ public class UIRookiePacketButton : UIOpenHelper
     protected override void Onload()
     {
         gameObject.SetActive(MonoSingleton<RechargeCommonApi>.Instance().mRookiePackageInfo.isActive);
-        Utils.Register(UIGameMsgType.UINotify_Close_RookiePackage, this, OnCloseRookiePackage);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Close_RookiePackage, this, OnCloseRookiePackage);
     }
 
     void OnCloseRookiePackage(object obj)

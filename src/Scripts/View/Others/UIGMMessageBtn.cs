@@ -20,8 +20,8 @@ public class UIGMMessageBtn : UIOpenHelper
 
     void Start()
     {
-        Utils.Register(UIGameMsgType.UINotify_Fresh_Time, this, ShowTime);
-        Utils.Register(UIGameMsgType.UINotify_CloseGmMessageAndBtn, this, Close);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Fresh_Time, this, ShowTime);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_CloseGmMessageAndBtn, this, Close);
     }
 
     /// <summary>

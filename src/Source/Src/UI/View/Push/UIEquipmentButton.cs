@@ -8,7 +8,7 @@ public class UIEquipmentButton : UIOpenHelper
     protected override void Onload()
     {
         m_equipmentIcon = transform.Find("icon").GetComponent<UISprite>();
-        Utils.Register(UIGameMsgType.UINotify_Change_GunType, this, OnChangeGunType);
+        Utils.Register(FrameWork.UIGameMsgType.UINotify_Change_GunType, this, OnChangeGunType);
         OnChangeGunType();
     }
 
