@@ -66,14 +66,15 @@ namespace GameServer
                 // a path answers by its exact name, or by the end of it (CDN files sit under a versioned folder)
                 string path = context.Request.Path.Value ?? "/";
                 JsonNode body = http[path] ?? http.Where(p => path.EndsWith(p.Key, StringComparison.Ordinal)).Select(p => p.Value).FirstOrDefault();
-                Console.WriteLine("http " + context.Request.Method + " " + path + (body == null ? " (default)" : ""));
-                if (body == null && Path.HasExtension(path))
+                Console.WriteLine("http " + context.Request.Method + " " + path + (body == null ? " (not in the data: 404)" : ""));
+                if (body == null)
                 {
+                    // payment, SDK sign-in and other web services are not served: the client takes its error path
                     context.Response.StatusCode = 404;
                     return;
                 }
                 context.Response.ContentType = "application/json; charset=utf-8";
-                await context.Response.WriteAsync((body ?? fallback).ToJsonString());
+                await context.Response.WriteAsync(body.ToJsonString());
             });
             app.StartAsync().GetAwaiter().GetResult();
             return app;
