@@ -1,7 +1,6 @@
 using UnityEngine;
 using FrameWork;
 using SimpleJson;
-using Utils;
 
 public class FishDeadActionMgr : GameData<FishDeadActionMgr, EN_FISH_DEAD_ACTION, SimpleJson.JsonObject>
 {
@@ -13,14 +12,14 @@ public class FishDeadActionMgr : GameData<FishDeadActionMgr, EN_FISH_DEAD_ACTION
 	public override void Refresh(JsonObject js)
 	{
 		DeleteAll();
-		Utils.Utils.GetArray(js, "actions").ForEach(a => 
+		Utils.GetArray(js, "actions").ForEach(a => 
 		{
-			if(Utils.Utils.TryParseInt(a) == (int)EN_FISH_DEAD_ACTION.PLAY_ACTION_1001)//如果数据库里存的特殊动画刷新只播放这一个
+			if(Utils.TryParseInt(a) == (int)EN_FISH_DEAD_ACTION.PLAY_ACTION_1001)//如果数据库里存的特殊动画刷新只播放这一个
 			{
-				GetActionData((EN_FISH_DEAD_ACTION)Utils.Utils.TryParseInt(a), json => 
+				GetActionData((EN_FISH_DEAD_ACTION)Utils.TryParseInt(a), json => 
 				{
 					MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.UIPRECIOUS).GetComponent<UIPrecious>().Init(json);
-                    Utils.Utils.Notify(FrameWork.UIGameMsgType.UINotify_AutoFire, false);
+                    Utils.Notify(FrameWork.UIGameMsgType.UINotify_AutoFire, false);
 				});
 			}
 		});
@@ -36,12 +35,12 @@ public class FishDeadActionMgr : GameData<FishDeadActionMgr, EN_FISH_DEAD_ACTION
 		root["chairID"] = Singleton<GameMgr>.Instance().Self.ChairId;
 		MonoSingleton<Net>.Instance().Request(RequestPro.dealLateAction, root, js =>
 		{
-			switch (Utils.Utils.GetInt(js, "code", -1))
+			switch (Utils.GetInt(js, "code", -1))
 			{
 				case 0:
-					Add((EN_FISH_DEAD_ACTION)Utils.Utils.GetInt(js, "actionId", -1), Utils.Utils.GetJson(js, "info"));
+					Add((EN_FISH_DEAD_ACTION)Utils.GetInt(js, "actionId", -1), Utils.GetJson(js, "info"));
                     if(cb != null)
-                        cb(Utils.Utils.GetJson(js, "info"));
+                        cb(Utils.GetJson(js, "info"));
 					break;
 				default:
 					Singleton<UIPopsMgr>.Instance().CreateNormalPop("TEXT_DATA_ERROR");

@@ -1,7 +1,6 @@
 using SimpleJson;
 using System.Text;
 using FrameWork;
-using Utils;
 
 public class InteractiveItemTemplate : ITemplate
 {
@@ -15,11 +14,11 @@ public class InteractiveItemTemplate : ITemplate
     public void Analysic(int id, SimpleJson.JsonObject js)
     {
         templateId = id;
-        desc = Utils.Utils.GetString(js, "desc", "");
-        icon = Utils.Utils.GetString(js, "icon", "");
-        vipLevel = Utils.Utils.GetInt(js, "vipLevel", -1);
-        effect = Utils.Utils.GetInt(js, "effect", -1);
-        sound = Utils.Utils.GetInt(js, "sound", -1);
+        desc = Utils.GetString(js, "desc", "");
+        icon = Utils.GetString(js, "icon", "");
+        vipLevel = Utils.GetInt(js, "vipLevel", -1);
+        effect = Utils.GetInt(js, "effect", -1);
+        sound = Utils.GetInt(js, "sound", -1);
     }
 }
 

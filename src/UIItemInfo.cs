@@ -22,7 +22,7 @@ public class UIItemInfo : MonoBehaviour {
 
     public void InitData(Item data)
     {
-        Utils.Utils.SetIcon(m_spIcon, data);
+        Utils.SetIcon(m_spIcon, data);
         if (data.ItemTemplateId == 1001)
         {
             m_spBG.spriteName = "bp_item_green";
@@ -33,7 +33,7 @@ public class UIItemInfo : MonoBehaviour {
         }
         
         
-        m_labNum.text = Utils.Utils.FormartGoldNum(data.Num);
+        m_labNum.text = Utils.FormartGoldNum(data.Num);
     }
 
 }

@@ -1,6 +1,6 @@
 using FrameWork;
 using UnityEngine;
-using Utils;
+using static Utils;
 using SimpleJson;
 
 /// <summary>
@@ -121,8 +121,8 @@ public class UIOtherPlayerDashBoard : UIPopView
 	{
 		SetItem();
 
-		Utils.Utils.OnClick(m_trClose, OnBackEvent, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
-		Utils.Utils.OnClick(m_trCloseCollider, OnBackEvent, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+		Utils.OnClick(m_trClose, OnBackEvent, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+		Utils.OnClick(m_trCloseCollider, OnBackEvent, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
 	}
 
     /// <summary>
@@ -133,7 +133,7 @@ public class UIOtherPlayerDashBoard : UIPopView
         //赋值
         if (!Singleton<ServerSwitch>.Instance().ShowLetter)
         {
-            Utils.Utils.SetActive(m_trPrivateMessageSend, false);
+            Utils.SetActive(m_trPrivateMessageSend, false);
             return;
         }
         MonoSingleton<NetMgr>.Instance().GetPrivateMessageSetting((json) =>
@@ -144,7 +144,7 @@ public class UIOtherPlayerDashBoard : UIPopView
             {
                 if (info.isOpen == 1)
                 {
-                    Utils.Utils.SetActive(m_trPrivateMessageSend, true);
+                    Utils.SetActive(m_trPrivateMessageSend, true);
                     m_spItemIcon.spriteName = TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic[info.itemId].Icon;
 
                     m_labItemNum.text = info.num.ToString();
@@ -152,7 +152,7 @@ public class UIOtherPlayerDashBoard : UIPopView
                 }
                 else
                 {
-                    Utils.Utils.SetActive(m_trPrivateMessageSend, false);
+                    Utils.SetActive(m_trPrivateMessageSend, false);
                 }
             }
         });
@@ -166,25 +166,25 @@ public class UIOtherPlayerDashBoard : UIPopView
 	public void Set(Player player)
 	{
 		target = player;
-		m_spIcon.spriteName = Utils.Utils.GetFaceId(player.Icon);
-		m_labName.text = Utils.Utils.CheckTextVip() ? player.NickName : string.Format(Localization.Get("TEXT_PLAYERNICKNAME"), player.Uid);
+		m_spIcon.spriteName = Utils.GetFaceId(player.Icon);
+		m_labName.text = Utils.CheckTextVip() ? player.NickName : string.Format(Localization.Get("TEXT_PLAYERNICKNAME"), player.Uid);
 		m_labUid.text = string.Format("ID:{0}",player.Uid);
 		m_levelNum.text = player.VIP.ToString();
-		m_spLeveIcon.spriteName = Utils.Utils.GetVipIcon(player.VIP);
+		m_spLeveIcon.spriteName = Utils.GetVipIcon(player.VIP);
 
 
         AchieveTemplate achieveTemplate = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[player.Title];
         if (achieveTemplate != null)
         {
-            Utils.Utils.SetActive(m_spIconBG, true);
+            Utils.SetActive(m_spIconBG, true);
             m_spIconBG.spriteName = achieveTemplate.FaceIcon;
         }
         else
         {
-            Utils.Utils.SetActive(m_spIconBG, false);
+            Utils.SetActive(m_spIconBG, false);
         }
 
-        Utils.Utils.OnClick(m_trPrivateMessageSend, (o) => {
+        Utils.OnClick(m_trPrivateMessageSend, (o) => {
             if (player == null || player.Uid == 0)
                 return;
 

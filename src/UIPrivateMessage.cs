@@ -2,7 +2,6 @@ using FrameWork;
 using SimpleJson;
 using System.Collections;
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// 发送私信界面.
@@ -37,17 +36,17 @@ public class UIPrivateMessage : UIPopBase
     // Use this for initialization
     void Start()
     {
-        Utils.Utils.OnClick(m_spCloseBtn, OnBackEvent,EN_MUSIC_TYPE.MUSIC_001_BUTTON);
-        Utils.Utils.OnClick(m_spSendBtn,Send,EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(m_spCloseBtn, OnBackEvent,EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(m_spSendBtn,Send,EN_MUSIC_TYPE.MUSIC_001_BUTTON);
     }
 
     private void Send(object obj = null)
     {
         MonoSingleton<NetMgr>.Instance().SendPrivateMessage(Target.Uid, m_input.value, (json) =>
         {
-            int result = Utils.Utils.GetInt(json, "result", -1);
-            int target = Utils.Utils.GetInt(json, "target", -1);
-            string message = Utils.Utils.GetString(json, "message", string.Empty);
+            int result = Utils.GetInt(json, "result", -1);
+            int target = Utils.GetInt(json, "target", -1);
+            string message = Utils.GetString(json, "message", string.Empty);
 
             Debug.Log(json);
             switch (result)

@@ -36,7 +36,7 @@ public class UIScAndBtn : UIPopView
 		m_EnsureAction = ensureAction;
 		m_CancelAction = CancelAction;
 
-		Utils.Utils.OnClick(m_tfEnsureBt, (o) => {
+		Utils.OnClick(m_tfEnsureBt, (o) => {
 			if (m_EnsureAction != null)
 			{
 				m_EnsureAction();
@@ -44,6 +44,6 @@ public class UIScAndBtn : UIPopView
 			this.gameObject.SetActive(false);
 		},EN_MUSIC_TYPE.MUSIC_001_BUTTON);
 
-		Utils.Utils.OnClick(m_tfCancelBt, (o) => { if (m_CancelAction != null) m_CancelAction(); this.gameObject.SetActive(false);},EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+		Utils.OnClick(m_tfCancelBt, (o) => { if (m_CancelAction != null) m_CancelAction(); this.gameObject.SetActive(false);},EN_MUSIC_TYPE.MUSIC_001_BUTTON);
     }
 }

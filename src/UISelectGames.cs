@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using FrameWork;
-using Assets.Scripts.Game;
 
 public class UISelectGames : UIPopView
 {

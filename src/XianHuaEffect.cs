@@ -13,6 +13,6 @@ public class XianHuaEffect : InteractiveEffect
 
     public void ShowXianHua(bool isTrue)
     {
-        Utils.Utils.SetActive(m_trXianHuaFX, isTrue);
+        Utils.SetActive(m_trXianHuaFX, isTrue);
     }
 }

@@ -25,7 +25,7 @@ public class UIBoxPreview : MonoBehaviour
         m_cancel = m_transform.Find("Cancel");
         m_bg = m_transform.Find("arrow/Bg");
 
-        m_boxJson = FrameWork.Singleton<FrameWork.JsonMgr>.Instance().Get("recomAward");
+        m_boxJson = Singleton<FrameWork.JsonMgr>.Instance().Get("recomAward");
 
         UIEventListener.Get(m_cancel.gameObject).onClick = OnCancel;
     }

@@ -1,5 +1,4 @@
 using FrameWork;
-using HotFix_Project;
 using SimpleJson;
 using System;
 using System.Collections;

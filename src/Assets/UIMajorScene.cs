@@ -1,5 +1,4 @@
 using FrameWork;
-using FrameWork.MajorGame;
 using System.Collections;
 using UnityEngine;
 

@@ -9,7 +9,6 @@ public struct NotifyObject
     public NotifyCallBack CallBack;
 }
 
-public delegate bool GetComponentDele<T>(T comp) where T : Component;
 
 public delegate bool HotFixFileNameCheck(string fileName);
 

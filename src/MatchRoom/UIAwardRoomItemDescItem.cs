@@ -1,7 +1,6 @@
-using Core.firstpass;
 using SimpleJson;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class UIAwardRoomItemDescItem : MonoBehaviour
 {

@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using FrameWork;
-using Core.firstpass;
-using Utils;
+using static Utils;
 
 public class UIAwardRoomView : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using FrameWork;
-using Net.Component.Core;
 using SimpleJson;
 using System;
 using System.Collections.Generic;

@@ -26,7 +26,7 @@ public class UIGuildInviteMessage : MonoBehaviour
     private void Awake()
     {
         NguiBuf.Instance.DeSerilize(this, gameObject);
-        Utils.OnClick(transform, Goto, FrameWork.EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(transform, Goto, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
     }
 
     private void Goto(UnityEngine.Object obj)

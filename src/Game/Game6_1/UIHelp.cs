@@ -1,4 +1,4 @@
-using Qarth; using SimpleJson; using FrameWork;
+using SimpleJson; using FrameWork;
 using UnityEngine;
 
 public class UIHelp : MonoBehaviour

@@ -1,7 +1,5 @@
-using Qarth; using SimpleJson; using FrameWork;
+using SimpleJson; using FrameWork;
 using UnityEngine;
-using ZeusHelper;
-using FenveTia.MarketSample;
 
 /// <summary>
 /// 设置与帮助

@@ -1,5 +1,4 @@
 using SimpleJson;
-using SimpleJson.Reflection;
 using System.Collections.Generic;
 using System.Text;
 

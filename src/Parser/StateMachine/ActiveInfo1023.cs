@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SimpleJson;
-using SimpleJson.Reflection;
 
 public class ActiveInfo1023
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SimpleJson;
-using MiniGame.MvcFramework;
 
 public class UIFishScene : UIPreLoadScene
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SimpleJson;
 using UnityEngine;
 using FrameWork;
-using ShopProtocol;
 
 /// <summary>
 /// 常规场

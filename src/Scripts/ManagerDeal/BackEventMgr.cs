@@ -1,4 +1,3 @@
-using State;
 using System;
 using System.Collections;
 using System.Collections.Generic;

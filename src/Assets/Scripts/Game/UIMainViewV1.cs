@@ -1,5 +1,4 @@
 using FrameWork;
-using MNAndroidPlugin;
 using System.Collections.Generic;
 using SimpleJson;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using System.IO;
 using System.Text.RegularExpressions;
 
@@ -55,7 +54,7 @@ public class UIUserAgreement : UIPopView
         Utils.OnClick(m_tfPageNext.Find("Box"), delegate (GameObject o) { TurnToPage(++m_iCurrentIndex); });
         Utils.OnClick(m_togLoginEnquire.transform, OnCheckBoxClick);
 
-        string strFixPath = HotFix.GetDataPath(FrameWork.FIX_TYPE.config) + "source/UserAgreement.txt";
+        string strFixPath = HotFix.GetDataPath(FIX_TYPE.config) + "source/UserAgreement.txt";
         if (File.Exists(strFixPath))
         {
             StreamReader sr = new StreamReader(strFixPath);

@@ -1,4 +1,3 @@
-using ZaldaTra;
 using UnityEngine;
 
 public class UICallQQ : MonoBehaviour 

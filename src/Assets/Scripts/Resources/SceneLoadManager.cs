@@ -73,7 +73,7 @@ public class SceneLoadManager : MonoSingleton<SceneLoadManager>
     IEnumerator GotoNextScene(Action action = null)
     {
         yield return new WaitUntil(() => { return m_async.progress >= 0.9f; });
-        TimeDebug.Log("完成更新检查,进入下一场景，时间：{0}");
+        FrameWork.TimeDebug.Log("完成更新检查,进入下一场景，时间：{0}");
         NGUIDebug.Log(m_sceneName + " Check Down,Start Enter Next Scene。。。。");
         m_async.allowSceneActivation = true;
         MonoSingleton<PlayerHandleGet>.Instance().UpLoad(EN_PLAYER_HANDLE_TYPE.ChangSceneSuccess, m_sceneName.ToString());

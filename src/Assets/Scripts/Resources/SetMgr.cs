@@ -24,7 +24,7 @@ public class SetMgr : GameData<SetMgr, Toggle, bool>
     const int myTrue = 0;
     public bool LoadFormDB(Toggle togglekey, bool defaultVlaue)
     {
-        if (togglekey == Toggle.Sound && Define.LAUGUAGEFILE == "Language_xj")
+        if (togglekey == Toggle.Sound && FrameWork.Define.LAUGUAGEFILE == "Language_xj")
             return false;
         return PlayerPrefs.GetInt(togglekey.ToString(), defaultVlaue ? myTrue : 1) == myTrue;
     }

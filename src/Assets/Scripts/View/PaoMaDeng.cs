@@ -1,4 +1,3 @@
-using FastBuf;
 using FrameWork;
 using SimpleJson;
 using System;

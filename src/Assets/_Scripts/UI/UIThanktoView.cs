@@ -1,7 +1,6 @@
 using FrameWork;
 using UnityEngine;
 using SimpleJson;
-using Data;
 
 /// <summary>
 /// 感谢联盟界面

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Qarth; using SimpleJson;
+using SimpleJson;
 
 public class UIRestoreUidPanel : UIPopView
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Qarth; using SimpleJson; using FrameWork;
+using SimpleJson; using FrameWork;
 
 public class UISubFishesDes : MonoBehaviour
 {

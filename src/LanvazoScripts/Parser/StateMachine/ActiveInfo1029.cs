@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SimpleJson;
-using SimpleJson.Reflection;
 
 public class ActiveInfo1029
 {

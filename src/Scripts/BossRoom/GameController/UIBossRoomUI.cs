@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using FrameWork;
-using FrameWork.State;
-using FrameWork.Msg;
 
 
 [AddComponentMenu("Game/UIBossRoomRank")]

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using FrameWork;
-using FrameWork.UI;
 
 public class UIMainViewV1ZENRATIX : MonoBehaviour 
 {

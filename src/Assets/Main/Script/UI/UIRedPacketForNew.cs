@@ -3,7 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using SimpleJson;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class UIRedPacketForNew : UIPopView
 {

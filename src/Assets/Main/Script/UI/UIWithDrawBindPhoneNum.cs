@@ -1,7 +1,6 @@
 using System;
 using SimpleJson;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class UIWithDrawBindPhoneNum : UIPopView
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Msg;
 using System;
 using FrameWork;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Msg.ClientMessage;
 using FrameWork;
 
 [AddComponentMenu("Game/UIChangeInfo")]

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Msg;
 using SimpleJson;
 using FrameWork;
 using System.Text.RegularExpressions;
@@ -121,7 +120,7 @@ public class UIDonateView : MonoBehaviour {
         jsonDonateObjectHelp.Add(itemKey, itemValue);
         jsonDonateObject["itemList"] = jsonDonateObjectHelp;
         Debuger.Log("向服务器发送奖励领取请求" + jsonDonateObject);
-        MonoSingleton<Net>.Instance().Request(Msg.RequestPro.donateByNickName, jsonDonateObject,
+        MonoSingleton<Net>.Instance().Request(RequestPro.donateByNickName, jsonDonateObject,
             ResponseDonate, true, true, string.Empty, null, 60);
     }
     void ResponseDonate(JsonObject msg)

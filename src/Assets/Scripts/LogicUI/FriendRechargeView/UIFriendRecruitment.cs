@@ -1,6 +1,5 @@
 using UnityEngine;
 using FrameWork;
-using ZaldaTra;
 using SimpleJson;
 
 public class UIFriendRecruitment : MonoBehaviour

@@ -1,4 +1,3 @@
-using ZaldaTra;
 using UnityEngine;
 using FrameWork;
 using SimpleJson;

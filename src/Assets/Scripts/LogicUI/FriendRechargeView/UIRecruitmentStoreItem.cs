@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using FrameWork;
-using Protocol;
-using ZaldaTra;
 using SimpleJson;
 
 public class UIRecruitmentStoreItem : MonoBehaviour 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZaldaTra;
 using FrameWork;
 using SimpleJson;
 

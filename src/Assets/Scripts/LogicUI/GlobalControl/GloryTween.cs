@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using FrameWork;

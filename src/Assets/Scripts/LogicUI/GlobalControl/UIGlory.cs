@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using FrameWork;
 using SimpleJson;
-using ZaldaTra;
 
 public class UIGlory : MonoBehaviour
 {

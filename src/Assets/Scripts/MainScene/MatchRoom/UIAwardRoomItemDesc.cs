@@ -1,7 +1,7 @@
 using UnityEngine;
 using SimpleJson;
 using System;
-using Utils;
+using static Utils;
 
 public class UIAwardRoomItemDesc : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FrameWork;
-using NetProtocol;
 using SimpleJson;
 using UnityEngine;
 

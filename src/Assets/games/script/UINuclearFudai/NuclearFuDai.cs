@@ -1,4 +1,3 @@
-using Protocol;
 using SimpleJson;
 using UnityEngine;
 

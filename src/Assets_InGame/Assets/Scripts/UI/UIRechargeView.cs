@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using HotFix_Project.Ext;
 using UnityEngine;
-using Utils;
+using static Utils;
 using FrameWork;
 using SimpleJson;
 

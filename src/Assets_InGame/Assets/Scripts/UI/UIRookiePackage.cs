@@ -1,7 +1,7 @@
 using FrameWork;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class UIRookiePackage : UIPopView
 {

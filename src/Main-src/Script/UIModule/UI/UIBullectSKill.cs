@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using SimpleJson;
 using System.Collections.Generic;
-using UnityEngine.UI;
+using FrameWork;
 
 public class UIBullectSKill : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SimpleJson;
 using UnityEngine;
 using System.Timers;
-using System.Runtime.Remoting.Messaging;
 
 public class UIHuafeiButton : MonoBehaviour
 {

@@ -23,7 +23,7 @@ public class UIItemEffect : MonoBehaviour
 
 	public void InitEffect(int templateId)
 	{
-		var mItemTemplate = TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic [templateId];
+		var mItemTemplate = FrameWork.TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic [templateId];
 		if (mItemTemplate == null)
 			return;
 

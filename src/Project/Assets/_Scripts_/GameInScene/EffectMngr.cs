@@ -677,7 +677,7 @@ public class EffectMngr : MonoBehaviour
     public void PopJiangLi(PopJiangLiEnum type, int score, float lastTime = 6f, float showTime = 1f)
     {
         Transform PopJiangLi = PoolManager.Pools["PopJiangLi"].Spawn(ResLoadManager<EN_PREFAB_TYPE, Transform>.Create(EN_PREFAB_TYPE.POPJIANGLI));
-        FrameWork.PopJiangLi component = PopJiangLi.GetComponent<FrameWork.PopJiangLi>();
+        global::PopJiangLi component = PopJiangLi.GetComponent<global::PopJiangLi>();
         PopJiangLi.parent = UIMgr.UIRoot;      //特效飘出来的物品挂载到UIMgr下面
         PopJiangLi.localPosition = new Vector3(0, 70, 0);
         component.StartPop(type, score, showTime);

@@ -1,7 +1,6 @@
-using LuaInterface;
 using SimpleJson;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// 充值豪礼

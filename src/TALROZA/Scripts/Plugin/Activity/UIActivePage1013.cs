@@ -1,8 +1,7 @@
 using System;
-using LuaInterface;
 using SimpleJson;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 /// <summary>
 /// VIP登陆奖励

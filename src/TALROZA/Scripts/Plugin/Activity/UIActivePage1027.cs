@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SimpleJson;
 using UnityEngine;
-using Utils;
 
 public class UIActivePage1027Tip1 :UIActionBase
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
+using static Utils;
 
 public class UIActiveRank : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using FrameWork;
-using HOTFixGenEnum;
 using SimpleJson;
 using UnityEngine;
 public class UITomorrowAward : UIActionBase

@@ -1,5 +1,4 @@
 using FrameWork;
-using HOTFixGenEnum;
 using SimpleJson;
 using System;
 using System.Collections;

@@ -2,7 +2,6 @@ using System;
 using FrameWork;
 using System.Collections;
 using System.Collections.Generic;
-using Utils = Define.Utils;
 using UnityEngine;
 
 public class BuffObj<T>

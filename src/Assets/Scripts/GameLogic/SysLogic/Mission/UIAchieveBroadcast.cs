@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Ultimate;
 using FrameWork;
 using SimpleJson;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ultimate;
 
 [AddComponentMenu("Game/UI2ButtonPopingView")]
 public class UI2ButtonPopingView : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using FrameWork;
-using GameBase;
 using System.Collections.Generic;
 
 public class UIPopSeriesMgr : MonoSingleton<UIPopSeriesMgr>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FrameWork;
 using SimpleJson;
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections;
 
 

@@ -1,4 +1,5 @@
 using SimpleJson;
+using FrameWork;
 
 //邮箱数据
 public class EmailMessage

@@ -65,7 +65,7 @@ public class UIRageGuid : UIPopBase
 
             int typeTemplateID = Utils.GetInt(json, "ID", -1);
             m_Type = (EN_RAGESKILL_TYPE)(typeTemplateID * 1000);
-            RageSkillTemplate ragetempl = TemplateMgr<RageSkillTemplateMgr, RageSkillTemplate>.Dic[typeTemplateID * 1000 + 1];
+            RageSkillTemplate ragetempl = FrameWork.TemplateMgr<RageSkillTemplateMgr, RageSkillTemplate>.Dic[typeTemplateID * 1000 + 1];
             if (ragetempl != null)
             {
                 m_Icon.spriteName = ragetempl.SkillIcon;

@@ -4,7 +4,6 @@ using SimpleJson;
 using UnityEngine;
 using FrameWork;
 using System.Collections.Generic;
-using UnityEngine.UI;
 public class RechargeCommonApi : MonoSingleton<RechargeCommonApi>
 {
     private FrameWork.Player player = Singleton<GameMgr>.Instance().Self;
@@ -69,7 +68,7 @@ public class RechargeCommonApi : MonoSingleton<RechargeCommonApi>
     {
         if (Singleton<VersionSwitch>.Instance().ShowRechargeContent)
         {
-            FrameWork.PopObj obj = new FrameWork.PopObj
+            PopObj obj = new PopObj
             {
                 Type = FrameWork.PopType.UIBigMessageBox,
                 TextKey = Singleton<VersionSwitch>.Instance().RechargeContent,

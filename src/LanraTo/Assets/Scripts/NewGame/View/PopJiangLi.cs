@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ChgTexOverTime;
 using FrameWork;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.UI;
 using UnityEngine;
 using FrameWork;
 using Object = UnityEngine.Object;

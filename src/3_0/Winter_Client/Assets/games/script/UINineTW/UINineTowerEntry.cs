@@ -1,6 +1,5 @@
 using UnityEngine;
 using FrameWork;
-using Protocol;
 using System;
 using Object = UnityEngine.Object;
 

@@ -1,5 +1,3 @@
-using Game.UI;
-using Protocol;
 using UnityEngine;
 using System;
 using Object = UnityEngine.Object;

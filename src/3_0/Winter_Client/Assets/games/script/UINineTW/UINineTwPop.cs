@@ -1,5 +1,4 @@
 using FrameWork;
-using Game.UI;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

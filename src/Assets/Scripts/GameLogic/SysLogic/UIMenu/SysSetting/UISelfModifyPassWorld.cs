@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ultimate;
 using FrameWork;
 using SimpleJson;
 

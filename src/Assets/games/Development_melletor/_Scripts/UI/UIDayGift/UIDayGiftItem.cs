@@ -1,5 +1,4 @@
 using UnityEngine;
-using Data;
 using FrameWork;
 
 public class UIDayGiftItem : MonoBehaviour

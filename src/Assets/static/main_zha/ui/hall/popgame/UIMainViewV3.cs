@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using FrameWork;
-using FrameWork.net;
 using SimpleJson;
 public class UIMainViewV3 : MonoBehaviour {
     private Player m_player = Singleton<GameMgr>.Instance().Self;

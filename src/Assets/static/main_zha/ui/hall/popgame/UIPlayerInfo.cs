@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using FrameWork;
-using FrameWork.Net;
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Game;
 
 public class UIPlayerInfo : MonoBehaviour
 {

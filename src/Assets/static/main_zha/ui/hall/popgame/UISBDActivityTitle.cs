@@ -1,6 +1,5 @@
 using UnityEngine;
 using FrameWork;
-using Assets.Scripts.Game;
 
 public class UISBDActivityTitle : MonoBehaviour
 {

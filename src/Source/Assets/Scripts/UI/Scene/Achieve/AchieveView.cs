@@ -2,7 +2,6 @@ using FrameWork;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils = Define.Utils;
 
 public class AchieveView : UIPopView
 {

@@ -1,4 +1,3 @@
-using GameConnect.PacketCmd;
 using UnityEngine;
 
 public class UICashPop : MonoBehaviour

@@ -1,5 +1,4 @@
 using FrameWork;
-using gprotocol;
 using SimpleJson;
 using System;
 using System.Collections;

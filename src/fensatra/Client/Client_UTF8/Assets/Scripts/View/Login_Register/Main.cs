@@ -1,8 +1,6 @@
 using FrameWork;
 using JsonF = SimpleJson.JsonObject;
-using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.Networking;
 using System.Collections;
 using System;
 using System.Text;
