@@ -187,11 +187,6 @@ public enum UIOpenParamsType {
 
 public delegate void UIRequestDeleg(params object[] args);
 
-public enum UniWebViewOrientation {
-	Portrait = 0,
-	LandScape = 1,
-}
-
 public enum VerState {
 	None = 0,
 	Sent = 1,
