@@ -24,7 +24,7 @@ public class iTween : MonoBehaviour
     private float delay;
     private float time;
     private float elapsed;
-    private bool running;
+    private bool begun;
     private bool isLocal;
     private Vector3 from;
     private Vector3 to;
@@ -96,10 +96,10 @@ public class iTween : MonoBehaviour
             delay -= Time.deltaTime;
             return;
         }
-        if (!running)
+        if (!begun)
         {
             Begin();
-            running = true;
+            begun = true;
         }
         elapsed += Time.deltaTime;
         float t = time > 0f ? Math.Min(1f, elapsed / time) : 1f;
