@@ -117,7 +117,7 @@ public class UINuclearWarRoom : UIFishingRoom
     protected override void ResetRoom(bool isReconnect)
     {
         base.ResetRoom(isReconnect);
-        ChangeScene.GetSingleton().ChangeCurrentScene(EN_SCENE_TYPE.ChangeBG_NuclearWar, isReconnect);
+        ChangeScene.GetSingleton().ChangeCurrentScene((int)EN_SCENE_TYPE.ChangeBG_NuclearWar, isReconnect);
         if (!isReconnect)
         {
             m_labRoomName.text = m_roomTemplate.Name;
