@@ -3,7 +3,6 @@ using System.Collections;
 using FrameWork;
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Game;
 
 public class UIPlayerInfo : MonoBehaviour
 {
