@@ -98,7 +98,7 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var list = new List<Component>();
-            Collect(type, includeInactive, list);
+            if (includeInactive || activeInHierarchy) Collect(type, includeInactive, list);
             return list.ToArray();
         }
         void Collect(Type type, bool includeInactive, List<Component> list)
