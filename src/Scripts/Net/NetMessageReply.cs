@@ -410,6 +410,7 @@ public class VerifyInviteCode : NetMessage
 public class RequestInviteRankData : NetMessage
 {
     public int result = -1;
+    public string message = string.Empty;
     public JsonArray rankData;
     public RequestInviteRankData(JsonObject jo)
         : base("RequestInviteRankData", jo)
@@ -417,7 +418,14 @@ public class RequestInviteRankData : NetMessage
         try
         {
             result = Utils.GetInt(jo, "result", -1);
-            rankData = Utils.GetArray(jo, "rankData");
+            if (result == 0)
+            {
+                rankData = Utils.GetArray(jo, "rankData");
+            }
+            else
+            {
+                message = Utils.GetString(jo, "message", "TEXT_UNKNOW_ERROR");
+            }
         }
         catch (Exception)
         {
