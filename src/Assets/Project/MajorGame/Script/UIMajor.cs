@@ -162,7 +162,7 @@ public class UIMajor : MonoBehaviour
 
     /// <summary>
     /// 一局的结果：cells 3行×5列的图标，lines 9条线的中奖，fullAward 全盘奖，maxAward 最大奖，
-    /// winGold 赢分，gold 结束后的金币，mary 小玛丽每次的结果
+    /// winGold 赢分，gold 结束后的金币（含小玛丽的赢分），mary 小玛丽每次的结果
     /// </summary>
     void OnSpinBack(JsonObject js)
     {
@@ -194,7 +194,7 @@ public class UIMajor : MonoBehaviour
         Mgr.FullAwardType = (EN_AWARD_TYPE)Utils.GetInt(js, "fullAward", (int)EN_AWARD_TYPE.Award_NULL);
         Mgr.MaxAwardType = (EN_AWARD_TYPE)Utils.GetInt(js, "maxAward", (int)EN_AWARD_TYPE.Award_NULL);
         Mgr.WinGold = Utils.GetULong(js, "winGold");
-        Mgr.LastGold = Utils.GetLong(js, "gold");
+        Mgr.LastGold = Utils.GetLong(js, "gold", (long)(Mgr.credit + Mgr.WinGold));
         List<MarySingleRound> mary = new List<MarySingleRound>();
         foreach (object round in Utils.GetArray(js, "mary"))
         {
