@@ -42,8 +42,8 @@ public class UILogsShow : MonoBehaviour
             Transform item = mPool.Create(currentIndex, m_trLogParent, new Vector3(0, 34, 0) * (i + 1), currentIndex.ToString());
             item.Find("name").GetComponent<UILabel>().text = names[i];
             item.Find("award").GetComponent<UILabel>().text = awards[i];
-            SetActive(item.Find("bg"), (currentIndex & 1) == 0 ? true : false);
-            SetActive(item, true);
+            Utils.SetActive(item.Find("bg"), (currentIndex & 1) == 0 ? true : false);
+            Utils.SetActive(item, true);
             if (!trLogs.Contains(item))
             {
                 trLogs.Add(item);
@@ -83,8 +83,8 @@ public class UILogsShow : MonoBehaviour
             Transform item = mPool.Create(i, m_trLogParent, Vector3.zero, null);
             item.Find("name").GetComponent<UILabel>().text = names[i];
             item.Find("award").GetComponent<UILabel>().text = awards[i];
-            SetActive(item.Find("bg"), (i & 1) == 0 ? true : false);
-            SetActive(item, true);
+            Utils.SetActive(item.Find("bg"), (i & 1) == 0 ? true : false);
+            Utils.SetActive(item, true);
         }
         m_trLogParent.GetComponent<UIGrid>().Reposition();
     }

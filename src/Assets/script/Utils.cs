@@ -138,13 +138,17 @@ public static class Utils
     /// <param name="parent">Parent.</param>
     /// <param name="location">Location.</param>
     /// <typeparam name="T">The 1st type parameter.</typeparam>
-    public static T Clone<T>(this Transform instantiate, Transform parent, Vector3 location) where T : Component
+    public static T Clone<T>(this Transform instantiate, Transform parent, Vector3 location = default(Vector3)) where T : Component
     {
         Transform temp = UnityEngine.Object.Instantiate(instantiate, Vector3.zero, Quaternion.identity) as Transform;
         temp.parent = parent;
         temp.localPosition = location;
         temp.localScale = Vector3.one;
         return temp.GetComponent<T>();
+    }
+    public static Transform Clone(this Transform instantiate, Transform parent, Vector3 location = default(Vector3))
+    {
+        return instantiate.Clone<Transform>(parent, location);
     }
     /// <summary>
     /// try add an item
@@ -1823,7 +1827,7 @@ public static class Utils
         /// 生成简易对象
         /// </summary>
         /// <returns></returns>
-        public T Create(object keyWords, Transform parent, Vector3 localPosition, string gameobjectName = null)
+        public T Create(object keyWords, Transform parent, Vector3 localPosition = default(Vector3), string gameobjectName = null)
         {
             if (!Dic.ContainsKey(keyWords) || Dic[keyWords] == null)
             {

@@ -18,7 +18,7 @@ public class FlipCard1026Item : MonoBehaviour
 
     private void Awake()
     {
-        Utils.OnClick(base.transform, new UIEventListener.VoidDelegate(this.OnFlipCard), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
+        Utils.OnClick(base.transform, new UIEventListener.VoidDelegate(this.OnFlipCard), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
         Singleton<GameMgr>.Instance().Register(UIGameMsgType.UINotify_Activity_FlipCard, this, new NotifyCallBack(this.OnFlipOneBtn));
     }
 
@@ -40,7 +40,7 @@ public class FlipCard1026Item : MonoBehaviour
         {
             base.transform.GetComponent<BoxCollider>().enabled = true;
         }
-        Utils.SetActive(this.mUnFlipBg, !item.Status, false);
+        Utils.SetActive(this.mUnFlipBg, !item.Status);
         this.mPositionId = item.PositionId;
         this.InitCard(item);
     }

@@ -40,9 +40,9 @@ public class FlipCard1026Page : MonoBehaviour
     private void Awake()
     {
         this.mFlipCardPool = new Utils.SimplePool<FlipCard1026Item>(this.mFlipCard1026Item);
-        Utils.OnClick(this.mRefreshBtn, new UIEventListener.VoidDelegate(this.OnRefresh), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
-        Utils.OnClick(this.mOneKeyBtnTrue, new UIEventListener.VoidDelegate(this.OnOneKey), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
-        Utils.OnClick(this.mFlipOneBtn, new UIEventListener.VoidDelegate(this.OnFlipOne), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
+        Utils.OnClick(this.mRefreshBtn, new UIEventListener.VoidDelegate(this.OnRefresh), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(this.mOneKeyBtnTrue, new UIEventListener.VoidDelegate(this.OnOneKey), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(this.mFlipOneBtn, new UIEventListener.VoidDelegate(this.OnFlipOne), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
         Singleton<GameMgr>.Instance().Register(UIGameMsgType.UINotify_Activity_Changed, this, new NotifyCallBack(this.UpdateData));
     }
 
@@ -104,22 +104,22 @@ public class FlipCard1026Page : MonoBehaviour
         {
             this.m_labCostAndRemainOneKey.text = Singleton<Activity1026Info>.Instance().ContitueCost.Num + "/" + Singleton<Activity1026Info>.Instance().RemainCost.Num;
         }
-        Utils.SetActive(this.mRefreshBtn, Singleton<Activity1026Info>.Instance().IsFlipAllCard, false);
-        Utils.SetActive(this.mFlipOneBtn, !Singleton<Activity1026Info>.Instance().IsFlipAllCard, false);
+        Utils.SetActive(this.mRefreshBtn, Singleton<Activity1026Info>.Instance().IsFlipAllCard);
+        Utils.SetActive(this.mFlipOneBtn, !Singleton<Activity1026Info>.Instance().IsFlipAllCard);
         this.mMyLucky.text = Singleton<Activity1026Info>.Instance().LuckyValue.ToString();
         this.mMyScore.text = Singleton<Activity1026Info>.Instance().RemainCost.Num.ToString();
         bool isFlipAllCard = Singleton<Activity1026Info>.Instance().IsFlipAllCard;
-        Utils.SetActive(this.mOneKeyBtn, isFlipAllCard, false);
-        Utils.SetActive(this.mOneKeyBtnTrue, !isFlipAllCard, false);
+        Utils.SetActive(this.mOneKeyBtn, isFlipAllCard);
+        Utils.SetActive(this.mOneKeyBtnTrue, !isFlipAllCard);
         Item item = Singleton<Activity1026Info>.Instance().ContitueCost;
         Utils.SetIcon(this.mCostSp, item, 0x46);
         this.mCostName.text = "我的" + Singleton<ActiveMgr>.Instance().GetIconName(Singleton<Activity1026Info>.Instance().ContitueCost.ItemTemplateId);
         this.mOneKeyBtnTrue.Find("Label").GetComponent<UILabel>().text = "一键领取";
-        Utils.SetActive(this.mOneKeyBtnTrue.Find("new"), Singleton<Activity1026Info>.Instance().OneKeyNewDot, false);
+        Utils.SetActive(this.mOneKeyBtnTrue.Find("new"), Singleton<Activity1026Info>.Instance().OneKeyNewDot);
         this.mOneKeyBtn.Find("Label").GetComponent<UILabel>().text = "一键领取";
         Utils.SetIcon(this.mFlipOneBtn.Find("Sprite").GetComponent<UISprite>(), item, 0x46);
         this.mFlipOneBtn.Find("Label").GetComponent<UILabel>().text = "翻一张";
-        Utils.SetActive(this.mFlipOneBtn.Find("new"), Singleton<Activity1026Info>.Instance().OnceKeyNewDot, false);
+        Utils.SetActive(this.mFlipOneBtn.Find("new"), Singleton<Activity1026Info>.Instance().OnceKeyNewDot);
         for (int i = 0; i < Singleton<Activity1026Info>.Instance().Position.Count; i++)
         {
             FlipCard1026Item item2 = this.mFlipCardPool.Create(i, this.mGrid.transform, Vector3.zero, i.ToString());

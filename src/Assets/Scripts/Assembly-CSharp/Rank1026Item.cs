@@ -26,16 +26,16 @@ public class Rank1026Item : MonoBehaviour
     {
         if (index <= 2)
         {
-            Utils.SetActive(this.mIndexIcon[0], false, false);
+            Utils.SetActive(this.mIndexIcon[0], false);
             this.mIndexIcon[1].GetComponent<UISprite>().spriteName = "PHB_Zi" + (index + 1);
-            Utils.SetActive(this.mIndexIcon[1], true, false);
+            Utils.SetActive(this.mIndexIcon[1], true);
         }
         else
         {
-            Utils.SetActive(this.mIndexIcon[0], true, false);
-            Utils.SetActive(this.mIndexIcon[1], false, false);
+            Utils.SetActive(this.mIndexIcon[0], true);
+            Utils.SetActive(this.mIndexIcon[1], false);
         }
-        Utils.SetActive(this.mBg, (index % 2) == 0, false);
+        Utils.SetActive(this.mBg, (index % 2) == 0);
         List<User1026Info> rankArr = Singleton<Activity1026Info>.Instance().RankArr;
         User1026Info info = rankArr[index];
         this.mRanking.text = info.Rank.ToString();

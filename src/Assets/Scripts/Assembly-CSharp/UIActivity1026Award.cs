@@ -45,7 +45,7 @@ public class UIActivity1026Award : UIActionBase
 
     private void Start()
     {
-        Utils.OnClick(this.mCancelBtn, new UIEventListener.VoidDelegate(this.OnBackEvent), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
-        Utils.OnClick(this.mConfirmBtn, new UIEventListener.VoidDelegate(this.OnBackEvent), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
+        Utils.OnClick(this.mCancelBtn, new UIEventListener.VoidDelegate(this.OnBackEvent), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClick(this.mConfirmBtn, new UIEventListener.VoidDelegate(this.OnBackEvent), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
     }
 }

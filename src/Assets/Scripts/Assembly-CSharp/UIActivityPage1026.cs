@@ -29,17 +29,17 @@ public class UIActivityPage1026 : UIActiveBase
         this.mToggleZero = this.mToggleGroup.toggleList[0];
         this.mToggleOne = this.mToggleGroup.toggleList[1];
         this.mToggleTwo = this.mToggleGroup.toggleList[2];
-        Utils.OnClickNoScale(this.mToggleZero.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
-        Utils.OnClickNoScale(this.mToggleOne.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
-        Utils.OnClickNoScale(this.mToggleTwo.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON, EN_SOUND_TYPE.NonStop);
+        Utils.OnClickNoScale(this.mToggleZero.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClickNoScale(this.mToggleOne.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+        Utils.OnClickNoScale(this.mToggleTwo.transform, new UIEventListener.VoidDelegate(this.OnToggle), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
     }
 
     public override void InitView(int activeId)
     {
         this.mActiveId = activeId;
-        Utils.SetActive(this.mPageZero, false, false);
-        Utils.SetActive(this.mPageOne, false, false);
-        Utils.SetActive(this.mPageTwo, false, false);
+        Utils.SetActive(this.mPageZero, false);
+        Utils.SetActive(this.mPageOne, false);
+        Utils.SetActive(this.mPageTwo, false);
         Singleton<ActiveMgr>.Instance().GetActiveInfo(this.mActiveId, json => Singleton<Activity1026Info>.Instance().InitActivity1026Info(json, delegate (Activity1026Info activity1026Info) {
             string withContent = string.Empty;
             for (int i = 0; i < activity1026Info.Desc.Count; i++)
@@ -49,15 +49,15 @@ public class UIActivityPage1026 : UIActiveBase
             base.SetRule(withContent);
             if (activity1026Info.Rank == -1)
             {
-                Utils.SetActive(this.m_labRank, false, false);
+                Utils.SetActive(this.m_labRank, false);
                 this.m_labRankTip.text = Localization.Get("TEXT_ACTIVEBIGRICH_TIP12") + Localization.Get("TEXT_ACTIEVEFISHSCORE_TIP2");
             }
             else
             {
-                Utils.SetActive(this.m_labRank, true, false);
+                Utils.SetActive(this.m_labRank, true);
                 this.m_labRank.text = activity1026Info.Rank.ToString();
             }
-            Utils.SetActive(this.mPageZero, true, false);
+            Utils.SetActive(this.mPageZero, true);
             this.mActiveTime.text = activity1026Info.ActiveTime;
             this.mToggleGroup.Select(this.mToggleGroup.toggleList[0]);
         }));
@@ -70,20 +70,20 @@ public class UIActivityPage1026 : UIActiveBase
 
     private void OnToggle(GameObject obj)
     {
-        Utils.SetActive(this.mPageZero, false, false);
-        Utils.SetActive(this.mPageOne, false, false);
-        Utils.SetActive(this.mPageTwo, false, false);
+        Utils.SetActive(this.mPageZero, false);
+        Utils.SetActive(this.mPageOne, false);
+        Utils.SetActive(this.mPageTwo, false);
         if (this.mToggleZero.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
-            Utils.SetActive(this.mPageZero, true, false);
+            Utils.SetActive(this.mPageZero, true);
         }
         if (this.mToggleOne.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
-            Utils.SetActive(this.mPageOne, true, false);
+            Utils.SetActive(this.mPageOne, true);
         }
         if (this.mToggleTwo.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
-            Utils.SetActive(this.mPageTwo, true, false);
+            Utils.SetActive(this.mPageTwo, true);
         }
     }
 

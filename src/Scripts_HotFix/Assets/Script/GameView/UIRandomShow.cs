@@ -6,7 +6,7 @@ public class UIRandomShow : MonoBehaviour {
     void OnEnable ()
     {
         int rnd = Random.Range(0, rfs.Length);
-        ForEach(rfs.Length, (i) => { SetActive(rfs[i], i == rnd); });
+        Utils.ForEach(rfs.Length, (i) => { Utils.SetActive(rfs[i], i == rnd); });
     }
 	
 }

@@ -36,7 +36,7 @@ public class UIActiveRank : MonoBehaviour
         {
             UIActiveRankItem item = mPool.Create(startIndex++, m_gdParent.transform, Vector3.zero);
             item.Init(rankItem);
-            Utils.SetActive(item);
+            Utils.SetActive(item, true);
         }
         m_gdParent.Reposition();
         m_gdParent.transform.parent.GetComponent<UIScrollView>().ResetPosition();

@@ -123,7 +123,7 @@ public class UIMatrixAward : MonoBehaviour
         }
 
         int itemSum = 0;
-        ForEach(itemTypeReal.Length, (i) =>
+        Utils.ForEach(itemTypeReal.Length, (i) =>
         {
             itemTypeShow[i] = itemTypeReal[i];
             itemSum += itemTypeReal[i];
@@ -151,8 +151,8 @@ public class UIMatrixAward : MonoBehaviour
         }
 
         int itemShowSum = 0;
-        ForEach(itemTypeShow.Length, (i) => { itemShowSum += itemTypeShow[i]; });
-        ForEach(itemTypeShow.Length, (i) =>
+        Utils.ForEach(itemTypeShow.Length, (i) => { itemShowSum += itemTypeShow[i]; });
+        Utils.ForEach(itemTypeShow.Length, (i) =>
         {
             if (itemTypeShow[i] > 0)
             {
@@ -175,7 +175,7 @@ public class UIMatrixAward : MonoBehaviour
                         curId = (int)EN_ITEM_TEMPLATE_ID.Item_Coin;
                         break;
                 }
-                ForEach(itemTypeShow[i], (k) =>
+                Utils.ForEach(itemTypeShow[i], (k) =>
                 {
                     if (!FrameWork.TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic.CheckID(curId))
                     {
@@ -202,7 +202,7 @@ public class UIMatrixAward : MonoBehaviour
 
         int itemShowSum = itemTypeShow;
 
-        ForEach(itemTypeShow, (i) =>
+        Utils.ForEach(itemTypeShow, (i) =>
         {
             {
                 if (!FrameWork.TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic.CheckID(item.ItemTemplateId))

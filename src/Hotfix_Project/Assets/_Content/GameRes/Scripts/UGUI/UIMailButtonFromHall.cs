@@ -29,7 +29,7 @@ public class UIMailButtonFromHall : UIOpenHelper
 
     private void OpenMail(GameObject obj = null)
     {
-        Utils.Notify(ParseEnum(UIGameMsgType, FrameWork.UIGameMsgType.UINotify_Switch_EmailView), true);
+        Utils.Notify(Utils.ParseEnum(UIGameMsgType, FrameWork.UIGameMsgType.UINotify_Switch_EmailView), true);
         m_tr.SetActive(false);
     }
 
