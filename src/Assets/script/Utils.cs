@@ -15,7 +15,7 @@ public static class Utils
     /// 头像最大id
     /// </summary>
     public const int HeadIconCount = 21;
-    public static string GetFaceId(int faceId)
+    public static string GetFaceId(this int faceId)
     {
         int key = faceId;
         if (faceId > HeadIconCount)
@@ -29,7 +29,7 @@ public static class Utils
     /// </summary>
     /// <returns>The head frame.</returns>
     /// <param name="achieveId">Achieve identifier.</param>
-    public static string GetHeadFrame(int achieveId)
+    public static string GetHeadFrame(this int achieveId)
     {
         var achieve = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[achieveId];
         if (achieve != null)
@@ -837,7 +837,7 @@ public static class Utils
         return sb.ToString();
     }
 
-    public static string FomatTime(int second, bool chinese = false) //格式化时间
+    public static string FomatTime(this int second, bool chinese = false) //格式化时间
     {
         TimeSpan ts = new TimeSpan(0, 0, second);
         if (ts.Days >= 1)
@@ -971,7 +971,7 @@ public static class Utils
         return switchStr;
     }
 
-    public static string FormartGoldNum(ulong num)
+    public static string FormartGoldNum(this ulong num)
     {
         if (num < 0)
         {
@@ -1011,7 +1011,7 @@ public static class Utils
         return returnStr;
     }
 
-    public static string FormartGoldNum(int num)
+    public static string FormartGoldNum(this int num)
     {
         string returnStr = num.ToString();
 
@@ -1176,7 +1176,7 @@ public static class Utils
     {
         SetIcon(sprite, it.ItemTemplateId, it.Num, targetRound, it.Active);
     }
-    public static void SetIcon(this UISprite sprite, int id, int num, int targetRound = -1, bool active = false)
+    public static void SetIcon(this UISprite sprite, int id, int num = 1, int targetRound = -1, bool active = false)
     {
         bool hasActive = ActiveMgr.Instance().NetActiveItemDic == null ? false : ActiveMgr.Instance().NetActiveItemDic.ContainsKey(id);
         if (!TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic.CheckID(id) && !hasActive)
@@ -1431,7 +1431,7 @@ public static class Utils
     /// </summary>
     /// <param name="num"></param>
     /// <returns></returns>
-    public static string formatMoney(ulong num)
+    public static string formatMoney(this ulong num)
     {
         return string.Format("{0:N0}", num);
     }

@@ -61,7 +61,7 @@ public class AntiIndulgenceMgr : Singleton<AntiIndulgenceMgr>
                 }
                 else if (getAutenInfo.isCertification == 0)
                 {
-                    MonoSingleton<UIMgr>.Instance().ShowUI(EN_UI_TYPE.UIAUTHEN).GetComponent<UIAuthen>().Init(true, actionAthenClose);
+                    MonoSingleton<UIMgr>.Instance().ShowUI(EN_UI_TYPE.UIAUTHEN, true).GetComponent<UIAuthen>().Init(true, actionAthenClose);
                 }
 
             }

@@ -340,7 +340,7 @@ public class UIBarrel : MonoBehaviour
 
         Listener(m_player.IsPlayer);
 
-        if (Singleton<RageSkillMgr>.Instance().CheckUpGradeItem(EN_RAGESKILL_TYPE.KUANG_NU_FEI_DAN) && Singleton<GameMgr>.Instance().Self.CurRageSkill != null)
+        if (Singleton<RageSkillMgr>.Instance().CheckUpGradeItem(EN_RAGESKILL_TYPE.KUANG_NU_FEI_DAN, 1) && Singleton<GameMgr>.Instance().Self.CurRageSkill != null)
         {
             Utils.Notify(UIGameMsgType.UINotify_Guide_Rage_UpStar, 3);
         }

@@ -469,7 +469,7 @@ public class BullDemonKingAnimator : BossObj {
         nfish.FishId = partId;
         nfish.FishType = FrameWork.FishType.Boss;
         nfish.IsFishDead = false;
-        nfish.SetFishType(nfish.FishType);
+        nfish.SetFishType(nfish.FishType, 2);
         move.pathContainer = bossPartPath;
         if (!isSync) {
             startWaypoints = bossPartPath.waypoints[pathPoint].position;

@@ -538,7 +538,7 @@ public class SDKManager : MonoSingleton<SDKManager>
                         userId = Utils.GetString(extraInfo3rd, "userId", string.Empty);
                         MonoSingleton<Main>.Instance().Acount = userId;
                     }
-                    MonoSingleton<Main>.Instance().RequestDirectLogin(new LoginResultData(obj));
+                    MonoSingleton<Main>.Instance().RequestDirectLogin(new LoginResultData(obj), false);
                     break;
                 case 100:
                     SDKReportErrors("Tip_Login_DeviceLimit");

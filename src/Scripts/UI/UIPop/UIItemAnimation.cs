@@ -170,7 +170,7 @@ public class UIItemAnimation : MonoBehaviour
     
     private void EndToPaoTai()
     {
-        EffectMngr.Instance().CreatEnergystroPar(UIMgr.UIRoot, paoTaiPos, 0.8f);
+        EffectMngr.Instance().CreatEnergystroPar(UIMgr.UIRoot, paoTaiPos, 0.8f, false);
     }
 
     private IEnumerator Hide()

@@ -72,7 +72,7 @@ public class UILuckyPacketVIew : MonoBehaviour {
     /// <param name="packets"></param>
     public void InitView(Dictionary<uint, LuckyPacket> map) {
         if (map == null || map.Count <= 0) {
-            Singleton<UIPopsMgr>.Instance().CreateNormalPop();
+            Singleton<UIPopsMgr>.Instance().CreateNormalPop("Tip_Get_Some_Strange");
             transform.gameObject.SetActive(false);
             return;
         }

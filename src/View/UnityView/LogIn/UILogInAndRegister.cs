@@ -141,11 +141,11 @@ internal class UILogInAndRegister : UIPopView
         string accountvalue = m_RegisterAcountLable.GetComponent<UIInput>().value;
         string passwordvalue = m_RegisterPassWordLable.GetComponent<UIInput>().value;
 
-        if (!AccountMgr.CheckAccount(accountvalue))
+        if (!AccountMgr.CheckAccount(accountvalue, true))
         {
             return;
         }
-        if (!AccountMgr.CheckPassWord(passwordvalue))
+        if (!AccountMgr.CheckPassWord(passwordvalue, true))
         {
             return;
         }
@@ -168,7 +168,7 @@ internal class UILogInAndRegister : UIPopView
         {
             Singleton<UIPopsMgr>.Instance().CreateNormalPop("Tip_Account_Lenth");
         }
-        else if (AccountMgr.CheckPassWord(m_passWordLabel.GetComponent<UIInput>().value))
+        else if (AccountMgr.CheckPassWord(m_passWordLabel.GetComponent<UIInput>().value, true))
         {
             if (Singleton<AccountMgr>.Instance().IsUserAgreementChecked)
             {
@@ -186,7 +186,7 @@ internal class UILogInAndRegister : UIPopView
 
     void OnRequestLogin(string acountvalue, string password)
     {
-        Main.Instance().OnCTSLogin(acountvalue, password);
+        Main.Instance().OnCTSLogin(acountvalue, password, false);
         MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.LOADSCENE).GetComponent<UILoadScene>().SetPress(0);
         this.transform.gameObject.SetActive(false);
     }

@@ -96,7 +96,7 @@ public class UIRetrievePassword : MonoBehaviour
 		        TextKey = "TEXT_SAFECENTERCODE_16",
                 CallBack = (o) =>
                 {
-                    Singleton<AccountMgr>.Instance().AddAccount(Singleton < AccountMgr>.Instance().LastLoginAccount, string.Empty, EN_ACCOUNT_TYPE.Account);
+                    Singleton<AccountMgr>.Instance().AddAccount(Singleton < AccountMgr>.Instance().LastLoginAccount, string.Empty, EN_ACCOUNT_TYPE.Account, mPhoneNum.text);
                 }
 		    };
 		    Singleton<UIPopsMgr>.Instance().CreatePop(_obj);

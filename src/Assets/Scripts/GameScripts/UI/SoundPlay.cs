@@ -10,7 +10,7 @@ public class SoundPlay : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    public void Play(AudioClip clip, bool isLoop, float volume)
+    public void Play(AudioClip clip, bool isLoop, float volume = 1f)
     {
         if (clip == null)
         {

@@ -98,7 +98,7 @@ public class GloryMgr : Singleton<GloryMgr>
         var player = Singleton<GameMgr>.Instance().GetPlayer(m_id);
 
         VipTemplate info = null;
-        if (!TemplateMgr<VipTemplateMgr, VipTemplate>.Dic.CheckAndGet(player.VIP, ref info))
+        if (!TemplateMgr<VipTemplateMgr, VipTemplate>.Dic.CheckAndGet(player.VIP, out info))
         {
             return;
         }

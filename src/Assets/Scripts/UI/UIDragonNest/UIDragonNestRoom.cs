@@ -59,7 +59,7 @@ public class UIDragonNestRoom : UIFishingRoom
         DragonNestMgr drogonInfo = Singleton<DragonNestMgr>.Instance();
         NguiBuf.Instance.DeSerilize(this, this.gameObject);
 
-        TemplateMgr<RoomTemplateMgr, RoomTemplate>.Dic.CheckAndGet(1080, ref m_roomTemplate);
+        TemplateMgr<RoomTemplateMgr, RoomTemplate>.Dic.CheckAndGet(1080, out m_roomTemplate);
         Utils.Register(UIGameMsgType.UINotify_NestArrow_VChange, this, InitDragonProgress);
         Utils.Register(UIGameMsgType.UINotify_Dragon_TransitAll, this, InitDragonStatus);
         Utils.Register(UIGameMsgType.UINotify_Dragon_Over, this, ChangeView);

@@ -79,13 +79,14 @@ namespace FrameWork
         {
             return m_templates.ContainsKey(templateId);
         }
-        public bool CheckAndGet(int templateId, ref Template t)
+        public bool CheckAndGet(int templateId, out Template t)
         {
             if (m_templates.ContainsKey(templateId))
             {
                 t = m_templates[templateId];
                 return true;
             }
+            t = null;
             return false;
         }
 

@@ -32,7 +32,7 @@ public class HongYunDangTouMgr : Singleton<HongYunDangTouMgr>
     public int GetCurrentPowerLimit(int roomId)
     {
         HongYunDangTouLimitTemplate template = new HongYunDangTouLimitTemplate();
-        return (!TemplateMgr<HongYunDangTouLimitTemplateMgr, HongYunDangTouLimitTemplate>.Dic.CheckAndGet(roomId, ref template)) ? 2147483647 : template.limitPowerMin;
+        return (!TemplateMgr<HongYunDangTouLimitTemplateMgr, HongYunDangTouLimitTemplate>.Dic.CheckAndGet(roomId, out template)) ? 2147483647 : template.limitPowerMin;
     }
 
     public bool Check(float currentPower)

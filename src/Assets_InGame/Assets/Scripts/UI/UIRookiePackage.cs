@@ -121,7 +121,7 @@ public class UIRookiePackage : UIPopView
             if (isSuccess)
             {
                 MonoSingleton<RechargeCommonApi>.Instance().BeforeBuyGoods(TemplateMgr<GoodsTemplateMgr, GoodsTemplate>.Dic[mRookiePackageId]);
-                OnBackEvent();
+                OnBackEvent(null);
             }
             else
             {
@@ -141,7 +141,7 @@ public class UIRookiePackage : UIPopView
             return;
         if (temp.leftSecond <= 0)
         {
-            OnBackEvent();
+            OnBackEvent(null);
         }
         else
         {
@@ -153,7 +153,7 @@ public class UIRookiePackage : UIPopView
     {
         if (TemplateMgr<GunTemplateMgr, GunTemplate>.Dic.CheckID(mBatteryId))
         {
-            OnBackEvent();
+            OnBackEvent(null);
             Utils.Notify(UIGameMsgType.UINotigy_Open_Forge_View, mBatteryId);
         }
     }

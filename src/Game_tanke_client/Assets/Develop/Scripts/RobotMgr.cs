@@ -68,7 +68,7 @@ public class RobotMgr : GameData<RobotMgr, int, InputData>
 
 
         MonoSingletonDes<GunMgr>.Instance().SetRobotRate(robot);
-        Utils.Notify(UIGameMsgType.UINotify_Mount_Robot_To_Player, param: robot.ChairId);
+        Utils.Notify(UIGameMsgType.UINotify_Mount_Robot_To_Player, robot.ChairId);
     }
 
     void RobotFire()

@@ -271,7 +271,7 @@ public class NetMgr : MonoSingleton<NetMgr>
                     Singleton<GMMessageMgr>.Instance().CurrentMesInfo = info.gmMessageInfo;
                     UIPopBase.AddAction(() =>
                     {
-                        MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.SKYFAILBOON).GetComponent<UISkyFailBoon>().initView(info.gmMessageInfo, isAuto: true);
+                        MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.SKYFAILBOON).GetComponent<UISkyFailBoon>().initView(info.gmMessageInfo, isShowCD: true);
                     });
 
                     Singleton<GMMessageMgr>.Instance().CurrentMesInfo = info.gmMessageInfo;
@@ -306,7 +306,7 @@ public class NetMgr : MonoSingleton<NetMgr>
                 });
                 break;
             case 2:
-                MonoSingleton<SDKManager>.Instance().GetVerifiedInfo();
+                MonoSingleton<SDKManager>.Instance().GetVerifiedInfo(null);
                 break;
             case 3:
                 NGUIDebug.Log("AntiIndulgenceMgr.Instance():" + (Singleton<AntiIndulgenceMgr>.Instance() == null));
@@ -320,7 +320,7 @@ public class NetMgr : MonoSingleton<NetMgr>
 
     void OnNewChatMessage(JsonObject obj)
     {
-        Singleton<ChatMgr>.Instance().OnMsgPush(new ChatMsgData(ChatChanel.World, obj));
+        Singleton<ChatMgr>.Instance().OnMsgPush(new ChatMsgData(0, obj) { Chanel = ChatChanel.World });
     }
     #endregion
 
@@ -3375,7 +3375,7 @@ public class NetMgr : MonoSingleton<NetMgr>
         MonoSingleton<Net>.Instance().Request(RequestPro.queryPreventAddictionInfo, null, action, true, true, "", null, 60f);
     }
 
-    public void OnGetAutoGmMessage(JsonObject jo)
+    public void OnGetAutoGmMessage(JsonObject jo = null)
     {
         JsonObject jscz = new JsonObject();
         jscz["type"] = 1;
@@ -3404,7 +3404,7 @@ public class NetMgr : MonoSingleton<NetMgr>
 
     public void OnGetAwards(JsonObject jo)
     {
-         MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.GETITEMANI).GetComponent<UIGetMuchItemView>().InitAward(Item.CreateItemListFromJson(jo), type: 1);
+         MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.GETITEMANI).GetComponent<UIGetMuchItemView>().InitAward(Item.CreateItemListFromJson(jo));
     }
 
     public void OnLuckPearlOysterState(JsonObject jo)

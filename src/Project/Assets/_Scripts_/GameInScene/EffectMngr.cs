@@ -572,7 +572,7 @@ public class EffectMngr : MonoBehaviour
     }
 
     //创建立炼场炸弹和局部炸弹
-    public void CreateLiLianChangEffect(FrameWork.LiLianChangEffect typeLLC, float time, Vector3 pos)
+    public void CreateLiLianChangEffect(FrameWork.LiLianChangEffect typeLLC, float time, Vector3 pos = default(Vector3))
     {
         if (typeLLC == LiLianChangEffect.JuBu_ZhaDan)
         {
@@ -655,7 +655,7 @@ public class EffectMngr : MonoBehaviour
     }
 
     //特效飘一排大的奖品
-    public void PopListAward(List<Item> items, float scale, Vector3 pos, Vector3 endPos, float delayTime, bool isUpDown)
+    public void PopListAward(List<Item> items, float scale, Vector3 pos, Vector3 endPos, float delayTime = 2.8f, bool isUpDown = true)
     {
         Transform SimpleUIObj;
         if (_gameMgr.CurScene == EN_SCENE_TYPE.FISHING)

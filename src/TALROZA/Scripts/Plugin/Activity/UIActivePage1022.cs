@@ -181,7 +181,7 @@ public class UIActivePage1022 : UIActiveBase
                     icon.InitView(info.AwardShow[i], 57);
                 }
                 m_gridAward.Reposition();
-                m_goldPool.CreateClock(EN_CLOCK_TYPE.ACTIVITY_1022, DateTime.Now.AddSeconds(info.GoldPoolTime));
+                m_goldPool.CreateClock(EN_CLOCK_TYPE.ACTIVITY_1022, DateTime.Now.AddSeconds(info.GoldPoolTime), null, null);
                 m_goldPool.SetNum(info.GoldPool);
                 m_autoSco.InitView(info.LuckList, 3, 52, 1.5f);
                 if (info.TodayMaxBreakTimes == -1)

@@ -329,7 +329,7 @@ public class UIBombsGun : MonoBehaviour
 		{
 			m_fishes.Add(m_nf);
 		}
-		FishPoolMngr.Instance().RequestHitFish(bullet, m_fishes);
+		FishPoolMngr.Instance().RequestHitFish(bullet, m_fishes, gameObject.transform.position);
 	}
 
 	private void CreateBullet(int rate)
@@ -359,7 +359,7 @@ public class UIBombsGun : MonoBehaviour
 		{
 			m_fishes.Add(m_nf);
 		}
-		FishPoolMngr.Instance().RequestHitFish(bullet, m_fishes);
+		FishPoolMngr.Instance().RequestHitFish(bullet, m_fishes, gameObject.transform.position);
 	}
 
 	public void Fire(Bullet bullet)

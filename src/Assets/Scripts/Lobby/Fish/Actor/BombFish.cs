@@ -48,7 +48,7 @@ public class BombFish : NormalFish
         this.OnDie(FishType, _money, false);
     }
 
-    public void OnDie(FishType type, int money, bool isBomb, float time = 0.0f)
+    public void OnDie(FishType type, int money, bool isBomb = true, float time = 0.0f)
     {
         //先初始化鱼的图层
         if (m_childFish.GetComponent<tk2dSprite>())

@@ -220,7 +220,7 @@ public class RechargeCommonApi : MonoSingleton<RechargeCommonApi>
                 }
                 else
                 {
-                    Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Waitting, new WaitingObj("TEXT_IS_CHARGING"));
+                    Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Waitting, new WaitingObj("TEXT_IS_CHARGING", 90f));
                     MonoSingleton<SDKManager>.Instance().Pay(template);
                 }
             }

@@ -249,7 +249,7 @@ public class UIActiveBigRichMan : UIActiveBase
         {
             logs.Add(string.Format(Localization.Get("TEXT_ACTIVEBIGRICH_TIP0"), item.nickName, item.award.ItemConfig.Name, Utils.NumberNormalize(item.award.Num)));
         }
-        m_lsLog.InitView(logs, 7, 30);
+        m_lsLog.InitView(logs, 7, 30, 1.5f);
     }
 
     void InitRank()

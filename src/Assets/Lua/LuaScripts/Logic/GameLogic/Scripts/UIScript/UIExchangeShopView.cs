@@ -126,7 +126,7 @@ public class UIAwardExchange : UIPopView
         }
     }
 
-    public void InitView2(int mallType, int ExchangeType)
+    public void InitView2(int mallType, int ExchangeType = 0)
     {
         Utils.SetActive(m_tfExchangePage, false);
         Utils.SetActive(m_tfExchangePage1, false);
@@ -204,7 +204,7 @@ public class UIShopExcRecordItem : MonoBehaviour
         m_labTime.text = record.time;
         m_labExcStatus.text = record.status >= 0 ? Localization.Get(string.Format("TEXT_EXCHANGEPHONE_RECOSTATUS_{0}",record.status)) : string.Empty;
         MallTemplate temp = null;
-        if (TemplateMgr<MallTemplateMgr, MallTemplate>.Dic.CheckAndGet(record.id, ref temp))
+        if (TemplateMgr<MallTemplateMgr, MallTemplate>.Dic.CheckAndGet(record.id, out temp))
         {
             ItemTemplate item = TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic[temp.CostItemId];
             m_labCostNum.text = "x" + temp.CostItemNums + item.Name;

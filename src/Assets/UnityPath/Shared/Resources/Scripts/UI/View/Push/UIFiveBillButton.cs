@@ -80,7 +80,7 @@ public class UIFiveBillButton : MonoBehaviour
             else if (fiveBillInfo.fiveBillInfo.progress == 3)
             {
                 GameObject objGo = MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.GETJDKA);
-                objGo.GetComponent<UIGetJDKA>().Info();
+                objGo.GetComponent<UIGetJDKA>().Info(string.Empty);
             }
         });
     }
