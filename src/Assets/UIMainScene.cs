@@ -285,7 +285,7 @@ public class UIMainScene : UIPreLoadScene
         GameMgr.Instance().IsPlaying = false;
         GameMgr.Instance().RoomId = int.MaxValue;
         GameMgr.Instance().TableId = int.MaxValue;
-        PopObj popObj = null;
+        PopObj popObj;
         popObj = new PopObj();
         popObj.Type = PopType.Button1PopView;
         switch (ForceQuitType)

@@ -55,7 +55,7 @@ public class UIAcVipLoginItem:MonoBehaviour
                 }
             });
         }
-        else if (m_status == AwardStatus.Hiden && Singleton<GameMgr>.Instance().Self.VIP < m_minVip)
+        else if (m_status == AwardStatus.Charge && Singleton<GameMgr>.Instance().Self.VIP < m_minVip)
         {
             Utils.Notify(UIGameMsgType.UINotify_Open_RechargeView, CHARGE_TYPE.Gold);
         }
@@ -84,8 +84,8 @@ public class UIAcVipLoginItem:MonoBehaviour
     private void RefreshBtn()
     {
         Utils.SetActive(m_tfGain, m_status==AwardStatus.Gain);
-        Utils.SetActive(m_tfCharge, m_status == AwardStatus.Hiden && Singleton<GameMgr>.Instance().Self.VIP < m_minVip);
-        Utils.SetActive(m_tfNoAchei, m_status == AwardStatus.Hiden && Singleton<GameMgr>.Instance().Self.VIP >= m_minVip);
+        Utils.SetActive(m_tfCharge, m_status == AwardStatus.Charge && Singleton<GameMgr>.Instance().Self.VIP < m_minVip);
+        Utils.SetActive(m_tfNoAchei, m_status == AwardStatus.Charge && Singleton<GameMgr>.Instance().Self.VIP >= m_minVip);
         Utils.SetActive(m_tfHasGet, m_status == AwardStatus.HasGet);
     }
 }

@@ -62,6 +62,7 @@ public enum LoginMode
     QuickLogin = 0,
     NormalLogin = 1,
     SDKLogin = 2,
+    SDKTestLogin = 3,//只为支付校验登录SDK
 }
 
 public enum GameStatus
@@ -618,6 +619,7 @@ public enum LotteryState
 {
     CanNotGet = 0,
     CanGet = 1,
+    NONE = 2,//还没有抽奖进度(没有打到奖金鱼)
 }
 
 public enum MAJORANIMEVENT

@@ -160,7 +160,7 @@ public class UIGrandPrixView : UIFishingRoom
             return;
         }
         Clock clock = (Clock)obj;
-        if (clock.Key != EN_CLOCK_TYPE.CHIP_CALCULATE)
+        if (clock.Key != EN_CLOCK_TYPE.GRANDPRXIX)
         {
             return;
         }

@@ -338,7 +338,7 @@ public class UITurnTable : UIActionBase
 
     private void GetAward()
     {
-        if (m_code == TurnTableCode.SUCCEED)
+        if (m_code == TurnTableCode.SUCCESS)
         {
             TurnTableTemplate turnTable = TemplateMgr<TurnTableTemplateMgr, TurnTableTemplate>.Dic[this.m_today];
             if (turnTable != null && m_index < turnTable.Award.Count && m_index >= 0)

@@ -11,11 +11,12 @@ public delegate bool GetComponentDele<T>(T com);
 public static class Utils
 {
     public const float PRECISION = 1e-06f;
+    public static readonly string[] EmptyStringArray = new string[0];
     /// <summary>
     /// 头像最大id
     /// </summary>
     public const int HeadIconCount = 21;
-    public static string GetFaceId(int faceId)
+    public static string GetFaceId(this int faceId)
     {
         int key = faceId;
         if (faceId > HeadIconCount)
@@ -29,7 +30,7 @@ public static class Utils
     /// </summary>
     /// <returns>The head frame.</returns>
     /// <param name="achieveId">Achieve identifier.</param>
-    public static string GetHeadFrame(int achieveId)
+    public static string GetHeadFrame(this int achieveId)
     {
         var achieve = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[achieveId];
         if (achieve != null)
@@ -833,7 +834,7 @@ public static class Utils
         return sb.ToString();
     }
 
-    public static string FomatTime(int second, bool chinese = false) //格式化时间
+    public static string FomatTime(this int second, bool chinese = false) //格式化时间
     {
         TimeSpan ts = new TimeSpan(0, 0, second);
         if (ts.Days >= 1)
@@ -967,7 +968,7 @@ public static class Utils
         return switchStr;
     }
 
-    public static string FormartGoldNum(ulong num)
+    public static string FormartGoldNum(this ulong num)
     {
         if (num < 0)
         {
@@ -1007,7 +1008,7 @@ public static class Utils
         return returnStr;
     }
 
-    public static string FormartGoldNum(int num)
+    public static string FormartGoldNum(this int num)
     {
         string returnStr = num.ToString();
 
@@ -1427,7 +1428,7 @@ public static class Utils
     /// </summary>
     /// <param name="num"></param>
     /// <returns></returns>
-    public static string formatMoney(ulong num)
+    public static string formatMoney(this ulong num)
     {
         return string.Format("{0:N0}", num);
     }

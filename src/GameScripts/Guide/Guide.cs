@@ -28,7 +28,7 @@ public class Guide : MonoSingleton<Guide>
             {
 				if (m_action[i].CallBack != null)
                 {
-					if (m_action[i].Instance.activeInHierarchy == true)
+					if (((GameObject)m_action[i].Instance).activeInHierarchy == true)
                     {
 						activeIdList.Add(i);
                     }

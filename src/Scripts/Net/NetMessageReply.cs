@@ -411,6 +411,7 @@ public class RequestInviteRankData : NetMessage
 {
     public int result = -1;
     public JsonArray rankData;
+    public string message = string.Empty;
     public RequestInviteRankData(JsonObject jo)
         : base("RequestInviteRankData", jo)
     {
@@ -418,6 +419,7 @@ public class RequestInviteRankData : NetMessage
         {
             result = Utils.GetInt(jo, "result", -1);
             rankData = Utils.GetArray(jo, "rankData");
+            message = Utils.GetString(jo, "message", "TEXT_UNKNOW_ERROR");
         }
         catch (Exception)
         {

@@ -41,7 +41,7 @@ public class UIFifteenCostItem : MonoBehaviour
     }
     private void ChangeView(object obj)
     {
-        if (curStatus == FifteenMissionStatus.Ungained)
+        if (curStatus == FifteenMissionStatus.Unfinish)
         {
             UIPopsMgr.Instance().CreateNormalPop("请先完成任务哦");
         }

@@ -24,7 +24,7 @@ public class UIFishKingNextInfo : UIOpenHelper
 
         if (clk.leftSecond >= 0)
         {
-            m_name.text = clk.extra;
+            m_name.text = (string)clk.extra;
             m_time.text = Utils.FomatTime(clk.leftSecond, true);
         }
     }

@@ -57,6 +57,7 @@ namespace FrameWork {
 		STATUS_LIMIT = -14,
 		FATIGUE_LIMIT = -15,
 		MASTER_SCORE_LIMIT = -16,
+		LEVEL_UPPER_LIMIT = -17,
 		UN_KOWN = -100,
 	}
 

@@ -85,7 +85,7 @@ public class LuckyPaketMgr : GameData<LuckyPaketMgr, UInt32, LuckyPacket>
                     pak.Status = (PacketStatus)int.Parse((packtes.Current.Value.ToString()));
                     data[pak.Id] = pak;
 
-                    if (pak.Status == PacketStatus.NotOpened)
+                    if (pak.Status == PacketStatus.NotOpen)
                     {
                         openedFlag = true;
                     }

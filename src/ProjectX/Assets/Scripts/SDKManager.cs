@@ -664,7 +664,7 @@ public class SDKManager : MonoSingleton<SDKManager>
     public void Pay(GoodsTemplate gt, string payType = "")
     {
         Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Waitting, new WaitingObj("TEXT_IS_CHARGING", 90f, 0f, string.Empty, null));
-        if (GAME_HAS_LOGIN&& GAME_SDK_PAY_TYPE != SDK_PAY_TYPE.none)
+        if (GAME_HAS_LOGIN&& GAME_SDK_PAY_TYPE != SDK_PAY_TYPE.normal)
         {
             if (GAME_SDK_PLATFORM == SDK_PLATFORM.TENCENT)
             {

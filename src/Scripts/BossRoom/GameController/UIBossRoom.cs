@@ -45,8 +45,7 @@ public class UIBossRoom : UIFishingRoom
                 cfgObj = cfgObj["supplyPackage"] as JsonObject;
                 if (cfgObj != null && int.Parse(cfgObj["remainTime"].ToString()) > 0)
                 {
-                    _supplyInfo = new SupplyPackageInfo();
-                    _supplyInfo.Reset(cfgObj); 
+                    _supplyInfo = SupplyPackageInfo.CreateFromJsonObject(cfgObj);
 
                     Utils.Register(UIGameMsgType.UINotify_Refresh_Second, this, onRefreshSupplyTime);
                     Utils.Register(UIGameMsgType.UINotify_Time_Over, this, onSupplyTimeOver);

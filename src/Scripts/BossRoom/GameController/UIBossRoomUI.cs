@@ -237,7 +237,7 @@ public class UIBossRoomRank : MonoBehaviour
 
         tempBossPlayers.Sort((Player x, Player y) =>
         {
-            long over = x.Score - y.Score;
+            long over = (long)x.Score - (long)y.Score;
             return (int)over;
         });
 

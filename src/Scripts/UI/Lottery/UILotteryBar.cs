@@ -144,7 +144,7 @@ public class UILotteryBar : MonoBehaviour
     {
         m_ButtonShine.gameObject.SetActive(Singleton<LotteryMgr>.Instance().CanGet);
         isShow = Singleton<LotteryMgr>.Instance().CanGet;
-        if ((int)Singleton<LotteryMgr>.Instance().m_State == (int)LotteryState.LotteryStateNoJindu)
+        if ((int)Singleton<LotteryMgr>.Instance().m_State == (int)LotteryState.NONE)
         {
             m_uiSlider.value = 0;
             m_silderLabel.text = "0/1";

@@ -314,7 +314,7 @@ public class UIPlayer : MonoBehaviour
                             Singleton<Equipments>.Instance().IsSkilling = true;
                             if (!string.IsNullOrEmpty(bulletTemp.activeUI))
                             {
-                                Transform tfUI = MonoSingleton<UIMgr>.Instance().CreateUI((EN_UI_TYPE)System.Enum.Parse(typeof(EN_UI_TYPE), bulletTemp.activeUI, true));
+                                GameObject tfUI = MonoSingleton<UIMgr>.Instance().CreateUI((EN_UI_TYPE)System.Enum.Parse(typeof(EN_UI_TYPE), bulletTemp.activeUI, true));
                                 tfUI.GetComponent<UISkillTitle>().InitFlyToIcon(bulletTemp);
                             }
                         }
@@ -332,7 +332,7 @@ public class UIPlayer : MonoBehaviour
                     {
                         if (!string.IsNullOrEmpty(bulletTemp.activeUI))
                         {
-                            Transform tfUI = MonoSingleton<UIMgr>.Instance().CreateUI((EN_UI_TYPE)System.Enum.Parse(typeof(EN_UI_TYPE), bulletTemp.activeUI, true));
+                            GameObject tfUI = MonoSingleton<UIMgr>.Instance().CreateUI((EN_UI_TYPE)System.Enum.Parse(typeof(EN_UI_TYPE), bulletTemp.activeUI, true));
                             tfUI.GetComponent<UISkillTitle>().InitUseSkill(bulletTemp);
                         }
                         MusicMngr.Instance().Play(m_Player.Sex == 0 ? bulletTemp.soundBoy : bulletTemp.soundGirl, false);

@@ -14,7 +14,7 @@ public class AddMainHallTab : MonoBehaviour
         if (Singleton<MainHallTabInfoMgr>.Instance().m_MainHallTabInfo == null)
             return;
         if (Singleton<MainHallTabInfoMgr>.Instance().m_MainHallTabInfo.ContainsKey(_name) && 
-            Singleton<MainHallTabInfoMgr>.Instance().m_MainHallTabInfo[_name] != TabType.Null)
+            Singleton<MainHallTabInfoMgr>.Instance().m_MainHallTabInfo[_name] != TabType.None)
         {            
             if (IsRoom)
             {

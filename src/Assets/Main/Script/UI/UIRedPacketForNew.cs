@@ -422,6 +422,12 @@ public class UIRedPacketForNew : UIPopView
             CASH,
             LUCKYDRAW,
         }
+        // state 的取值: 1 完成待领取, 2 已领取
+        public static class STATE
+        {
+            public const int BEINGREWARDED = 1;
+            public const int NORMAL = 2;
+        }
         public string title;
 
         public string missionDesc;

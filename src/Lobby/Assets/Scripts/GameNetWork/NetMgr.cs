@@ -846,7 +846,7 @@ public class NetMgr : MonoSingleton<NetMgr>
         Debuger.Log("ON_ModifyEquipment:<color=purple>" + msg.ToString() + "</color>");
         foreach (string key in msg.Keys)
         {
-            EquipmentState state = Convert.ToInt32(msg[key]) == 0 ? EquipmentState.UNLOCK : EquipmentState.LOCK;
+            EquipmentState state = Convert.ToInt32(msg[key]) == 0 ? EquipmentState.AlreadyHava : EquipmentState.Equipped;
             Singleton<Equipments>.Instance().AddEquipment(Convert.ToInt32(key), state);
         }
     }
@@ -1689,7 +1689,7 @@ public class NetMgr : MonoSingleton<NetMgr>
                 
                 switch (child.result)
                 {
-                    case FrameWork.EnterRoomResult.LEVEL_UNDER_LIMIT:
+                    case FrameWork.EnterRoomResult.LEVEL_LIMIT:
                         view.TextKey = "TEXT_SITDOWN_ERROR_101";
                         break;
                     case FrameWork.EnterRoomResult.LEVEL_UPPER_LIMIT:
@@ -1701,7 +1701,7 @@ public class NetMgr : MonoSingleton<NetMgr>
                     case FrameWork.EnterRoomResult.TOKEN_LIMIT:
                         view.TextKey = "TEXT_SITDOWN_ERROR_104";
                         break;
-                    case FrameWork.EnterRoomResult.FULL:
+                    case FrameWork.EnterRoomResult.FULL_OF_PEOPLE:
                         view.TextKey = "房间人坐满了";
                         break;
                     default:

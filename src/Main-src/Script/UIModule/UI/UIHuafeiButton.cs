@@ -33,7 +33,7 @@ public class UIHuafeiButton : MonoBehaviour
                 }
                 
 
-                if (m_fetchHfInfo.status == FifteenMissionStatus.Ready)
+                if (m_fetchHfInfo.status == FifteenMissionStatus.Unfinish)
                 {
                     m_cutDown = m_fetchHfInfo.leftTime;
 
@@ -90,7 +90,7 @@ public class UIHuafeiButton : MonoBehaviour
 
 	void OnGo (object obj)
 	{
-        if (m_fetchHfInfo.status == FifteenMissionStatus.Ready)
+        if (m_fetchHfInfo.status == FifteenMissionStatus.Unfinish)
         {
             Utils.Notify(FrameWork.UIGameMsgType.UINotify_Switch_FifHuaJuan, false);
 		}

@@ -1401,7 +1401,7 @@ public class UIMgr : MonoSingleton<UIMgr>
             }
         }
 		else {
-			ShowUI((Singleton<ActiveMgr>.Instance().OpenWebActive ? EN_UI_TYPE.WEBVIEWACTIVE : EN_UI_TYPE.UIACTIVEPAGE), false);
+			ShowUI((Singleton<ActiveMgr>.Instance().OpenWebActive ? EN_UI_TYPE.WEBVIEW : EN_UI_TYPE.UIACTIVEPAGE), false);
 		}
 	}
 
@@ -1741,7 +1741,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 
     void OnOpenTomorrow(object e)
     {
-        UITomorrowAward.INIT_TYPE state = e == null ? UITomorrowAward.INIT_TYPE.curnt : (UITomorrowAward.INIT_TYPE)e;
+        UITomorrowAward.INIT_TYPE state = e == null ? UITomorrowAward.INIT_TYPE.SHOW_AWARD : (UITomorrowAward.INIT_TYPE)e;
         Singleton<UITommorrowMgr>.Instance().GetData(() =>
         {
             CreateUI(EN_UI_TYPE.UITOMORROW).GetComponent<UITomorrowAward>().Init(state);

@@ -146,7 +146,7 @@ public class DragonNestMgr : Singleton<DragonNestMgr>
                 }
                 else if (met == CheckRoomMeth.JoinRoom)
                 {
-                    if (res.result == 0 && res.isFinished == DragonNestStatus.UnChallenge)
+                    if (res.result == 0 && res.isFinished == DragonNestStatus.Challenging)
                     {
                         GameFrameId = res.gameFrameId;
                         TabelId = res.tableID;

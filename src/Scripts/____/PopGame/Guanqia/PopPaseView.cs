@@ -40,7 +40,7 @@ namespace PopGame
         {
             Utils.CheckLimitInPopGame(TemplateMgr<PopGameDataTemplateMgr, PopGameDataTemplate>.Dic[Singleton<PopGameMgr>.Instance().CurSelectLevel].Cost, true, (type) =>
             {
-                if (type == CHARGE_TYPE.NONE)
+                if (type == CHARGE_TYPE.None)
                 {
                     Singleton<PopGameMgr>.Instance().EnterLevel(Singleton<PopGameMgr>.Instance().CurSelectLevel);
                     this.transform.gameObject.SetActive(false);

@@ -223,7 +223,7 @@ public class UILottery : UIPopView
         {
             m_tabPar.GetChild(i).Find("ShowCanGet").gameObject.SetActive(false);
         }
-        if (Singleton<LotteryMgr>.Instance().m_State == LotteryState.NoneFishCard)
+        if (Singleton<LotteryMgr>.Instance().m_State == LotteryState.NONE)
         {
             m_slider.value = 0;
             m_sliderLabel.text = Define.LAUGUAGEFILE == "Language_xj" ? "0/1" : "[FF0000]0[-]/1";

@@ -64,13 +64,13 @@ public class UIActivityPage1037 : UIActiveBase
 
     private void OnToggle(GameObject obj)
     {
-        if (mToggleZero.state == UIButton.State.Normal)
+        if (mToggleZero.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(mPageZero, true);
             Utils.SetActive(mPageOne, false);
         }
 
-        if (mToggleOne.state == UIButton.State.Normal)
+        if (mToggleOne.state == EN_BETTER_TOGGLE_STATE.SELECT)
         {
             Utils.SetActive(mPageZero, false);
             Utils.SetActive(mPageOne, true);

@@ -51,7 +51,7 @@ public class UINucWarTableItem : MonoBehaviour
 
     public void InitView(int rt, SelectRoomTableInfo tableInfo, int Id)
     {
-        Utils.SetActive(m_spPaoTaiIcon, rt == (int)EN_UI_TYPE.NUCLEARWEAPONS);
+        Utils.SetActive(m_spPaoTaiIcon, rt == (int)EN_ROOM_TYPE.NUCLEARWEAPONS);
 
         m_tableId = tableInfo.SelectTableId;
         m_roomId = rt;
@@ -63,7 +63,7 @@ public class UINucWarTableItem : MonoBehaviour
         Utils.SetActive(NormalBg1, true);
 
         //显示初始化用户名
-        if (rt == (int)EN_UI_TYPE.NUCLEARWEAPONS_VIP)//VIP场
+        if (rt == (int)EN_ROOM_TYPE.ROOM_BOMB1050)//VIP场
         {
             if (tableInfo.OwnInfo.Uid == Singleton<GameMgr>.Instance().Self.Uid.ToString())
             {
@@ -82,13 +82,13 @@ public class UINucWarTableItem : MonoBehaviour
 
             sc_drag.scrollView = vip_sc;
         }
-        else if (rt == (int)EN_UI_TYPE.NUCLEARWEAPONS_DAYI)//大奖赛
+        else if (rt == (int)EN_ROOM_TYPE.NUCLEARWEAPONS_DAYI)//大奖赛
         {
             m_labRank_B.text = m_labRank_Y.text = string.Format(Localization.Get("TEXT_FISHPOOL_01"), Id);
 
             sc_drag.scrollView = sc;
         }
-        else if (rt == (int)EN_UI_TYPE.NUCLEARWEAPONS)//核弹 
+        else if (rt == (int)EN_ROOM_TYPE.NUCLEARWEAPONS)//核弹 
         {
             m_spPaoTaiIcon.spriteName = TemplateMgr<BattleTableTemplateMgr, BattleTableTemplate>.Dic[tableInfo.NuclearPaoType].TypeName;
 
@@ -96,7 +96,7 @@ public class UINucWarTableItem : MonoBehaviour
 
             sc_drag.scrollView = sc;
         }
-        else if(rt == (int)EN_UI_TYPE.NUCLEARWEAPONS3_DAYI)//大奖赛3
+        else if(rt == (int)EN_ROOM_TYPE.NUCLEARWEAPONS3_DAYI)//大奖赛3
         {
             m_labRank_B.text = m_labRank_Y.text = tableInfo.TableName;
 
@@ -110,7 +110,7 @@ public class UINucWarTableItem : MonoBehaviour
             {
                 m_sprite_Y[i].spriteName = m_sprite_B[i].spriteName = "img_hbzc_09";
 
-                bool currentSelfBg = rt == (int)EN_UI_TYPE.NUCLEARWEAPONS_VIP 
+                bool currentSelfBg = rt == (int)EN_ROOM_TYPE.ROOM_BOMB1050 
                                   && tableInfo.OwnInfo.Uid == Singleton<GameMgr>.Instance().Self.Uid.ToString();
                 m_sprite_B[i].color = currentSelfBg ? NGUIMath.HexToColor(0xAA8FE9FF) : NGUIMath.HexToColor(0x6ACFE2FF);
                 m_sprite_Y[i].color = NGUIMath.HexToColor(0xC46415FF);

@@ -101,7 +101,7 @@ public class UIBenfitValueView : UIPopView
         {
             Debuger.Log(result);
             BenifitResult errorType = (BenifitResult)new gainAlms(result).result;
-            if(errorType == BenifitResult.Success)
+            if(errorType == BenifitResult.Get_Success)
             {
                 player.AlmsTimes = Utils.GetInt(result, "almsTimes");
               

@@ -49,7 +49,7 @@ public class ForgeAward : MonoBehaviour
             Utils.SetActive(mLevelAwardList[i], true);
             Utils.SetActive(mForgeAwardList[i], true);
             mMaxT[i].gameObject.SetActive(false);
-            if (eq.EquipmentState == EquipmentState.Idle)
+            if (eq.EquipmentState == EquipmentState.NotHave)
             {
                 template = GunAttitudeTemplateMgr.Dic[Utils.TryParseInt(eq.GunTemplate.ID.ToString() + (eq.EquipmentGetAwardLevel + 2 + i).ToString())];
                 if (template != null)
@@ -98,7 +98,7 @@ public class ForgeAward : MonoBehaviour
                 template = GunAttitudeTemplateMgr.Dic[Utils.TryParseInt(eq.GunTemplate.ID.ToString() + (eq.EquipmentGetAwardLevel + 1 + i).ToString())];
                 if (template != null)
                 {
-                    mLevelAwardList[i].InitItem(i == 0, template.Awards[0], eq, AWARDTYPE.EQUIPMENTLEVEL, i == 0 ? GrowBtnSatues.HAS_GET : GrowBtnSatues.GET);
+                    mLevelAwardList[i].InitItem(i == 0, template.Awards[0], eq, AWARDTYPE.EQUIPMENTLEVEL, i == 0 ? GrowBtnSatues.HAS_GET : GrowBtnSatues.CAN_GET);
                 }
                 if (template == null && i == 1)
                 {
@@ -112,7 +112,7 @@ public class ForgeAward : MonoBehaviour
             }
 
             SkillTemplate forgeTemplate = null;
-            if (SkillTemplateMgr.Dic[eq.SkillGetAwardID- 1] == null && eq.EquipmentState == EquipmentState.Idle)
+            if (SkillTemplateMgr.Dic[eq.SkillGetAwardID- 1] == null && eq.EquipmentState == EquipmentState.NotHave)
             {
                 forgeTemplate = SkillTemplateMgr.Dic[eq.SKill.ID + (SkillTemplateMgr.Dic[eq.SKill.ID].level + 1 + i)];
                 if (forgeTemplate != null)
@@ -160,7 +160,7 @@ public class ForgeAward : MonoBehaviour
                 forgeTemplate = SkillTemplateMgr.Dic[eq.SkillGetAwardID + 1 + i];
                 if (forgeTemplate != null)
                 {
-                    mForgeAwardList[i].InitItem(i == 0, forgeTemplate.Awards[0], eq, AWARDTYPE.FORGELEVEL, i == 0 ? GrowBtnSatues.HAS_GET : GrowBtnSatues.GET);
+                    mForgeAwardList[i].InitItem(i == 0, forgeTemplate.Awards[0], eq, AWARDTYPE.FORGELEVEL, i == 0 ? GrowBtnSatues.HAS_GET : GrowBtnSatues.CAN_GET);
                 }
                 if (forgeTemplate == null && i == 1)
                 {

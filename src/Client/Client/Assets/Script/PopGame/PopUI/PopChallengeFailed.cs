@@ -81,7 +81,7 @@ public class PopChallengeFailed : MonoBehaviour
     {
         Utils.CheckLimitInPopGame(FrameWork.TemplateMgr<PopGameDataTemplateMgr, PopGameDataTemplate>.Dic[Singleton<PopGameMgr>.Instance().CurSelectLevel].Cost, true, (type) =>
         {
-            if (type == FrameWork.CHARGE_TYPE.SUCCESS)
+            if (type == FrameWork.CHARGE_TYPE.None)
             {
                 Singleton<PopGameMgr>.Instance().EnterLevel(Singleton<PopGameMgr>.Instance().CurSelectLevel);
                 Utils.SetActive(transform, false);
