@@ -410,16 +410,22 @@ public class VerifyInviteCode : NetMessage
 public class RequestInviteRankData : NetMessage
 {
     public int result = -1;
-    public JsonArray rankData;
     public string message = string.Empty;
+    public JsonArray rankData;
     public RequestInviteRankData(JsonObject jo)
         : base("RequestInviteRankData", jo)
     {
         try
         {
             result = Utils.GetInt(jo, "result", -1);
-            rankData = Utils.GetArray(jo, "rankData");
-            message = Utils.GetString(jo, "message", "TEXT_UNKNOW_ERROR");
+            if (result == 0)
+            {
+                rankData = Utils.GetArray(jo, "rankData");
+            }
+            else
+            {
+                message = Utils.GetString(jo, "message", "TEXT_UNKNOW_ERROR");
+            }
         }
         catch (Exception)
         {
