@@ -594,8 +594,9 @@ public class GuildMgr : Singleton<GuildMgr>
     /// </summary>
     public void AddMessageQueue(GuildMessage message)
     {
+        CheckConfig();
         MessageQueue.Enqueue(message);
-        while (MessageQueue.Count > Math.Max(1, GuildConfig.MessageQuantity))
+        while (MessageQueue.Count > GuildConfig.MessageQuantity)
             MessageQueue.Dequeue();
         HaveNewMessage = true;
         Utils.Notify(UIGameMsgType.UINotify_Update_GuildMessage, message);
