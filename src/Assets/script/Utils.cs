@@ -11,6 +11,7 @@ public delegate bool GetComponentDele<T>(T com);
 public static class Utils
 {
     public const float PRECISION = 1e-06f;
+    public static readonly string[] EmptyStringArray = new string[0];
     /// <summary>
     /// 头像最大id
     /// </summary>
