@@ -11,11 +11,12 @@ public delegate bool GetComponentDele<T>(T com);
 public static class Utils
 {
     public const float PRECISION = 1e-06f;
+    public static readonly string[] EmptyStringArray = new string[0];
     /// <summary>
     /// 头像最大id
     /// </summary>
     public const int HeadIconCount = 21;
-    public static string GetFaceId(int faceId)
+    public static string GetFaceId(this int faceId)
     {
         int key = faceId;
         if (faceId > HeadIconCount)
@@ -29,7 +30,7 @@ public static class Utils
     /// </summary>
     /// <returns>The head frame.</returns>
     /// <param name="achieveId">Achieve identifier.</param>
-    public static string GetHeadFrame(int achieveId)
+    public static string GetHeadFrame(this int achieveId)
     {
         var achieve = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[achieveId];
         if (achieve != null)
@@ -138,13 +139,17 @@ public static class Utils
     /// <param name="parent">Parent.</param>
     /// <param name="location">Location.</param>
     /// <typeparam name="T">The 1st type parameter.</typeparam>
-    public static T Clone<T>(this Transform instantiate, Transform parent, Vector3 location) where T : Component
+    public static T Clone<T>(this Transform instantiate, Transform parent, Vector3 location = default(Vector3)) where T : Component
     {
         Transform temp = UnityEngine.Object.Instantiate(instantiate, Vector3.zero, Quaternion.identity) as Transform;
         temp.parent = parent;
         temp.localPosition = location;
         temp.localScale = Vector3.one;
         return temp.GetComponent<T>();
+    }
+    public static Transform Clone(this Transform instantiate, Transform parent, Vector3 location = default(Vector3))
+    {
+        return instantiate.Clone<Transform>(parent, location);
     }
     /// <summary>
     /// try add an item
@@ -833,7 +838,7 @@ public static class Utils
         return sb.ToString();
     }
 
-    public static string FomatTime(int second, bool chinese = false) //格式化时间
+    public static string FomatTime(this int second, bool chinese = false) //格式化时间
     {
         TimeSpan ts = new TimeSpan(0, 0, second);
         if (ts.Days >= 1)
@@ -967,7 +972,7 @@ public static class Utils
         return switchStr;
     }
 
-    public static string FormartGoldNum(ulong num)
+    public static string FormartGoldNum(this ulong num)
     {
         if (num < 0)
         {
@@ -1007,7 +1012,7 @@ public static class Utils
         return returnStr;
     }
 
-    public static string FormartGoldNum(int num)
+    public static string FormartGoldNum(this int num)
     {
         string returnStr = num.ToString();
 
@@ -1172,7 +1177,7 @@ public static class Utils
     {
         SetIcon(sprite, it.ItemTemplateId, it.Num, targetRound, it.Active);
     }
-    public static void SetIcon(this UISprite sprite, int id, int num, int targetRound = -1, bool active = false)
+    public static void SetIcon(this UISprite sprite, int id, int num = 1, int targetRound = -1, bool active = false)
     {
         bool hasActive = ActiveMgr.Instance().NetActiveItemDic == null ? false : ActiveMgr.Instance().NetActiveItemDic.ContainsKey(id);
         if (!TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic.CheckID(id) && !hasActive)
@@ -1427,7 +1432,7 @@ public static class Utils
     /// </summary>
     /// <param name="num"></param>
     /// <returns></returns>
-    public static string formatMoney(ulong num)
+    public static string formatMoney(this ulong num)
     {
         return string.Format("{0:N0}", num);
     }
@@ -1823,7 +1828,7 @@ public static class Utils
         /// 生成简易对象
         /// </summary>
         /// <returns></returns>
-        public T Create(object keyWords, Transform parent, Vector3 localPosition, string gameobjectName = null)
+        public T Create(object keyWords, Transform parent, Vector3 localPosition = default(Vector3), string gameobjectName = null)
         {
             if (!Dic.ContainsKey(keyWords) || Dic[keyWords] == null)
             {
