@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using SimpleJson;
 using UnityEngine;
-using Debuger;
 using FrameWork;
-using ShopProtocol;
 
 /// <summary>
 /// 常规场

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using HotFix_Project.Ext;
 using UnityEngine;
-using Utils;
+using static Utils;
 using FrameWork;
 using SimpleJson;
-using Debuger;
 
 public class UIRechargeView : MonoBehaviour
 {
