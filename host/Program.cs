@@ -26,7 +26,17 @@ public static class Program
     {
         SceneManager.sceneLoaded += (scene, mode) =>
         {
-            if (SceneRoots.TryGetValue(scene.name, out var root)) new GameObject(root.Name).AddComponent(root);
+            if (!SceneRoots.TryGetValue(scene.name, out var root)) return;
+            // What each scene holds: NGUI's root with its camera, and the scene's root script on a blank
+            // object from the scene (a placeholder, so the children the script finds are there).
+            var uiRoot = new GameObject("UI Root");
+            uiRoot.AddComponent<UIRoot>();
+            var camera = new GameObject("Camera");
+            camera.transform.SetParent(uiRoot.transform);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(root.Name), uiRoot.transform);
+            view.name = root.Name;
         };
         SceneManager.LoadScene("Boot");
 
@@ -41,20 +51,22 @@ public static class Program
         while (true)
         {
             Engine.RunFrame();
+            if (Application.quitRequested) return;
             Thread.Sleep((int)(Time.fixedDeltaTime * 1000));
             if (wait > 0) { wait--; continue; }
             if (!commands.TryTake(out var command)) continue;
-            var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var words = command.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
+            var rest = words.Length > 1 ? words[1] : "";
             try
             {
                 switch (words[0])
                 {
                     case "show": Show(); break;
-                    case "click": UICamera.Notify(Find(words[1]), "OnClick", null); break;
-                    case "type": Find(words[1]).GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
-                    case "tap": Input.SetMouse(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0), true); break;
-                    case "frames": wait = int.Parse(words[1]); break;
+                    case "click": UICamera.Notify(Find(rest), "OnClick", null); break;
+                    case "type": Type(rest); break;
+                    case "tap": Input.SetMouse(new Vector3(float.Parse(rest.Split(' ')[0]), float.Parse(rest.Split(' ')[1]), 0), true); break;
+                    case "frames": wait = int.Parse(rest); break;
                     case "quit": return;
                     default: Console.WriteLine("? show | click <path> | type <path> <text> | tap <x> <y> | frames <n> | quit"); break;
                 }
@@ -71,6 +83,19 @@ public static class Program
         var go = GameObject.Find(path);
         if (go == null) throw new ArgumentException("no active object at " + path);
         return go;
+    }
+
+    // Paths may hold spaces ("UI Root/..."): the path is the longest start of the line that names an object.
+    static void Type(string rest)
+    {
+        for (int i = rest.Length; i > 0; i = rest.LastIndexOf(' ', i - 1))
+        {
+            var go = GameObject.Find(rest.Substring(0, i));
+            if (go == null) continue;
+            go.GetComponent<UIInput>().value = i < rest.Length ? rest.Substring(i + 1) : "";
+            return;
+        }
+        throw new ArgumentException("no active object at the start of " + rest);
     }
 
     static void Show()

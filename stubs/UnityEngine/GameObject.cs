@@ -57,8 +57,29 @@ namespace UnityEngine
                     if (req != null && GetComponent(req, false) == null && !req.IsAbstract) AddComponent(req);
             var c = (Component)Activator.CreateInstance(componentType, true);
             Attach(c);
+            if (placeholder && componentType.Assembly != typeof(GameObject).Assembly) HoldBlankReferences(c);
             if (c is MonoBehaviour mb) mb.Sync();
             return c;
+        }
+        // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
+        // field (public or [SerializeField]) a blank child named after the field, an array of them 64 such children.
+        internal void HoldBlankReferences(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
+                if (!f.FieldType.IsArray) { f.SetValue(c, Blank(f.Name, e)); continue; }
+                Array items = Array.CreateInstance(e, 64);
+                for (int i = 0; i < items.Length; i++) items.SetValue(Blank(f.Name + i, e), i);
+                f.SetValue(c, items);
+            }
+        }
+        internal object Blank(string name, Type type)
+        {
+            GameObject child = tr.Find(name).gameObject;
+            return type == typeof(GameObject) ? child : (object)child.GetComponent(type);
         }
         internal void Attach(Component c)
         {

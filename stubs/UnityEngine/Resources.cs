@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 using System.Text;
 
 namespace UnityEngine
@@ -50,10 +51,37 @@ namespace UnityEngine
         {
             if (cache.TryGetValue(path + "|prefab", out Object o) && o) return (GameObject)o;
             var prefab = new GameObject(name, true) { placeholder = true };
+            string layout = FindFile(path + ".prefab");
+            if (layout != null) Lay(prefab, layout);
             Type script = ScriptType(name);
             if (script != null) prefab.AddComponent(script);
             cache[path + "|prefab"] = prefab;
             return prefab;
+        }
+
+        // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script (class name),
+        // per field, the child path or list of child paths it refers to, as the prefab's inspector holds them.
+        static void Lay(GameObject prefab, string file)
+        {
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+            foreach (JsonProperty script in doc.RootElement.EnumerateObject())
+            {
+                Type type = ScriptType(script.Name);
+                prefab.placeholder = false;
+                Component c = prefab.GetComponent(type) ?? prefab.AddComponent(type);
+                prefab.placeholder = true;
+                foreach (JsonProperty field in script.Value.EnumerateObject())
+                {
+                    FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (!f.FieldType.IsArray) { f.SetValue(c, prefab.Blank(field.Value.GetString(), e)); continue; }
+                    string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
+                    Array items = Array.CreateInstance(e, paths.Length);
+                    for (int i = 0; i < paths.Length; i++) items.SetValue(prefab.Blank(paths[i], e), i);
+                    f.SetValue(c, items);
+                }
+                prefab.HoldBlankReferences(c);
+            }
         }
 
         // The MonoBehaviour class named like the prefab file, in any loaded assembly.
