@@ -46,6 +46,7 @@ namespace GameServer
             WebApplicationBuilder builder = WebApplication.CreateBuilder();
             builder.Logging.ClearProviders();
             builder.WebHost.UseUrls("http://127.0.0.1:" + port);
+            builder.WebHost.UseShutdownTimeout(TimeSpan.FromSeconds(1));   // open sockets do not hold up a stop
             WebApplication app = builder.Build();
             app.UseWebSockets();
             app.Run(async context =>
