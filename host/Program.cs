@@ -22,7 +22,8 @@ public static class Program
         { "PopGame", typeof(UIPopScene) },
     };
 
-    public static void Main(string[] args)
+    // What the engine does when the program starts: each scene gets its root script, then the boot scene loads.
+    public static void Boot()
     {
         SceneManager.sceneLoaded += (scene, mode) =>
         {
@@ -39,6 +40,11 @@ public static class Program
             view.name = root.Name;
         };
         SceneManager.LoadScene("Boot");
+    }
+
+    public static void Main(string[] args)
+    {
+        Boot();
 
         var commands = new BlockingCollection<string>();
         new Thread(() =>
