@@ -59,28 +59,32 @@ namespace UnityEngine
             return prefab;
         }
 
-        // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script (class name),
-        // per field, the child path or list of child paths it refers to, as the prefab's inspector holds them.
+        // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
+        // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
+        // refers to (relative to the script's object), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
-            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+            var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options);
             foreach (JsonProperty script in doc.RootElement.EnumerateObject())
             {
-                Type type = ScriptType(script.Name);
-                prefab.placeholder = false;
-                Component c = prefab.GetComponent(type) ?? prefab.AddComponent(type);
-                prefab.placeholder = true;
+                int colon = script.Name.LastIndexOf(':');
+                GameObject go = colon < 0 ? prefab : prefab.transform.Find(script.Name.Substring(0, colon)).gameObject;
+                Type type = ScriptType(script.Name.Substring(colon + 1));
+                go.placeholder = false;
+                Component c = go.GetComponent(type) ?? go.AddComponent(type);
+                go.placeholder = true;
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (!f.FieldType.IsArray) { f.SetValue(c, prefab.Blank(field.Value.GetString(), e)); continue; }
+                    if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
                     Array items = Array.CreateInstance(e, paths.Length);
-                    for (int i = 0; i < paths.Length; i++) items.SetValue(prefab.Blank(paths[i], e), i);
+                    for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
                     f.SetValue(c, items);
                 }
-                prefab.HoldBlankReferences(c);
+                go.HoldBlankReferences(c);
             }
         }
 
