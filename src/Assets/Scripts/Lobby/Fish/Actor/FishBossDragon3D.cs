@@ -3,12 +3,11 @@ using UnityEngine;
 using FrameWork;
 
 /// <summary>
-/// 龙巢的龙 (FishType.Fish_Boss_Dragon): 一条打不死的3D Boss, 被打中只掉金币;
-/// 龙的动画按服务器时间同步 (进场、断线重连、切换阶段之后), 外观随龙的阶段变化
+/// 龙巢的龙 (FishType.Fish_Boss_Dragon): 一条打不死的3D Boss, 停在鱼配置的位置 (stayPos) 不游走, 被打中只掉金币;
+/// 龙的动画 (鱼配置的 stayAnim) 按服务器时间同步 (进场、断线重连、切换阶段之后), 外观随龙的阶段变化
 /// </summary>
 public class FishBossDragon3D : BossFish3D
 {
-    private const string SWIM_STATE = "swim";   //默认同步的动画状态
     private const float SHAKE_TIME = 1.5f;      //切换阶段时龙抖动的时间
 
     /// <summary>
@@ -48,14 +47,16 @@ public class FishBossDragon3D : BossFish3D
     }
 
     /// <summary>
-    /// 同步龙的动画: bornTime 为服务器发消息时龙已出现的秒数, time 为那条消息到达的时刻
+    /// 同步龙: 放到 pos (为零时用鱼配置的位置), 播放 clip (为空时用鱼配置的动画) 到服务器时间对应的进度;
+    /// bornTime 为服务器发消息时龙已出现的秒数, time 为那条消息到达的时刻
     /// </summary>
     public override void _doSync(Vector3 pos, float bornTime, float leftTime, DateTime time, string clip)
     {
+        transform.position = pos == Vector3.zero ? FishConfig.StayPos : pos;
         float runTime = bornTime + (float)(DateTime.Now - time).TotalSeconds;
         Animator animator = transform.Find("Fish").GetComponent<Animator>();
         float length = animator.GetCurrentAnimatorStateInfo(0).length;
-        animator.Play(string.IsNullOrEmpty(clip) ? SWIM_STATE : clip, 0, length > 0f ? (runTime % length) / length : 0f);
+        animator.Play(string.IsNullOrEmpty(clip) ? FishConfig.StayAnim : clip, 0, length > 0f ? (runTime % length) / length : 0f);
         OnChangeDragon(null);
         DoSwimAnim();
     }
