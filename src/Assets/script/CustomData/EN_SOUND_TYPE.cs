@@ -1,4 +1,0 @@
-public enum EN_SOUND_TYPE
-{
-    NonStop
-}
