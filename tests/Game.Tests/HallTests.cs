@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using FrameWork;
+using SimpleJson;
+using UnityEngine;
+using Xunit;
+
+// Rules the hall jobs rest on: guild pushes, the achievement list, the pearl draw, the daily sign-in.
+public class HallTests
+{
+    static JsonObject Json(string text)
+    {
+        return SimpleJson.SimpleJson.DeserializeObject<JsonObject>(text);
+    }
+
+    // onGuildMessage / onGuildTask pushes, as NetMgr hands them to GuildMgr
+    [Fact]
+    public void GuildPushes_FillTheMessageQueueUpToTheConfigLimit_AndMarkAwardsToClaim()
+    {
+        Engine.Reset();
+        GuildMgr mgr = Singleton<GuildMgr>.Instance();
+        for (int i = 0; i < 35; i++)
+        {
+            mgr.AddMessageQueue(new GuildMessage { Category = GuildMessage.Categorys.SystemMsg, Content = "msg" + i });
+        }
+        Assert.Equal(30, mgr.MessageQueue.Count);   // guildConfig message_quantity
+        Assert.Equal("msg5", mgr.MessageQueue.Peek().Content);
+        Assert.True(mgr.HaveNewMessage);
+
+        Assert.False(mgr.CheckHasAward());
+        mgr.ChangeMissionList(GuildMissionInfo.CreateListFromJsonObject(Json("{\"101\":{\"status\":2,\"progress\":100}}")));
+        Assert.Equal((int)GuildMission_Status.FINISH_NONAWARD, mgr.GuildMissionlList.Find(m => m.ID == 101).Status);
+        Assert.True(mgr.CheckHasAward());
+    }
+
+    // getAchievementList, then onAddAchieve / onModAchieve / onDelAchieve
+    [Fact]
+    public void AchieveList_AddModifyDelete()
+    {
+        Engine.Reset();
+        AchieveMgr mgr = Singleton<AchieveMgr>.Instance();
+        mgr.Refresh(Json("{\"result\":0,\"1001\":{\"isPlayed\":1,\"isEquipped\":1},\"9999\":{\"isPlayed\":1}}"));
+        Assert.True(mgr.Check(1001));
+        Assert.False(mgr.Check(9999));              // not in the Achieve table
+        Assert.Equal(0, mgr.newAchieveNum());
+
+        mgr.addAchieve(1002);
+        Assert.Equal(1, mgr.newAchieveNum());
+        AchieveTemplate first = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[1001];
+        AchieveTemplate second = TemplateMgr<AchieveTemplateMgr, AchieveTemplate>.Dic[1002];
+        Assert.False(mgr.CheckTempleteGroup(first));  // the group shows its highest owned one
+        Assert.True(mgr.CheckTempleteGroup(second));
+
+        mgr.modAchieve(1002);
+        Assert.True(mgr.Get(1002).isEquipped);
+        Assert.False(mgr.Get(1001).isEquipped);     // one equipped at a time
+
+        mgr.newAchieveTipped(1002);
+        Assert.Equal(0, mgr.newAchieveNum());
+        mgr.delAchieve(1002);
+        Assert.False(mgr.Check(1002));
+    }
+
+    // onLuckPearlOysterState: a win doubles the stake for the next turn, a loss ends the draw
+    [Fact]
+    public void PearlDraw_WinCountsATurn_LossDoesNot()
+    {
+        Engine.Reset();
+        PearlLuckDrawMgr mgr = Singleton<PearlLuckDrawMgr>.Instance();
+        int turns = mgr.Data.DrawTimes;
+        mgr.OnLuckPearlOysterState(Json("{\"result\":1,\"number\":5}"));
+        Assert.Equal(LuckDrawResult.Win, mgr.DrawResult);
+        Assert.Equal(5, mgr.ResultNumber);
+        Assert.Equal(turns + 1, mgr.Data.DrawTimes);
+
+        mgr.OnLuckPearlOysterState(Json("{\"result\":0,\"number\":2}"));
+        Assert.Equal(LuckDrawResult.Lose, mgr.DrawResult);
+        Assert.Equal(turns + 1, mgr.Data.DrawTimes);
+    }
+
+    // The sign-in view: days before today are signed; today once the claim came back
+    [Fact]
+    public void DailySign_DaysBeforeTodayAreSigned_TodayAfterTheClaim()
+    {
+        Player self = NewPlayer(2);
+        DailySignTask view = OpenSignView();
+
+        Assert.Equal(3, view.Today);
+        Assert.True(view.IsSigned(2));
+        Assert.False(view.IsSigned(3));
+
+        self.GetReward = 1;
+        Assert.True(view.IsSigned(3));
+        Assert.False(view.IsSigned(4));
+    }
+
+    // Pressing the sign button sends gainDailyReward; the reply marks today signed in the view
+    [Fact]
+    public void DailySign_ClaimGoesToTheServer_AndTodayShowsSigned()
+    {
+        Player self = NewPlayer(0);
+        List<string> routes = new List<string>();
+        MonoSingleton<Net>.Instance().Connect("127.0.0.1", ServeOnce(routes, "{\"result\":0}"));
+        DailySignTask view = OpenSignView();
+
+        UICamera.Notify(view.transform.Find("SignBtn").gameObject, "OnClick", null);
+        for (int i = 0; i < 300 && self.GetReward == 0; i++)
+        {
+            Engine.RunFrame();
+            Thread.Sleep(10);
+        }
+
+        Assert.Equal(new[] { RequestPro.gainDailyReward }, routes.ToArray());
+        Assert.Equal(1, self.GetReward);
+        Assert.True(view.transform.Find("Days/Day1/Signed").gameObject.activeSelf);
+    }
+
+    static Player NewPlayer(int loginDays)
+    {
+        Engine.Reset();
+        Engine.RunFrame();
+        Singleton<GameMgr>.Instance().InitPlayer();
+        Player self = Singleton<GameMgr>.Instance().Self;
+        self.LoginDays = loginDays;
+        self.GetReward = 0;
+        return self;
+    }
+
+    // As the hall opens it: UIMgr makes the DAILYSIGNTASK prefab under the UI root
+    static DailySignTask OpenSignView()
+    {
+        if (UIDefine.uiDic.Count == 0)
+            UIDefine.Register();
+        new GameObject("UI Root").AddComponent<UIRoot>();
+        return MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.DAILYSIGNTASK).GetComponent<DailySignTask>();
+    }
+
+    // A WebSocket server on 127.0.0.1 that answers every request with body and records its route
+    static int ServeOnce(List<string> routes, string body)
+    {
+        int port = new System.Random().Next(20000, 40000);
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Start();
+        Task.Run(async () =>
+        {
+            WebSocket ws = (await (await listener.GetContextAsync()).AcceptWebSocketAsync(null)).WebSocket;
+            byte[] buffer = new byte[8192];
+            while (ws.State == WebSocketState.Open)
+            {
+                WebSocketReceiveResult r = await ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                JsonObject request = Json(Encoding.UTF8.GetString(buffer, 0, r.Count));
+                lock (routes) routes.Add(request["route"].ToString());
+                byte[] reply = Encoding.UTF8.GetBytes("{\"id\":" + request["id"] + ",\"body\":" + body + "}");
+                await ws.SendAsync(new ArraySegment<byte>(reply), WebSocketMessageType.Text, true, CancellationToken.None);
+            }
+        });
+        return port;
+    }
+}
