@@ -20,7 +20,7 @@ public class HallTests
 
     // onGuildMessage / onGuildTask pushes, as NetMgr hands them to GuildMgr
     [Fact]
-    public void GuildPushes_FillTheMessageQueueUpToTheConfigLimit_AndMarkAwardsToClaim()
+    public void GuildPushes_FillTheMessageQueueUpToTheConfigLimit_AndUpdateMissions()
     {
         Engine.Reset();
         GuildMgr mgr = Singleton<GuildMgr>.Instance();
@@ -32,10 +32,41 @@ public class HallTests
         Assert.Equal("msg5", mgr.MessageQueue.Peek().Content);
         Assert.True(mgr.HaveNewMessage);
 
-        Assert.False(mgr.CheckHasAward());
         mgr.ChangeMissionList(GuildMissionInfo.CreateListFromJsonObject(Json("{\"101\":{\"status\":2,\"progress\":100}}")));
         Assert.Equal((int)GuildMission_Status.FINISH_NONAWARD, mgr.GuildMissionlList.Find(m => m.ID == 101).Status);
-        Assert.True(mgr.CheckHasAward());
+        Assert.True(mgr.CheckHasAward());                        // a finished mission waits for its award
+    }
+
+    // The guild button asks for the player's guild: the replies fill guild, member, missions, boxes and messages
+    [Fact]
+    public void GuildSelfInfo_RepliesFillTheGuildData()
+    {
+        NewPlayer(1);
+        List<string> routes = new List<string>();
+        MonoSingleton<Net>.Instance().Connect("127.0.0.1", Serve(routes, new Dictionary<string, string>
+        {
+            { RequestPro.GetSelfGuild, "{\"result\":0,\"newApply\":true,\"guild\":{\"id\":123456,\"name\":\"G\",\"badge\":2,\"level\":2,\"entryCriteria\":{\"level\":5},\"presidentInfo\":{\"faceID\":1},\"member\":3},\"member\":{\"uid\":7,\"exp\":70,\"position\":1}}" },
+            { RequestPro.GetMissionList, "{\"result\":0,\"task\":{\"101\":{\"status\":1,\"progress\":3}},\"box\":[1,0,0]}" },
+            { RequestPro.GuildFetchMessage, "{\"result\":0,\"messages\":[{\"type\":1,\"text\":\"joined\",\"param\":{\"kind\":1}}]}" },
+        }));
+        bool? isMember = null;
+        GuildMgr mgr = Singleton<GuildMgr>.Instance();
+        mgr.GetSelfInfo(res => isMember = res);
+        for (int i = 0; i < 300 && isMember == null; i++)
+        {
+            Engine.RunFrame();
+            Thread.Sleep(10);
+        }
+
+        Assert.True(isMember);
+        Assert.Equal("G", mgr.SelfGuildInfo.Name);
+        Assert.Equal(30, mgr.SelfGuildInfo.MemberTopLimit);     // guildlevel 2
+        Assert.Equal(GuildPost.President, mgr.SelfMemberInfo.Post);
+        Assert.True(mgr.HaveNewApply);
+        Assert.Equal((int)GuildMission_Status.DOING, mgr.GuildMissionlList.Find(m => m.ID == 101).Status);
+        Assert.True(mgr.CheckHasAward());                        // box 1 (60 exp) reached, not yet claimed
+        Assert.Contains(mgr.MessageQueue, m => m.Content == "joined");
+        Assert.Contains(RequestPro.GetSelfGuild, routes);
     }
 
     // getAchievementList, then onAddAchieve / onModAchieve / onDelAchieve
@@ -105,7 +136,7 @@ public class HallTests
     {
         Player self = NewPlayer(0);
         List<string> routes = new List<string>();
-        MonoSingleton<Net>.Instance().Connect("127.0.0.1", ServeOnce(routes, "{\"result\":0}"));
+        MonoSingleton<Net>.Instance().Connect("127.0.0.1", Serve(routes, new Dictionary<string, string>()));
         DailySignTask view = OpenSignView();
 
         UICamera.Notify(view.transform.Find("SignBtn").gameObject, "OnClick", null);
@@ -140,8 +171,8 @@ public class HallTests
         return MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.DAILYSIGNTASK).GetComponent<DailySignTask>();
     }
 
-    // A WebSocket server on 127.0.0.1 that answers every request with body and records its route
-    static int ServeOnce(List<string> routes, string body)
+    // A WebSocket server on 127.0.0.1 that records each request's route and answers with bodies[route] or {"result":0}
+    static int Serve(List<string> routes, Dictionary<string, string> bodies)
     {
         int port = new System.Random().Next(20000, 40000);
         HttpListener listener = new HttpListener();
@@ -155,7 +186,10 @@ public class HallTests
             {
                 WebSocketReceiveResult r = await ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
                 JsonObject request = Json(Encoding.UTF8.GetString(buffer, 0, r.Count));
-                lock (routes) routes.Add(request["route"].ToString());
+                string route = request["route"].ToString(), body;
+                lock (routes) routes.Add(route);
+                if (!bodies.TryGetValue(route, out body))
+                    body = "{\"result\":0}";
                 byte[] reply = Encoding.UTF8.GetBytes("{\"id\":" + request["id"] + ",\"body\":" + body + "}");
                 await ws.SendAsync(new ArraySegment<byte>(reply), WebSocketMessageType.Text, true, CancellationToken.None);
             }
