@@ -9,13 +9,21 @@ using Xunit;
 public static class Play
 {
     static Microsoft.AspNetCore.Builder.WebApplication server;
+    static int port;
 
-    // The program's start up to the hall, through the tourist login against the game-server stand-in (the address
-    // in Resources/DefineConfig). Each call is a fresh start: the world is reset and the start's registries emptied,
-    // as in a new process.
+    // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
+    // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
+    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
     public static void StartToHall()
     {
-        server ??= GameServer.Program.Start(5100, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        if (server == null)
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        }
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         UIDefine.uiDic.Clear();
@@ -23,6 +31,7 @@ public static class Play
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
         Program.Boot();
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Click("UI Root/UILogIn(Clone)/Checkbox");
         Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
