@@ -16,6 +16,16 @@ public static class Play
     // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
     public static void StartToHall()
     {
+        StartToLogin();
+        Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Click("UI Root/UILogIn(Clone)/Checkbox");
+        Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
+    }
+
+    // The start up to the login screen, where the user agreement is shown on top of the login buttons.
+    public static void StartToLogin()
+    {
         if (server == null)
         {
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -32,10 +42,6 @@ public static class Play
         Program.Boot();
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
         FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
-        Click("UI Root/UIUserAgreement(Clone)/baseTf10");
-        Click("UI Root/UILogIn(Clone)/Checkbox");
-        Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
-        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
     }
 
     public static void Click(string path)
@@ -62,5 +68,13 @@ public static class Play
             Thread.Sleep(5);
         }
         Assert.True(done());
+    }
+
+    // Types into the UIInput at path, as the host's "type" command does.
+    public static void Type(string path, string text)
+    {
+        GameObject go = GameObject.Find(path);
+        Assert.True(go != null, "no active object at " + path);
+        go.GetComponent<UIInput>().value = text;
     }
 }
