@@ -10,6 +10,7 @@ public static class Play
 {
     static Microsoft.AspNetCore.Builder.WebApplication server;
     static int port;
+    static readonly System.Collections.Generic.Dictionary<string, int> others = new System.Collections.Generic.Dictionary<string, int>();
 
     // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
     // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
@@ -28,10 +29,7 @@ public static class Play
     {
         if (server == null)
         {
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
         Engine.Reset();
@@ -76,5 +74,34 @@ public static class Play
         GameObject go = GameObject.Find(path);
         Assert.True(go != null, "no active object at " + path);
         go.GetComponent<UIInput>().value = text;
+    }
+
+    // Points the login at another game-server stand-in, whose data are data.json with the given answers put in (a
+    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). Call it after
+    // StartToLogin; the stand-in stays up for later calls with the same answers.
+    public static void Serve(string answers)
+    {
+        if (!others.TryGetValue(answers, out int otherPort))
+        {
+            var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options);
+            foreach (var part in System.Text.Json.Nodes.JsonNode.Parse(answers).AsObject())
+                foreach (var entry in part.Value.AsObject())
+                    data[part.Key][entry.Key] = entry.Value.DeepClone();
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, data.ToJsonString());
+            otherPort = others[answers] = FreePort();
+            GameServer.Program.Start(otherPort, file);
+        }
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
+    }
+
+    static int FreePort()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return free;
     }
 }
