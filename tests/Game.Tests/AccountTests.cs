@@ -63,6 +63,28 @@ public class AccountTests
         Assert.Equal("13800000000", Singleton<AccountMgr>.Instance().LastLoginAccount);
     }
 
+    // Job 6: "forgot password" in the phone view finds the account's bound phone and opens the retrieval page; a code
+    // is sent by SMS and the new password is set
+    [Fact]
+    public void ForgotPassword_SendsTheCode_AndSetsTheNewPassword()
+    {
+        const string Retrieve = "UI Root/UISafeCenter(Clone)/RetrievePassword/";
+        OpenPhoneView();
+        Play.Type(Phone + "m_accountInput", "player01");
+        Play.Click(Phone + "m_forgetPassword");
+        Play.RunUntil(() => Play.Label(Retrieve + "PhoneNum") == "13800000000");
+        Play.Click(Retrieve + "GetIdentifyCode");
+        Play.RunUntil(() => Play.Label(Tip) == "TEXT_SAFECENTERCODE_07");
+        Play.Type(Retrieve + "IdentifyCode", "1234");
+        Play.Type(Retrieve + "NewPassword", "new123");
+        Play.Type(Retrieve + "NewPasswordCheck", "new124");
+        Play.Click(Retrieve + "Confirm");
+        Assert.Equal("CecurityCenter13", Play.Label(Tip));      // the two passwords differ
+        Play.Type(Retrieve + "NewPasswordCheck", "new123");
+        Play.Click(Retrieve + "Confirm");
+        Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "TEXT_SAFECENTERCODE_16");
+    }
+
     static void OpenAccountView()
     {
         Play.StartToLogin();
