@@ -85,6 +85,52 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "TEXT_SAFECENTERCODE_16");
     }
 
+    // Job 8: the login asks for the agreement until it is accepted; the agreement reads page by page, the privacy
+    // text opens from the login; accepting is kept
+    [Fact]
+    public void Agreement_IsAskedUntilAccepted_ReadsPageByPage_AndIsKept()
+    {
+        const string Agreement = "UI Root/UIUserAgreement(Clone)/";
+        Play.StartToLogin();
+        Play.Click("UI Root/UILogIn(Clone)/Btn_Open");
+        Assert.StartsWith("用户协议", Play.Label(Agreement + "baseTf4"));
+        Play.Click(Agreement + "baseTf9/Box");                                  // next page
+        Assert.Contains("一、账号", Play.Label(Agreement + "baseTf4"));
+        Assert.Null(GameObject.Find(Agreement + "baseTf9"));                    // the last page
+        Play.Click("UI Root/UILogIn(Clone)/Btn_OpenPrivacy1");
+        Assert.StartsWith("隐私政策", Play.Label("UI Root/UIAgreementMsgPop(Clone)/baseTf2"));
+        Play.Click("UI Root/UIAgreementMsgPop(Clone)/baseTf1");
+
+        Play.Click("UI Root/UILogIn(Clone)/Checkbox");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");                   // not yet accepted: asked again
+        Assert.NotNull(GameObject.Find(Agreement + "baseTf1"));
+        Play.Click(Agreement + "baseTf10");
+        Assert.Null(GameObject.Find("UI Root/UIUserAgreement(Clone)"));
+        Assert.Equal(1, PlayerPrefs.GetInt("OneDay"));
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Money/Label") == "10.0万");
+    }
+
+    // Job 5: a desktop build has no QQ or WeChat sign-in; the SDK sign-in answers "not signed in" (its code 1, as the
+    // native side sends it), which leaves the player at the login
+    [Fact]
+    public void SdkLogin_NoQQOrWeChatOnTheDesktop_AndNotSignedInStaysAtTheLogin()
+    {
+        Play.StartToLogin();
+        Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Assert.Null(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QQLogIn"));
+        Assert.Null(GameObject.Find("UI Root/UILogIn(Clone)/Btn_WechatlLogIn"));
+
+        SDKManager sdk = MonoSingleton<SDKManager>.Instance();
+        sdk.loginMode = LoginMode.SDKLogin;
+        sdk.Login();
+        sdk.LoginResult("{\"code\":1}");
+        Engine.RunFrame();
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+        Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
+        Assert.Equal(0, MonoSingleton<Main>.Instance().Uid);
+    }
+
     static void OpenAccountView()
     {
         Play.StartToLogin();
