@@ -131,6 +131,91 @@ public class AccountTests
         Assert.Equal(0, MonoSingleton<Main>.Instance().Uid);
     }
 
+    // Job 7: the server goes away in the hall: the reconnecting tip shows, the client connects again and re-enters
+    // (reconnectEntry), the tip goes and the hall stays
+    [Fact]
+    public void Reconnect_AfterTheServerDropsTheConnection()
+    {
+        Play.StartToHall();
+        Play.RestartServer();
+        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") != null);
+        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") == null);
+        Assert.Equal(GameStatus.GameStatus_Reconnected, MonoSingleton<Main>.Instance().GameStatus);
+        Assert.Equal("10.0万", Play.Label("UI Root/MainViewV1(Clone)/Money/Label"));
+    }
+
+    // Job 7: the server kicks the player out of the hall (onKickByServer): a tip, then back to the login
+    [Fact]
+    public void Kick_ShowsWhy_AndReturnsToTheLogin()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onKickByServer\", \"body\": {\"code\": -44}}]}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "Kicked_OfflineByGM");
+        Assert.Equal(GameStatus.GameStatus_Kicked, MonoSingleton<Main>.Instance().GameStatus);
+        Play.Click("UI Root/OneButtonPop(Clone)/Frame/ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn") != null);
+        Assert.Null(Singleton<GameMgr>.Instance().Self);
+    }
+
+    // Job 7: during maintenance the login shows the bulletin board with the server's times and text
+    [Fact]
+    public void Maintenance_ShowsTheBulletinBoard()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"http\": {\"/Newlogin\": {\"result\": 10, \"maintenanceInfo\": {\"isWhiteList\": 0, \"maintenanceType\": 3, \"openTime\": \"2030/01/01 10:00\", \"closeTime\": \"2030/01/01 12:00\", \"content\": \"例行维护两小时\"}}}}");
+        Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Play.Click("UI Root/UILogIn(Clone)/Checkbox");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        Play.RunUntil(() => GameObject.Find("UI Root/UIBulletinBoard(Clone)") != null);
+        Assert.Equal("例行维护", Play.Label("UI Root/UIBulletinBoard(Clone)/Frame/Title/Label"));
+        Assert.Equal("例行维护两小时", Play.Label("UI Root/UIBulletinBoard(Clone)/Frame/ScrollView/Content"));
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+    }
+
+    // Job 7: a frozen account gets the restore panel at login; restoring asks the server (SetAccountFreeze)
+    [Fact]
+    public void FrozenAccount_IsRestoredFromThePanel()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"connector.entryHandler.newEntry\": {\"body\": {\"result\": 16}}}}");
+        Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Play.Click("UI Root/UILogIn(Clone)/Checkbox");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        Play.RunUntil(() => GameObject.Find("UI Root/UIRestoreUidPanel(Clone)") != null);
+        Engine.RunFrame();                                                      // the panel starts
+        Play.Click("UI Root/UIRestoreUidPanel(Clone)/Delete/ConfirmBtn");
+        Play.RunUntil(() => Play.Label(Tip) == "恢复成功");
+        Assert.Null(GameObject.Find("UI Root/UIRestoreUidPanel(Clone)"));
+    }
+
+    // Job 7: the back key in the hall asks to log out, then the login shows; the back key there asks to quit
+    [Fact]
+    public void BackKey_LogsOutOfTheHall_ThenQuitsFromTheLogin()
+    {
+        Play.StartToHall();
+        for (int i = 0; i < 5 && GameObject.Find("UI Root/TwoButtonPopView(Clone)") == null; i++)
+            PressBack();                                                        // first the pop-ups close
+        Assert.Equal("TEXT_LOGOUT", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn") != null);
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+        Assert.Null(Singleton<GameMgr>.Instance().Self);
+
+        PressBack();
+        Assert.Equal("TEXT_LEAVE_GAME", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Assert.True(Application.quitRequested);
+    }
+
+    static void PressBack()
+    {
+        Input.SetKey(KeyCode.Escape, true);
+        Engine.RunFrame();
+        Input.SetKey(KeyCode.Escape, false);
+        Engine.RunFrame();
+    }
+
     static void OpenAccountView()
     {
         Play.StartToLogin();

@@ -18,10 +18,16 @@ public static class Play
     public static void StartToHall()
     {
         StartToLogin();
+        LoginAsTourist();
+    }
+
+    // At the login screen: accepts the agreement and logs in as a tourist, up to the hall.
+    public static void LoginAsTourist()
+    {
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Click("UI Root/UILogIn(Clone)/Checkbox");
         Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
-        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
+        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")) && GameObject.Find("UI Root/LoadScene(Clone)") == null);
     }
 
     // The start up to the login screen, where the user agreement is shown on top of the login buttons.
@@ -103,5 +109,12 @@ public static class Play
         int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return free;
+    }
+
+    // Stops the game-server stand-in and starts it again on its port: open connections drop, as when the server goes away.
+    public static void RestartServer()
+    {
+        server.StopAsync().GetAwaiter().GetResult();
+        server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
     }
 }
