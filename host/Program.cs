@@ -38,6 +38,8 @@ public static class Program
             camera.AddComponent<UICamera>();
             var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(root.Name), uiRoot.transform);
             view.name = root.Name;
+            // The fishing scenes also hold the world camera that looks at the fish.
+            if (scene.name == "FishGame") new GameObject("MainCamera").AddComponent<Camera>();
         };
         SceneManager.LoadScene("Boot");
     }

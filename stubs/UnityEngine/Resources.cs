@@ -61,7 +61,7 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), as the prefab's inspector holds them.
+        // refers to (relative to the script's object; a list of paths for an array or List field), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -77,9 +77,17 @@ namespace UnityEngine
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
+                    bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
+                    if (!f.FieldType.IsArray && !list) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
+                    if (list)
+                    {
+                        var held = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                        foreach (string p in paths) held.Add(go.Blank(p, e));
+                        f.SetValue(c, held);
+                        continue;
+                    }
                     Array items = Array.CreateInstance(e, paths.Length);
                     for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
                     f.SetValue(c, items);
