@@ -7,28 +7,46 @@ using Xunit;
 // C. Fishing: choose a room and sit down, play, the room's tools.
 public class FishingTests
 {
+    const string Hall = "UI Root/MainViewV1(Clone)/";
+    const string RoomList = "UI Root/RegularRoomList(Clone)/Tween/Rooms/";
+    const string Room = "UI Root/RegularRoom(Clone)/";
+    const string Battery = Room + "Players/Player_0/baseTf3/";
+
+    // 16. 普通场 → 房间列表 → 新手场: 入座后渔场里自己的炮台显示金币
     [Fact]
-    public void Scratch()
+    public void ChoosingARegularRoomSitsThePlayerDownInTheFishingRoom()
     {
         Play.StartToHall();
-        Play.Click("UI Root/MainViewV1(Clone)/1003");
-        Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001/RoomInfo/RoomName")));
-        System.Console.WriteLine("ROOM " + Play.Label("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001/RoomInfo/RoomName"));
-        Play.Click("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001");
-        for (int i = 0; i < 100; i++) { Engine.RunFrame(); System.Threading.Thread.Sleep(5); }
-        Dump();
+        OpenRoomList();
+        Play.Click(RoomList + "1001");
+        Play.RunUntil(() => Play.Label(Battery + "money") == "100000");
     }
 
-    static void Dump()
+    // 16. 快速开始: 进玩家够条件的最高房间 (1010: 3级, 1万金币; 1020 要 10 级)
+    [Fact]
+    public void QuickStartSitsDownInTheHighestRoomThePlayerMayEnter()
     {
-        foreach (var root in Object.FindObjectsOfType<Transform>())
-            if (root.parent == null) Dump(root, root.name);
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_QuickStart");
+        Play.RunUntil(() => Play.Label(Battery + "money") == "100000");
+        Assert.Equal(1010, PlayerPrefs.GetInt("LastEnterRoomQuick"));
     }
-    static void Dump(Transform t, string path)
+
+    // 16. 等级不够的房间: 提示条件, 不入座
+    [Fact]
+    public void ARoomAboveThePlayersLevelShowsTheLimitAndStaysInTheHall()
     {
-        if (!t.gameObject.activeSelf) return;
-        foreach (var l in t.GetComponents<UILabel>()) if (!string.IsNullOrEmpty(l.text)) System.Console.WriteLine("L " + path + " = " + l.text);
-        foreach (var c in t.GetComponents<MonoBehaviour>()) if (!(c is UIWidget) && !(c is UIPart)) System.Console.WriteLine("S " + path + " : " + c.GetType().Name);
-        for (int i = 0; i < t.childCount; i++) Dump(t.GetChild(i), path + "/" + t.GetChild(i).name);
+        Play.StartToHall();
+        OpenRoomList();
+        Play.Click(RoomList + "1020");
+        Assert.Equal("TEXT_UTILSLIMIT_0110", Play.Label("UI Root/NormalPop(Clone)/label"));
+        for (int i = 0; i < 30; i++) Engine.RunFrame();
+        Assert.NotNull(GameObject.Find(Hall + "Money"));
+    }
+
+    static void OpenRoomList()
+    {
+        Play.Click(Hall + "1003");
+        Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label(RoomList + "1001/RoomInfo/RoomName")));
     }
 }

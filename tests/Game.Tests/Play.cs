@@ -24,6 +24,7 @@ public static class Play
             listener.Stop();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
+        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         UIDefine.uiDic.Clear();
