@@ -61,7 +61,7 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), as the prefab's inspector holds them.
+        // refers to (relative to the script's object), or its plain value (text, number, enum name), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -77,6 +77,11 @@ namespace UnityEngine
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (f.FieldType == typeof(string) || f.FieldType.IsPrimitive || f.FieldType.IsEnum)   // a plain value set in the inspector
+                    {
+                        f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, field.Value.ToString()) : Convert.ChangeType(field.Value.ToString(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        continue;
+                    }
                     Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();

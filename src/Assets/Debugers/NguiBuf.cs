@@ -41,6 +41,7 @@ public class NguiBuf
         Type type = o.GetType();
         BindingFlags bindFlag = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo[] fieldInfos = type.GetFields(bindFlag);
+        int nextIndex = 0;  //不写序号的字段按声明顺序取 baseTf
         foreach (FieldInfo fieldInfo in fieldInfos)
         {
             var attr = Attribute.GetCustomAttribute(fieldInfo, typeof(NguiBufFieldAttribute));
@@ -78,9 +79,7 @@ public class NguiBuf
                 }
                 else
                 {
-                    if (fieldattr.Index.Length <= 0)
-                        continue;
-                    int curIndex = fieldattr.Index[0];
+                    int curIndex = fieldattr.Index.Length > 0 ? fieldattr.Index[0] : nextIndex++;
                     if (uipart.baseTf.Length < curIndex + 1)
                         continue;
                     Transform child = uipart.Get(curIndex);
