@@ -21,6 +21,21 @@ public class MiniGameTests
         + "{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false}],"
         + "\"fullAward\":38,\"maxAward\":1,\"winGold\":3600,\"gold\":11800,\"mary\":[]}";
 
+    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win
+    [Fact]
+    public void Job34_WaterMarginFromTheHall_ASpinPaysTheLineWin()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf2");      // 水浒传
+        Play.RunUntil(() => GameObject.Find("UI Root/UIMajor(Clone)/Start") != null);
+        Assert.Equal("100000", Play.Label("UI Root/UIMajor(Clone)/Credit"));
+
+        Play.Click("UI Root/UIMajor(Clone)/Start");
+        Play.RunUntil(() => Play.Label("UI Root/UIMajor(Clone)/Win") == "3600" && MonoSingletonDes<MajorGameMgr>.Instance().State == EN_MAJOR_STATE.WAIT);
+        Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
+    }
+
     [Fact]
     public void WaterMarginSpin_FourAxesFromTheLeft_CelebrateThoseFourCellsAndPayTheWin()
     {
