@@ -36,6 +36,25 @@ public class MiniGameTests
         Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
     }
 
+    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores
+    [Fact]
+    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScores()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf1");      // 连连消
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1") != null);
+        Assert.False(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock") == null);
+
+        Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
+        Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);
+        PopGameMain main = Singleton<PopGameMgr>.Instance().main;
+        Assert.Null(GameObject.Find("UI Root/UIPopGameSelect(Clone)"));
+        Chain(main, 3);
+        Assert.Equal("90", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"));
+        Assert.Equal("19", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step"));
+    }
+
     [Fact]
     public void WaterMarginSpin_FourAxesFromTheLeft_CelebrateThoseFourCellsAndPayTheWin()
     {
