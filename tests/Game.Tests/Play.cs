@@ -18,6 +18,7 @@ public static class Play
         server ??= GameServer.Program.Start(5100, Path.Combine(AppContext.BaseDirectory, "data.json"));
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
