@@ -35,6 +35,7 @@ public static class Play
         if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
