@@ -46,6 +46,32 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_NormalLogIn"));     // back at the login buttons
     }
 
+    // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download, no hot-fix address), goes
+    // Loading -> Login and shows the version and channel there
+    [Fact]
+    public void Launch_TakesTheLocalSettings_SkipsCdnAndHotFix_AndOpensTheLogin()
+    {
+        Play.StartToLogin();
+        Assert.True(FrameWork.Define.ReadLocalCDN);
+        Assert.Equal(string.Empty, FrameWork.Define.HOTFIX_WEB);
+        Assert.Null(GameObject.Find("CONFIG_HOTFIX"));
+        Assert.Equal("版本:2.0.19", Play.Label("UI Root/UILoginView/info/VersionLb"));
+        Assert.Equal("3", Play.Label("UI Root/UILoginView/info/ChannelLb"));
+        Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
+    }
+
+    // Job 1: a new version announced by the game server (onUpdateVersion) pops the update notice in the hall
+    [Fact]
+    public void UpdateNotice_FromTheServerShowsInTheHall()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onUpdateVersion\", \"body\": {\"content\": \"2.0.20 已发布\"}}]}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => Play.Label("UI Root/UINoticeUpdata(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
+        Play.Click("UI Root/UINoticeUpdata(Clone)/Frame/OkBt");
+        Assert.Null(GameObject.Find("UI Root/UINoticeUpdata(Clone)"));
+    }
+
     // Job 4: the account button opens the phone view; a code is sent by SMS, the registration is confirmed in the
     // user agreement, then the new account logs in and reaches the hall
     [Fact]
