@@ -196,4 +196,33 @@ public class HallTests
         });
         return port;
     }
+
+    const string Profile = "UI Root/PlayerMsg(Clone)/PlayerInfo/";
+
+    // Job 10: the hall's head opens the profile: nickname, id, level; the nickname is changed (the first time free)
+    // and a sensitive word is refused; a new face is chosen
+    [Fact]
+    public void Profile_ShowsThePlayer_ChangesNicknameAndFace()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
+        Assert.Equal("Guest10001", Play.Label(Profile + "Right/Name/name"));
+        Assert.Equal("10001", Play.Label(Profile + "Right/ID/Content"));
+        Assert.Equal("5", Play.Label(Profile + "Right/Level/CurLevel/level"));
+
+        Play.Click(Profile + "Right/Name/changeName");
+        Play.RunUntil(() => Play.Label(Profile + "Pops/ChangeName/tip") == "TEXT_PLAYERMSG_CHANGENAME");
+        Play.Type(Profile + "Pops/ChangeName/name/Input", "外挂王");
+        Play.Click(Profile + "Pops/ChangeName/ensure");
+        Assert.Equal("TEXT_KEYWORDS", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Profile + "Pops/ChangeName/name/Input", "渔夫");
+        Play.Click(Profile + "Pops/ChangeName/ensure");
+        Play.RunUntil(() => Play.Label(Profile + "Right/Name/name") == "渔夫");
+
+        Play.Click(Profile + "Left/icon");
+        Play.Click(Profile + "Pops/IconList/Icons/Grid/2");
+        Play.Click(Profile + "Pops/IconList/ensure");
+        Play.RunUntil(() => GameObject.Find(Profile + "Left/icon").GetComponent<UISprite>().spriteName == "TouXiang_2");
+        Assert.Equal(2, Singleton<GameMgr>.Instance().Self.Icon);
+    }
 }
