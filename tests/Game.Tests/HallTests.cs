@@ -225,4 +225,37 @@ public class HallTests
         Play.RunUntil(() => GameObject.Find(Profile + "Left/icon").GetComponent<UISprite>().spriteName == "TouXiang_2");
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.Icon);
     }
+
+    // Job 11: the settings button: music off is kept when the view opens again; a CD-key is exchanged (a used one is
+    // refused); the fish wiki lists the normal fish with their rates
+    [Fact]
+    public void Settings_MusicIsKept_CDKeyIsExchanged_WikiListsTheFish()
+    {
+        const string Setting = "UI Root/Setting(Clone)/";
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Assert.Equal("2.0.19", Play.Label(Setting + "Version"));
+        Play.Click(Setting + "Setting/music/ON_OFF/Thumb");
+        Assert.False(Singleton<SetMgr>.Instance().Get(Toggle.Music));
+        Play.Click(Setting + "Frame/Cancel");
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Assert.False(GameObject.Find(Setting + "Setting/music/ON_OFF").GetComponent<UIToggle>().value);
+        Play.Click(Setting + "Setting/music/ON_OFF/Thumb");
+        Assert.True(Singleton<SetMgr>.Instance().Get(Toggle.Music));
+
+        Play.Click(Setting + "Help/ButtonGrid/CDKey");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Assert.Equal("cdkey_noExist", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Setting + "Help/Pops/CDKeyInputPanel/CDkey/CDkey", "USED0001");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "cdkey_isUsed");
+        Play.Type(Setting + "Help/Pops/CDKeyInputPanel/CDkey/CDkey", "GIFT2024");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "cdkey_ok");
+
+        Play.Click(Setting + "Help/ButtonGrid/Fishes");
+        Engine.RunFrame();
+        Assert.Equal("FishKing_Gold", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Name"));
+        Assert.Equal("100-300", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Rate"));
+    }
 }
