@@ -63,11 +63,12 @@ namespace UnityEngine
         }
         // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
         // field (public or [SerializeField]) a blank child named after the field, an array of them 64 such children.
-        internal void HoldBlankReferences(Component c)
+        internal void HoldBlankReferences(Component c, ICollection<string> leftEmpty = null)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;
                 Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                 if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
                 if (!f.FieldType.IsArray) { f.SetValue(c, Blank(f.Name, e)); continue; }

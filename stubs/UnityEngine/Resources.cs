@@ -61,7 +61,8 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object; a list of paths for an array or List field), as the prefab's inspector holds them.
+        // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
+        // leaves empty), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -74,9 +75,11 @@ namespace UnityEngine
                 go.placeholder = false;
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
                 go.placeholder = true;
+                var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
                     bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
                     Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
                     if (!f.FieldType.IsArray && !list) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
@@ -92,7 +95,7 @@ namespace UnityEngine
                     for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
                     f.SetValue(c, items);
                 }
-                go.HoldBlankReferences(c);
+                go.HoldBlankReferences(c, empty);
             }
         }
 

@@ -91,6 +91,8 @@ public class iTween : MonoBehaviour
 
     private void Update()
     {
+        if (args == null)
+            return; // added without a tween (GetComponent on a placeholder): nothing to run
         if (delay > 0f)
         {
             delay -= Time.deltaTime;

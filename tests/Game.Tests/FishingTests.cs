@@ -44,6 +44,32 @@ public class FishingTests
         Assert.NotNull(GameObject.Find(Hall + "Money"));
     }
 
+    // 17. 点屏幕开炮 (gunShoot), 子弹碰到鱼 (hurtFish), 服务器推送捕获 (onDeleteFish): 鱼死, 炮台金币是服务器给的数
+    [Fact]
+    public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
+    {
+        GameObject fish = SitDownWithAFish();
+        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
+        Play.Click(Room + "collider");
+        System.Console.WriteLine("MONEY after shot " + Play.Label(Battery + "money"));
+        UIBullet bullet = Object.FindObjectOfType<UIBullet>();
+        Assert.NotNull(bullet);
+        // 引擎的物理: 子弹的触发器碰到鱼身上标了 fish 的碰撞体
+        fish.tag = "fish";
+        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
+        Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
+        Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
+    }
+
+    // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
+    static GameObject SitDownWithAFish()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_QuickStart");
+        Play.RunUntil(() => FishPoolMngr.Instance() != null && FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101));
+        return FishPoolMngr.Instance().mFish_ID_Dictionary[101];
+    }
+
     static void OpenRoomList()
     {
         Play.Click(Hall + "1003");
