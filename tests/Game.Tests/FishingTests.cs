@@ -61,6 +61,31 @@ public class FishingTests
         Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
     }
 
+    // 18. 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
+    [Fact]
+    public void GunValueStepsUpAndWrapsFromTheLowestToTheHighest()
+    {
+        SitDownWithAFish();
+        string gun = Room + "Players/Player_0/baseTf0/Gun_6001(Clone)/";
+        Assert.Equal("1", Play.Label(gun + "baseTf5"));
+        Play.Click(gun + "baseTf3");
+        Assert.Equal("2", Play.Label(gun + "baseTf5"));
+        Play.Click(gun + "baseTf4");
+        Play.Click(gun + "baseTf4");
+        Assert.Equal("100", Play.Label(gun + "baseTf5"));
+    }
+
+    // 18. 离开: 左边栏的返回, 确认后 leaveRoom, 回到大厅
+    [Fact]
+    public void LeavingTheRoomGoesBackToTheHall()
+    {
+        SitDownWithAFish();
+        Play.Click(Room + "Bars/BarPanel/Grid/Back");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.0万");
+        Assert.False(Singleton<GameMgr>.Instance().IsPlaying);
+    }
+
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
     static GameObject SitDownWithAFish()
     {
