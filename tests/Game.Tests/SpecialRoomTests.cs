@@ -21,4 +21,26 @@ public class SpecialRoomTests
         Assert.Equal("上周渔王", Play.Label(rank + "LastWeek/Name"));
         Assert.Equal("每周前十名瓜分彩金池", Play.Label(rank + "FishKingInfo/Award"));
     }
+
+    // 32 九层塔: 大厅进入口, 领取已通关的鱼王层宝箱, 看周排行
+    [Fact]
+    public void NineTowerEntryClaimsAFinishedLayerBoxAndShowsTheRank()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NineTower");
+        const string entry = "UI Root/UINineTowerEntry(Clone)/";
+        Play.RunUntil(() => Play.Label(entry + "Towers/Grid/3/Layer1") == "第三层");
+        Assert.True(GameObject.Find(entry + "Towers/Grid/3/Box/Finished") != null);
+
+        Play.Click(entry + "Towers/Grid/3/Box");
+        Play.RunUntil(() => GameObject.Find(entry + "Towers/Grid/3/Box/Gained") != null);
+        Assert.True(GameObject.Find(entry + "Towers/Grid/3/Box/Finished") == null);
+        Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)") != null);
+
+        Play.Click(entry + "Rank");
+        const string rank = "UI Root/UINineTowerRank(Clone)/";
+        Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Player/Name") == "塔王");
+        Assert.Equal("登塔者", Play.Label(rank + "RankList/Grid/2/Player/Name"));
+        Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
+    }
 }
