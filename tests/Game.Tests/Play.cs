@@ -48,7 +48,7 @@ public static class Play
 
     public static string Label(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         return go == null ? null : go.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault();
     }
 
@@ -62,5 +62,22 @@ public static class Play
             Thread.Sleep(5);
         }
         Assert.True(done());
+    }
+
+    // The active object at a path as `show` prints it. Unlike GameObject.Find, it makes no blank children on a
+    // placeholder view, so a test may look for items that a reply has not made yet.
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject root = GameObject.Find(parts[0]);
+        Transform t = root == null ? null : root.transform;
+        for (int i = 1; t != null && i < parts.Length; i++)
+        {
+            Transform next = null;
+            for (int c = 0; c < t.childCount && next == null; c++)
+                if (t.GetChild(c).name == parts[i] && t.GetChild(c).gameObject.activeInHierarchy) next = t.GetChild(c);
+            t = next;
+        }
+        return t == null ? null : t.gameObject;
     }
 }

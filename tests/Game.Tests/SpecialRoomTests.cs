@@ -30,17 +30,36 @@ public class SpecialRoomTests
         Play.Click(Hall + "Btn_NineTower");
         const string entry = "UI Root/UINineTowerEntry(Clone)/";
         Play.RunUntil(() => Play.Label(entry + "Towers/Grid/3/Layer1") == "第三层");
-        Assert.True(GameObject.Find(entry + "Towers/Grid/3/Box/Finished") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") != null);
 
         Play.Click(entry + "Towers/Grid/3/Box");
-        Play.RunUntil(() => GameObject.Find(entry + "Towers/Grid/3/Box/Gained") != null);
-        Assert.True(GameObject.Find(entry + "Towers/Grid/3/Box/Finished") == null);
-        Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)") != null);
+        Play.RunUntil(() => Play.Find(entry + "Towers/Grid/3/Box/Gained") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") == null);
+        Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
 
         Play.Click(entry + "Rank");
         const string rank = "UI Root/UINineTowerRank(Clone)/";
         Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Player/Name") == "塔王");
         Assert.Equal("登塔者", Play.Label(rank + "RankList/Grid/2/Player/Name"));
         Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
+    }
+
+    // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行
+    [Fact]
+    public void MatchRoomEntryShowsTheDayRankAndOpensTheWeekRank()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1014");
+        const string entry = "UI Root/UINuclearRaceEntry(Clone)/";
+        Play.RunUntil(() => Play.Label(entry + "DayRankList/Grid/1/Name") == "核弹王");
+        Assert.Equal("76000", Play.Label(entry + "DayRankList/Grid/2/Score"));
+        Assert.Equal("5", Play.Label(entry + "DayRank"));
+        Play.RunUntil(() => Play.Label(entry + "WeekChampion/Name") == "周冠军");
+        Assert.Equal("TEXT_NUCLEAR_BUTTON_FREECHALLENGE", Play.Label(entry + "Btn_Challenge/Label"));
+
+        Play.Click(entry + "Btn_WeekRank");
+        const string rank = "UI Root/UINuclearRaceRank(Clone)/";
+        Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Name") == "周冠军");
+        Assert.Equal("TEXT_NUCLEAR_LABLE_09", Play.Label(rank + "RankList/Grid/2/Name"));
     }
 }
