@@ -62,4 +62,27 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Name") == "周冠军");
         Assert.Equal("TEXT_NUCLEAR_LABLE_09", Play.Label(rank + "RankList/Grid/2/Name"));
     }
+
+    // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
+    [Fact]
+    public void DragonNestEntryCreatesAPublicNestAndAPrivateOneWantsDiamonds()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1016");
+        const string create = "UI Root/UIDragonNestCreate(Clone)/";
+        Play.RunUntil(() => Play.Find("UI Root/UIDragonNestEntry(Clone)") != null);
+        Play.Click("UI Root/UIDragonNestEntry(Clone)/Btn_CallDragon");
+        Play.RunUntil(() => Play.Find(create + "CreateView/Ensure") != null);
+
+        Play.Click(create + "CreateView/Public");      //改为私人龙穴: 钻石不够
+        Play.Click(create + "CreateView/Ensure");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_NEST_POP_8");
+        Assert.True(Play.Find(create + "CreateView") != null);
+
+        Play.Click(create + "CreateView/Public");      //公开龙穴
+        Play.Click(create + "CreateView/Ensure");
+        Play.RunUntil(() => Play.Find(create + "SucView") != null);
+        Assert.True(Play.Find(create + "CreateView") == null);
+        Assert.True(Play.Find(create + "SucView/RoomCode") == null);
+    }
 }
