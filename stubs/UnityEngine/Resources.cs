@@ -61,7 +61,8 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), or its plain value (text, number, enum name), as the prefab's inspector holds them.
+        // refers to (relative to the script's object; a list of paths for an array or List field), or its plain value
+        // (text, number, enum name), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -82,12 +83,13 @@ namespace UnityEngine
                         f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, field.Value.ToString()) : Convert.ChangeType(field.Value.ToString(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                         continue;
                     }
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
+                    bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
+                    if (!f.FieldType.IsArray && !list) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
                     Array items = Array.CreateInstance(e, paths.Length);
                     for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
-                    f.SetValue(c, items);
+                    f.SetValue(c, list ? Activator.CreateInstance(f.FieldType, items) : items);
                 }
                 go.HoldBlankReferences(c);
             }

@@ -21,6 +21,40 @@ public class MiniGameTests
         + "{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false}],"
         + "\"fullAward\":38,\"maxAward\":1,\"winGold\":3600,\"gold\":11800,\"mary\":[]}";
 
+    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win
+    [Fact]
+    public void Job34_WaterMarginFromTheHall_ASpinPaysTheLineWin()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf2");      // 水浒传
+        Play.RunUntil(() => GameObject.Find("UI Root/UIMajor(Clone)/Start") != null);
+        Assert.Equal("100000", Play.Label("UI Root/UIMajor(Clone)/Credit"));
+
+        Play.Click("UI Root/UIMajor(Clone)/Start");
+        Play.RunUntil(() => Play.Label("UI Root/UIMajor(Clone)/Win") == "3600" && MonoSingletonDes<MajorGameMgr>.Instance().State == EN_MAJOR_STATE.WAIT);
+        Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
+    }
+
+    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores
+    [Fact]
+    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScores()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf1");      // 连连消
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1") != null);
+        Assert.False(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock") == null);
+
+        Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
+        Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);
+        PopGameMain main = Singleton<PopGameMgr>.Instance().main;
+        Assert.Null(GameObject.Find("UI Root/UIPopGameSelect(Clone)"));
+        Chain(main, 3);
+        Assert.Equal("90", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"));
+        Assert.Equal("19", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step"));
+    }
+
     [Fact]
     public void WaterMarginSpin_FourAxesFromTheLeft_CelebrateThoseFourCellsAndPayTheWin()
     {
