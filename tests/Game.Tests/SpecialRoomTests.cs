@@ -85,4 +85,21 @@ public class SpecialRoomTests
         Assert.True(Play.Find(create + "CreateView") == null);
         Assert.True(Play.Find(create + "SucView/RoomCode") == null);
     }
+
+    // 27 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
+    [Fact]
+    public void InviteRoomIsCreatedWithTheRoomCardAndShowsItsCode()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1013");
+        const string create = "UI Root/UIInviteRoomCreate(Clone)/";
+        Play.RunUntil(() => Play.Find(create + "CreateOrJoin/Btn_Create") != null);
+        Play.Click(create + "CreateOrJoin/Btn_Create");
+        Play.RunUntil(() => Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg") == "TEXT_INVITEROOM_POP_03");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+
+        Play.RunUntil(() => Play.Label(create + "AlreadyCreated/RoomNo") == "520131");
+        Assert.True(Play.Find(create + "CreateOrJoin") == null);
+        Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4601));
+    }
 }
