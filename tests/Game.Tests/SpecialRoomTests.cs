@@ -102,4 +102,20 @@ public class SpecialRoomTests
         Assert.True(Play.Find(create + "CreateOrJoin") == null);
         Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4601));
     }
+
+    // 26 大奖赛: 大厅进大奖赛列表, 全天赛报名参赛, 进入大奖赛渔场
+    [Fact]
+    public void PrizeRoomSignUpEntersTheGrandPrix()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1002");
+        const string list = "UI Root/AwardSelectRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(list + "ListBg/UIGrid/1/m_labMatchName") == "金币大奖赛");
+        Assert.Equal("12", Play.Label(list + "ListBg/UIGrid/1/m_labMatcherNum"));
+
+        Play.Click(list + "ListBg/UIGrid/1/JoinBtn");
+        Play.Click(list + "TipIsOrNot/Bg/Container/YesBtn");
+        Play.RunUntil(() => Play.Label("UI Root/GrandPrix(Clone)/NameAndTime/RoomName") == "金币大奖赛");
+        Assert.Equal(2101, Singleton<GameMgr>.Instance().RoomId);
+    }
 }
