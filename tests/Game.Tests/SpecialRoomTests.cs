@@ -1,3 +1,4 @@
+using FrameWork;
 using UnityEngine;
 using Xunit;
 
@@ -117,5 +118,24 @@ public class SpecialRoomTests
         Play.Click(list + "TipIsOrNot/Bg/Container/YesBtn");
         Play.RunUntil(() => Play.Label("UI Root/GrandPrix(Clone)/NameAndTime/RoomName") == "金币大奖赛");
         Assert.Equal(2101, Singleton<GameMgr>.Instance().RoomId);
+    }
+
+    // 25 BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场
+    [Fact]
+    public void BossRoomListRefusesALockedRoomAndEntersTheOpenOne()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1001");
+        const string cards = "UI Root/BossSelectRoom(Clone)/Cards/";
+        Play.RunUntil(() => Play.Label(cards + "0/BossName") == "黄金巨鲨");
+        Assert.Equal("深海巨龙", Play.Label(cards + "1/BossName"));
+        Assert.Equal("???", Play.Label(cards + "2/BossName"));
+
+        Play.Click(cards + "1/Btn_Challenge");                 //巨龙房要10级
+        Assert.Equal("LEVEL_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Click(cards + "0/Btn_Challenge");
+        Play.RunUntil(() => Play.Find("UI Root/BOSSRoom(Clone)") != null);
+        Assert.Equal(2001, Singleton<GameMgr>.Instance().RoomId);
+        Assert.Equal(GameType.Boss_room, Singleton<GameMgr>.Instance().RoomKindId);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 using FrameWork;
@@ -159,4 +160,48 @@ public class UIBossRoomCard : MonoBehaviour
         } 
     }
     #endregion
+}
+
+/// <summary>
+/// boss房间选择界面: 房间列表里的boss房间依次显示在卡片上, 多出的卡片显示未开放
+/// </summary>
+public class BossRoomListUI : MonoBehaviour
+{
+    //boss卡片
+    public UIBossRoomCard[] m_cards;
+
+    bool m_started;
+
+    //卡片在各自的Awake里取控件, 首次在Start里显示
+    void Start()
+    {
+        m_started = true;
+        ShowRooms();
+    }
+
+    //再次打开时刷新
+    void OnEnable()
+    {
+        if (m_started)
+        {
+            ShowRooms();
+        }
+    }
+
+    void ShowRooms()
+    {
+        List<BossRoom> rooms = Singleton<RoomMgr>.Instance().BossRoomList;
+        for (int i = 0; i < m_cards.Length; i++)
+        {
+            BossTemplate template = i < rooms.Count ? TemplateMgr<BossTemplateMgr, BossTemplate>.Dic[rooms[i].RoomID] : null;
+            if (template != null)
+            {
+                m_cards[i].ShowBossListUI(rooms[i], template);
+            }
+            else
+            {
+                m_cards[i].EmptyCard();
+            }
+        }
+    }
 }
