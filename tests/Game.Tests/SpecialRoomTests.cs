@@ -1,3 +1,4 @@
+using FrameWork;
 using UnityEngine;
 using Xunit;
 
@@ -20,5 +21,121 @@ public class SpecialRoomTests
         Assert.Equal("小渔", Play.Label(rank + "RankList/Grid/2/Name"));
         Assert.Equal("上周渔王", Play.Label(rank + "LastWeek/Name"));
         Assert.Equal("每周前十名瓜分彩金池", Play.Label(rank + "FishKingInfo/Award"));
+    }
+
+    // 32 九层塔: 大厅进入口, 领取已通关的鱼王层宝箱, 看周排行
+    [Fact]
+    public void NineTowerEntryClaimsAFinishedLayerBoxAndShowsTheRank()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NineTower");
+        const string entry = "UI Root/UINineTowerEntry(Clone)/";
+        Play.RunUntil(() => Play.Label(entry + "Towers/Grid/3/Layer1") == "第三层");
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") != null);
+
+        Play.Click(entry + "Towers/Grid/3/Box");
+        Play.RunUntil(() => Play.Find(entry + "Towers/Grid/3/Box/Gained") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") == null);
+        Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
+
+        Play.Click(entry + "Rank");
+        const string rank = "UI Root/UINineTowerRank(Clone)/";
+        Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Player/Name") == "塔王");
+        Assert.Equal("登塔者", Play.Label(rank + "RankList/Grid/2/Player/Name"));
+        Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
+    }
+
+    // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行
+    [Fact]
+    public void MatchRoomEntryShowsTheDayRankAndOpensTheWeekRank()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1014");
+        const string entry = "UI Root/UINuclearRaceEntry(Clone)/";
+        Play.RunUntil(() => Play.Label(entry + "DayRankList/Grid/1/Name") == "核弹王");
+        Assert.Equal("76000", Play.Label(entry + "DayRankList/Grid/2/Score"));
+        Assert.Equal("5", Play.Label(entry + "DayRank"));
+        Play.RunUntil(() => Play.Label(entry + "WeekChampion/Name") == "周冠军");
+        Assert.Equal("TEXT_NUCLEAR_BUTTON_FREECHALLENGE", Play.Label(entry + "Btn_Challenge/Label"));
+
+        Play.Click(entry + "Btn_WeekRank");
+        const string rank = "UI Root/UINuclearRaceRank(Clone)/";
+        Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Name") == "周冠军");
+        Assert.Equal("TEXT_NUCLEAR_LABLE_09", Play.Label(rank + "RankList/Grid/2/Name"));
+    }
+
+    // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
+    [Fact]
+    public void DragonNestEntryCreatesAPublicNestAndAPrivateOneWantsDiamonds()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1016");
+        const string create = "UI Root/UIDragonNestCreate(Clone)/";
+        Play.RunUntil(() => Play.Find("UI Root/UIDragonNestEntry(Clone)") != null);
+        Play.Click("UI Root/UIDragonNestEntry(Clone)/Btn_CallDragon");
+        Play.RunUntil(() => Play.Find(create + "CreateView/Ensure") != null);
+
+        Play.Click(create + "CreateView/Public");      //改为私人龙穴: 钻石不够
+        Play.Click(create + "CreateView/Ensure");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_NEST_POP_8");
+        Assert.True(Play.Find(create + "CreateView") != null);
+
+        Play.Click(create + "CreateView/Public");      //公开龙穴
+        Play.Click(create + "CreateView/Ensure");
+        Play.RunUntil(() => Play.Find(create + "SucView") != null);
+        Assert.True(Play.Find(create + "CreateView") == null);
+        Assert.True(Play.Find(create + "SucView/RoomCode") == null);
+    }
+
+    // 27 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
+    [Fact]
+    public void InviteRoomIsCreatedWithTheRoomCardAndShowsItsCode()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1013");
+        const string create = "UI Root/UIInviteRoomCreate(Clone)/";
+        Play.RunUntil(() => Play.Find(create + "CreateOrJoin/Btn_Create") != null);
+        Play.Click(create + "CreateOrJoin/Btn_Create");
+        Play.RunUntil(() => Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg") == "TEXT_INVITEROOM_POP_03");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+
+        Play.RunUntil(() => Play.Label(create + "AlreadyCreated/RoomNo") == "520131");
+        Assert.True(Play.Find(create + "CreateOrJoin") == null);
+        Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4601));
+    }
+
+    // 26 大奖赛: 大厅进大奖赛列表, 全天赛报名参赛, 进入大奖赛渔场
+    [Fact]
+    public void PrizeRoomSignUpEntersTheGrandPrix()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1002");
+        const string list = "UI Root/AwardSelectRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(list + "ListBg/UIGrid/1/m_labMatchName") == "金币大奖赛");
+        Assert.Equal("12", Play.Label(list + "ListBg/UIGrid/1/m_labMatcherNum"));
+
+        Play.Click(list + "ListBg/UIGrid/1/JoinBtn");
+        Play.Click(list + "TipIsOrNot/Bg/Container/YesBtn");
+        Play.RunUntil(() => Play.Label("UI Root/GrandPrix(Clone)/NameAndTime/RoomName") == "金币大奖赛");
+        Assert.Equal(2101, Singleton<GameMgr>.Instance().RoomId);
+    }
+
+    // 25 BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场
+    [Fact]
+    public void BossRoomListRefusesALockedRoomAndEntersTheOpenOne()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1001");
+        const string cards = "UI Root/BossSelectRoom(Clone)/Cards/";
+        Play.RunUntil(() => Play.Label(cards + "0/BossName") == "黄金巨鲨");
+        Assert.Equal("深海巨龙", Play.Label(cards + "1/BossName"));
+        Assert.Equal("???", Play.Label(cards + "2/BossName"));
+
+        Play.Click(cards + "1/Btn_Challenge");                 //巨龙房要10级
+        Assert.Equal("LEVEL_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Click(cards + "0/Btn_Challenge");
+        Play.RunUntil(() => Play.Find("UI Root/BOSSRoom(Clone)") != null);
+        Assert.Equal(2001, Singleton<GameMgr>.Instance().RoomId);
+        Assert.Equal(GameType.Boss_room, Singleton<GameMgr>.Instance().RoomKindId);
     }
 }
