@@ -36,9 +36,9 @@ public class MiniGameTests
         Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
     }
 
-    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores
+    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps
     [Fact]
-    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScores()
+    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
@@ -53,6 +53,11 @@ public class MiniGameTests
         Chain(main, 3);
         Assert.Equal("90", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"));
         Assert.Equal("19", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step"));
+
+        // the add-steps tool: none in the bag, bought with diamonds (buyGoodsFromShop), then used
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015") != null);
+        Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015");
+        Play.RunUntil(() => Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step") == "24");
     }
 
     [Fact]

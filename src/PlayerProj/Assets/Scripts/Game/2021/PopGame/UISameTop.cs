@@ -5,10 +5,14 @@ using UnityEngine;
 namespace PopGame
 {
     /// <summary>
-    /// 连连消游戏上面板：关卡、目标、分数、步数和暂停按钮
+    /// 连连消游戏上面板：关卡、目标、分数、步数，暂停按钮和道具
     /// </summary>
     public class UISameTop : MonoBehaviour
     {
+        /// <summary>
+        /// 道具：加步数、变色、重排、炸弹（道具 id，商城 id）
+        /// </summary>
+        static readonly int[,] TOOLS = { { 4015, 30050 }, { 4016, 30051 }, { 4017, 30052 }, { 4019, 30053 } };
         Transform mInfo;
         UILabel mLevel;
         UILabel mScore;
@@ -45,6 +49,10 @@ namespace PopGame
             mPause = transform.Find("Buttons/Pause");
             mGoalsPool = new Utils.SimplePool<PopGoalsItem>(MonoSingleton<UIMgr>.Instance().GetPrefab(EN_UI_TYPE.POPGOALS).transform);
             Utils.OnClick(mPause, OnPause, EN_MUSIC_TYPE.MUSIC_001_BUTTON);
+            for (int i = 0; i < TOOLS.GetLength(0); i++)
+            {
+                mButtons.Find("Tools/" + TOOLS[i, 0]).GetComponent<PopToolsItem>().SetInfo(TOOLS[i, 0], TOOLS[i, 1]);
+            }
         }
 
         /// <summary>
