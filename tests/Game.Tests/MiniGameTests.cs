@@ -45,6 +45,8 @@ public class MiniGameTests
         Play.Click("UI Root/UISelectGames(Clone)/baseTf1");      // 连连消
         Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1") != null);
         Assert.False(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock") == null);
+        Play.RunUntil(() => Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Score") == "1260");   // this week's rank
+        Assert.Equal("3", Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Rank"));
 
         Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
         Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);

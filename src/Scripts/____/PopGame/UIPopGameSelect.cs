@@ -4,7 +4,7 @@ using UnityEngine;
 namespace PopGame
 {
     /// <summary>
-    /// 连连消选关界面：关卡开放到当前最高关，点关卡检查消耗后进入，返回离开房间
+    /// 连连消选关界面：关卡开放到当前最高关，点关卡检查消耗后进入，本周自己的排行，返回离开房间
     /// </summary>
     public class UIPopGameSelect : MonoBehaviour
     {
@@ -33,6 +33,11 @@ namespace PopGame
                 Utils.OnClick(item.transform, go => OnSelectLevel(select), EN_MUSIC_TYPE.MUSIC_001_BUTTON);
             }
             mGrid.GetComponent<UIGrid>().Reposition();
+            Singleton<RankMgr>.Instance().getPopRankListInfo(EN_RANKLSITTYPE.WEEKRANK, rank =>
+            {
+                PlayerRankInfo self = Singleton<RankMgr>.Instance().Data[EN_RANKLSITTYPE.WEEKRANK];
+                transform.Find("SelfRank").GetComponent<PopRank>().InitPopRankData(new PopGameRank(self.selfRank, Singleton<GameMgr>.Instance().Self.NickName, (int)self.selfScore));
+            }, true);
         }
 
         void OnSelectLevel(int level)
