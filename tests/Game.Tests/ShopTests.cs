@@ -22,4 +22,22 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
         Assert.Equal("10.0万", Play.Label(Hall + "Money/Label"));
     }
+
+    // Job 37: the VIP button opens the VIP levels at the next level (1), with how much more charge it takes; paging on
+    // shows level 2 and its privileges from the VIP tables
+    [Fact]
+    public void Job37_VipLevels_ShowTheNextLevelAndPageToTheNextPrivileges()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Vip");
+        const string Vip = "UI Root/UIVipShowView(Clone)/VipPart/";
+        Assert.Equal("1", Play.Label(Vip + "VipShowView/VipShow/Label"));
+        Assert.Equal("1", Play.Label(Vip + "VipCard/LeftFrame/Label"));
+        Assert.Equal("每日登录额外领取10钻石", Play.Label(Vip + "VipCard/LeftFrame/ContainerScroll/Grid/1/Label"));
+
+        Play.Click(Vip + "MidFrame/Right");
+        Assert.Equal("2", Play.Label(Vip + "VipCard/LeftFrame/Label"));
+        Assert.Equal("每日登录额外领取50钻石", Play.Label(Vip + "VipCard/LeftFrame/ContainerScroll/Grid/1/Label"));
+        Assert.NotNull(GameObject.Find(Vip + "MidFrame/Left"));
+    }
 }
