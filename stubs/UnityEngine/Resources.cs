@@ -61,8 +61,8 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object; a list of paths for an array or List field), or its plain value
-        // (text, number, enum name), as the prefab's inspector holds them.
+        // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
+        // leaves empty), or its plain value (text, number, enum name), as the prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -75,9 +75,11 @@ namespace UnityEngine
                 go.placeholder = false;
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
                 go.placeholder = true;
+                var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
                     if (f.FieldType == typeof(string) || f.FieldType.IsPrimitive || f.FieldType.IsEnum)   // a plain value set in the inspector
                     {
                         f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, field.Value.ToString()) : Convert.ChangeType(field.Value.ToString(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
@@ -91,7 +93,7 @@ namespace UnityEngine
                     for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
                     f.SetValue(c, list ? Activator.CreateInstance(f.FieldType, items) : items);
                 }
-                go.HoldBlankReferences(c);
+                go.HoldBlankReferences(c, empty);
             }
         }
 
