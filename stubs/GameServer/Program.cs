@@ -102,7 +102,8 @@ namespace GameServer
 
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
-                JsonNode entry = routes[route];
+                // a route listed as "<route> <field>=<value>" answers the requests whose body holds that value
+                JsonNode entry = (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + f.Value?.ToString()]).FirstOrDefault(e => e != null) ?? routes[route];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {
