@@ -50,6 +50,65 @@ public class RewardTests
         Assert.Equal("TEXT_DEL_MAIL_VIC", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
+    // Job 42: the bag button opens the bag tab of the player view: an item's details, using the nuclear pieces
+    // (the compose view), giving full-screen bombs to another player (a VIP-1 player may give)
+    [Fact]
+    public void Bag_FromTheHall_DetailsUseAndGive()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Bag");
+        string bag = "UI Root/PlayerMsg(Clone)/Bag/";
+        Assert.Equal("话费券", Play.Label(bag + "Detail/Name"));       // the first fixed item is shown at first
+        Assert.Equal("20", Play.Label(bag + "ItemList/Grid/2/Num"));
+
+        Play.Click(bag + "ItemList/Grid/4");
+        Assert.Equal("核弹碎片", Play.Label(bag + "Detail/Name"));
+        Assert.Equal("TEXT_PLAYERMSG_BAG_COMPOSE", Play.Label(bag + "Detail/Use/Label"));
+        Play.Click(bag + "Detail/Use");
+        Assert.NotNull(GameObject.Find("UI Root/UINuclearCompose(Clone)"));
+
+        Singleton<GameMgr>.Instance().Self.VIP = 1;
+        Play.Click(bag + "ItemList/Grid/2");
+        Assert.Equal("TEXT_PLAYERMSG_BAG_SEND", Play.Label(bag + "Detail/Present/Label"));
+        Play.Click(bag + "Detail/Present");
+        Assert.Equal("5", GameObject.Find("UI Root/DonateView(Clone)/Frame/ItemNums/InputItemNums").GetComponent<UIInput>().value);
+        Give("Friend01", "5");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "Donate_Sucess");
+        Assert.Null(GameObject.Find("UI Root/DonateView(Clone)"));
+        Play.RunUntil(() => Singleton<Bag>.Instance().GetItemNum(4014) == 15);   // the bag push after the reply
+        Play.Click("UI Root/PlayerMsg(Clone)/Top/cancel");
+        Play.Click(Hall + "Btn_Bag");
+        Assert.Equal("15", Play.Label(bag + "ItemList/Grid/2/Num"));
+    }
+
+    // Giving: below VIP 1 refused; the name and count checked before sending; an unknown name refused by the server
+    [Fact]
+    public void Bag_GivingRules()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Bag");
+        Play.Click("UI Root/PlayerMsg(Clone)/Bag/ItemList/Grid/2");
+        Play.Click("UI Root/PlayerMsg(Clone)/Bag/Detail/Present");
+        Assert.Equal("Item_Donate_VipLevel", Play.Label("UI Root/NormalPop(Clone)/label"));
+
+        Singleton<GameMgr>.Instance().Self.VIP = 1;
+        Play.Click("UI Root/PlayerMsg(Clone)/Bag/Detail/Present");
+        Assert.Equal("NICKNAME_SAME_NOWNAME", Give("Guest10001", "5"));
+        Assert.Equal("Item_Donate_MinNums", Give("Friend01", "3"));
+        Assert.Equal("Item_lack", Give("Friend01", "30"));
+        Give("Nobody", "5");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "NICKNAME_NOT_EXIST");
+    }
+
+    static string Give(string name, string count)
+    {
+        string give = "UI Root/DonateView(Clone)/";
+        GameObject.Find(give + "Frame/PlayerName/InputPlayerName").GetComponent<UIInput>().value = name;
+        GameObject.Find(give + "Frame/ItemNums/InputItemNums").GetComponent<UIInput>().value = count;
+        Play.Click(give + "DonateBtn");
+        return Play.Label("UI Root/NormalPop(Clone)/label");
+    }
+
     // The award pop (GetItemAni) brings its items in one by one: the count shown on the first
     static string FirstAward()
     {
