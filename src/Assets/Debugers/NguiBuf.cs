@@ -41,12 +41,17 @@ public class NguiBuf
         Type type = o.GetType();
         BindingFlags bindFlag = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo[] fieldInfos = type.GetFields(bindFlag);
+        int order = 0;
         foreach (FieldInfo fieldInfo in fieldInfos)
         {
             var attr = Attribute.GetCustomAttribute(fieldInfo, typeof(NguiBufFieldAttribute));
             if (attr != null)
             {
                 var fieldattr = attr as NguiBufFieldAttribute;
+                //不写下标的字段按声明顺序取下标
+                if (fieldattr.Index.Length == 0)
+                    fieldattr = new NguiBufFieldAttribute(order);
+                order++;
 
                 if (fieldattr.Index.Length > 1)
                 {
