@@ -81,9 +81,11 @@ namespace GameServer
             return app;
         }
 
-        // one JSON text frame a message: {"id","route","body"} in, {"id","body"} back, then the pushes {"route","body"}
+        // one JSON text frame a message: {"id","route","body"} in, {"id","body"} back, then the pushes {"route","body"};
+        // an entry's "after" ({route: entry}) is what those routes answer from then on, on this connection
         static async Task Serve(WebSocket socket, JsonObject routes, JsonNode fallback)
         {
+            JsonObject changed = new JsonObject();
             byte[] buffer = new byte[64 * 1024];
             while (socket.State == WebSocketState.Open)
             {
@@ -102,7 +104,7 @@ namespace GameServer
 
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
-                JsonNode entry = routes[route];
+                JsonNode entry = changed[route] ?? routes[route];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {
@@ -112,6 +114,10 @@ namespace GameServer
                 foreach (JsonNode push in entry?["pushes"]?.AsArray() ?? new JsonArray())
                 {
                     await Send(socket, push);
+                }
+                foreach (var after in entry?["after"]?.AsObject() ?? new JsonObject())
+                {
+                    changed[after.Key] = after.Value.DeepClone();
                 }
             }
         }

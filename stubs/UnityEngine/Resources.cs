@@ -14,6 +14,7 @@ namespace UnityEngine
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> scripts;
+        static readonly JsonSerializerOptions plainValues = new JsonSerializerOptions { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } };
         static int scriptAssemblies;
 
         public static Object Load(string path) => Load(path, null);
@@ -61,7 +62,8 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), as the prefab's inspector holds them.
+        // refers to (relative to the script's object), or the plain value (text, number, enum name) it holds, as the
+        // prefab's inspector holds them.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -78,6 +80,7 @@ namespace UnityEngine
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                    if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) { f.SetValue(c, field.Value.Deserialize(f.FieldType, plainValues)); continue; }
                     if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
                     Array items = Array.CreateInstance(e, paths.Length);

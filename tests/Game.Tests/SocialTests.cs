@@ -52,4 +52,66 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/AchieveView(Clone)/ScrollView/1002/equipTag"));
         Assert.False(Shown("UI Root/AchieveView(Clone)/Pops/achieveDetail"));
     }
+
+    // 53 排行榜: 捕鱼精英榜带彩金, 第一名分彩金池的 30% (rankAwardPool awardRate 1-1)
+    [Fact]
+    public void Rankings_TheFirstOfTheBonusBoardGetsItsShareOfThePool()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Rank");
+        Play.RunUntil(() => Play.Label("UI Root/Ranking(Clone)/CaiJin/Top1/Name") == "渔王");
+        Assert.Equal("30.0万", Play.Label("UI Root/Ranking(Clone)/CaiJin/Top1/CaiJinAward"));
+        Assert.Equal("1", Play.Label("UI Root/Ranking(Clone)/CaiJin/Pool/7/Number"));      // 1000000 的第 7 位
+        Assert.Equal("24.0万", Play.Label("UI Root/Ranking(Clone)/CaiJin/LastWeekFirst/Award"));
+    }
+
+    // 53 大佬榜: 膜拜一位大佬, 次数减一, 他的膜拜按钮消失; 膜拜记录里有他
+    [Fact]
+    public void TycoonBoard_WorshipATycoon_UsesATurnAndShowsInTheRecord()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_GreatRank");
+        Play.RunUntil(() => Play.Label("UI Root/UIGreatRank(Clone)/WorshipTimes") == "3/3");
+        Assert.Equal("渔王", Play.Label("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/Name"));
+
+        Play.Click("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/WorshipBtn");
+        Play.RunUntil(() => Play.Label("UI Root/UIGreatRank(Clone)/WorshipTimes") == "2/3");
+        Assert.False(Shown("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/WorshipBtn"));
+        Assert.True(Shown("UI Root/UIGreatRank(Clone)/ScrollView/Grid/2/WorshipBtn"));
+
+        Play.Click("UI Root/UIGreatRank(Clone)/WorshipRecordBtn");
+        Play.RunUntil(() => Shown("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0"));
+        Assert.Equal("渔王", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Name"));
+        Assert.Equal("x888", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
+    }
+
+    // 54 公会: 不在公会时进入公会入口, 创建公会后进入公会大厅, 看成员, 领取公会任务奖励
+    [Fact]
+    public void Guild_CreateOne_SeeTheMembers_AndClaimATaskAward()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Guild");
+        Play.RunUntil(() => Shown("UI Root/UIGuildEntry(Clone)/ApplyPage/ScrollView/Grid/0"));
+        Assert.Equal("深海联盟", Play.Label("UI Root/UIGuildEntry(Clone)/ApplyPage/GuildInfo/Name"));
+
+        Play.Click("UI Root/UIGuildEntry(Clone)/Tabs/Create");
+        GameObject.Find("UI Root/UIGuildEntry(Clone)/CreatePage/Name").GetComponent<UIInput>().value = "深海渔夫";
+        Play.Click("UI Root/UIGuildEntry(Clone)/CreatePage/Confirm");
+        Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => Shown("UI Root/UIGuildHall(Clone)"));
+        Assert.False(Shown("UI Root/UIGuildEntry(Clone)"));
+        Assert.Equal("深海渔夫", Play.Label("UI Root/UIGuildHall(Clone)/GuildInfo/Name"));
+
+        Play.Click("UI Root/UIGuildHall(Clone)/Btns/Members");
+        Play.RunUntil(() => Shown("UI Root/UIGuildMembers(Clone)/ScrollView/Grid/20002"));
+        Assert.True(Shown("UI Root/UIGuildMembers(Clone)/ScrollView/Grid/10001"));
+
+        Play.Click("UI Root/UIGuildHall(Clone)/Btns/Mission");
+        string task = "UI Root/UIGuildMission(Clone)/ScrollView/Grid/101/";
+        Play.RunUntil(() => Shown(task + "Status2"));          // 完成未领奖
+        Play.Click(task + "Btn");
+        Play.RunUntil(() => Shown(task + "Status3"));          // 已领奖
+        Play.RunUntil(() => Shown("UI Root/GetItemAni(Clone)"));
+    }
 }
