@@ -103,6 +103,9 @@ namespace GameServer
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
                 JsonNode entry = routes[route];
+                // a route that answers per request, as per activity: {"by": "<request body field>", "bodies": {"<its value>": entry}}
+                if (entry?["by"] != null)
+                    entry = entry["bodies"]?[request["body"]?[(string)entry["by"]]?.ToString() ?? ""];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {

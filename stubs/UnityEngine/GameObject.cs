@@ -62,22 +62,37 @@ namespace UnityEngine
             return c;
         }
         // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
-        // field (public or [SerializeField]) a blank child named after the field, an array of them 64 such children.
+        // field (public or [SerializeField]) a blank child named after the field, an array or List of them 64 such children.
         internal void HoldBlankReferences(Component c)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
-                Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                Type e = ListElement(f.FieldType) ?? f.FieldType;
                 if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
-                if (!f.FieldType.IsArray) { f.SetValue(c, Blank(f.Name, e)); continue; }
-                Array items = Array.CreateInstance(e, 64);
-                for (int i = 0; i < items.Length; i++) items.SetValue(Blank(f.Name + i, e), i);
-                f.SetValue(c, items);
+                if (e == f.FieldType) { f.SetValue(c, Blank(f.Name, e)); continue; }
+                f.SetValue(c, ListOf(f.FieldType, Enumerable.Range(0, 64).Select(i => Blank(f.Name + i, e)).ToArray()));
             }
         }
+        // The element type of an array or List<T> field (the inspector holds both alike), or null.
+        internal static Type ListElement(Type t) =>
+            t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+        internal static object ListOf(Type fieldType, object[] items)
+        {
+            Type e = ListElement(fieldType);
+            Array array = Array.CreateInstance(e, items.Length);
+            for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
+            return fieldType.IsArray ? array : Activator.CreateInstance(fieldType, array);
+        }
+        // A blank child by path, as the given component or GameObject; a layout's asset field (a texture...) a blank asset.
         internal object Blank(string name, Type type)
         {
+            if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+            {
+                var asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+                return asset;
+            }
             GameObject child = tr.Find(name).gameObject;
             return type == typeof(GameObject) ? child : (object)child.GetComponent(type);
         }

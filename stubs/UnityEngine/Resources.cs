@@ -61,13 +61,19 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), as the prefab's inspector holds them.
+        // refers to (relative to the script's object), as the prefab's inspector holds them; "child/path": false
+        // is a child that the prefab holds inactive.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options);
             foreach (JsonProperty script in doc.RootElement.EnumerateObject())
             {
+                if (script.Value.ValueKind == JsonValueKind.False)
+                {
+                    prefab.transform.Find(script.Name).gameObject.SetActive(false);
+                    continue;
+                }
                 int colon = script.Name.LastIndexOf(':');
                 GameObject go = colon < 0 ? prefab : prefab.transform.Find(script.Name.Substring(0, colon)).gameObject;
                 Type type = ScriptType(script.Name.Substring(colon + 1));
@@ -77,12 +83,9 @@ namespace UnityEngine
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
-                    string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
-                    Array items = Array.CreateInstance(e, paths.Length);
-                    for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
-                    f.SetValue(c, items);
+                    Type e = GameObject.ListElement(f.FieldType);
+                    if (e == null) { f.SetValue(c, go.Blank(field.Value.GetString(), f.FieldType)); continue; }
+                    f.SetValue(c, GameObject.ListOf(f.FieldType, field.Value.EnumerateArray().Select(p => go.Blank(p.GetString(), e)).ToArray()));
                 }
                 go.HoldBlankReferences(c);
             }

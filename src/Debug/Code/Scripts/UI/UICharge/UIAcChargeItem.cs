@@ -55,7 +55,7 @@ public class UIAcChargeItem : MonoBehaviour
     private string GetColorNum(string lab, string clor)
     {
         var numArray = Regex.Replace(lab, "[^0-9]+", string.Empty);
-        var num = Regex.Replace(lab, @"\d", string.Format("{0}{1}[-]", clor, numArray));
+        var num = Regex.Replace(lab, @"\d+", string.Format("{0}{1}[-]", clor, numArray));
         return num;
     }
 
