@@ -62,7 +62,8 @@ namespace UnityEngine
             return c;
         }
         // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
-        // field (public or [SerializeField]) a blank child named after the field, an array of them 64 such children.
+        // field (public or [SerializeField]) a blank child named after the field, an array of them 64 such children;
+        // an empty array of assets (textures, materials, ...) 64 blank assets.
         internal void HoldBlankReferences(Component c, ICollection<string> leftEmpty = null)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -70,10 +71,12 @@ namespace UnityEngine
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
                 if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;
                 Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
+                bool assets = f.FieldType.IsArray && typeof(Object).IsAssignableFrom(e) && !e.IsAbstract && !typeof(Component).IsAssignableFrom(e) && e != typeof(GameObject);
+                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e) && !assets) continue;
                 if (!f.FieldType.IsArray) { f.SetValue(c, Blank(f.Name, e)); continue; }
                 Array items = Array.CreateInstance(e, 64);
-                for (int i = 0; i < items.Length; i++) items.SetValue(Blank(f.Name + i, e), i);
+                for (int i = 0; i < items.Length; i++)
+                    items.SetValue(assets ? Activator.CreateInstance(e, true) : Blank(f.Name + i, e), i);
                 f.SetValue(c, items);
             }
         }

@@ -49,16 +49,39 @@ public class FishingTests
     public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
     {
         GameObject fish = SitDownWithAFish();
+        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
         Input.SetMouse(new Vector3(0f, 300f, 0f), false);
         Play.Click(Room + "collider");
-        System.Console.WriteLine("MONEY after shot " + Play.Label(Battery + "money"));
-        UIBullet bullet = Object.FindObjectOfType<UIBullet>();
+        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
         Assert.NotNull(bullet);
         // 引擎的物理: 子弹的触发器碰到鱼身上标了 fish 的碰撞体
         fish.tag = "fish";
         bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
         Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
         Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
+    }
+
+    // 17. Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
+    [Fact]
+    public void ABossFishComingInIsAnnouncedWithItsTopRate()
+    {
+        SitDownWithAFish();
+        Play.RunUntil(() => FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(201));
+        const string tip = "UI Root/FishFormationCome(Clone)/";
+        Assert.Equal("300", Play.Label(tip + "baseTf5"));
+        Assert.Equal("bosscoming_24", GameObject.Find(tip + "baseTf3").GetComponent<UISprite>().spriteName);
+        Assert.Equal("icon_jinbi", GameObject.Find(tip + "baseTf6").GetComponent<UISprite>().spriteName);
+    }
+
+    // 17. 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出
+    [Fact]
+    public void ARobotAtTheTableShootsThroughThisClient()
+    {
+        SitDownWithAFish();
+        const string mate = Room + "Players/Player_1/baseTf3/";
+        Play.RunUntil(() => Play.Label(mate + "money") == "50000");
+        Play.RunUntil(() => Play.Label(mate + "money") == "49999", 30);
+        Assert.NotEmpty(Object.FindObjectsOfType<UIBullet>());
     }
 
     // 18. 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
