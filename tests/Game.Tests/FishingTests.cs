@@ -109,6 +109,19 @@ public class FishingTests
         Assert.False(Singleton<GameMgr>.Instance().IsPlaying);
     }
 
+    // 18. 换桌: 服务器给新桌, 离开 (leaveRoom) 再坐下, 渔场重新同步鱼
+    [Fact]
+    public void ChangingTheTableLeavesAndSitsDownAgain()
+    {
+        GameObject fishBefore = SitDownWithAFish();
+        System.Threading.Thread.Sleep(2000);     // entryRoom goes at most once in 2 s (its waitKey)
+        Play.Click(Room + "Bars/BarPanel/Grid/ChangeTab");
+        Play.RunUntil(() => !fishBefore.activeInHierarchy);
+        Play.RunUntil(() => FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101) && FishPoolMngr.Instance().mFish_ID_Dictionary[101].activeInHierarchy);
+        Assert.True(Singleton<GameMgr>.Instance().IsPlaying);
+        Assert.Equal("100000", Play.Label(Battery + "money"));
+    }
+
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
     static GameObject SitDownWithAFish()
     {
