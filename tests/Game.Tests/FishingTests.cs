@@ -122,6 +122,23 @@ public class FishingTests
         Assert.Equal("100000", Play.Label(Battery + "money"));
     }
 
+    // 24. 破产救济: 金币打光后开炮, 弹出救济金 (gainAlms 报数额), 倒计时完领取
+    [Fact]
+    public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
+    {
+        SitDownWithAFish();
+        Player self = Singleton<GameMgr>.Instance().Self;
+        self.Money = 0;          // 金币打光了
+        self.AlmsTimes = 3;      // 今天还能领 3 次
+        Play.Click(Room + "collider");
+        const string relief = "UI Root/BenefitValuePops(Clone)/";
+        Play.RunUntil(() => Play.Label(relief + "m_labGold") == "x2000");
+        Play.RunUntil(() => GameObject.Find(relief + "m_endWait") != null, 30);    // 5 秒后才能领
+        Play.Click(relief + "m_click");
+        Assert.Null(GameObject.Find(relief.TrimEnd('/')));
+        Play.RunUntil(() => self.AlmsTimes == 2);    // 服务器回的剩余次数
+    }
+
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
     static GameObject SitDownWithAFish()
     {
