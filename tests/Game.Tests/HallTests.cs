@@ -196,4 +196,66 @@ public class HallTests
         });
         return port;
     }
+
+    const string Profile = "UI Root/PlayerMsg(Clone)/PlayerInfo/";
+
+    // Job 10: the hall's head opens the profile: nickname, id, level; the nickname is changed (the first time free)
+    // and a sensitive word is refused; a new face is chosen
+    [Fact]
+    public void Profile_ShowsThePlayer_ChangesNicknameAndFace()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
+        Assert.Equal("Guest10001", Play.Label(Profile + "Right/Name/name"));
+        Assert.Equal("10001", Play.Label(Profile + "Right/ID/Content"));
+        Assert.Equal("5", Play.Label(Profile + "Right/Level/CurLevel/level"));
+
+        Play.Click(Profile + "Right/Name/changeName");
+        Play.RunUntil(() => Play.Label(Profile + "Pops/ChangeName/tip") == "TEXT_PLAYERMSG_CHANGENAME");
+        Play.Type(Profile + "Pops/ChangeName/name/Input", "外挂王");
+        Play.Click(Profile + "Pops/ChangeName/ensure");
+        Assert.Equal("TEXT_KEYWORDS", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Profile + "Pops/ChangeName/name/Input", "渔夫");
+        Play.Click(Profile + "Pops/ChangeName/ensure");
+        Play.RunUntil(() => Play.Label(Profile + "Right/Name/name") == "渔夫");
+
+        Play.Click(Profile + "Left/icon");
+        Play.Click(Profile + "Pops/IconList/Icons/Grid/2");
+        Play.Click(Profile + "Pops/IconList/ensure");
+        Play.RunUntil(() => GameObject.Find(Profile + "Left/icon").GetComponent<UISprite>().spriteName == "TouXiang_2");
+        Assert.Equal(2, Singleton<GameMgr>.Instance().Self.Icon);
+    }
+
+    // Job 11: the settings button: music off is kept when the view opens again; a CD-key is exchanged (a used one is
+    // refused); the fish wiki lists the normal fish with their rates
+    [Fact]
+    public void Settings_MusicIsKept_CDKeyIsExchanged_WikiListsTheFish()
+    {
+        const string Setting = "UI Root/Setting(Clone)/";
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Assert.Equal("2.0.19", Play.Label(Setting + "Version"));
+        Play.Click(Setting + "Setting/music/ON_OFF/Thumb");
+        Assert.False(Singleton<SetMgr>.Instance().Get(Toggle.Music));
+        Play.Click(Setting + "Frame/Cancel");
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Assert.False(GameObject.Find(Setting + "Setting/music/ON_OFF").GetComponent<UIToggle>().value);
+        Play.Click(Setting + "Setting/music/ON_OFF/Thumb");
+        Assert.True(Singleton<SetMgr>.Instance().Get(Toggle.Music));
+
+        Play.Click(Setting + "Help/ButtonGrid/CDKey");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Assert.Equal("cdkey_noExist", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Setting + "Help/Pops/CDKeyInputPanel/CDkey/CDkey", "USED0001");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "cdkey_isUsed");
+        Play.Type(Setting + "Help/Pops/CDKeyInputPanel/CDkey/CDkey", "GIFT2024");
+        Play.Click(Setting + "Help/Pops/CDKeyInputPanel/CDkey/Exchange");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "cdkey_ok");
+
+        Play.Click(Setting + "Help/ButtonGrid/Fishes");
+        Engine.RunFrame();
+        Assert.Equal("FishKing_Gold", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Name"));
+        Assert.Equal("100-300", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Rate"));
+    }
 }
