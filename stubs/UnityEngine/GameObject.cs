@@ -62,7 +62,8 @@ namespace UnityEngine
             return c;
         }
         // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
-        // field (public or [SerializeField]) a blank child named after the field, an array or List of them 64 such children.
+        // field (public or [SerializeField]) a blank child named after the field, an array or List of them 64 such children;
+        // an empty array or List of assets (textures, materials, ...) 64 blank assets.
         internal void HoldBlankReferences(Component c, ICollection<string> leftEmpty = null)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -70,7 +71,8 @@ namespace UnityEngine
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
                 if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;
                 Type e = ListElement(f.FieldType) ?? f.FieldType;
-                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
+                bool assets = e != f.FieldType && typeof(Object).IsAssignableFrom(e) && !e.IsAbstract && !typeof(Component).IsAssignableFrom(e) && e != typeof(GameObject);
+                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e) && !assets) continue;
                 if (e == f.FieldType) { f.SetValue(c, Blank(f.Name, e)); continue; }
                 f.SetValue(c, ListOf(f.FieldType, Enumerable.Range(0, 64).Select(i => Blank(f.Name + i, e)).ToArray()));
             }

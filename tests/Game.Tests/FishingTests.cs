@@ -49,16 +49,39 @@ public class FishingTests
     public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
     {
         GameObject fish = SitDownWithAFish();
+        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
         Input.SetMouse(new Vector3(0f, 300f, 0f), false);
         Play.Click(Room + "collider");
-        System.Console.WriteLine("MONEY after shot " + Play.Label(Battery + "money"));
-        UIBullet bullet = Object.FindObjectOfType<UIBullet>();
+        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
         Assert.NotNull(bullet);
         // 引擎的物理: 子弹的触发器碰到鱼身上标了 fish 的碰撞体
         fish.tag = "fish";
         bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
         Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
         Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
+    }
+
+    // 17. Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
+    [Fact]
+    public void ABossFishComingInIsAnnouncedWithItsTopRate()
+    {
+        SitDownWithAFish();
+        Play.RunUntil(() => FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(201));
+        const string tip = "UI Root/FishFormationCome(Clone)/";
+        Assert.Equal("300", Play.Label(tip + "baseTf5"));
+        Assert.Equal("bosscoming_24", GameObject.Find(tip + "baseTf3").GetComponent<UISprite>().spriteName);
+        Assert.Equal("icon_jinbi", GameObject.Find(tip + "baseTf6").GetComponent<UISprite>().spriteName);
+    }
+
+    // 17. 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出
+    [Fact]
+    public void ARobotAtTheTableShootsThroughThisClient()
+    {
+        SitDownWithAFish();
+        const string mate = Room + "Players/Player_1/baseTf3/";
+        Play.RunUntil(() => Play.Label(mate + "money") == "50000");
+        Play.RunUntil(() => Play.Label(mate + "money") == "49999", 30);
+        Assert.NotEmpty(Object.FindObjectsOfType<UIBullet>());
     }
 
     // 18. 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
@@ -84,6 +107,36 @@ public class FishingTests
         Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
         Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.0万");
         Assert.False(Singleton<GameMgr>.Instance().IsPlaying);
+    }
+
+    // 18. 换桌: 服务器给新桌, 离开 (leaveRoom) 再坐下, 渔场重新同步鱼
+    [Fact]
+    public void ChangingTheTableLeavesAndSitsDownAgain()
+    {
+        GameObject fishBefore = SitDownWithAFish();
+        System.Threading.Thread.Sleep(2000);     // entryRoom goes at most once in 2 s (its waitKey)
+        Play.Click(Room + "Bars/BarPanel/Grid/ChangeTab");
+        Play.RunUntil(() => !fishBefore.activeInHierarchy);
+        Play.RunUntil(() => FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101) && FishPoolMngr.Instance().mFish_ID_Dictionary[101].activeInHierarchy);
+        Assert.True(Singleton<GameMgr>.Instance().IsPlaying);
+        Assert.Equal("100000", Play.Label(Battery + "money"));
+    }
+
+    // 24. 破产救济: 金币打光后开炮, 弹出救济金 (gainAlms 报数额), 倒计时完领取
+    [Fact]
+    public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
+    {
+        SitDownWithAFish();
+        Player self = Singleton<GameMgr>.Instance().Self;
+        self.Money = 0;          // 金币打光了
+        self.AlmsTimes = 3;      // 今天还能领 3 次
+        Play.Click(Room + "collider");
+        const string relief = "UI Root/BenefitValuePops(Clone)/";
+        Play.RunUntil(() => Play.Label(relief + "m_labGold") == "x2000");
+        Play.RunUntil(() => GameObject.Find(relief + "m_endWait") != null, 30);    // 5 秒后才能领
+        Play.Click(relief + "m_click");
+        Assert.Null(GameObject.Find(relief.TrimEnd('/')));
+        Play.RunUntil(() => self.AlmsTimes == 2);    // 服务器回的剩余次数
     }
 
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
