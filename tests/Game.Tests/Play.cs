@@ -32,7 +32,13 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
+        if (Application.isPlaying)
+        {
+            // a test that reset the world left no UI root or prefab paths for the logout's scene change
+            if (UIDefine.uiDic.Count == 0) UIDefine.Register();
+            if (UnityEngine.Object.FindObjectOfType<UIRoot>() == null) new GameObject("UI Root").AddComponent<UIRoot>();
+            Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
+        }
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)

@@ -138,4 +138,43 @@ public class SpecialRoomTests
         Assert.Equal(2001, Singleton<GameMgr>.Instance().RoomId);
         Assert.Equal(GameType.Boss_room, Singleton<GameMgr>.Instance().RoomKindId);
     }
+
+    // 29 核战场 1070: 大厅进核弹场, 用强化石把核炮升到2级 (500倍), 再进战场, 炮台是500倍
+    [Fact]
+    public void NuclearWarGunIsUpgradedWithStonesAndTakenIntoTheWar()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NuclearWar");
+        Play.Click("UI Root/PanelHebaosle(Clone)/Btn_NuclearCannon");
+        const string update = "UI Root/UINuclearBatteryUpdate(Clone)/";
+        Assert.Equal("20", Play.Label(update + "StoneNum"));
+        Assert.Equal("500", Play.Label(update + "Guns/Grid/2/Power"));
+
+        Play.Click(update + "Guns/Grid/2/UnLock");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => Singleton<NuclearWarMgr>.Instance().GunLevel == 2);
+        Assert.True(Play.Find(update + "Guns/Grid/2/Locked") != null);
+
+        Play.Click(update + "Btn_GoWar");
+        const string room = "UI Root/NuclearWarRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(room + "baseTf0") == "机甲狂鲨");
+        Play.RunUntil(() => Play.Label(room + "Players/Player_0/baseTf0/PaoTai_15(Clone)/baseTf3") == "500");
+    }
+
+    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名
+    [Fact]
+    public void CashCowTableIsChosenAndSatAt()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NuclearWar");
+        Play.Click("UI Root/PanelHebaosle(Clone)/Btn_YaoQianShu");
+        const string tables = "UI Root/MoneyTreerSelectTab(Clone)/";
+        Play.RunUntil(() => Play.Label(tables + "TableDes/RoomId") == "摇钱树一号桌");
+        Assert.True(Play.Find(tables + "PeopleList/1/Icon") != null);     //1号座有人
+        Assert.True(Play.Find(tables + "PeopleList/0/Icon") == null);
+
+        Play.Click(tables + "PeopleList/0/Join");
+        Play.RunUntil(() => Play.Label("UI Root/CashCowRoom(Clone)/Top/Table/Label") == "摇钱树一号桌");
+        Assert.Equal(1100, Singleton<GameMgr>.Instance().RoomId);
+    }
 }
