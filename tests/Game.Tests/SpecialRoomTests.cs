@@ -62,6 +62,10 @@ public class SpecialRoomTests
         const string rank = "UI Root/UINuclearRaceRank(Clone)/";
         Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Name") == "周冠军");
         Assert.Equal("TEXT_NUCLEAR_LABLE_09", Play.Label(rank + "RankList/Grid/2/Name"));
+
+        Play.Click(entry + "Btn_Challenge");                   //免费挑战: 进入比赛场
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+        Assert.Equal(1060, Singleton<GameMgr>.Instance().RoomId);
     }
 
     // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
@@ -102,6 +106,11 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label(create + "AlreadyCreated/RoomNo") == "520131");
         Assert.True(Play.Find(create + "CreateOrJoin") == null);
         Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4601));
+
+        Play.Click(create + "AlreadyCreated/Btn_JoinSelf");   //进入自己的房间
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+        Assert.Equal(1050, Singleton<GameMgr>.Instance().RoomId);
+        Assert.Equal(50000UL, Singleton<InviteRoomMgr>.Instance().CurrentLevelScore);   //鱼分12000: 下一档50000
     }
 
     // 26 大奖赛: 大厅进大奖赛列表, 全天赛报名参赛, 进入大奖赛渔场
