@@ -21,7 +21,7 @@ public class MiniGameTests
         + "{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false}],"
         + "\"fullAward\":38,\"maxAward\":1,\"winGold\":3600,\"gold\":11800,\"mary\":[]}";
 
-    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win
+    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win -> back
     [Fact]
     public void Job34_WaterMarginFromTheHall_ASpinPaysTheLineWin()
     {
@@ -34,9 +34,13 @@ public class MiniGameTests
         Play.Click("UI Root/UIMajor(Clone)/Start");
         Play.RunUntil(() => Play.Label("UI Root/UIMajor(Clone)/Win") == "3600" && MonoSingletonDes<MajorGameMgr>.Instance().State == EN_MAJOR_STATE.WAIT);
         Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
+
+        Play.Click("UI Root/UIMajor(Clone)/Back");                                  // leave: back in the hall, at the mini-games
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
-    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps
+    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps -> back
     [Fact]
     public void Job35_PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
     {
@@ -60,6 +64,12 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015") != null);
         Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015");
         Play.RunUntil(() => Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step") == "24");
+
+        Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Pause");         // leave the level, then the room
+        Play.Click("UI Root/PopPaseView(Clone)/baseTf6");
+        Play.Click("UI Root/UIPopGameSelect(Clone)/Back");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
     [Fact]
