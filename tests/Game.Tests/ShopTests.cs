@@ -40,4 +40,21 @@ public class ShopTests
         Assert.Equal("每日登录额外领取50钻石", Play.Label(Vip + "VipCard/LeftFrame/ContainerScroll/Grid/1/Label"));
         Assert.NotNull(GameObject.Find(Vip + "MidFrame/Left"));
     }
+
+    // Job 38: the month-card button shows the week and month cards; the player holds the month card (20 days left,
+    // today's award open), so its button claims: getAward, and the award pop shows the card's daily gold and diamonds
+    [Fact]
+    public void Job38_MonthCard_TheHeldCardClaimsTodaysAward()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_MonthCard");
+        const string Cards = "UI Root/UIMonthCard(Clone)/Go/";
+        Assert.Equal("0", Play.Label(Cards + "50000/EndTime"));
+        Assert.Equal("TEXT_MONTHCARD_02", Play.Label(Cards + "50000/Buy/Label"));    // 购买
+        Assert.Equal("20", Play.Label(Cards + "50001/EndTime"));
+        Assert.Equal("TEXT_ONLINE_02", Play.Label(Cards + "50001/Buy/Label"));       // 领取
+
+        Play.Click(Cards + "50001/Buy");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)/Award/Items")?.transform.childCount == 2);
+    }
 }
