@@ -57,4 +57,24 @@ public class ShopTests
         Play.Click(Cards + "50001/Buy");
         Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)/Award/Items")?.transform.childCount == 2);
     }
+
+    // Job 39, the rookie package: active for this player (activated now, 3 days), its hall button opens it with its
+    // goods and price; buying checks the package is still the player's and runs to the payment order: unpaid
+    [Fact]
+    public void Job39_RookiePackage_ShowsItsGoodsAndItsPurchaseEndsUnpaid()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRookiePackageID\": {\"body\": {\"result\": 0, \"id\": 60001, \"activateTime\": "
+            + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + "}}}}");
+        Play.LoginAsTourist();
+        Play.Click(Hall + "Btn_Rookie");
+        const string Package = "UI Root/RookiePackage(Clone)/UIFrame/";
+        Assert.Equal(2, GameObject.Find(Package + "Package/PriGrid").transform.childCount);   // 10万 gold, 100 diamonds
+        Assert.Equal("TEXT_CHARGESUCCESS_11", Play.Label(Package + "TotalPrice/Label"));
+
+        Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
+        Play.Click(Package + "PriPurchase");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
+        Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
+    }
 }
