@@ -77,4 +77,54 @@ public class ShopTests
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
+
+    // Phone-bill state for jobs 40: the five-yuan bill paid (progress 2), so its phone bill waits to be claimed
+    const string FiveBillPaid = "\"gameFrame.playerHandler.fetchFiveHfInfo\": {\"body\": {\"result\": 0, \"data\": {\"progress\": 2, \"goodsID\": 11001, \"price\": 5}}}";
+
+    // Job 40: the five-yuan phone bill, paid: its hall button opens the claim; a mobile number sends requestGetRealHf,
+    // the server tops it up, the player is told and the button goes
+    [Fact]
+    public void Job40_PhoneBill_ClaimedToAMobileNumber()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {" + FiveBillPaid + ", \"gameFrame.playerHandler.requestGetRealHf\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 1}}}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => GameObject.Find(Hall + "Btn_FiveYuanBill") != null);
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "13800138000");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_GETREALPHONEBILL_SUCC");
+        Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
+    }
+
+    // The phone bill's refusals: a number that is no mobile number is refused before sending; a top-up the operator
+    // refuses (331) offers the JD card instead, for the same number, and the JD card is then claimed
+    [Fact]
+    public void PhoneBill_BadNumberIsRefused_OperatorRefusalOffersTheJDCard()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {" + FiveBillPaid + ", \"gameFrame.playerHandler.requestGetRealHf\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 331}}},"
+            + " \"gameFrame.playerHandler.getFiveHfFromJDKM\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 0}}}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => GameObject.Find(Hall + "Btn_FiveYuanBill") != null);
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "12345678901");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Assert.Equal("TEXT_PHONE_ERROR_02", Play.Label("UI Root/NormalPop(Clone)/label"));
+
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "13800138000");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetJDKA(Clone)/m_JDKaBtn") != null);
+        Assert.Equal("TEXT_GETREALPHONEBILL_FAILE01", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("13800138000", GameObject.Find("UI Root/GetJDKA(Clone)/_inputIphone").GetComponent<UIInput>().value);
+
+        Play.Click("UI Root/GetJDKA(Clone)/m_JDKaBtn");
+        Play.Click("UI Root/GetJDKA(Clone)/m_OkBtn");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_JDKA_GETSUCCESS");
+        Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
+    }
 }
