@@ -82,8 +82,10 @@ namespace GameServer
         }
 
         // one JSON text frame a message: {"id","route","body"} in, {"id","body"} back, then the pushes {"route","body"}
+        // an entry's "after" ({route: entry}) is what those routes answer from then on, on this connection
         static async Task Serve(WebSocket socket, JsonObject routes, JsonNode fallback)
         {
+            JsonObject changed = new JsonObject();
             byte[] buffer = new byte[64 * 1024];
             while (socket.State == WebSocketState.Open)
             {
@@ -103,7 +105,7 @@ namespace GameServer
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
                 // a route listed as "<route> <field>=<value>" answers the requests whose body holds that value
-                JsonNode entry = (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + f.Value?.ToString()]).FirstOrDefault(e => e != null) ?? routes[route];
+                JsonNode entry = changed[route] ?? (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + f.Value?.ToString()]).FirstOrDefault(e => e != null) ?? routes[route];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {
@@ -113,6 +115,10 @@ namespace GameServer
                 foreach (JsonNode push in entry?["pushes"]?.AsArray() ?? new JsonArray())
                 {
                     await Send(socket, push);
+                }
+                foreach (var after in entry?["after"]?.AsObject() ?? new JsonObject())
+                {
+                    changed[after.Key] = after.Value.DeepClone();
                 }
             }
         }
