@@ -47,8 +47,9 @@ public class MiniGameTests
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
         Play.Click("UI Root/UISelectGames(Clone)/baseTf1");      // 连连消
-        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1") != null);
-        Assert.False(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock") == null);
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid")?.transform.childCount == 3);   // levels 1-3
+        Assert.Null(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1/Lock"));                          // open
+        Assert.NotNull(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock"));
         Play.RunUntil(() => Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Score") == "1260");   // this week's rank
         Assert.Equal("3", Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Rank"));
 

@@ -15,7 +15,7 @@ public class ShopTests
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_Charge");
-        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid/1101") != null);   // goods 1001
+        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid")?.transform.childCount == 2);   // goods 1001, 1002
         Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);   // real-name info: an adult
         Play.Click("UI Root/RechargeView(Clone)/ScrollView1/Grid/1101");
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
@@ -126,5 +126,28 @@ public class ShopTests
         Play.Click("UI Root/GetJDKA(Clone)/m_OkBtn");
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_JDKA_GETSUCCESS");
         Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
+    }
+
+    // Job 41: the voucher button opens the exchange tab with the goods vouchers buy; 10元话费 (100 vouchers) is refused
+    // with 30 in the bag; 5万 gold for 10 vouchers, once confirmed, goes to buyGoodsFromShop: the award shows and the
+    // bag push gives the gold and takes the vouchers
+    [Fact]
+    public void Job41_ExchangeShop_VouchersBuyGold()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Voucher/CashLab");
+        const string Goods = "UI Root/RechargeView(Clone)/ScrollView1/Grid/";
+        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid")?.transform.childCount == 2);   // goods 31001, 31002
+        Assert.Equal("10", Play.Label(Goods + "1/CostNum"));
+
+        Play.Click(Goods + "2/Buy");
+        Assert.Equal("EXCHANGEHINT_009", Play.Label("UI Root/NormalPop(Clone)/label"));    // not enough vouchers
+
+        Play.Click(Goods + "1/Buy");
+        Assert.Equal("TEXT_BEFORE_BUY_GOODS", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "15.0万");
+        Assert.NotNull(GameObject.Find("UI Root/GetItemAni(Clone)"));
+        Assert.Equal(20, Singleton<Bag>.Instance().GetItemNum(8201));
     }
 }
