@@ -62,7 +62,7 @@ namespace UnityEngine
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
         // refers to (relative to the script's object; a list of paths for an array or List field), or its plain value
-        // (text, number, enum name), as the prefab's inspector holds them.
+        // (text, number, enum name), as the prefab's inspector holds them; "enabled": false for a component it holds off.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -77,6 +77,7 @@ namespace UnityEngine
                 go.placeholder = true;
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
+                    if (field.Name == "enabled") { ((Behaviour)c).enabled = field.Value.GetBoolean(); continue; }   // the inspector's checkbox
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f.FieldType == typeof(string) || f.FieldType.IsPrimitive || f.FieldType.IsEnum)   // a plain value set in the inspector
                     {

@@ -14,10 +14,12 @@ public static class Play
 
     // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
     // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
-    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
-    public static void StartToHall()
+    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100). With
+    // answers, the login goes to a stand-in with those answers put in (Serve).
+    public static void StartToHall(string answers = null)
     {
         StartToLogin();
+        if (answers != null) Serve(answers);
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Click("UI Root/UILogIn(Clone)/Checkbox");
         Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");

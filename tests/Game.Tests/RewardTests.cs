@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
 using FrameWork;
 using UnityEngine;
 using Xunit;
@@ -107,6 +110,45 @@ public class RewardTests
         GameObject.Find(give + "Frame/ItemNums/InputItemNums").GetComponent<UIInput>().value = count;
         Play.Click(give + "DonateBtn");
         return Play.Label("UI Root/NormalPop(Clone)/label");
+    }
+
+    // Job 45: a newcomer (newUserPanTimes) gets the turntable at first entry instead of the sign-in: one turn a day
+    // (slot 2 of day 2: 3000 gold); the hall's turntable button opens it again, on tomorrow's page, no turn left today
+    [Fact]
+    public void TurnTable_NewcomerTurnsOnceADay()
+    {
+        Play.StartToHall(Newcomer);
+        string view = "UI Root/UITurnTable(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UITurnTable(Clone)") != null);
+        Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
+        Assert.Equal("1", Play.Label(view + "Today/Times"));
+
+        Play.Click(view + "Today/Center/Button");
+        Assert.Equal("3000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.3万");
+        Assert.Equal("0", Play.Label(view + "Today/Times"));
+
+        Play.Click("UI Root/GetItemAni(Clone)/SureBtn");
+        Assert.Null(GameObject.Find("UI Root/UITurnTable(Clone)"));   // no turn left: the turntable closes
+        Play.Click(Hall + "Btn_TurnTable");
+        Assert.Null(GameObject.Find(view + "Today/Center"));           // it opens on tomorrow's page
+        Play.RunUntil(() => GameObject.Find(view + "TodayBtn") != null);
+        Play.Click(view + "TodayBtn");
+        Assert.Equal("0", Play.Label(view + "Today/Times"));
+        Play.Click(view + "Today/Center/Button");
+        Assert.Equal("TEXT_TURNTABLE_012", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // The stand-in's player as a newcomer on the turntable (newUserPanTimes 1: no turn taken today)
+    static string Newcomer
+    {
+        get
+        {
+            var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            JsonNode entry = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options)["routes"]["connector.entryHandler.newEntry"];
+            entry["body"]["playerInfo"]["newUserPanTimes"] = 1;
+            return new JsonObject { ["routes"] = new JsonObject { ["connector.entryHandler.newEntry"] = entry.DeepClone() } }.ToJsonString();
+        }
     }
 
     // The award pop (GetItemAni) brings its items in one by one: the count shown on the first
