@@ -139,6 +139,25 @@ public class RewardTests
         Assert.Equal("TEXT_TURNTABLE_012", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
+    // Job 49: the lucky-packet button shows this round's packets; opening the closed big one gives 8888 gold
+    [Fact]
+    public void LuckyPackets_FromTheHall_OpenThisRoundsPacket()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_LuckyPacket");
+        string packets = "UI Root/LuckyPacket(Clone)/Packets/";
+        Play.RunUntil(() => GameObject.Find("UI Root/LuckyPacket(Clone)") != null);
+        Transform fan = GameObject.Find("UI Root/LuckyPacket(Clone)/Packets").transform;
+        Play.RunUntil(() => fan.childCount == 2 && fan.GetChild(1).gameObject.activeSelf);   // they fan out one by one
+        Assert.Equal("12:00", Play.Label(packets + "1/Units/top_NotOpen/time"));
+        Assert.NotNull(GameObject.Find(packets + "2/Units/top_Gained"));    // already taken
+
+        Play.Click(packets + "1/Units");
+        Assert.Equal("8888", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.9万");
+        Assert.Null(GameObject.Find("UI Root/LuckyPacket(Clone)"));
+    }
+
     // The stand-in's player as a newcomer on the turntable (newUserPanTimes 1: no turn taken today)
     static string Newcomer
     {
