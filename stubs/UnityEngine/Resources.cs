@@ -68,7 +68,7 @@ namespace UnityEngine
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
         // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
         // leaves empty), or its plain value (text, number, enum name), as the prefab's inspector holds them;
-        // "child/path": false is a child that the prefab holds inactive.
+        // "child/path": false is a child that the prefab holds inactive, "enabled": false a component it holds off.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -89,6 +89,7 @@ namespace UnityEngine
                 var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
+                    if (field.Name == "enabled") { ((Behaviour)c).enabled = field.Value.GetBoolean(); continue; }   // the inspector's checkbox
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
                     Type e = GameObject.ListElement(f.FieldType);

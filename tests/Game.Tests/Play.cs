@@ -14,10 +14,12 @@ public static class Play
 
     // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
     // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
-    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
-    public static void StartToHall()
+    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100). With
+    // answers, the login goes to a stand-in with those answers put in (Serve).
+    public static void StartToHall(string answers = null)
     {
         StartToLogin();
+        if (answers != null) Serve(answers);
         LoginAsTourist();
     }
 
@@ -38,11 +40,6 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        // the last session's player, room and lists go, as in a new process; its change of scene to the login needs the
-        // last world, which a test may have reset already
-        try { Singleton<GameMgr>.Instance().Logout(); } catch (Exception) { }
-    }
-
         if (Application.isPlaying)
         {
             // a test that reset the world left no UI root or prefab paths for the logout's scene change
