@@ -105,6 +105,7 @@ public class ShareSdkUtils : MonoSingleton<ShareSdkUtils>
     // 整体的一个统一调用接口
     public void SharePlatform(PlatformType type, string messge, ContentType messageType)
     {
+        TryShareMessage(type, messge, messageType, ShareResultHandler);
     }
 
     private void TryShareMessage(PlatformType type, string text, ContentType messageType,

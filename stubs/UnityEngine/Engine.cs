@@ -43,7 +43,9 @@ namespace UnityEngine
         // Destroys every object and clears scene, time, input and loaded assets, so that a test can start clean.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
+            // what the scripts make while they are torn down (OnDisable/OnDestroy) goes too
+            for (int round = 0; round < 10 && objects.Count > 0; round++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
             objects.Clear(); tracked.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.Reset(); Input.Reset(); Random.Reset(); Resources.Reset(); SceneManager.Reset(); PlayerPrefs.Reset();
             Application.isPlaying = false;

@@ -21,6 +21,8 @@ public static class Play
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+        UIActionBase.ClearAction();     // the hall's pop-up queues (static), empty in a new process
+        UIPopBase.ClearAction();
         Program.Boot();
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
