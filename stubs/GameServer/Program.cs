@@ -81,7 +81,7 @@ namespace GameServer
             return app;
         }
 
-        // one JSON text frame a message: {"id","route","body"} in, {"id","body"} back, then the pushes {"route","body"};
+        // one JSON text frame a message: {"id","route","body"} in, {"id","body"} back, then the pushes {"route","body"}
         // an entry's "after" ({route: entry}) is what those routes answer from then on, on this connection
         static async Task Serve(WebSocket socket, JsonObject routes, JsonNode fallback)
         {
@@ -104,7 +104,8 @@ namespace GameServer
 
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
-                JsonNode entry = changed[route] ?? routes[route];
+                // a route listed as "<route> <field>=<value>" answers the requests whose body holds that value
+                JsonNode entry = changed[route] ?? (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + f.Value?.ToString()]).FirstOrDefault(e => e != null) ?? routes[route];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {

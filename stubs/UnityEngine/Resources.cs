@@ -14,7 +14,11 @@ namespace UnityEngine
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> scripts;
-        static readonly JsonSerializerOptions plainValues = new JsonSerializerOptions { Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } };
+        static readonly JsonSerializerOptions plainValues = new JsonSerializerOptions
+        {
+            Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() },
+            NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString,
+        };
         static int scriptAssemblies;
 
         public static Object Load(string path) => Load(path, null);
@@ -62,32 +66,41 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object), or the plain value (text, number, enum name) it holds, as the
-        // prefab's inspector holds them.
+        // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
+        // leaves empty), or its plain value (text, number, enum name), as the prefab's inspector holds them;
+        // "child/path": false is a child that the prefab holds inactive.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options);
             foreach (JsonProperty script in doc.RootElement.EnumerateObject())
             {
+                if (script.Value.ValueKind == JsonValueKind.False)
+                {
+                    prefab.transform.Find(script.Name).gameObject.SetActive(false);
+                    continue;
+                }
                 int colon = script.Name.LastIndexOf(':');
                 GameObject go = colon < 0 ? prefab : prefab.transform.Find(script.Name.Substring(0, colon)).gameObject;
                 Type type = ScriptType(script.Name.Substring(colon + 1));
                 go.placeholder = false;
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
                 go.placeholder = true;
+                var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                    if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) { f.SetValue(c, field.Value.Deserialize(f.FieldType, plainValues)); continue; }
-                    if (!f.FieldType.IsArray) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
-                    string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
-                    Array items = Array.CreateInstance(e, paths.Length);
-                    for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
-                    f.SetValue(c, items);
+                    if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
+                    Type e = GameObject.ListElement(f.FieldType);
+                    if (!typeof(Object).IsAssignableFrom(e ?? f.FieldType))   // a plain value set in the inspector
+                    {
+                        f.SetValue(c, field.Value.Deserialize(f.FieldType, plainValues));
+                        continue;
+                    }
+                    if (e == null) { f.SetValue(c, go.Blank(field.Value.GetString(), f.FieldType)); continue; }
+                    f.SetValue(c, GameObject.ListOf(f.FieldType, field.Value.EnumerateArray().Select(p => go.Blank(p.GetString(), e)).ToArray()));
                 }
-                go.HoldBlankReferences(c);
+                go.HoldBlankReferences(c, empty);
             }
         }
 

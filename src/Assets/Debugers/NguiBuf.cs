@@ -41,17 +41,13 @@ public class NguiBuf
         Type type = o.GetType();
         BindingFlags bindFlag = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         FieldInfo[] fieldInfos = type.GetFields(bindFlag);
-        int order = 0;
+        int nextIndex = 0;  //不写序号的字段按声明顺序取 baseTf
         foreach (FieldInfo fieldInfo in fieldInfos)
         {
             var attr = Attribute.GetCustomAttribute(fieldInfo, typeof(NguiBufFieldAttribute));
             if (attr != null)
             {
                 var fieldattr = attr as NguiBufFieldAttribute;
-                //不写下标的字段按声明顺序取下标
-                if (fieldattr.Index.Length == 0)
-                    fieldattr = new NguiBufFieldAttribute(order);
-                order++;
 
                 if (fieldattr.Index.Length > 1)
                 {
@@ -83,9 +79,7 @@ public class NguiBuf
                 }
                 else
                 {
-                    if (fieldattr.Index.Length <= 0)
-                        continue;
-                    int curIndex = fieldattr.Index[0];
+                    int curIndex = fieldattr.Index.Length > 0 ? fieldattr.Index[0] : nextIndex++;
                     if (uipart.baseTf.Length < curIndex + 1)
                         continue;
                     Transform child = uipart.Get(curIndex);
