@@ -40,10 +40,12 @@ namespace UnityEngine
             Time.Advance();
         }
 
-        // Destroys every object and clears scene, time, input and loaded assets, so that a test can start clean.
+        // Destroys every object and clears scene, time, input and loaded assets, so that a test can start clean. Objects that
+        // scripts make while they are torn down (OnDisable/OnDestroy asking for a singleton) go too, as with the process.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
+            for (int round = 0; objects.Count > 0 && round < 10; round++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
             objects.Clear(); tracked.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.Reset(); Input.Reset(); Random.Reset(); Resources.Reset(); SceneManager.Reset(); PlayerPrefs.Reset();
             Application.isPlaying = false;

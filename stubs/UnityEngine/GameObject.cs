@@ -201,6 +201,8 @@ namespace UnityEngine
                 foreach (Component c in go.components) c.destroyed = true;
                 Engine.Remove(go);
             }
+            foreach (GameObject go in all)      // children made while the scripts were torn down go with them
+                foreach (Transform child in go.tr.children.ToArray()) if (!child.go.destroyed) child.go.DestroyNow();
         }
         void Gather(List<GameObject> all)
         {

@@ -52,11 +52,7 @@ public class HallTests
         bool? isMember = null;
         GuildMgr mgr = Singleton<GuildMgr>.Instance();
         mgr.GetSelfInfo(res => isMember = res);
-        for (int i = 0; i < 300 && isMember == null; i++)
-        {
-            Engine.RunFrame();
-            Thread.Sleep(10);
-        }
+        Play.RunUntil(() => isMember != null);
 
         Assert.True(isMember);
         Assert.Equal("G", mgr.SelfGuildInfo.Name);
@@ -140,11 +136,7 @@ public class HallTests
         DailySignTask view = OpenSignView();
 
         UICamera.Notify(view.transform.Find("SignBtn").gameObject, "OnClick", null);
-        for (int i = 0; i < 300 && self.GetReward == 0; i++)
-        {
-            Engine.RunFrame();
-            Thread.Sleep(10);
-        }
+        Play.RunUntil(() => self.GetReward != 0);
 
         Assert.Equal(new[] { RequestPro.gainDailyReward }, routes.ToArray());
         Assert.Equal(1, self.GetReward);
@@ -165,8 +157,7 @@ public class HallTests
     // As the hall opens it: UIMgr makes the DAILYSIGNTASK prefab under the UI root
     static DailySignTask OpenSignView()
     {
-        if (UIDefine.uiDic.Count == 0)
-            UIDefine.Register();
+        Play.Register();
         new GameObject("UI Root").AddComponent<UIRoot>();
         return MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.DAILYSIGNTASK).GetComponent<DailySignTask>();
     }
@@ -174,7 +165,7 @@ public class HallTests
     // A WebSocket server on 127.0.0.1 that records each request's route and answers with bodies[route] or {"result":0}
     static int Serve(List<string> routes, Dictionary<string, string> bodies)
     {
-        int port = new System.Random().Next(20000, 40000);
+        int port = Play.FreePort();
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();

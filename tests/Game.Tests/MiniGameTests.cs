@@ -202,7 +202,8 @@ public class MiniGameTests
     // Runs frames (the server answers on its own thread) until the condition holds.
     static void RunUntil(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++)
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
         {
             Engine.RunFrame();
             Thread.Sleep(1);
@@ -214,12 +215,7 @@ public class MiniGameTests
     {
         Engine.Reset();
         Engine.RunFrame();
-        if (UIDefine.uiDic.Count == 0)      // what the loading view registers at the start
-        {
-            PrefabDefine.Register();
-            MusicDefine.Register();
-            UIDefine.Register();
-        }
+        Play.Register();
         new GameObject("UI Root").AddComponent<UIRoot>();     // the scene's NGUI root
         var server = new RouteServer(route, body);
         MonoSingleton<Net>.Instance().Connect("127.0.0.1", server.Port);

@@ -32,16 +32,32 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
+        ClearRegistries();
+        Program.Boot();
+        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
+        // The last session's player, room and lists go, as in a new process (GameMgr and the managers outlive the world):
+        // the program's own logout, here where its world is up and it is already at the login.
+        Singleton<GameMgr>.Instance().Logout();
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
+    }
+
+    // What the loading view registers at the start (UI views, prefabs, music), for tests that build part of the world
+    // themselves. The registries outlive the world, so they are emptied first.
+    public static void Register()
+    {
+        ClearRegistries();
+        PrefabDefine.Register();
+        MusicDefine.Register();
+        UIDefine.Register();
+    }
+
+    static void ClearRegistries()
+    {
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
-        Program.Boot();
-        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
-        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
     }
 
     public static void Click(string path)
@@ -98,7 +114,7 @@ public static class Play
         FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         listener.Start();

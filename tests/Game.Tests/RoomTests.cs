@@ -44,6 +44,7 @@ public class RoomTests
             "{\"tableID\":1,\"chairID\":0,\"sceneID\":30,\"roomID\":1080,\"now\":1700000025000," +
             "\"allFishInfo\":[{\"fishIDs\":[7],\"fishType\":82,\"fishPath\":0,\"runTime\":0,\"liveTime\":-1,\"createTime\":1700000000000,\"timeStamp\":1700000025000}]}");
         Singleton<FishSynchronMgr>.Instance().Fish_SyschronDic = new ON_SitDown(sitDown).SyschroFish;
+        Singleton<GameMgr>.Instance().IsPlaying = false;     //坐下之前: 还不在房间里
         Singleton<GameMgr>.Instance().RoomKindId = GameType.DragonNest_Room;
         DragonBombTemplate firstStage = new DragonBombTemplate();
         firstStage.Analysic(1, new JsonObject());
