@@ -18,10 +18,16 @@ public static class Play
     public static void StartToHall()
     {
         StartToLogin();
+        LoginAsTourist();
+    }
+
+    // At the login screen: accepts the agreement and logs in as a tourist, up to the hall.
+    public static void LoginAsTourist()
+    {
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Click("UI Root/UILogIn(Clone)/Checkbox");
         Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
-        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
+        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")) && GameObject.Find("UI Root/LoadScene(Clone)") == null);
     }
 
     // The start up to the login screen, where the user agreement is shown on top of the login buttons.
@@ -70,7 +76,7 @@ public static class Play
 
     public static string Label(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         return go == null ? null : go.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault();
     }
 
@@ -121,5 +127,29 @@ public static class Play
         int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return free;
+    }
+
+    // Stops the game-server stand-in and starts it again on its port: open connections drop, as when the server goes away.
+    public static void RestartServer()
+    {
+        server.StopAsync().GetAwaiter().GetResult();
+        server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+    }
+
+    // The active object at a path as `show` prints it: of children with the same name, the active one, as a person
+    // sees it. Like GameObject.Find, it makes no blank children on a placeholder view.
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject root = GameObject.Find(parts[0]);
+        Transform t = root == null ? null : root.transform;
+        for (int i = 1; t != null && i < parts.Length; i++)
+        {
+            Transform next = null;
+            for (int c = 0; c < t.childCount && next == null; c++)
+                if (t.GetChild(c).name == parts[i] && t.GetChild(c).gameObject.activeInHierarchy) next = t.GetChild(c);
+            t = next;
+        }
+        return t == null ? null : t.gameObject;
     }
 }
