@@ -87,7 +87,7 @@ public static class Play
         while (!done() && DateTime.UtcNow < end)
         {
             Engine.RunFrame();
-            Thread.Sleep(5);
+            Thread.Sleep(1);
         }
         Assert.True(done());
     }
