@@ -209,6 +209,7 @@ public class HallTests
         Assert.Equal("Guest10001", Play.Label(Profile + "Right/Name/name"));
         Assert.Equal("10001", Play.Label(Profile + "Right/ID/Content"));
         Assert.Equal("5", Play.Label(Profile + "Right/Level/CurLevel/level"));
+        Assert.Null(GameObject.Find(Profile + "Right/Safecenter"));            // no self accounts on this channel (job 12)
 
         Play.Click(Profile + "Right/Name/changeName");
         Play.RunUntil(() => Play.Label(Profile + "Pops/ChangeName/tip") == "TEXT_PLAYERMSG_CHANGENAME");
@@ -257,5 +258,28 @@ public class HallTests
         Engine.RunFrame();
         Assert.Equal("FishKing_Gold", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Name"));
         Assert.Equal("100-300", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Rate"));
+    }
+
+    // Job 13: a player without real-name check opens the form from the profile; a wrong ID number is refused, a
+    // valid name and ID number go to the server
+    [Fact]
+    public void RealName_FromTheProfile_ChecksTheIdNumber_AndSendsIt()
+    {
+        const string Form = "UI Root/UIAuthentication(Clone)/TweenRoot/";
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
+        Play.LoginAsTourist();
+        Assert.Equal(AccountMgr.Authen_Type.uncheck, Singleton<AccountMgr>.Instance().AuthenType);
+        Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
+        Assert.Equal("TEXT_PLAYERMSG_NOTAUTHEN", Play.Label(Profile + "Right/Name/Authentication/Label"));
+        Play.Click(Profile + "Right/Name/Authentication");
+        Play.Type(Form + "NameLabel", "张三");
+        Play.Type(Form + "IDLabel", "110105194912310021");
+        Play.Click(Form + "Ensure");
+        Assert.Equal("TEXT_UIAUTHEN_ERROR_02", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Form + "IDLabel", "11010519491231002X");
+        Play.Click(Form + "Ensure");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_UIAUTHEN_01");
+        Assert.Null(GameObject.Find("UI Root/UIAuthentication(Clone)"));
     }
 }
