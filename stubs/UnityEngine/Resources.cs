@@ -54,7 +54,7 @@ namespace UnityEngine
             string layout = FindFile(path + ".prefab");
             if (layout != null) Lay(prefab, layout);
             Type script = ScriptType(name);
-            if (script != null) prefab.AddComponent(script);
+            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);
             cache[path + "|prefab"] = prefab;
             return prefab;
         }
@@ -62,7 +62,8 @@ namespace UnityEngine
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
         // refers to (relative to the script's object; a list of paths for an array or List field), or its plain value
-        // (text, number, enum name), as the prefab's inspector holds them.
+        // (text, number, enum name), or for an asset field (material, texture, ...) its path as Resources.Load takes it, as the
+        // prefab's inspector holds them; "enabled": false for a component left unticked.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -77,6 +78,7 @@ namespace UnityEngine
                 go.placeholder = true;
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
+                    if (field.Name == "enabled") { type.GetProperty("enabled").SetValue(c, field.Value.GetBoolean()); continue; }
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (f.FieldType == typeof(string) || f.FieldType.IsPrimitive || f.FieldType.IsEnum)   // a plain value set in the inspector
                     {
@@ -85,7 +87,12 @@ namespace UnityEngine
                     }
                     bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
                     Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
-                    if (!f.FieldType.IsArray && !list) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
+                    if (!f.FieldType.IsArray && !list)
+                    {
+                        bool inHierarchy = e == typeof(GameObject) || typeof(Component).IsAssignableFrom(e);
+                        f.SetValue(c, inHierarchy ? go.Blank(field.Value.GetString(), e) : Load(field.Value.GetString(), e));
+                        continue;
+                    }
                     string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
                     Array items = Array.CreateInstance(e, paths.Length);
                     for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);

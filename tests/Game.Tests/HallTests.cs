@@ -282,4 +282,26 @@ public class HallTests
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_UIAUTHEN_01");
         Assert.Null(GameObject.Find("UI Root/UIAuthentication(Clone)"));
     }
+
+    // Job 14: a server message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch; the
+    // announcements have none to show (their notice file is only on the CDN)
+    [Fact]
+    public void Marquee_BroadcastRecord_Announcements()
+    {
+        const string Record = "UI Root/BroadcastRecord(Clone)/";
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "今晚八点维护");
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
+        Play.RunUntil(() => GameObject.Find(Record + "baseTf10") != null);
+        Assert.Equal("渔王", Play.Label(Record + "baseTf5"));
+        Assert.Equal("3", Play.Label(Record + "baseTf9"));
+        Assert.Equal("FishKing_Gold", Play.Label(Record + "baseTf15"));
+        Assert.Equal("50000", Play.Label(Record + "baseTf16"));
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Notice");
+        Assert.Equal("TEXT_ANNOUNCEMENT_01", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
 }
