@@ -304,4 +304,24 @@ public class HallTests
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Notice");
         Assert.Equal("TEXT_ANNOUNCEMENT_01", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
+
+    // Job 15: a new player's first marquee brings the guide to the broadcast record button (the guide's state goes to
+    // the server); pressing that button opens the record and ends the guide
+    [Fact]
+    public void NewcomerGuide_PointsAtTheMarquee_UntilItsButtonIsPressed()
+    {
+        const string Guide = "UI Root/UINewPlayGuide(Clone)/";
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => Play.Label(Guide + "baseTf0") == "TEXT_NEWPLAYGUIDE_TEXT_32");
+        Assert.NotNull(GameObject.Find(Guide + "m_page32"));
+        Assert.Null(GameObject.Find(Guide + "m_page0"));
+        Assert.False((bool)Singleton<GuideMgr>.Instance().GuideStatusJs["IsFirstPaomadeng"]);
+
+        Play.Click("UI Root/PaoMaDeng(Clone)/Bg/BroadRecord");
+        Play.RunUntil(() => GameObject.Find("UI Root/BroadcastRecord(Clone)") != null);
+        Assert.Null(GameObject.Find("UI Root/UINewPlayGuide(Clone)"));
+        Assert.Equal(GuidePage.None, Singleton<GuideMgr>.Instance().m_curGuidePage);
+    }
 }
