@@ -66,11 +66,12 @@ public static class Play
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
     }
 
+    // Clicks the active object at path; a button that comes with a server's reply may show some frames later, and a
+    // person waits for it.
     public static void Click(string path)
     {
-        GameObject go = GameObject.Find(path);
-        Assert.True(go != null, "no active object at " + path);
-        UICamera.Notify(go, "OnClick", null);
+        RunUntil(() => GameObject.Find(path) != null, 20, "no active object at " + path);
+        UICamera.Notify(GameObject.Find(path), "OnClick", null);
         Engine.RunFrame();
     }
 
@@ -81,7 +82,7 @@ public static class Play
     }
 
     // Runs frames (the network works on other threads, so frames wait a little) until the condition holds.
-    public static void RunUntil(Func<bool> done, int seconds = 20)
+    public static void RunUntil(Func<bool> done, int seconds = 20, string what = null)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(seconds);
         while (!done() && DateTime.UtcNow < end)
@@ -89,7 +90,7 @@ public static class Play
             Engine.RunFrame();
             Thread.Sleep(1);
         }
-        Assert.True(done());
+        Assert.True(done(), what);
     }
 
     // Types into the UIInput at path, as the host's "type" command does.
