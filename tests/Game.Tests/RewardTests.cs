@@ -45,6 +45,7 @@ public class RewardTests
         Assert.Equal("5000", FirstAward());
         Play.Click("UI Root/GetItemAni(Clone)/SureBtn");
 
+        Play.RunUntil(() => !Singleton<EmailMgr>.Instance().IsEmpty);     // the list again from the server after the claim
         Play.Click(list + "BottomFrame/onkeyDelete");
         Play.RunUntil(() => GameObject.Find("UI Root/NormalPop(Clone)") != null);
         Assert.Equal("TEXT_DEL_MAIL_VIC", Play.Label("UI Root/NormalPop(Clone)/label"));

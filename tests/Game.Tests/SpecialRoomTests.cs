@@ -73,7 +73,7 @@ public class SpecialRoomTests
         const string create = "UI Root/UIDragonNestCreate(Clone)/";
         Play.RunUntil(() => Play.Find("UI Root/UIDragonNestEntry(Clone)") != null);
         Play.Click("UI Root/UIDragonNestEntry(Clone)/Btn_CallDragon");
-        Play.RunUntil(() => Play.Find(create + "CreateView/Ensure") != null);
+        Play.RunUntil(() => Play.Find(create + "CreateView/Ensure") != null && Play.Find(create + "SucView") == null);   // the reply: no nest of mine yet
 
         Play.Click(create + "CreateView/Public");      //改为私人龙穴: 钻石不够
         Play.Click(create + "CreateView/Ensure");
