@@ -62,7 +62,8 @@ namespace UnityEngine
             return c;
         }
         // A script on a placeholder gets what the prefab would have set in its inspector: each empty reference
-        // field (public or [SerializeField]) a blank child named after the field, an array or List of them 64 such children.
+        // field (public or [SerializeField]) a blank child named after the field, an array or List of them 64 such children;
+        // an empty array or List of assets (textures, materials, ...) 64 blank assets.
         internal void HoldBlankReferences(Component c, ICollection<string> leftEmpty = null)
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
@@ -70,7 +71,8 @@ namespace UnityEngine
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
                 if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;
                 Type e = ListElement(f.FieldType) ?? f.FieldType;
-                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e)) continue;
+                bool assets = e != f.FieldType && typeof(Object).IsAssignableFrom(e) && !e.IsAbstract && !typeof(Component).IsAssignableFrom(e) && e != typeof(GameObject);
+                if (e != typeof(GameObject) && !typeof(Component).IsAssignableFrom(e) && !assets) continue;
                 if (e == f.FieldType) { f.SetValue(c, Blank(f.Name, e)); continue; }
                 f.SetValue(c, ListOf(f.FieldType, Enumerable.Range(0, 64).Select(i => Blank(f.Name + i, e)).ToArray()));
             }
@@ -181,7 +183,7 @@ namespace UnityEngine
         }
 
         // ---- find ----
-        // An active object by name, or by path from a root ("a/b/c").
+        // An active object by name, or by path from a root ("a/b/c"). It only finds: no blank children are made on a placeholder.
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -193,7 +195,9 @@ namespace UnityEngine
                 if (slash < 0 ? go.name == path : go.tr.parentT == null && go.name == path.Substring(0, slash))
                 {
                     if (slash < 0) return go;
-                    Transform t = go.tr.Find(path.Substring(slash + 1));
+                    Transform t = go.tr;
+                    foreach (string part in path.Substring(slash + 1).Split('/'))
+                        if ((t = t.children.FirstOrDefault(c => c.go.name == part)) == null) break;
                     if (t != null && t.go.activeInHierarchy) return t.go;
                 }
             }
@@ -217,6 +221,8 @@ namespace UnityEngine
                 foreach (Component c in go.components) c.destroyed = true;
                 Engine.Remove(go);
             }
+            foreach (GameObject go in all)      // children made while the scripts were torn down go with them
+                foreach (Transform child in go.tr.children.ToArray()) if (!child.go.destroyed) child.go.DestroyNow();
         }
         void Gather(List<GameObject> all)
         {

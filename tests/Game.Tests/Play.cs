@@ -14,10 +14,12 @@ public static class Play
 
     // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
     // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
-    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
-    public static void StartToHall()
+    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100). With
+    // answers, the login goes to a stand-in with those answers put in (Serve).
+    public static void StartToHall(string answers = null)
     {
         StartToLogin();
+        if (answers != null) Serve(answers);
         LoginAsTourist();
     }
 
@@ -38,16 +40,34 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
+        ClearRegistries();
+        Program.Boot();
+        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
+        // The last session's player, room and lists go, as in a new process (GameMgr and the managers outlive the world):
+        // the program's own logout, here where its world is up and it is already at the login.
+        Singleton<GameMgr>.Instance().Logout();
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
+    }
+
+    // What the loading view registers at the start (UI views, prefabs, music), for tests that build part of the world
+    // themselves. The registries outlive the world, so they are emptied first.
+    public static void Register()
+    {
+        ClearRegistries();
+        PrefabDefine.Register();
+        MusicDefine.Register();
+        UIDefine.Register();
+    }
+
+    static void ClearRegistries()
+    {
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
-        Program.Boot();
-        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
-        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
+        UIActionBase.ClearAction();     // the hall's pop-up queues (static), empty in a new process
+        UIPopBase.ClearAction();
     }
 
     public static void Click(string path)
@@ -71,7 +91,7 @@ public static class Play
         while (!done() && DateTime.UtcNow < end)
         {
             Engine.RunFrame();
-            Thread.Sleep(5);
+            Thread.Sleep(1);
         }
         Assert.True(done());
     }
@@ -104,7 +124,7 @@ public static class Play
         FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         listener.Start();
@@ -120,8 +140,8 @@ public static class Play
         server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
     }
 
-    // The active object at a path as `show` prints it. Unlike GameObject.Find, it makes no blank children on a
-    // placeholder view, so a test may look for items that a reply has not made yet.
+    // The active object at a path as `show` prints it: of children with the same name, the active one, as a person
+    // sees it. Like GameObject.Find, it makes no blank children on a placeholder view.
     public static GameObject Find(string path)
     {
         string[] parts = path.Split('/');

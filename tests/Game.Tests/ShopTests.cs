@@ -15,7 +15,7 @@ public class ShopTests
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_Charge");
-        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid/1101") != null);   // goods 1001
+        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid")?.transform.childCount == 2);   // goods 1001, 1002
         Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);   // real-name info: an adult
         Play.Click("UI Root/RechargeView(Clone)/ScrollView1/Grid/1101");
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
@@ -39,5 +39,115 @@ public class ShopTests
         Assert.Equal("2", Play.Label(Vip + "VipCard/LeftFrame/Label"));
         Assert.Equal("每日登录额外领取50钻石", Play.Label(Vip + "VipCard/LeftFrame/ContainerScroll/Grid/1/Label"));
         Assert.NotNull(GameObject.Find(Vip + "MidFrame/Left"));
+    }
+
+    // Job 38: the month-card button shows the week and month cards; the player holds the month card (20 days left,
+    // today's award open), so its button claims: getAward, and the award pop shows the card's daily gold and diamonds
+    [Fact]
+    public void Job38_MonthCard_TheHeldCardClaimsTodaysAward()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_MonthCard");
+        const string Cards = "UI Root/UIMonthCard(Clone)/Go/";
+        Assert.Equal("0", Play.Label(Cards + "50000/EndTime"));
+        Assert.Equal("TEXT_MONTHCARD_02", Play.Label(Cards + "50000/Buy/Label"));    // 购买
+        Assert.Equal("20", Play.Label(Cards + "50001/EndTime"));
+        Assert.Equal("TEXT_ONLINE_02", Play.Label(Cards + "50001/Buy/Label"));       // 领取
+
+        Play.Click(Cards + "50001/Buy");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)/Award/Items")?.transform.childCount == 2);
+    }
+
+    // Job 39, the rookie package: active for this player (activated now, 3 days), its hall button opens it with its
+    // goods and price; buying checks the package is still the player's and runs to the payment order: unpaid
+    [Fact]
+    public void Job39_RookiePackage_ShowsItsGoodsAndItsPurchaseEndsUnpaid()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRookiePackageID\": {\"body\": {\"result\": 0, \"id\": 60001, \"activateTime\": "
+            + System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + "}}}}");
+        Play.LoginAsTourist();
+        Play.Click(Hall + "Btn_Rookie");
+        const string Package = "UI Root/RookiePackage(Clone)/UIFrame/";
+        Assert.Equal(2, GameObject.Find(Package + "Package/PriGrid").transform.childCount);   // 10万 gold, 100 diamonds
+        Assert.Equal("TEXT_CHARGESUCCESS_11", Play.Label(Package + "TotalPrice/Label"));
+
+        Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
+        Play.Click(Package + "PriPurchase");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
+        Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
+    }
+
+    // Phone-bill state for jobs 40: the five-yuan bill paid (progress 2), so its phone bill waits to be claimed
+    const string FiveBillPaid = "\"gameFrame.playerHandler.fetchFiveHfInfo\": {\"body\": {\"result\": 0, \"data\": {\"progress\": 2, \"goodsID\": 11001, \"price\": 5}}}";
+
+    // Job 40: the five-yuan phone bill, paid: its hall button opens the claim; a mobile number sends requestGetRealHf,
+    // the server tops it up, the player is told and the button goes
+    [Fact]
+    public void Job40_PhoneBill_ClaimedToAMobileNumber()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {" + FiveBillPaid + ", \"gameFrame.playerHandler.requestGetRealHf\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 1}}}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => GameObject.Find(Hall + "Btn_FiveYuanBill") != null);
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "13800138000");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_GETREALPHONEBILL_SUCC");
+        Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
+    }
+
+    // The phone bill's refusals: a number that is no mobile number is refused before sending; a top-up the operator
+    // refuses (331) offers the JD card instead, for the same number, and the JD card is then claimed
+    [Fact]
+    public void PhoneBill_BadNumberIsRefused_OperatorRefusalOffersTheJDCard()
+    {
+        Play.StartToLogin();
+        Play.Serve("{\"routes\": {" + FiveBillPaid + ", \"gameFrame.playerHandler.requestGetRealHf\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 331}}},"
+            + " \"gameFrame.playerHandler.getFiveHfFromJDKM\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 0}}}}}");
+        Play.LoginAsTourist();
+        Play.RunUntil(() => GameObject.Find(Hall + "Btn_FiveYuanBill") != null);
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "12345678901");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Assert.Equal("TEXT_PHONE_ERROR_02", Play.Label("UI Root/NormalPop(Clone)/label"));
+
+        Play.Click(Hall + "Btn_FiveYuanBill");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetPhoneBill(Clone)/_btnGet") != null);
+        Play.Type("UI Root/GetPhoneBill(Clone)/_inputIphone", "13800138000");
+        Play.Click("UI Root/GetPhoneBill(Clone)/_btnGet");
+        Play.RunUntil(() => GameObject.Find("UI Root/GetJDKA(Clone)/m_JDKaBtn") != null);
+        Assert.Equal("TEXT_GETREALPHONEBILL_FAILE01", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("13800138000", GameObject.Find("UI Root/GetJDKA(Clone)/_inputIphone").GetComponent<UIInput>().value);
+
+        Play.Click("UI Root/GetJDKA(Clone)/m_JDKaBtn");
+        Play.Click("UI Root/GetJDKA(Clone)/m_OkBtn");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_JDKA_GETSUCCESS");
+        Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
+    }
+
+    // Job 41: the voucher button opens the exchange tab with the goods vouchers buy; 10元话费 (100 vouchers) is refused
+    // with 30 in the bag; 5万 gold for 10 vouchers, once confirmed, goes to buyGoodsFromShop: the award shows and the
+    // bag push gives the gold and takes the vouchers
+    [Fact]
+    public void Job41_ExchangeShop_VouchersBuyGold()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Voucher/CashLab");
+        const string Goods = "UI Root/RechargeView(Clone)/ScrollView1/Grid/";
+        Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid")?.transform.childCount == 2);   // goods 31001, 31002
+        Assert.Equal("10", Play.Label(Goods + "1/CostNum"));
+
+        Play.Click(Goods + "2/Buy");
+        Assert.Equal("EXCHANGEHINT_009", Play.Label("UI Root/NormalPop(Clone)/label"));    // not enough vouchers
+
+        Play.Click(Goods + "1/Buy");
+        Assert.Equal("TEXT_BEFORE_BUY_GOODS", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "15.0万");
+        Assert.NotNull(GameObject.Find("UI Root/GetItemAni(Clone)"));
+        Assert.Equal(20, Singleton<Bag>.Instance().GetItemNum(8201));
     }
 }
