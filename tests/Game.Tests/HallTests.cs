@@ -315,4 +315,23 @@ public class HallTests
         Assert.Null(GameObject.Find("UI Root/UINewPlayGuide(Clone)"));
         Assert.Equal(GuidePage.None, Singleton<GuideMgr>.Instance().m_curGuidePage);
     }
+
+    // Job 9: the hall shows the player (head: nickname, level, VIP; gold, diamonds), the server's tabs on the hall
+    // buttons and, at the first entry, the pop-up queue (daily sign first); the server's pushes update the hall
+    [Fact]
+    public void Hall_ShowsThePlayerTabsAndPopUps_AndFollowsThePushes()
+    {
+        const string Hall = "UI Root/MainViewV1(Clone)/";
+        Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [" +
+            "{\"route\": \"onChangeGold\", \"body\": {\"gold\": 250000}}, {\"route\": \"onModifyPlayers\", \"body\": {\"level\": 6, \"vip_level\": 1}}]}}}");
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "25.0万");
+        Assert.Equal("500", Play.Label(Hall + "Diamond/Label"));
+        Assert.Equal("Guest10001", Play.Label(Hall + "PlayerInfo/Name"));
+        Play.RunUntil(() => Play.Label(Hall + "PlayerInfo/Level") == "6");
+        Assert.Equal("1", Play.Label(Hall + "PlayerInfo/Vip/Num"));
+
+        Assert.NotNull(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfHotBuy"));
+        Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
+        Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
+    }
 }
