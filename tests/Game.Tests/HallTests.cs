@@ -334,4 +334,20 @@ public class HallTests
         Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
         Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
     }
+
+    // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
+    // (the next login of a frozen account gets the restore panel: AccountTests.FrozenAccount_IsRestoredFromThePanel)
+    [Fact]
+    public void DeleteAccount_AsksTwice_FreezesIt_AndLogsOut()
+    {
+        const string Help = "UI Root/Setting(Clone)/Help/";
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Play.Click(Help + "Delete");
+        Play.Click(Help + "Pops/ConfirmDeletePanel/Delete/ConfirmBtn");
+        Play.Click(Help + "Pops/ConfirmOverPanel/Delete/confirmOverYes");
+        Play.RunUntil(() => GameObject.Find("UI Root/UILogIn(Clone)") != null);
+        Assert.Null(Singleton<GameMgr>.Instance().Self);
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+    }
 }
