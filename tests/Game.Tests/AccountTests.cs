@@ -64,9 +64,7 @@ public class AccountTests
     [Fact]
     public void UpdateNotice_FromTheServerShowsInTheHall()
     {
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onUpdateVersion\", \"body\": {\"content\": \"2.0.20 已发布\"}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onUpdateVersion\", \"body\": {\"content\": \"2.0.20 已发布\"}}]"));
         Play.RunUntil(() => Play.Label("UI Root/UINoticeUpdata(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
         Play.Click("UI Root/UINoticeUpdata(Clone)/Frame/OkBt");
         Assert.Null(GameObject.Find("UI Root/UINoticeUpdata(Clone)"));
@@ -174,9 +172,7 @@ public class AccountTests
     [Fact]
     public void Kick_ShowsWhy_AndReturnsToTheLogin()
     {
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onKickByServer\", \"body\": {\"code\": -44}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onKickByServer\", \"body\": {\"code\": -44}}]"));
         Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "Kicked_OfflineByGM");
         Assert.Equal(GameStatus.GameStatus_Kicked, MonoSingleton<Main>.Instance().GameStatus);
         Play.Click("UI Root/OneButtonPop(Clone)/Frame/ensure");

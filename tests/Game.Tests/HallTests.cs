@@ -257,9 +257,7 @@ public class HallTests
     public void RealName_FromTheProfile_ChecksTheIdNumber_AndSendsIt()
     {
         const string Form = "UI Root/UIAuthentication(Clone)/TweenRoot/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
         Assert.Equal(AccountMgr.Authen_Type.uncheck, Singleton<AccountMgr>.Instance().AuthenType);
         Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
         Assert.Equal("TEXT_PLAYERMSG_NOTAUTHEN", Play.Label(Profile + "Right/Name/Authentication/Label"));
@@ -274,15 +272,16 @@ public class HallTests
         Assert.Null(GameObject.Find("UI Root/UIAuthentication(Clone)"));
     }
 
+    // A server message for the marquee, pushed in the hall
+    static readonly string Marquee = Play.PushesInTheHall("[{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]");
+
     // Job 14: a server message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch; the
     // announcements have none to show (their notice file is only on the CDN)
     [Fact]
     public void Marquee_BroadcastRecord_Announcements()
     {
         const string Record = "UI Root/BroadcastRecord(Clone)/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Marquee);
         Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "今晚八点维护");
 
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
@@ -302,9 +301,7 @@ public class HallTests
     public void NewcomerGuide_PointsAtTheMarquee_UntilItsButtonIsPressed()
     {
         const string Guide = "UI Root/UINewPlayGuide(Clone)/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Marquee);
         Play.RunUntil(() => Play.Label(Guide + "baseTf0") == "TEXT_NEWPLAYGUIDE_TEXT_32");
         Assert.NotNull(GameObject.Find(Guide + "m_page32"));
         Assert.Null(GameObject.Find(Guide + "m_page0"));
@@ -322,8 +319,7 @@ public class HallTests
     public void Hall_ShowsThePlayerTabsAndPopUps_AndFollowsThePushes()
     {
         const string Hall = "UI Root/MainViewV1(Clone)/";
-        Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [" +
-            "{\"route\": \"onChangeGold\", \"body\": {\"gold\": 250000}}, {\"route\": \"onModifyPlayers\", \"body\": {\"level\": 6, \"vip_level\": 1}}]}}}");
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onChangeGold\", \"body\": {\"gold\": 250000}}, {\"route\": \"onModifyPlayers\", \"body\": {\"level\": 6, \"vip_level\": 1}}]"));
         Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "25.0万");
         Assert.Equal("500", Play.Label(Hall + "Diamond/Label"));
         Assert.Equal("Guest10001", Play.Label(Hall + "PlayerInfo/Name"));

@@ -156,4 +156,11 @@ public static class Play
         }
         return t == null ? null : t.gameObject;
     }
+
+    // Answers (for StartToHall) with which the server pushes these messages in the hall, after the hall's last request
+    // at the first entry (the GM auto-message): a JSON array of {"route", "body"}.
+    public static string PushesInTheHall(string pushes)
+    {
+        return "{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": " + pushes + "}}}";
+    }
 }
