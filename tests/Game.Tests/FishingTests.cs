@@ -10,7 +10,7 @@ public class FishingTests
     const string Hall = "UI Root/MainViewV1(Clone)/";
     const string RoomList = "UI Root/RegularRoomList(Clone)/Tween/Rooms/";
     const string Room = "UI Root/RegularRoom(Clone)/";
-    const string Battery = Room + "Players/Player_0/baseTf3/";
+    const string Battery = Room + "Players/Player_0/PlayerInfo/";
 
     // 16. 普通场 → 房间列表 → 新手场: 入座后渔场里自己的炮台显示金币
     [Fact]
@@ -78,7 +78,7 @@ public class FishingTests
     public void ARobotAtTheTableShootsThroughThisClient()
     {
         SitDownWithAFish();
-        const string mate = Room + "Players/Player_1/baseTf3/";
+        const string mate = Room + "Players/Player_1/PlayerInfo/";
         Play.RunUntil(() => Play.Label(mate + "money") == "50000");
         Play.RunUntil(() => Play.Label(mate + "money") == "49999", 30);
         Assert.NotEmpty(Object.FindObjectsOfType<UIBullet>());
@@ -89,7 +89,7 @@ public class FishingTests
     public void GunValueStepsUpAndWrapsFromTheLowestToTheHighest()
     {
         SitDownWithAFish();
-        string gun = Room + "Players/Player_0/baseTf0/Gun_6001(Clone)/";
+        string gun = Room + "Players/Player_0/Cannon/Gun_6001(Clone)/";
         Assert.Equal("1", Play.Label(gun + "baseTf5"));
         Play.Click(gun + "baseTf3");
         Assert.Equal("2", Play.Label(gun + "baseTf5"));
@@ -122,27 +122,27 @@ public class FishingTests
         Assert.Equal("100000", Play.Label(Battery + "money"));
     }
 
-    // 24. 破产救济: 金币打光后开炮, 弹出救济金 (gainAlms 报数额), 倒计时完领取
+    // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
     {
-        SitDownWithAFish();
-        Player self = Singleton<GameMgr>.Instance().Self;
-        self.Money = 0;          // 金币打光了
-        self.AlmsTimes = 3;      // 今天还能领 3 次
+        SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.requestSitDown"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""sitDownSuccess"",
+            ""body"": {""roomID"": 1001, ""tableID"": 1, ""chairID"": 0, ""sceneID"": 1, ""list"": [{""uid"": 10001, ""chairID"": 0, ""gold"": 0, ""almsTimes"": 3, ""level"": 5}]}}]}}}");
+        Assert.Equal("0", Play.Label(Battery + "money"));
         Play.Click(Room + "collider");
         const string relief = "UI Root/BenefitValuePops(Clone)/";
         Play.RunUntil(() => Play.Label(relief + "m_labGold") == "x2000");
         Play.RunUntil(() => GameObject.Find(relief + "m_endWait") != null, 30);    // 5 秒后才能领
         Play.Click(relief + "m_click");
         Assert.Null(GameObject.Find(relief.TrimEnd('/')));
-        Play.RunUntil(() => self.AlmsTimes == 2);    // 服务器回的剩余次数
+        Play.RunUntil(() => Play.Label(Battery + "money") == "2000");
+        Assert.Equal(2, Singleton<GameMgr>.Instance().Self.AlmsTimes);
     }
 
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
-    static GameObject SitDownWithAFish()
+    static GameObject SitDownWithAFish(string answers = null)
     {
-        Play.StartToHall();
+        Play.StartToHall(answers);
         Play.Click(Hall + "Btn_QuickStart");
         Play.RunUntil(() => FishPoolMngr.Instance() != null && FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101));
         return FishPoolMngr.Instance().mFish_ID_Dictionary[101];
