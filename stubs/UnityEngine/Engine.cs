@@ -43,7 +43,9 @@ namespace UnityEngine
         // Destroys every object and clears scene, time, input and loaded assets, so that a test can start clean.
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
+            // what the destroyed objects' OnDisable/OnDestroy make (a singleton asked for again) goes too
+            for (int i = 0; i < 10 && objects.Count > 0; i++)
+                foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
             objects.Clear(); tracked.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.Reset(); Input.Reset(); Random.Reset(); Resources.Reset(); SceneManager.Reset(); PlayerPrefs.Reset();
             Application.isPlaying = false;

@@ -165,7 +165,7 @@ namespace UnityEngine
         }
 
         // ---- find ----
-        // An active object by name, or by path from a root ("a/b/c").
+        // An active object by name, or by path from a root ("a/b/c"); only looks (a placeholder makes no child for it).
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -177,7 +177,9 @@ namespace UnityEngine
                 if (slash < 0 ? go.name == path : go.tr.parentT == null && go.name == path.Substring(0, slash))
                 {
                     if (slash < 0) return go;
-                    Transform t = go.tr.Find(path.Substring(slash + 1));
+                    Transform t = go.tr;
+                    foreach (string part in path.Substring(slash + 1).Split('/'))
+                        if ((t = t.children.FirstOrDefault(c => c.go.name == part)) == null) break;
                     if (t != null && t.go.activeInHierarchy) return t.go;
                 }
             }

@@ -54,7 +54,7 @@ namespace UnityEngine
             string layout = FindFile(path + ".prefab");
             if (layout != null) Lay(prefab, layout);
             Type script = ScriptType(name);
-            if (script != null) prefab.AddComponent(script);
+            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);   // unless the layout placed it
             cache[path + "|prefab"] = prefab;
             return prefab;
         }

@@ -34,7 +34,9 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
+        if (Application.isPlaying)
+            try { Singleton<GameMgr>.Instance().Logout(); }   // the last session's player, room and lists go, as in a new process
+            catch (Exception) { }   // after a unit test's reset no UI is left for Logout's closing scene change: what it clears is gone
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)

@@ -112,12 +112,12 @@ public class RewardTests
         return Play.Label("UI Root/NormalPop(Clone)/label");
     }
 
-    // Job 45: a newcomer (newUserPanTimes) gets the turntable at first entry instead of the sign-in: one turn a day
+    // Job 45: a newcomer (newUserPanTimes 1: no turn taken today) gets the turntable at first entry instead of the sign-in: one turn a day
     // (slot 2 of day 2: 3000 gold); the hall's turntable button opens it again, on tomorrow's page, no turn left today
     [Fact]
     public void TurnTable_NewcomerTurnsOnceADay()
     {
-        Play.StartToHall(Newcomer);
+        Play.StartToHall(PlayerWith("{\"newUserPanTimes\": 1}"));
         string view = "UI Root/UITurnTable(Clone)/";
         Play.RunUntil(() => GameObject.Find("UI Root/UITurnTable(Clone)") != null);
         Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
@@ -158,16 +158,73 @@ public class RewardTests
         Assert.Null(GameObject.Find("UI Root/LuckyPacket(Clone)"));
     }
 
-    // The stand-in's player as a newcomer on the turntable (newUserPanTimes 1: no turn taken today)
-    static string Newcomer
+    // Job 48, online gift boxes: after a minute online the hall's box offers box 1 (1000 gold); a non-VIP player takes
+    // it single (the double is a purchase)
+    [Fact]
+    public void Welfare_OnlineBox_AfterAMinuteOnline()
     {
-        get
-        {
-            var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
-            JsonNode entry = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options)["routes"]["connector.entryHandler.newEntry"];
-            entry["body"]["playerInfo"]["newUserPanTimes"] = 1;
-            return new JsonObject { ["routes"] = new JsonObject { ["connector.entryHandler.newEntry"] = entry.DeepClone() } }.ToJsonString();
-        }
+        Play.StartToHall();
+        for (int i = 0; i < 60 * 30 && Play.Label(Hall + "Btn_OnlineBox/time") != "GainAward"; i++)
+            Engine.RunFrame();
+        Assert.Equal("GainAward", Play.Label(Hall + "Btn_OnlineBox/time"));
+
+        Play.Click(Hall + "Btn_OnlineBox");
+        string boxes = "UI Root/OnlineAward(Clone)/FucntionView/Grid/";
+        Assert.Equal("TEXT_ONLINE_03", Play.Label(boxes + "0/TimeLab"));    // box 0 taken before
+        Assert.Equal("TEXT_ONLINE_02", Play.Label(boxes + "1/TimeLab"));    // box 1 may be taken
+        Play.Click("UI Root/OnlineAward(Clone)/GetButton");
+        Play.Click("UI Root/OnlineDoubleAward(Clone)/Container/NormalButton");
+        Assert.Equal("1000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.1万");
+    }
+
+    // Job 48, level-up award: the hall's level gift shows what level 6 brings
+    [Fact]
+    public void Welfare_LevelAward_ShowsTheNextLevelsGifts()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_LevelAward");
+        Assert.Equal("6000", Play.Label("UI Root/UILevelAward(Clone)/Grid/Item(Clone)/Num"));
+    }
+
+    // Job 48, next-day gift: the day after, the hall's gift button offers it; a non-VIP player takes it single
+    [Fact]
+    public void Welfare_NextDayGift_TakenTheDayAfter()
+    {
+        Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.getTomorrowGiftInfo\": {\"body\": " +
+            "{\"result\": 0, \"isShow\": true, \"status\": 1, \"award\": {\"1001\": 5000, \"8201\": 2}}}}}");
+        Play.Click(Hall + "Btn_Tomorrow");
+        string gift = "UI Root/UITomorrow(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UITomorrow(Clone)") != null);
+        Assert.Equal("TEXT_UITOMMROW_07", Play.Label(gift + "Description"));
+        Play.Click(gift + "SingleButton");
+        Assert.Equal("5000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.5万");
+        Assert.Null(GameObject.Find("UI Root/UITomorrow(Clone)"));
+    }
+
+    // Job 48, novice award: a new player (level 1, no experience) is shown what he starts with, and its quick start
+    // sits him down in a fishing room
+    [Fact]
+    public void Welfare_NoviceAward_QuickStartsANewPlayer()
+    {
+        Play.StartToHall(PlayerWith("{\"level\": 1, \"exp\": 0}"));
+        string award = "UI Root/UINoviceAward(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UINoviceAward(Clone)") != null);
+        Play.RunUntil(() => Play.Label(award + "Grid/1001/baseTf1") == "100000");
+        Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
+        Play.Click(award + "QuickStart");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+    }
+
+    // The stand-in's player with other values in his player info (newEntry answered with them)
+    static string PlayerWith(string fields)
+    {
+        var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
+        JsonNode entry = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options)["routes"]["connector.entryHandler.newEntry"];
+        foreach (var field in JsonNode.Parse(fields).AsObject())
+            entry["body"]["playerInfo"][field.Key] = field.Value.DeepClone();
+        return new JsonObject { ["routes"] = new JsonObject { ["connector.entryHandler.newEntry"] = entry.DeepClone() } }.ToJsonString();
     }
 
     // The award pop (GetItemAni) brings its items in one by one: the count shown on the first
