@@ -14,6 +14,11 @@ namespace UnityEngine
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> scripts;
+        static readonly JsonSerializerOptions plainValues = new JsonSerializerOptions
+        {
+            Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() },
+            NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString,
+        };
         static int scriptAssemblies;
 
         public static Object Load(string path) => Load(path, null);
@@ -54,45 +59,52 @@ namespace UnityEngine
             string layout = FindFile(path + ".prefab");
             if (layout != null) Lay(prefab, layout);
             Type script = ScriptType(name);
-            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);   // unless the layout placed it
+            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);
             cache[path + "|prefab"] = prefab;
             return prefab;
         }
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object; a list of paths for an array or List field), or its plain value
-        // (text, number, enum name), as the prefab's inspector holds them; "enabled": false for a component it holds off.
+        // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
+        // leaves empty), or its plain value (text, number, enum name), or for an asset field (material, texture, ...) its path
+        // as Resources.Load takes it, as the prefab's inspector holds them; "enabled": false for a component left unticked;
+        // "child/path": false is a child that the prefab holds inactive.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
             using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), options);
             foreach (JsonProperty script in doc.RootElement.EnumerateObject())
             {
+                if (script.Value.ValueKind == JsonValueKind.False)
+                {
+                    prefab.transform.Find(script.Name).gameObject.SetActive(false);
+                    continue;
+                }
                 int colon = script.Name.LastIndexOf(':');
                 GameObject go = colon < 0 ? prefab : prefab.transform.Find(script.Name.Substring(0, colon)).gameObject;
                 Type type = ScriptType(script.Name.Substring(colon + 1));
                 go.placeholder = false;
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
                 go.placeholder = true;
+                var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
-                    if (field.Name == "enabled") { ((Behaviour)c).enabled = field.Value.GetBoolean(); continue; }   // the inspector's checkbox
+                    if (field.Name == "enabled") { type.GetProperty("enabled").SetValue(c, field.Value.GetBoolean()); continue; }
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (f.FieldType == typeof(string) || f.FieldType.IsPrimitive || f.FieldType.IsEnum)   // a plain value set in the inspector
+                    if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
+                    Type e = GameObject.ListElement(f.FieldType);
+                    if (!typeof(Object).IsAssignableFrom(e ?? f.FieldType))   // a plain value set in the inspector
                     {
-                        f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, field.Value.ToString()) : Convert.ChangeType(field.Value.ToString(), f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        f.SetValue(c, field.Value.Deserialize(f.FieldType, plainValues));
                         continue;
                     }
-                    bool list = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
-                    Type e = f.FieldType.IsArray ? f.FieldType.GetElementType() : list ? f.FieldType.GetGenericArguments()[0] : f.FieldType;
-                    if (!f.FieldType.IsArray && !list) { f.SetValue(c, go.Blank(field.Value.GetString(), e)); continue; }
-                    string[] paths = field.Value.EnumerateArray().Select(p => p.GetString()).ToArray();
-                    Array items = Array.CreateInstance(e, paths.Length);
-                    for (int i = 0; i < paths.Length; i++) items.SetValue(go.Blank(paths[i], e), i);
-                    f.SetValue(c, list ? Activator.CreateInstance(f.FieldType, items) : items);
+                    bool asset = e == null && f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType);
+                    if (asset) { f.SetValue(c, Load(field.Value.GetString(), f.FieldType)); continue; }
+                    if (e == null) { f.SetValue(c, go.Blank(field.Value.GetString(), f.FieldType)); continue; }
+                    f.SetValue(c, GameObject.ListOf(f.FieldType, field.Value.EnumerateArray().Select(p => go.Blank(p.GetString(), e)).ToArray()));
                 }
-                go.HoldBlankReferences(c);
+                go.HoldBlankReferences(c, empty);
             }
         }
 

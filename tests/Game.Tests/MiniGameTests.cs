@@ -21,7 +21,7 @@ public class MiniGameTests
         + "{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false}],"
         + "\"fullAward\":38,\"maxAward\":1,\"winGold\":3600,\"gold\":11800,\"mary\":[]}";
 
-    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win
+    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win -> back
     [Fact]
     public void Job34_WaterMarginFromTheHall_ASpinPaysTheLineWin()
     {
@@ -34,17 +34,24 @@ public class MiniGameTests
         Play.Click("UI Root/UIMajor(Clone)/Start");
         Play.RunUntil(() => Play.Label("UI Root/UIMajor(Clone)/Win") == "3600" && MonoSingletonDes<MajorGameMgr>.Instance().State == EN_MAJOR_STATE.WAIT);
         Assert.Equal("101800", Play.Label("UI Root/UIMajor(Clone)/Credit"));     // 100000 - 200 x 9 lines + 3600
+
+        Play.Click("UI Root/UIMajor(Clone)/Back");                                  // leave: back in the hall, at the mini-games
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
-    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores
+    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps -> back
     [Fact]
-    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScores()
+    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
         Play.Click("UI Root/UISelectGames(Clone)/baseTf1");      // 连连消
-        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1") != null);
-        Assert.False(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock") == null);
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid")?.transform.childCount == 3);   // levels 1-3
+        Assert.Null(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level1/Lock"));                          // open
+        Assert.NotNull(GameObject.Find("UI Root/UIPopGameSelect(Clone)/Grid/Level2/Lock"));
+        Play.RunUntil(() => Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Score") == "1260");   // this week's rank
+        Assert.Equal("3", Play.Label("UI Root/UIPopGameSelect(Clone)/SelfRank/Rank"));
 
         Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
         Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);
@@ -53,6 +60,17 @@ public class MiniGameTests
         Chain(main, 3);
         Assert.Equal("90", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"));
         Assert.Equal("19", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step"));
+
+        // the add-steps tool: none in the bag, bought with diamonds (buyGoodsFromShop), then used
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015") != null);
+        Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Tools/4015");
+        Play.RunUntil(() => Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step") == "24");
+
+        Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Pause");         // leave the level, then the room
+        Play.Click("UI Root/PopPaseView(Clone)/baseTf6");
+        Play.Click("UI Root/UIPopGameSelect(Clone)/Back");
+        Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
+        Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
     [Fact]
@@ -202,7 +220,8 @@ public class MiniGameTests
     // Runs frames (the server answers on its own thread) until the condition holds.
     static void RunUntil(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++)
+        DateTime end = DateTime.UtcNow.AddSeconds(20);
+        while (!done() && DateTime.UtcNow < end)
         {
             Engine.RunFrame();
             Thread.Sleep(1);
@@ -214,12 +233,7 @@ public class MiniGameTests
     {
         Engine.Reset();
         Engine.RunFrame();
-        if (UIDefine.uiDic.Count == 0)      // what the loading view registers at the start
-        {
-            PrefabDefine.Register();
-            MusicDefine.Register();
-            UIDefine.Register();
-        }
+        Play.Register();
         new GameObject("UI Root").AddComponent<UIRoot>();     // the scene's NGUI root
         var server = new RouteServer(route, body);
         MonoSingleton<Net>.Instance().Connect("127.0.0.1", server.Port);

@@ -20,10 +20,16 @@ public static class Play
     {
         StartToLogin();
         if (answers != null) Serve(answers);
+        LoginAsTourist();
+    }
+
+    // At the login screen: accepts the agreement and logs in as a tourist, up to the hall.
+    public static void LoginAsTourist()
+    {
         Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Click("UI Root/UILogIn(Clone)/Checkbox");
         Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
-        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
+        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")) && GameObject.Find("UI Root/LoadScene(Clone)") == null);
     }
 
     // The start up to the login screen, where the user agreement is shown on top of the login buttons.
@@ -34,18 +40,34 @@ public static class Play
             port = FreePort();
             server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
         }
-        if (Application.isPlaying)
-            try { Singleton<GameMgr>.Instance().Logout(); }   // the last session's player, room and lists go, as in a new process
-            catch (Exception) { }   // after a unit test's reset no UI is left for Logout's closing scene change: what it clears is gone
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
+        ClearRegistries();
+        Program.Boot();
+        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
+        // The last session's player, room and lists go, as in a new process (GameMgr and the managers outlive the world):
+        // the program's own logout, here where its world is up and it is already at the login.
+        Singleton<GameMgr>.Instance().Logout();
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
+    }
+
+    // What the loading view registers at the start (UI views, prefabs, music), for tests that build part of the world
+    // themselves. The registries outlive the world, so they are emptied first.
+    public static void Register()
+    {
+        ClearRegistries();
+        PrefabDefine.Register();
+        MusicDefine.Register();
+        UIDefine.Register();
+    }
+
+    static void ClearRegistries()
+    {
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
-        Program.Boot();
-        RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
-        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
+        UIActionBase.ClearAction();     // the hall's pop-up queues (static), empty in a new process
+        UIPopBase.ClearAction();
     }
 
     public static void Click(string path)
@@ -58,7 +80,7 @@ public static class Play
 
     public static string Label(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         return go == null ? null : go.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault();
     }
 
@@ -69,7 +91,7 @@ public static class Play
         while (!done() && DateTime.UtcNow < end)
         {
             Engine.RunFrame();
-            Thread.Sleep(5);
+            Thread.Sleep(1);
         }
         Assert.True(done());
     }
@@ -102,12 +124,36 @@ public static class Play
         FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
         listener.Start();
         int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return free;
+    }
+
+    // Stops the game-server stand-in and starts it again on its port: open connections drop, as when the server goes away.
+    public static void RestartServer()
+    {
+        server.StopAsync().GetAwaiter().GetResult();
+        server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+    }
+
+    // The active object at a path as `show` prints it: of children with the same name, the active one, as a person
+    // sees it. Like GameObject.Find, it makes no blank children on a placeholder view.
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject root = GameObject.Find(parts[0]);
+        Transform t = root == null ? null : root.transform;
+        for (int i = 1; t != null && i < parts.Length; i++)
+        {
+            Transform next = null;
+            for (int c = 0; c < t.childCount && next == null; c++)
+                if (t.GetChild(c).name == parts[i] && t.GetChild(c).gameObject.activeInHierarchy) next = t.GetChild(c);
+            t = next;
+        }
+        return t == null ? null : t.gameObject;
     }
 }
