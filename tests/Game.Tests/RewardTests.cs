@@ -217,6 +217,47 @@ public class RewardTests
         Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
     }
 
+    // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
+    // then shows the WeChat account to withdraw through
+    [Fact]
+    public void RedPacketForNew_OpenTheCashPacket_BindAPhoneToWithdraw()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_RedPacket");
+        string view = "UI Root/UIRedPacketForNewbee(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "Packets/1/Title") == "在线10分钟");
+        Assert.NotNull(GameObject.Find(view + "Packets/1/Complete"));
+        Assert.Equal("1/2", Play.Label(view + "Packets/3/Progress"));     // days logged in
+
+        Play.Click(view + "Content/OpenButton");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_REDPOCKETFORNEW_WITHDRAWCASHTIP");
+
+        Play.Click(view + "WithDraw");
+        string phone = "UI Root/UIWithDrawPhoneNumber(Clone)/";
+        Play.RunUntil(() => GameObject.Find(phone + "Affirm") != null);
+        Engine.RunFrame();                                                 // its buttons are wired in Start
+        Play.Type(phone + "Phone", "13800138000");
+        Play.Type(phone + "PhoneAgain", "13800138000");
+        Play.Click(phone + "Affirm");
+        Play.RunUntil(() => Play.Label("UI Root/UIWithDrawDesc(Clone)/WeChat") == "bydr_kefu");
+        Assert.Null(GameObject.Find("UI Root/UIWithDrawPhoneNumber(Clone)"));
+    }
+
+    // Job 50, invite: the invited friends who count, and the packet they earned
+    [Fact]
+    public void RedPacketForNew_InvitedFriendsEarnAPacket()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_RedPacket");
+        Play.RunUntil(() => GameObject.Find("UI Root/UIRedPacketForNewbee(Clone)/MorePacket") != null);
+        Play.Click("UI Root/UIRedPacketForNewbee(Clone)/MorePacket");
+        string invite = "UI Root/UIInvite(Clone)/";
+        Play.RunUntil(() => Play.Label(invite + "Num") == "TEXT_REDPOCKETFORNEW_INVITENUM1/3");
+        Assert.Equal("TEXT_REDPOCKETFORNEW_INVITEGET", Play.Label(invite + "Get/Label"));
+        Play.Click(invite + "Get");
+        Play.RunUntil(() => Play.Label(invite + "Get/Label") == "TEXT_PACKET_01");   // taken
+    }
+
     // The stand-in's player with other values in his player info (newEntry answered with them)
     static string PlayerWith(string fields)
     {
