@@ -9,24 +9,45 @@ using Xunit;
 public static class Play
 {
     static Microsoft.AspNetCore.Builder.WebApplication server;
+    static int port;
+    static readonly System.Collections.Generic.Dictionary<string, int> others = new System.Collections.Generic.Dictionary<string, int>();
 
-    // The program's start up to the hall, through the tourist login against the game-server stand-in (the address
-    // in Resources/DefineConfig). Each call is a fresh start: the world is reset and the start's registries emptied,
-    // as in a new process.
+    // The program's start up to the hall, through the tourist login against the game-server stand-in. Each call is
+    // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
+    // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100).
     public static void StartToHall()
     {
-        server ??= GameServer.Program.Start(5100, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        StartToLogin();
+        LoginAsTourist();
+    }
+
+    // At the login screen: accepts the agreement and logs in as a tourist, up to the hall.
+    public static void LoginAsTourist()
+    {
+        Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Click("UI Root/UILogIn(Clone)/Checkbox");
+        Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")) && GameObject.Find("UI Root/LoadScene(Clone)") == null);
+    }
+
+    // The start up to the login screen, where the user agreement is shown on top of the login buttons.
+    public static void StartToLogin()
+    {
+        if (server == null)
+        {
+            port = FreePort();
+            server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+        }
+        if (Application.isPlaying) Singleton<GameMgr>.Instance().Logout();   // the last session's player, room and lists go, as in a new process
         Engine.Reset();
         PlayerPrefs.DeleteAll();
+        Singleton<GameMgr>.Instance().IsPlaying = false;     // a room an earlier start sat down in (GameMgr outlives the world)
         UIDefine.uiDic.Clear();
         foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
             ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
         Program.Boot();
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
-        Click("UI Root/UIUserAgreement(Clone)/baseTf10");
-        Click("UI Root/UILogIn(Clone)/Checkbox");
-        Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
-        RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")));
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
     }
 
     public static void Click(string path)
@@ -39,7 +60,7 @@ public static class Play
 
     public static string Label(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         return go == null ? null : go.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault();
     }
 
@@ -53,5 +74,66 @@ public static class Play
             Thread.Sleep(5);
         }
         Assert.True(done());
+    }
+
+    // Types into the UIInput at path, as the host's "type" command does.
+    public static void Type(string path, string text)
+    {
+        GameObject go = GameObject.Find(path);
+        Assert.True(go != null, "no active object at " + path);
+        go.GetComponent<UIInput>().value = text;
+    }
+
+    // Points the login at another game-server stand-in, whose data are data.json with the given answers put in (a
+    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). Call it after
+    // StartToLogin; the stand-in stays up for later calls with the same answers.
+    public static void Serve(string answers)
+    {
+        if (!others.TryGetValue(answers, out int otherPort))
+        {
+            var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options);
+            foreach (var part in System.Text.Json.Nodes.JsonNode.Parse(answers).AsObject())
+                foreach (var entry in part.Value.AsObject())
+                    data[part.Key][entry.Key] = entry.Value.DeepClone();
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, data.ToJsonString());
+            otherPort = others[answers] = FreePort();
+            GameServer.Program.Start(otherPort, file);
+        }
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
+    }
+
+    static int FreePort()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int free = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return free;
+    }
+
+    // Stops the game-server stand-in and starts it again on its port: open connections drop, as when the server goes away.
+    public static void RestartServer()
+    {
+        server.StopAsync().GetAwaiter().GetResult();
+        server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+    }
+
+    // The active object at a path as `show` prints it. Unlike GameObject.Find, it makes no blank children on a
+    // placeholder view, so a test may look for items that a reply has not made yet.
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject root = GameObject.Find(parts[0]);
+        Transform t = root == null ? null : root.transform;
+        for (int i = 1; t != null && i < parts.Length; i++)
+        {
+            Transform next = null;
+            for (int c = 0; c < t.childCount && next == null; c++)
+                if (t.GetChild(c).name == parts[i] && t.GetChild(c).gameObject.activeInHierarchy) next = t.GetChild(c);
+            t = next;
+        }
+        return t == null ? null : t.gameObject;
     }
 }
