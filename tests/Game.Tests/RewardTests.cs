@@ -215,7 +215,7 @@ public class RewardTests
         Play.RunUntil(() => Play.Label(award + "Grid/1001/baseTf1") == "100000");
         Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
         Play.Click(award + "QuickStart");
-        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
     }
 
     // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,

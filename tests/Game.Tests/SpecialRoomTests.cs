@@ -64,7 +64,7 @@ public class SpecialRoomTests
         Assert.Equal("TEXT_NUCLEAR_LABLE_09", Play.Label(rank + "RankList/Grid/2/Name"));
 
         Play.Click(entry + "Btn_Challenge");                   //免费挑战: 进入比赛场
-        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
         Assert.Equal(1060, Singleton<GameMgr>.Instance().RoomId);
     }
 
@@ -108,7 +108,7 @@ public class SpecialRoomTests
         Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4601));
 
         Play.Click(create + "AlreadyCreated/Btn_JoinSelf");   //进入自己的房间
-        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
         Assert.Equal(1050, Singleton<GameMgr>.Instance().RoomId);
         Assert.Equal(50000UL, Singleton<InviteRoomMgr>.Instance().CurrentLevelScore);   //鱼分12000: 下一档50000
     }
