@@ -275,13 +275,20 @@ public class HallTests
     // A server message for the marquee, pushed in the hall
     static readonly string Marquee = Play.PushesInTheHall("[{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]");
 
-    // Job 14: a server message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch; the
-    // announcements have none to show (their notice file is only on the CDN)
+    // Job 14: an announcement on the server opens at the first entry and again from the hall's notice button; a server
+    // message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch
     [Fact]
-    public void Marquee_BroadcastRecord_Announcements()
+    public void Announcement_Marquee_BroadcastRecord()
     {
+        const string Notice = "UI Root/NewAnnouncement(Clone)/";
         const string Record = "UI Root/BroadcastRecord(Clone)/";
-        Play.StartToHall(Marquee);
+        Play.StartToHall("{\"http\": {\"/ConfigurationFiles/notice/notice.txt\": {\"0\": {\"title\": \"公告\", \"content\": \"欢迎来到捕鱼\", \"channelidList\": \"[]\"}}}, " + Marquee.Substring(1));
+        Assert.Equal("公告", Play.Label(Notice + "baseTf5"));
+        Assert.Equal("欢迎来到捕鱼", Play.Label(Notice + "baseTf3"));
+        Play.Click(Notice + "baseTf0");
+        Assert.Null(GameObject.Find("UI Root/NewAnnouncement(Clone)"));
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Notice");
+        Assert.Equal("欢迎来到捕鱼", Play.Label(Notice + "baseTf3"));
         Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "今晚八点维护");
 
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
@@ -290,9 +297,6 @@ public class HallTests
         Assert.Equal("3", Play.Label(Record + "baseTf9"));
         Assert.Equal("FishKing_Gold", Play.Label(Record + "baseTf15"));
         Assert.Equal("50000", Play.Label(Record + "baseTf16"));
-
-        Play.Click("UI Root/MainViewV1(Clone)/Btn_Notice");
-        Assert.Equal("TEXT_ANNOUNCEMENT_01", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
     // Job 15: a new player's first marquee brings the guide to the broadcast record button (the guide's state goes to

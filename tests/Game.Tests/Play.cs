@@ -18,8 +18,7 @@ public static class Play
     // answers, the login goes to a stand-in with those answers put in (Serve).
     public static void StartToHall(string answers = null)
     {
-        StartToLogin();
-        if (answers != null) Serve(answers);
+        StartToLogin(answers);
         LoginAsTourist();
     }
 
@@ -32,8 +31,9 @@ public static class Play
         RunUntil(() => !string.IsNullOrEmpty(Label("UI Root/MainViewV1(Clone)/Money/Label")) && GameObject.Find("UI Root/LoadScene(Clone)") == null);
     }
 
-    // The start up to the login screen, where the user agreement is shown on top of the login buttons.
-    public static void StartToLogin()
+    // The start up to the login screen, where the user agreement is shown on top of the login buttons. Once the loading
+    // has read the settings, the login and its notice and marquee files go to the stand-in (with the answers, Serve).
+    public static void StartToLogin(string answers = null)
     {
         if (server == null)
         {
@@ -43,12 +43,14 @@ public static class Play
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         ClearRegistries();
+        ResourceMgr.ResourceNoticeURL = null;
         Program.Boot();
+        RunUntil(() => ResourceMgr.ResourceNoticeURL != null);
+        if (answers == null) PointAt(port); else Serve(answers);
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
         // The last session's player, room and lists go, as in a new process (GameMgr and the managers outlive the world):
         // the program's own logout, here where its world is up and it is already at the login.
         Singleton<GameMgr>.Instance().Logout();
-        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + port;
     }
 
     // What the loading view registers at the start (UI views, prefabs, music), for tests that build part of the world
@@ -105,8 +107,9 @@ public static class Play
     }
 
     // Points the login at another game-server stand-in, whose data are data.json with the given answers put in (a
-    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). Call it after
-    // StartToLogin; the stand-in stays up for later calls with the same answers.
+    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). StartToLogin calls it
+    // with its answers; called after StartToLogin, the notice the login read stays. The stand-in stays up for later calls
+    // with the same answers.
     public static void Serve(string answers)
     {
         if (!others.TryGetValue(answers, out int otherPort))
@@ -121,7 +124,15 @@ public static class Play
             otherPort = others[answers] = FreePort();
             GameServer.Program.Start(otherPort, file);
         }
-        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + otherPort;
+        PointAt(otherPort);
+    }
+
+    // The login (as the GM command -setip does) and the notice and marquee files (as the local settings do) at a stand-in.
+    static void PointAt(int standIn)
+    {
+        FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + standIn;
+        ResourceMgr.ResourceNoticeURL = FrameWork.Define.LOGIN_URL + FrameWork.Define.CDN_NOTICE_URL_POS;
+        ResourceMgr.ResourcePMDURL = FrameWork.Define.LOGIN_URL + FrameWork.Define.CDN_PMD_URL_POS;
     }
 
     public static int FreePort()
