@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using XLua;
@@ -119,7 +118,7 @@ public class ActivityTests
         ShowPage("102701", "page_1027/m_labTime");
         Play.Click(Pages + "page_1027/m_gdItemParent/m_itemPrefab(Clone)/m_trChargeBtn");
         Play.RunUntil(() => GameObject.Find("UI Root/page_1027_tip1(Clone)") != null);
-        GameObject.Find("UI Root/page_1027_tip1(Clone)/m_iptInput").GetComponent<UIInput>().value = "2";
+        Play.Type("UI Root/page_1027_tip1(Clone)/m_iptInput", "2");
         Play.Click("UI Root/page_1027_tip1(Clone)/m_trEnsure");
         Play.RunUntil(() => AwardShown("20000"));
     }
@@ -144,39 +143,39 @@ public class ActivityTests
         Assert.Equal("暂无排名", Play.Label(Pages + "page_1030/mPageOne/mMyRank"));
     }
 
-    // Refusals from the server show their tips: no open activity, exchanges and draws refused
+    // Refusals from the server show their tips: no open activity (the centre stays shut), an exchange and a draw refused
     [Fact]
     public void Refusals_ShowTheirTips()
     {
-        string data = Path.Combine(Path.GetTempPath(), "activity-refusals.json");
-        File.WriteAllText(data, "{\"routes\":{"
-            + "\"activity.activityHandler.getActivityIdAndName\":{\"body\":{\"result\":-1}},"
-            + "\"activity.activityHandler.exchange\":{\"body\":{\"result\":-5}},"
-            + "\"activity.activityHandler.rotatingDisk\":{\"body\":{\"result\":-3}}}}");
-        int port = new System.Random().Next(20000, 40000);
-        var server = GameServer.Program.Start(port, data);
-        try
-        {
-            OpenActivityCentre();
-            MonoSingleton<Net>.Instance().Connect("127.0.0.1", port);
-            ActiveMgr mgr = Singleton<ActiveMgr>.Instance();
-            mgr.GetActiveList();
-            Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "暂无活动开启");
-            Assert.Null(GameObject.Find(Centre));
-            mgr.RequestExchange("102701", "exchange", "1", 1, string.Empty, null);
-            Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "兑换次数不足");
-            mgr.RollAward(103601, "rotatingDisk", new SimpleJson.JsonObject(), js => Assert.Null(js));
-            Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "道具不足");
-        }
-        finally
-        {
-            server.StopAsync().Wait();
-        }
+        Play.StartToLogin();
+        Play.Serve("{\"routes\":{\"activity.activityHandler.getActivityIdAndName\":{\"body\":{\"result\":-1}}}}");
+        Play.LoginAsTourist();
+        LuaSetsOpenWebActive(false);
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Activity");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "暂无活动开启");
+        Assert.Null(GameObject.Find(Centre));
+
+        Play.StartToLogin();
+        Play.Serve("{\"routes\":{\"activity.activityHandler.exchange activityID=102701\":{\"body\":{\"result\":-5}},"
+            + "\"activity.activityHandler.rotatingDisk activityID=103601\":{\"body\":{\"result\":-3}}}}");
+        Play.LoginAsTourist();
+        OpenActivityCentre(false);
+        ShowPage("102701", "page_1027/m_labTime");
+        Play.Click(Pages + "page_1027/m_gdItemParent/m_itemPrefab(Clone)/m_trChargeBtn");
+        Play.RunUntil(() => GameObject.Find("UI Root/page_1027_tip1(Clone)") != null);
+        Play.Type("UI Root/page_1027_tip1(Clone)/m_iptInput", "1");
+        Play.Click("UI Root/page_1027_tip1(Clone)/m_trEnsure");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "兑换次数不足");
+        ShowPage("103601", "page_1036/m_labTime");
+        Play.Click(Pages + "page_1036/m_trBtn1");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "道具不足");
+        Assert.Null(GameObject.Find(AwardPop));
     }
 
-    static void OpenActivityCentre()
+    static void OpenActivityCentre(bool start = true)
     {
-        Play.StartToHall();
+        if (start)
+            Play.StartToHall();
         LuaSetsOpenWebActive(false);
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Activity");
         Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label(Pages + "page_1004/m_labMoney")));
