@@ -102,8 +102,6 @@ public class ResourceMgr : MonoSingleton<ResourceMgr>
             Define.RECHARGEREGISTER_WEB = tmpDefineReader["CheckDefine", "rechargeRegister"].ToString();
             Define.DOWNLOAD_URL = tmpDefineReader["CheckDefine", "downLoadURL"].ToString();
             Define.VERSION = tmpDefineReader["Define", "Version"].ToString();
-            ResourceNoticeURL = Define.LOGIN_URL + Define.CDN_NOTICE_URL_POS;
-            ResourcePMDURL = Define.LOGIN_URL + Define.CDN_PMD_URL_POS;
             Singleton<VersionSwitch>.Instance().SetVersionSwitch(null);
             if (action != null)
                 action();
