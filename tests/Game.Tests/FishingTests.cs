@@ -122,6 +122,28 @@ public class FishingTests
         Assert.Equal("100000", Play.Label(Battery + "money"));
     }
 
+    // 19. 道具: 背包里没有定屏, 用钻石买 (buyGoodsFromShop) 再用 (usePropOnTable): 全场定住, 倒计时
+    [Fact]
+    public void AFreezeBoughtWhenShortStopsTheFishForItsTime()
+    {
+        SitDownWithAFish();
+        Assert.Equal("20", Play.Label(Room + "baseTf5/FixScreen/Cost"));     // 没有时显示钻石价
+        Play.Click(Room + "baseTf5/FixScreen");
+        Play.RunUntil(() => Play.Label("UI Root/FixScreenCD(Clone)/Time") == "10");
+    }
+
+    // 19. 钻石也不够: 提示缺钻石, 不买不用
+    [Fact]
+    public void AFreezeWithoutDiamondsToBuyItIsRefused()
+    {
+        SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.requestSitDown"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""sitDownSuccess"",
+            ""body"": {""roomID"": 1001, ""tableID"": 1, ""chairID"": 0, ""sceneID"": 1, ""list"": [{""uid"": 10001, ""chairID"": 0, ""gold"": 100000, ""diamond"": 5, ""level"": 5}]}}]}}}");
+        Play.Click(Room + "baseTf5/FixScreen");
+        Assert.Equal("LACK_OF_ITEM", Play.Label("UI Root/NormalPop(Clone)/label"));
+        for (int i = 0; i < 30; i++) Engine.RunFrame();
+        Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
+    }
+
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
