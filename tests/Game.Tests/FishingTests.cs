@@ -144,6 +144,20 @@ public class FishingTests
         Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
     }
 
+    // 20. 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能
+    [Fact]
+    public void ARageSkillIsChosenAndEquipped()
+    {
+        SitDownWithAFish();
+        Assert.Equal("未装备", Play.Label(Room + "RageDoor/SkillName"));
+        Play.Click(Room + "RageDoor/Button");
+        const string view = "UI Root/UIRageSkill(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "SkillName") == "狂怒飞弹");
+        Play.Click(view + "Grid/KUANG_NU_FEI_DAN/Toggle");
+        Play.Click(view + "Buttons/Install");
+        Play.RunUntil(() => Play.Label(Room + "RageDoor/SkillName") == "狂怒飞弹");
+    }
+
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
