@@ -144,9 +144,10 @@ public class FishingTests
         Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
     }
 
-    // 20. 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能
+    // 20. 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能;
+    //     花 1000 金币升到 2 星 (upgradeSkill), 持续时间变长
     [Fact]
-    public void ARageSkillIsChosenAndEquipped()
+    public void ARageSkillIsChosenEquippedAndUpgraded()
     {
         SitDownWithAFish();
         Assert.Equal("未装备", Play.Label(Room + "RageDoor/SkillName"));
@@ -156,6 +157,10 @@ public class FishingTests
         Play.Click(view + "Grid/KUANG_NU_FEI_DAN/Toggle");
         Play.Click(view + "Buttons/Install");
         Play.RunUntil(() => Play.Label(Room + "RageDoor/SkillName") == "狂怒飞弹");
+        Assert.Equal("10", Play.Label(view + "LastTime"));
+        Play.Click(view + "UpButton");
+        Play.RunUntil(() => Play.Label(view + "LastTime") == "15");
+        Assert.NotNull(Play.Find(view + "Stars/Row/Star2"));
     }
 
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
