@@ -49,14 +49,7 @@ public class FishingTests
     public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
     {
         GameObject fish = SitDownWithAFish();
-        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
-        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
-        Play.Click(Room + "collider");
-        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
-        Assert.NotNull(bullet);
-        // 引擎的物理: 子弹的触发器碰到鱼身上标了 fish 的碰撞体
-        fish.tag = "fish";
-        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
+        ShootAndHit(fish);
         Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
         Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
     }
@@ -178,6 +171,33 @@ public class FishingTests
         Assert.Null(GameObject.Find(relief.TrimEnd('/')));
         Play.RunUntil(() => Play.Label(Battery + "money") == "2000");
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.AlmsTimes);
+    }
+
+    // 21. 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill)
+    [Fact]
+    public void TheEnergyCannonGivenByACatchFiresTheGunSkill()
+    {
+        GameObject fish = SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.hurtFish"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
+            ""body"": {""chairID"": 0, ""gold"": 100002, ""totalBet"": 3, ""gunValue"": 1, ""skillID"": 600101, ""skillValue"": 5, ""FishList"": [{""fishID"": 101, ""gold"": 3, ""fishBet"": 3}]}}]}}}");
+        ShootAndHit(fish);
+        const string skill = Room + "Right/BulletSkill/";
+        Play.RunUntil(() => Play.Find(skill + "m_skillCanClick") != null);
+        Play.Click(skill + "m_skillCanClick");
+        Assert.Equal("5", Play.Label(skill + "m_skillCanUse/Rate"));
+        Play.Click(Room + "collider");
+        Play.RunUntil(() => Play.Find(skill + "m_skillCanUse") == null);
+    }
+
+    // 开一炮, 子弹的触发器碰到鱼身上标了 fish 的碰撞体 (引擎的物理做的事)
+    static void ShootAndHit(GameObject fish)
+    {
+        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
+        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
+        Play.Click(Room + "collider");
+        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
+        Assert.NotNull(bullet);
+        fish.tag = "fish";
+        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
     }
 
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
