@@ -156,6 +156,24 @@ public class FishingTests
         Assert.NotNull(Play.Find(view + "Stars/Row/Star2"));
     }
 
+    // 22. 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高
+    [Fact]
+    public void TheForgeLevelsUpTheGun()
+    {
+        Play.StartToHall(Guns);
+        Play.Click(Hall + "Btn_Forge");
+        const string forge = "UI Root/ForgeView(Clone)/";
+        Play.RunUntil(() => Play.Label(forge + "Equipment/Top/PriName") == "新手炮台");
+        Assert.Equal("200", Play.Label(forge + "Equipment/Top/Fighting/FightNum"));   // 1 级 100 + 技能 100
+        Play.Click(forge + "Equipment/Bottom/RightBottom/PriLevelUpBtn");
+        Play.RunUntil(() => Play.Label(forge + "Equipment/Top/Fighting/FightNum") == "250");
+    }
+
+    // 玩家的炮台: 新手炮台 1 级装备着, 火焰炮台 1 级已有
+    const string Guns = @"{""routes"": {""gameFrame.playerHandler.myAllGun"": {""body"": {""status"": 0, ""data"": {
+        ""6001"": {""state"": 1, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600101]},
+        ""6002"": {""state"": 0, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600201]}}}}}}";
+
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
