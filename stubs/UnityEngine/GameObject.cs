@@ -66,7 +66,11 @@ namespace UnityEngine
         // an empty array or List of assets (textures, materials, ...) 64 blank assets.
         internal void HoldBlankReferences(Component c, ICollection<string> leftEmpty = null)
         {
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            // the script's own fields and those its base scripts declare (private ones too, as the inspector shows them)
+            var fields = new List<FieldInfo>();
+            for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+                fields.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+            foreach (FieldInfo f in fields)
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.GetValue(c) != null) continue;
                 if (leftEmpty != null && leftEmpty.Contains(f.Name)) continue;

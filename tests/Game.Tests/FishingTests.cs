@@ -174,6 +174,21 @@ public class FishingTests
         ""6001"": {""state"": 1, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600101]},
         ""6002"": {""state"": 0, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600201]}}}}}}";
 
+    // 23. 同桌互动: 点同桌的头像, 面板列出互动 (花费来自 animationSetting), 送鲜花 (playAnimation), 服务器广播的动画播放
+    [Fact]
+    public void ATableMateGetsAFlowerAndTheAnimationPlays()
+    {
+        SitDownWithAFish();
+        Play.RunUntil(() => Play.Label(Room + "Players/Player_1/PlayerInfo/money") != null);
+        Play.Click(Room + "Players/Player_1/PlayerInfo/icon");
+        const string board = "UI Root/UIOtherPlayerDashBoard(Clone)/";
+        Play.RunUntil(() => Play.Label(board + "m_labInteractiveItemNum") == ":1000");
+        Assert.Equal("VIP3TEXT_NUCLEARWAR_UPDATEGUN_LABEL_1", Play.Label(board + "m_trItemsParent/101/m_labVipTip"));   // VIP 3 才能送
+        Play.Click(board + "m_trItemsParent/100");
+        Play.RunUntil(() => Object.FindObjectOfType<UIInteractiveAnmation>() != null);
+        Assert.Null(Play.Find(board.TrimEnd('/')));
+    }
+
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
