@@ -49,14 +49,7 @@ public class FishingTests
     public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
     {
         GameObject fish = SitDownWithAFish();
-        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
-        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
-        Play.Click(Room + "collider");
-        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
-        Assert.NotNull(bullet);
-        // 引擎的物理: 子弹的触发器碰到鱼身上标了 fish 的碰撞体
-        fish.tag = "fish";
-        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
+        ShootAndHit(fish);
         Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
         Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
     }
@@ -122,6 +115,80 @@ public class FishingTests
         Assert.Equal("100000", Play.Label(Battery + "money"));
     }
 
+    // 19. 道具: 背包里没有定屏, 用钻石买 (buyGoodsFromShop) 再用 (usePropOnTable): 全场定住, 倒计时
+    [Fact]
+    public void AFreezeBoughtWhenShortStopsTheFishForItsTime()
+    {
+        SitDownWithAFish();
+        Assert.Equal("20", Play.Label(Room + "baseTf5/FixScreen/Cost"));     // 没有时显示钻石价
+        Play.Click(Room + "baseTf5/FixScreen");
+        Play.RunUntil(() => Play.Label("UI Root/FixScreenCD(Clone)/Time") == "10");
+    }
+
+    // 19. 钻石也不够: 提示缺钻石, 不买不用
+    [Fact]
+    public void AFreezeWithoutDiamondsToBuyItIsRefused()
+    {
+        SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.requestSitDown"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""sitDownSuccess"",
+            ""body"": {""roomID"": 1001, ""tableID"": 1, ""chairID"": 0, ""sceneID"": 1, ""list"": [{""uid"": 10001, ""chairID"": 0, ""gold"": 100000, ""diamond"": 5, ""level"": 5}]}}]}}}");
+        Play.Click(Room + "baseTf5/FixScreen");
+        Assert.Equal("LACK_OF_ITEM", Play.Label("UI Root/NormalPop(Clone)/label"));
+        for (int i = 0; i < 30; i++) Engine.RunFrame();
+        Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
+    }
+
+    // 20. 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能;
+    //     花 1000 金币升到 2 星 (upgradeSkill), 持续时间变长
+    [Fact]
+    public void ARageSkillIsChosenEquippedAndUpgraded()
+    {
+        SitDownWithAFish();
+        Assert.Equal("未装备", Play.Label(Room + "RageDoor/SkillName"));
+        Play.Click(Room + "RageDoor/Button");
+        const string view = "UI Root/UIRageSkill(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "SkillName") == "狂怒飞弹");
+        Play.Click(view + "Grid/KUANG_NU_FEI_DAN/Toggle");
+        Play.Click(view + "Buttons/Install");
+        Play.RunUntil(() => Play.Label(Room + "RageDoor/SkillName") == "狂怒飞弹");
+        Assert.Equal("10", Play.Label(view + "LastTime"));
+        Play.Click(view + "UpButton");
+        Play.RunUntil(() => Play.Label(view + "LastTime") == "15");
+        Assert.NotNull(Play.Find(view + "Stars/Row/Star2"));
+    }
+
+    // 22. 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高
+    [Fact]
+    public void TheForgeLevelsUpTheGun()
+    {
+        Play.StartToHall(Guns);
+        Play.Click(Hall + "Btn_Forge");
+        const string forge = "UI Root/ForgeView(Clone)/";
+        Play.RunUntil(() => Play.Label(forge + "Equipment/Top/PriName") == "新手炮台");
+        Assert.Equal("200", Play.Label(forge + "Equipment/Top/Fighting/FightNum"));   // 1 级 100 + 技能 100
+        Play.Click(forge + "Equipment/Bottom/RightBottom/PriLevelUpBtn");
+        Play.RunUntil(() => Play.Label(forge + "Equipment/Top/Fighting/FightNum") == "250");
+    }
+
+    // 玩家的炮台: 新手炮台 1 级装备着, 火焰炮台 1 级已有
+    const string Guns = @"{""routes"": {""gameFrame.playerHandler.myAllGun"": {""body"": {""status"": 0, ""data"": {
+        ""6001"": {""state"": 1, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600101]},
+        ""6002"": {""state"": 0, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600201]}}}}}}";
+
+    // 23. 同桌互动: 点同桌的头像, 面板列出互动 (花费来自 animationSetting), 送鲜花 (playAnimation), 服务器广播的动画播放
+    [Fact]
+    public void ATableMateGetsAFlowerAndTheAnimationPlays()
+    {
+        SitDownWithAFish();
+        Play.RunUntil(() => Play.Label(Room + "Players/Player_1/PlayerInfo/money") != null);
+        Play.Click(Room + "Players/Player_1/PlayerInfo/icon");
+        const string board = "UI Root/UIOtherPlayerDashBoard(Clone)/";
+        Play.RunUntil(() => Play.Label(board + "m_labInteractiveItemNum") == ":1000");
+        Assert.Equal("VIP3TEXT_NUCLEARWAR_UPDATEGUN_LABEL_1", Play.Label(board + "m_trItemsParent/101/m_labVipTip"));   // VIP 3 才能送
+        Play.Click(board + "m_trItemsParent/100");
+        Play.RunUntil(() => Object.FindObjectOfType<UIInteractiveAnmation>() != null);
+        Assert.Null(Play.Find(board.TrimEnd('/')));
+    }
+
     // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
@@ -137,6 +204,33 @@ public class FishingTests
         Assert.Null(GameObject.Find(relief.TrimEnd('/')));
         Play.RunUntil(() => Play.Label(Battery + "money") == "2000");
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.AlmsTimes);
+    }
+
+    // 21. 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill)
+    [Fact]
+    public void TheEnergyCannonGivenByACatchFiresTheGunSkill()
+    {
+        GameObject fish = SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.hurtFish"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
+            ""body"": {""chairID"": 0, ""gold"": 100002, ""totalBet"": 3, ""gunValue"": 1, ""skillID"": 600101, ""skillValue"": 5, ""FishList"": [{""fishID"": 101, ""gold"": 3, ""fishBet"": 3}]}}]}}}");
+        ShootAndHit(fish);
+        const string skill = Room + "Right/BulletSkill/";
+        Play.RunUntil(() => Play.Find(skill + "m_skillCanClick") != null);
+        Play.Click(skill + "m_skillCanClick");
+        Assert.Equal("5", Play.Label(skill + "m_skillCanUse/Rate"));
+        Play.Click(Room + "collider");
+        Play.RunUntil(() => Play.Find(skill + "m_skillCanUse") == null);
+    }
+
+    // 开一炮, 子弹的触发器碰到鱼身上标了 fish 的碰撞体 (引擎的物理做的事)
+    static void ShootAndHit(GameObject fish)
+    {
+        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
+        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
+        Play.Click(Room + "collider");
+        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
+        Assert.NotNull(bullet);
+        fish.tag = "fish";
+        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
     }
 
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼
