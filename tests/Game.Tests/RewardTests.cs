@@ -217,6 +217,30 @@ public class RewardTests
         Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
     }
 
+    // Job 46: in a fishing room the lottery bar offers the level the bonus points reach (600: 白银, 500); the six cards
+    // are dealt, turned and shuffled, the one picked shows its award (10000 gold) and the points are spent
+    [Fact]
+    public void Lottery_InTheRoom_PickACardForItsAward()
+    {
+        Play.StartToHall(PlayerWith("{\"entityScore\": 600}"));
+        Play.Click(Hall + "Btn_QuickStart");
+        string bar = "UI Root/RegularRoom(Clone)/LotteryBar/";
+        Play.RunUntil(() => GameObject.Find(bar + "Label") != null);
+        Assert.Equal("白银抽奖", Play.Label(bar + "Button/InFormation/Label"));
+        Play.Click(bar + "Label");                                                  // the bar slides out
+        Play.Click(bar + "Button");
+
+        string lottery = "UI Root/UILottery(Clone)/";
+        Assert.Equal("[00FF00]600/500[-]", Play.Label(lottery + "Frame/SliderLabel/Label"));
+        Play.Click(lottery + "Frame/Button");
+        Play.RunUntil(() => GameObject.Find(lottery + "Lottery/Button") != null);   // dealt face up
+        Play.Click(lottery + "Lottery/Button");
+        Play.RunUntil(() => GameObject.Find(lottery + "Lottery/Close") != null);    // turned and shuffled
+        Play.Click(lottery + "Lottery/Table/LotteryCard(Clone)");
+        Assert.Equal("10000", FirstAward());
+        Play.RunUntil(() => Play.Label(lottery + "Frame/SliderLabel/Label") == "[FF0000]100[-]/500");
+    }
+
     // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
     // then shows the WeChat account to withdraw through
     [Fact]
