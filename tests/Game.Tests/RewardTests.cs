@@ -241,6 +241,41 @@ public class RewardTests
         Play.RunUntil(() => Play.Label(lottery + "Frame/SliderLabel/Label") == "[FF0000]100[-]/500");
     }
 
+    // Job 47: a pearl oyster caught in a fishing room (onLuckPearlOyster) offers its 2000 gold at stake: gambled, a guess
+    // "big" opens the oyster with 5 pearls (a win: the server's onLuckPearlOysterState)
+    [Fact]
+    public void PearlDraw_InTheRoom_GambleTheOystersGold()
+    {
+        Play.StartToHall(OysterCaught);
+        Play.Click(Hall + "Btn_QuickStart");
+        string stake = "UI Root/UIPearlIncreaseChips(Clone)/";
+        Play.RunUntil(() => Play.Label(stake + "GoldStake/Gold") == "2000");
+        Assert.Equal("4000", Play.Label(stake + "GoldStake/Double"));
+
+        Play.Click(stake + "Gamble");
+        string draw = "UI Root/UIPearlLuckDraw(Clone)/";
+        Play.RunUntil(() => Play.Label(draw + "Turn") == "1/3");
+        Assert.Equal("4000", Play.Label(draw + "Gain/Count1"));
+        Play.Click(draw + "GuessBig");
+        Play.RunUntil(() => GameObject.Find(draw + "Oyster/Pearls/6") == null);
+        Assert.NotNull(GameObject.Find(draw + "Oyster/Pearls/5"));
+    }
+
+    // Job 47: taking the oyster's gold instead brings the award the server sends (onGetAwards)
+    [Fact]
+    public void PearlDraw_TakeTheOystersGold()
+    {
+        Play.StartToHall(OysterCaught);
+        Play.Click(Hall + "Btn_QuickStart");
+        Play.RunUntil(() => GameObject.Find("UI Root/UIPearlIncreaseChips(Clone)/Back") != null);
+        Play.Click("UI Root/UIPearlIncreaseChips(Clone)/Back");
+        Assert.Equal("2000", FirstAward());
+    }
+
+    // As if a pearl oyster were caught as soon as the player sits down: 2000 gold, a small gun (a gold stake, no prop)
+    const string OysterCaught = "{\"routes\": {\"gameFrame.playerHandler.loadSceneDone\": {\"body\": {\"result\": 0}, \"pushes\": " +
+        "[{\"route\": \"onLuckPearlOyster\", \"body\": {\"gold\": 2000, \"gunValue\": 100, \"stakeItemId\": 1001, \"stakeIdList\": []}}]}}}";
+
     // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
     // then shows the WeChat account to withdraw through
     [Fact]
