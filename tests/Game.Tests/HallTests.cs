@@ -257,9 +257,7 @@ public class HallTests
     public void RealName_FromTheProfile_ChecksTheIdNumber_AndSendsIt()
     {
         const string Form = "UI Root/UIAuthentication(Clone)/TweenRoot/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
         Assert.Equal(AccountMgr.Authen_Type.uncheck, Singleton<AccountMgr>.Instance().AuthenType);
         Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
         Assert.Equal("TEXT_PLAYERMSG_NOTAUTHEN", Play.Label(Profile + "Right/Name/Authentication/Label"));
@@ -274,15 +272,16 @@ public class HallTests
         Assert.Null(GameObject.Find("UI Root/UIAuthentication(Clone)"));
     }
 
+    // A server message for the marquee, pushed in the hall
+    static readonly string Marquee = Play.PushesInTheHall("[{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]");
+
     // Job 14: a server message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch; the
     // announcements have none to show (their notice file is only on the CDN)
     [Fact]
     public void Marquee_BroadcastRecord_Announcements()
     {
         const string Record = "UI Root/BroadcastRecord(Clone)/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Marquee);
         Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "今晚八点维护");
 
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
@@ -302,9 +301,7 @@ public class HallTests
     public void NewcomerGuide_PointsAtTheMarquee_UntilItsButtonIsPressed()
     {
         const string Guide = "UI Root/UINewPlayGuide(Clone)/";
-        Play.StartToLogin();
-        Play.Serve("{\"routes\": {\"gameFrame.frameHandler.autoMessage\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]}}}");
-        Play.LoginAsTourist();
+        Play.StartToHall(Marquee);
         Play.RunUntil(() => Play.Label(Guide + "baseTf0") == "TEXT_NEWPLAYGUIDE_TEXT_32");
         Assert.NotNull(GameObject.Find(Guide + "m_page32"));
         Assert.Null(GameObject.Find(Guide + "m_page0"));
@@ -314,5 +311,39 @@ public class HallTests
         Play.RunUntil(() => GameObject.Find("UI Root/BroadcastRecord(Clone)") != null);
         Assert.Null(GameObject.Find("UI Root/UINewPlayGuide(Clone)"));
         Assert.Equal(GuidePage.None, Singleton<GuideMgr>.Instance().m_curGuidePage);
+    }
+
+    // Job 9: the hall shows the player (head: nickname, level, VIP; gold, diamonds), the server's tabs on the hall
+    // buttons and, at the first entry, the pop-up queue (daily sign first); the server's pushes update the hall
+    [Fact]
+    public void Hall_ShowsThePlayerTabsAndPopUps_AndFollowsThePushes()
+    {
+        const string Hall = "UI Root/MainViewV1(Clone)/";
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onChangeGold\", \"body\": {\"gold\": 250000}}, {\"route\": \"onModifyPlayers\", \"body\": {\"level\": 6, \"vip_level\": 1}}]"));
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "25.0万");
+        Assert.Equal("500", Play.Label(Hall + "Diamond/Label"));
+        Assert.Equal("Guest10001", Play.Label(Hall + "PlayerInfo/Name"));
+        Play.RunUntil(() => Play.Label(Hall + "PlayerInfo/Level") == "6");
+        Assert.Equal("1", Play.Label(Hall + "PlayerInfo/Vip/Num"));
+
+        Assert.NotNull(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfHotBuy"));
+        Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
+        Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
+    }
+
+    // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
+    // (the next login of a frozen account gets the restore panel: AccountTests.FrozenAccount_IsRestoredFromThePanel)
+    [Fact]
+    public void DeleteAccount_AsksTwice_FreezesIt_AndLogsOut()
+    {
+        const string Help = "UI Root/Setting(Clone)/Help/";
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Play.Click(Help + "Delete");
+        Play.Click(Help + "Pops/ConfirmDeletePanel/Delete/ConfirmBtn");
+        Play.Click(Help + "Pops/ConfirmOverPanel/Delete/confirmOverYes");
+        Play.RunUntil(() => GameObject.Find("UI Root/UILogIn(Clone)") != null);
+        Assert.Null(Singleton<GameMgr>.Instance().Self);
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
     }
 }
