@@ -1,35 +1,12 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // G. Social and progress: each job from the start, through the hall button a person presses.
 public class SocialTests
 {
-    // The active object at path, without making it (GameObject.Find on a placeholder makes blank children)
-    static GameObject At(string path)
-    {
-        string[] parts = path.Split('/');
-        Transform t = GameObject.Find(parts[0])?.transform;
-        for (int i = 1; t != null && i < parts.Length; i++)
-        {
-            Transform next = null;
-            for (int c = 0; c < t.childCount && next == null; c++)
-                if (t.GetChild(c).name == parts[i] && t.GetChild(c).gameObject.activeSelf)
-                    next = t.GetChild(c);
-            t = next;
-        }
-        return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-    }
-
     static bool Shown(string path)
     {
-        return At(path) != null;
-    }
-
-    static string Text(string path)
-    {
-        GameObject go = At(path);
-        return go == null ? null : go.GetComponents<UILabel>().Select(l => l.text).FirstOrDefault();
+        return Play.Find(path) != null;
     }
 
     // 51 任务: 任务按钮打开任务界面, 领取已完成的每日任务后按钮变为已领取, 弹出奖励
@@ -40,8 +17,8 @@ public class SocialTests
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Mission");
         string grid = "UI Root/Mission(Clone)/Typepanels/2/List/Grid/";
         Play.RunUntil(() => Shown(grid + "2_20002"));
-        Assert.Equal("10/10", Text(grid + "2_20002/progress"));
-        Assert.Equal("0%", Text(grid + "1_20001/progress"));
+        Assert.Equal("10/10", Play.Label(grid + "2_20002/progress"));
+        Assert.Equal("0%", Play.Label(grid + "1_20001/progress"));
 
         Play.Click(grid + "2_20002/OnClick");
         Play.RunUntil(() => Shown(grid + "3_20002/OnClick/GAINED"));
@@ -59,7 +36,7 @@ public class SocialTests
         Assert.False(Shown("UI Root/AchieveView(Clone)/ScrollView/1002/equipTag"));
 
         Play.Click("UI Root/AchieveView(Clone)/ScrollView/1002");
-        Assert.Equal("累计捕获10000条鱼", Text("UI Root/AchieveView(Clone)/Pops/achieveDetail/ScrollView1/unlockDes"));
+        Assert.Equal("累计捕获10000条鱼", Play.Label("UI Root/AchieveView(Clone)/Pops/achieveDetail/ScrollView1/unlockDes"));
         Play.Click("UI Root/AchieveView(Clone)/Pops/achieveDetail/equipBtn");
         Play.RunUntil(() => Shown("UI Root/AchieveView(Clone)/ScrollView/1002/equipTag"));
         Assert.False(Shown("UI Root/AchieveView(Clone)/Pops/achieveDetail"));
@@ -71,10 +48,10 @@ public class SocialTests
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Rank");
-        Play.RunUntil(() => Text("UI Root/Ranking(Clone)/CaiJin/Top1/Name") == "渔王");
-        Assert.Equal("30.0万", Text("UI Root/Ranking(Clone)/CaiJin/Top1/CaiJinAward"));
-        Assert.Equal("1", Text("UI Root/Ranking(Clone)/CaiJin/Pool/7/Number"));      // 1000000 的第 7 位
-        Assert.Equal("24.0万", Text("UI Root/Ranking(Clone)/CaiJin/LastWeekFirst/Award"));
+        Play.RunUntil(() => Play.Label("UI Root/Ranking(Clone)/CaiJin/Top1/Name") == "渔王");
+        Assert.Equal("30.0万", Play.Label("UI Root/Ranking(Clone)/CaiJin/Top1/CaiJinAward"));
+        Assert.Equal("1", Play.Label("UI Root/Ranking(Clone)/CaiJin/Pool/7/Number"));      // 1000000 的第 7 位
+        Assert.Equal("24.0万", Play.Label("UI Root/Ranking(Clone)/CaiJin/LastWeekFirst/Award"));
     }
 
     // 53 大佬榜: 膜拜一位大佬, 次数减一, 他的膜拜按钮消失; 膜拜记录里有他
@@ -83,18 +60,18 @@ public class SocialTests
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_GreatRank");
-        Play.RunUntil(() => Text("UI Root/UIGreatRank(Clone)/WorshipTimes") == "3/3");
-        Assert.Equal("渔王", Text("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/Name"));
+        Play.RunUntil(() => Play.Label("UI Root/UIGreatRank(Clone)/WorshipTimes") == "3/3");
+        Assert.Equal("渔王", Play.Label("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/Name"));
 
         Play.Click("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/WorshipBtn");
-        Play.RunUntil(() => Text("UI Root/UIGreatRank(Clone)/WorshipTimes") == "2/3");
+        Play.RunUntil(() => Play.Label("UI Root/UIGreatRank(Clone)/WorshipTimes") == "2/3");
         Assert.False(Shown("UI Root/UIGreatRank(Clone)/ScrollView/Grid/1/WorshipBtn"));
         Assert.True(Shown("UI Root/UIGreatRank(Clone)/ScrollView/Grid/2/WorshipBtn"));
 
         Play.Click("UI Root/UIGreatRank(Clone)/WorshipRecordBtn");
         Play.RunUntil(() => Shown("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0"));
-        Assert.Equal("渔王", Text("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Name"));
-        Assert.Equal("x888", Text("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
+        Assert.Equal("渔王", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Name"));
+        Assert.Equal("x888", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
     }
 
     // 54 公会: 不在公会时进入公会入口, 创建公会后进入公会大厅, 看成员, 领取公会任务奖励
@@ -104,16 +81,16 @@ public class SocialTests
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Guild");
         Play.RunUntil(() => Shown("UI Root/UIGuildEntry(Clone)/ApplyPage/ScrollView/Grid/0"));
-        Assert.Equal("深海联盟", Text("UI Root/UIGuildEntry(Clone)/ApplyPage/GuildInfo/Name"));
+        Assert.Equal("深海联盟", Play.Label("UI Root/UIGuildEntry(Clone)/ApplyPage/GuildInfo/Name"));
 
         Play.Click("UI Root/UIGuildEntry(Clone)/Tabs/Create");
-        At("UI Root/UIGuildEntry(Clone)/CreatePage/Name").GetComponent<UIInput>().value = "深海渔夫";
+        Play.Find("UI Root/UIGuildEntry(Clone)/CreatePage/Name").GetComponent<UIInput>().value = "深海渔夫";
         Play.Click("UI Root/UIGuildEntry(Clone)/CreatePage/Confirm");
         Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));
         Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
         Play.RunUntil(() => Shown("UI Root/UIGuildHall(Clone)"));
         Assert.False(Shown("UI Root/UIGuildEntry(Clone)"));
-        Assert.Equal("深海渔夫", Text("UI Root/UIGuildHall(Clone)/GuildInfo/Name"));
+        Assert.Equal("深海渔夫", Play.Label("UI Root/UIGuildHall(Clone)/GuildInfo/Name"));
 
         Play.Click("UI Root/UIGuildHall(Clone)/Btns/Members");
         Play.RunUntil(() => Shown("UI Root/UIGuildMembers(Clone)/ScrollView/Grid/20002"));
@@ -133,15 +110,15 @@ public class SocialTests
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_FriendRecruitment");
-        Play.RunUntil(() => Text("UI Root/UIFriendRecruitment(Clone)/Friend/Closing") == "120");
-        Assert.Equal("3", Text("UI Root/UIFriendRecruitment(Clone)/Friend/Num"));
+        Play.RunUntil(() => Play.Label("UI Root/UIFriendRecruitment(Clone)/Friend/Closing") == "120");
+        Assert.Equal("3", Play.Label("UI Root/UIFriendRecruitment(Clone)/Friend/Num"));
 
         Play.Click("UI Root/UIFriendRecruitment(Clone)/StoreBtn");
         string store = "UI Root/UIRecruitmentStore(Clone)/";
         Play.RunUntil(() => Shown(store + "ScrollView/Grid/2"));
-        Assert.Equal("500", Text(store + "Total"));            // 玩家的亲密度
+        Assert.Equal("500", Play.Label(store + "Total"));            // 玩家的亲密度
         Play.Click(store + "ScrollView/Grid/2/BuyBtn");               // 要 1000
-        Assert.Equal("EXCHANGEHINT_009", Text("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("EXCHANGEHINT_009", Play.Label("UI Root/NormalPop(Clone)/label"));
 
         Play.Click(store + "ScrollView/Grid/1/BuyBtn");               // 要 100
         Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));
@@ -156,8 +133,8 @@ public class SocialTests
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Share");
         string view = "UI Root/InviteFriends(Clone)/";
-        Play.RunUntil(() => Text(view + "Label1/InviteCode") == "K7Q2M9");
-        Assert.Equal("2/16", Text(view + "Label1/InviteFriendNum"));
+        Play.RunUntil(() => Play.Label(view + "Label1/InviteCode") == "K7Q2M9");
+        Assert.Equal("2/16", Play.Label(view + "Label1/InviteFriendNum"));
         Assert.True(Shown(view + "Scroll View/UIGrid/0/Light"));     // 邀请 1 人的宝箱可以领
         Assert.False(Shown(view + "Scroll View/UIGrid/1/Light"));
 
@@ -165,11 +142,11 @@ public class SocialTests
         Play.RunUntil(() => !Shown(view + "Scroll View/UIGrid/0/Light"));
         Assert.True(Shown("UI Root/GetItemAni(Clone)"));
 
-        At(view + "Pops/ThanktoView/InputCode").GetComponent<UIInput>().value = "A1B2C3";
+        Play.Find(view + "Pops/ThanktoView/InputCode").GetComponent<UIInput>().value = "A1B2C3";
         Play.Click(view + "Pops/ThanktoView/Btn/ThanktoInviterBtn");
         Play.RunUntil(() => !Shown(view + "Pops/ThanktoView"));
         Play.Click(view + "Btn/ThanktoInviterBtn");
-        Assert.Equal("Tip_No_Thankto_times", Text("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("Tip_No_Thankto_times", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
     // 56 分享: 分享卡片分享到微信, ShareSDK 替身答没有分享: 不向服务器报分享, 没有奖励
@@ -181,7 +158,7 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/InviteFriends(Clone)/Btn/ShareBtn"));
         Play.Click("UI Root/InviteFriends(Clone)/Btn/ShareBtn");
         string card = "UI Root/ShareView(Clone)/Scroll View/Grid/m_sharePrefabs(Clone)/";
-        Play.RunUntil(() => Text(card + "TitleLab") == "TEXT_SHARE_WECHAT");
+        Play.RunUntil(() => Play.Label(card + "TitleLab") == "TEXT_SHARE_WECHAT");
         Play.Click(card + "Sure");
         for (int i = 0; i < 30; i++)
             Engine.RunFrame();
@@ -199,18 +176,18 @@ public class SocialTests
         Assert.True(Shown(chat + "Num"));                             // 有喇叭
         Assert.False(Shown(chat + "Buy"));
         Play.Click(chat + "Commit");
-        Assert.Equal("TEXT_ITEM_ERROR_09", Text("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("TEXT_ITEM_ERROR_09", Play.Label("UI Root/NormalPop(Clone)/label"));
 
         Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
-        At(chat + "Input").GetComponent<UIInput>().value = "大家好";
+        Play.Find(chat + "Input").GetComponent<UIInput>().value = "大家好";
         Play.Click(chat + "Commit");
         Assert.False(Shown("UI Root/UIWorldChat(Clone)"));
 
         Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
-        Play.RunUntil(() => At(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);   // 服务器收下后冷却
-        At(chat + "Input").GetComponent<UIInput>().value = "再说一句";
+        Play.RunUntil(() => Play.Find(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);   // 服务器收下后冷却
+        Play.Find(chat + "Input").GetComponent<UIInput>().value = "再说一句";
         Play.Click(chat + "Commit");
-        Assert.Equal("TEXT_ITEM_ERROR_10", Text("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("TEXT_ITEM_ERROR_10", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
     // 57 客服: 客服对话里有客服的问候, 玩家写的话发出后出现在对话里; 一分钟内不能再发
@@ -220,16 +197,16 @@ public class SocialTests
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Service");
         string view = "UI Root/UIUserFeedback(Clone)/";
-        Play.RunUntil(() => Text(view + "ScrollView/Grid/0/Msg") == "您好，有什么可以帮您？");
+        Play.RunUntil(() => Play.Label(view + "ScrollView/Grid/0/Msg") == "您好，有什么可以帮您？");
 
-        At(view + "Input").GetComponent<UIInput>().value = "充值没到账";
+        Play.Find(view + "Input").GetComponent<UIInput>().value = "充值没到账";
         Play.Click(view + "Commit");
-        Play.RunUntil(() => Text(view + "ScrollView/Grid/1/Msg") == "充值没到账");
-        Assert.Equal("", At(view + "Input").GetComponent<UIInput>().value);
+        Play.RunUntil(() => Play.Label(view + "ScrollView/Grid/1/Msg") == "充值没到账");
+        Assert.Equal("", Play.Find(view + "Input").GetComponent<UIInput>().value);
 
-        At(view + "Input").GetComponent<UIInput>().value = "还在吗";
+        Play.Find(view + "Input").GetComponent<UIInput>().value = "还在吗";
         Play.Click(view + "Commit");
-        Assert.Equal("TEXT_CHAT_TIME_LIMIT", Text("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("TEXT_CHAT_TIME_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
     // 58 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励
@@ -239,7 +216,7 @@ public class SocialTests
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Puzzle");
         string view = "UI Root/UIPuzzle(Clone)/";
-        Play.RunUntil(() => Text(view + "Select/grid/9/Label") == "1");
+        Play.RunUntil(() => Play.Label(view + "Select/grid/9/Label") == "1");
         Assert.True(Shown(view + "Select/grid/8/alreadyGet"));
         Assert.False(Shown(view + "Select/grid/9/alreadyGet"));
         Assert.False(Shown(view + "GetAwardBtn"));
@@ -263,13 +240,13 @@ public class SocialTests
         if (Shown("UI Root/NewPlayAccRecharge(Clone)"))
             Play.Click("UI Root/NewPlayAccRecharge(Clone)/_btnClose");
         string boon = "UI Root/SkyFailBoon(Clone)/";
-        Play.RunUntil(() => Text(boon + "_lbTip") == "维护补偿已发放，请查收");
-        Assert.Equal("20000", Text(boon + "_grid/_item(Clone)/_lbNum"));
-        Play.RunUntil(() => Text(boon + "_btnGetTip") == "Ensure");
+        Play.RunUntil(() => Play.Label(boon + "_lbTip") == "维护补偿已发放，请查收");
+        Assert.Equal("20000", Play.Label(boon + "_grid/_item(Clone)/_lbNum"));
+        Play.RunUntil(() => Play.Label(boon + "_btnGetTip") == "Ensure");
 
         Play.Click(boon + "_btnGet");
         Play.RunUntil(() => Shown("UI Root/MainViewV1(Clone)/m_trGMButton"));
         Assert.False(Shown("UI Root/SkyFailBoon(Clone)"));
-        Play.RunUntil(() => Text("UI Root/UIAutoGmMessage(Clone)/_lbTip") == "欢迎回来，送您一份礼物");
+        Play.RunUntil(() => Play.Label("UI Root/UIAutoGmMessage(Clone)/_lbTip") == "欢迎回来，送您一份礼物");
     }
 }
