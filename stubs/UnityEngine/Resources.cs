@@ -18,6 +18,7 @@ namespace UnityEngine
         {
             Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() },
             NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString,
+            IncludeFields = true,   // plain classes held in lists (NGUI's UISpriteData in an atlas) are fields
         };
         static int scriptAssemblies;
 

@@ -74,16 +74,22 @@ public class SocialTests
         Assert.Equal("x888", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
     }
 
-    // 54 公会: 不在公会时进入公会入口, 创建公会后进入公会大厅, 看成员, 领取公会任务奖励
+    // 54 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励
     [Fact]
-    public void Guild_CreateOne_SeeTheMembers_AndClaimATaskAward()
+    public void Guild_ApplyOrCreate_SeeTheMembers_AndClaimATaskAward()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Guild");
         Play.RunUntil(() => Shown("UI Root/UIGuildEntry(Clone)/ApplyPage/ScrollView/Grid/0"));
         Assert.Equal("深海联盟", Play.Label("UI Root/UIGuildEntry(Clone)/ApplyPage/GuildInfo/Name"));
 
+        Play.Click("UI Root/UIGuildEntry(Clone)/ApplyPage/ApplyBtn");       // 申请加入推荐的公会
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "POPS_GUILD_OPERATE_SUCCESS");
+
         Play.Click("UI Root/UIGuildEntry(Clone)/Tabs/Create");
+        Play.Find("UI Root/UIGuildEntry(Clone)/CreatePage/Name").GetComponent<UIInput>().value = "深";
+        Play.Click("UI Root/UIGuildEntry(Clone)/CreatePage/Confirm");
+        Assert.Equal("POPS_GUILD_CREATE_02", Play.Label("UI Root/NormalPop(Clone)/label"));   // 名字太短
         Play.Find("UI Root/UIGuildEntry(Clone)/CreatePage/Name").GetComponent<UIInput>().value = "深海渔夫";
         Play.Click("UI Root/UIGuildEntry(Clone)/CreatePage/Confirm");
         Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));
@@ -188,6 +194,33 @@ public class SocialTests
         Play.Find(chat + "Input").GetComponent<UIInput>().value = "再说一句";
         Play.Click(chat + "Commit");
         Assert.Equal("TEXT_ITEM_ERROR_10", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // 57 房间里的聊天: 点自己的炮台 → 聊天 → 表情, 自己座位旁的气泡里放这个表情; 再发一句快捷语, 气泡里是这句话
+    [Fact]
+    public void RoomChat_AnEmojiAndAQuickPhraseShowBySelfSeat()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/1003");
+        Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001/RoomInfo/RoomName")));
+        Play.Click("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001");
+        string gun = "UI Root/RegularRoom(Clone)/Players/Player_0/baseTf0/Gun_6001(Clone)";
+        Play.RunUntil(() => Shown(gun));
+        string bubble = "UI Root/UIActionPop(Clone)/ChatBox(Clone)/";
+
+        Play.Click(gun);
+        Play.Click("UI Root/UIRagePaoTaiSelect(Clone)/Chat");
+        Play.Click("UI Root/UIChat(Clone)/Main/Emoji/Grid/emoji_2");
+        Play.RunUntil(() => Shown(bubble + "AniEmoji"));
+        Assert.Equal("emoji_2", Play.Find(bubble + "AniEmoji").GetComponent<UISprite>().spriteName);
+        Play.RunUntil(() => !Shown("UI Root/UIChat(Clone)"));
+
+        Play.Click(gun);
+        Play.Click("UI Root/UIRagePaoTaiSelect(Clone)/Chat");
+        Play.Click("UI Root/UIChat(Clone)/Tabs/Quick");
+        Play.Click("UI Root/UIChat(Clone)/Main/Quick/ScrollView/Grid/2/Box");
+        Play.RunUntil(() => Play.Label(bubble + "Message") == "好厉害");
+        Assert.False(Shown(bubble + "AniEmoji"));
     }
 
     // 57 客服: 客服对话里有客服的问候, 玩家写的话发出后出现在对话里; 一分钟内不能再发
