@@ -60,7 +60,7 @@ namespace UnityEngine
             string layout = FindFile(path + ".prefab");
             if (layout != null) Lay(prefab, layout);
             Type script = ScriptType(name);
-            if (script != null) prefab.AddComponent(script);
+            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);
             cache[path + "|prefab"] = prefab;
             return prefab;
         }
@@ -68,7 +68,8 @@ namespace UnityEngine
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
         // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
-        // leaves empty), or its plain value (text, number, enum name), as the prefab's inspector holds them;
+        // leaves empty), or its plain value (text, number, enum name), or for an asset field (material, texture, ...) its path
+        // as Resources.Load takes it, as the prefab's inspector holds them; "enabled": false for a component left unticked;
         // "child/path": false is a child that the prefab holds inactive.
         static void Lay(GameObject prefab, string file)
         {
@@ -90,6 +91,7 @@ namespace UnityEngine
                 var empty = new HashSet<string>();
                 foreach (JsonProperty field in script.Value.EnumerateObject())
                 {
+                    if (field.Name == "enabled") { type.GetProperty("enabled").SetValue(c, field.Value.GetBoolean()); continue; }
                     FieldInfo f = type.GetField(field.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                     if (field.Value.ValueKind == JsonValueKind.Null) { empty.Add(field.Name); continue; }
                     Type e = GameObject.ListElement(f.FieldType);
@@ -98,6 +100,8 @@ namespace UnityEngine
                         f.SetValue(c, field.Value.Deserialize(f.FieldType, plainValues));
                         continue;
                     }
+                    bool asset = e == null && f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType);
+                    if (asset) { f.SetValue(c, Load(field.Value.GetString(), f.FieldType)); continue; }
                     if (e == null) { f.SetValue(c, go.Blank(field.Value.GetString(), f.FieldType)); continue; }
                     f.SetValue(c, GameObject.ListOf(f.FieldType, field.Value.EnumerateArray().Select(p => go.Blank(p.GetString(), e)).ToArray()));
                 }

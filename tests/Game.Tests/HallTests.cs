@@ -52,11 +52,7 @@ public class HallTests
         bool? isMember = null;
         GuildMgr mgr = Singleton<GuildMgr>.Instance();
         mgr.GetSelfInfo(res => isMember = res);
-        for (int i = 0; i < 300 && isMember == null; i++)
-        {
-            Engine.RunFrame();
-            Thread.Sleep(10);
-        }
+        Play.RunUntil(() => isMember != null);
 
         Assert.True(isMember);
         Assert.Equal("G", mgr.SelfGuildInfo.Name);
@@ -140,11 +136,7 @@ public class HallTests
         DailySignTask view = OpenSignView();
 
         UICamera.Notify(view.transform.Find("SignBtn").gameObject, "OnClick", null);
-        for (int i = 0; i < 300 && self.GetReward == 0; i++)
-        {
-            Engine.RunFrame();
-            Thread.Sleep(10);
-        }
+        Play.RunUntil(() => self.GetReward != 0);
 
         Assert.Equal(new[] { RequestPro.gainDailyReward }, routes.ToArray());
         Assert.Equal(1, self.GetReward);
@@ -165,8 +157,7 @@ public class HallTests
     // As the hall opens it: UIMgr makes the DAILYSIGNTASK prefab under the UI root
     static DailySignTask OpenSignView()
     {
-        if (UIDefine.uiDic.Count == 0)
-            UIDefine.Register();
+        Play.Register();
         new GameObject("UI Root").AddComponent<UIRoot>();
         return MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.DAILYSIGNTASK).GetComponent<DailySignTask>();
     }
@@ -174,7 +165,7 @@ public class HallTests
     // A WebSocket server on 127.0.0.1 that records each request's route and answers with bodies[route] or {"result":0}
     static int Serve(List<string> routes, Dictionary<string, string> bodies)
     {
-        int port = new System.Random().Next(20000, 40000);
+        int port = Play.FreePort();
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
@@ -209,6 +200,7 @@ public class HallTests
         Assert.Equal("Guest10001", Play.Label(Profile + "Right/Name/name"));
         Assert.Equal("10001", Play.Label(Profile + "Right/ID/Content"));
         Assert.Equal("5", Play.Label(Profile + "Right/Level/CurLevel/level"));
+        Assert.Null(GameObject.Find(Profile + "Right/Safecenter"));            // no self accounts on this channel (job 12)
 
         Play.Click(Profile + "Right/Name/changeName");
         Play.RunUntil(() => Play.Label(Profile + "Pops/ChangeName/tip") == "TEXT_PLAYERMSG_CHANGENAME");
@@ -257,5 +249,101 @@ public class HallTests
         Engine.RunFrame();
         Assert.Equal("FishKing_Gold", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Name"));
         Assert.Equal("100-300", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Rate"));
+    }
+
+    // Job 13: a player without real-name check opens the form from the profile; a wrong ID number is refused, a
+    // valid name and ID number go to the server
+    [Fact]
+    public void RealName_FromTheProfile_ChecksTheIdNumber_AndSendsIt()
+    {
+        const string Form = "UI Root/UIAuthentication(Clone)/TweenRoot/";
+        Play.StartToHall("{\"routes\": {\"gameFrame.playerHandler.getRealNameAuthInfo\": {\"body\": {\"result\": 0, \"status\": 0, \"age\": 0}}}}");
+        Assert.Equal(AccountMgr.Authen_Type.uncheck, Singleton<AccountMgr>.Instance().AuthenType);
+        Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
+        Assert.Equal("TEXT_PLAYERMSG_NOTAUTHEN", Play.Label(Profile + "Right/Name/Authentication/Label"));
+        Play.Click(Profile + "Right/Name/Authentication");
+        Play.Type(Form + "NameLabel", "张三");
+        Play.Type(Form + "IDLabel", "110105194912310021");
+        Play.Click(Form + "Ensure");
+        Assert.Equal("TEXT_UIAUTHEN_ERROR_02", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type(Form + "IDLabel", "11010519491231002X");
+        Play.Click(Form + "Ensure");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_UIAUTHEN_01");
+        Assert.Null(GameObject.Find("UI Root/UIAuthentication(Clone)"));
+    }
+
+    // A server message for the marquee, pushed in the hall
+    static readonly string Marquee = Play.PushesInTheHall("[{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]");
+
+    // Job 14: a server message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch; the
+    // announcements have none to show (their notice file is only on the CDN)
+    [Fact]
+    public void Marquee_BroadcastRecord_Announcements()
+    {
+        const string Record = "UI Root/BroadcastRecord(Clone)/";
+        Play.StartToHall(Marquee);
+        Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "今晚八点维护");
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
+        Play.RunUntil(() => GameObject.Find(Record + "baseTf10") != null);
+        Assert.Equal("渔王", Play.Label(Record + "baseTf5"));
+        Assert.Equal("3", Play.Label(Record + "baseTf9"));
+        Assert.Equal("FishKing_Gold", Play.Label(Record + "baseTf15"));
+        Assert.Equal("50000", Play.Label(Record + "baseTf16"));
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Notice");
+        Assert.Equal("TEXT_ANNOUNCEMENT_01", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // Job 15: a new player's first marquee brings the guide to the broadcast record button (the guide's state goes to
+    // the server); pressing that button opens the record and ends the guide
+    [Fact]
+    public void NewcomerGuide_PointsAtTheMarquee_UntilItsButtonIsPressed()
+    {
+        const string Guide = "UI Root/UINewPlayGuide(Clone)/";
+        Play.StartToHall(Marquee);
+        Play.RunUntil(() => Play.Label(Guide + "baseTf0") == "TEXT_NEWPLAYGUIDE_TEXT_32");
+        Assert.NotNull(GameObject.Find(Guide + "m_page32"));
+        Assert.Null(GameObject.Find(Guide + "m_page0"));
+        Assert.False((bool)Singleton<GuideMgr>.Instance().GuideStatusJs["IsFirstPaomadeng"]);
+
+        Play.Click("UI Root/PaoMaDeng(Clone)/Bg/BroadRecord");
+        Play.RunUntil(() => GameObject.Find("UI Root/BroadcastRecord(Clone)") != null);
+        Assert.Null(GameObject.Find("UI Root/UINewPlayGuide(Clone)"));
+        Assert.Equal(GuidePage.None, Singleton<GuideMgr>.Instance().m_curGuidePage);
+    }
+
+    // Job 9: the hall shows the player (head: nickname, level, VIP; gold, diamonds), the server's tabs on the hall
+    // buttons and, at the first entry, the pop-up queue (daily sign first); the server's pushes update the hall
+    [Fact]
+    public void Hall_ShowsThePlayerTabsAndPopUps_AndFollowsThePushes()
+    {
+        const string Hall = "UI Root/MainViewV1(Clone)/";
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onChangeGold\", \"body\": {\"gold\": 250000}}, {\"route\": \"onModifyPlayers\", \"body\": {\"level\": 6, \"vip_level\": 1}}]"));
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "25.0万");
+        Assert.Equal("500", Play.Label(Hall + "Diamond/Label"));
+        Assert.Equal("Guest10001", Play.Label(Hall + "PlayerInfo/Name"));
+        Play.RunUntil(() => Play.Label(Hall + "PlayerInfo/Level") == "6");
+        Assert.Equal("1", Play.Label(Hall + "PlayerInfo/Vip/Num"));
+
+        Assert.NotNull(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfHotBuy"));
+        Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
+        Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
+    }
+
+    // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
+    // (the next login of a frozen account gets the restore panel: AccountTests.FrozenAccount_IsRestoredFromThePanel)
+    [Fact]
+    public void DeleteAccount_AsksTwice_FreezesIt_AndLogsOut()
+    {
+        const string Help = "UI Root/Setting(Clone)/Help/";
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Setting");
+        Play.Click(Help + "Delete");
+        Play.Click(Help + "Pops/ConfirmDeletePanel/Delete/ConfirmBtn");
+        Play.Click(Help + "Pops/ConfirmOverPanel/Delete/confirmOverYes");
+        Play.RunUntil(() => GameObject.Find("UI Root/UILogIn(Clone)") != null);
+        Assert.Null(Singleton<GameMgr>.Instance().Self);
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
     }
 }

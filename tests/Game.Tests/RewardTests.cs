@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
 using FrameWork;
 using UnityEngine;
 using Xunit;
@@ -45,6 +48,7 @@ public class RewardTests
         Assert.Equal("5000", FirstAward());
         Play.Click("UI Root/GetItemAni(Clone)/SureBtn");
 
+        Play.RunUntil(() => !Singleton<EmailMgr>.Instance().IsEmpty);     // the list again from the server after the claim
         Play.Click(list + "BottomFrame/onkeyDelete");
         Play.RunUntil(() => GameObject.Find("UI Root/NormalPop(Clone)") != null);
         Assert.Equal("TEXT_DEL_MAIL_VIC", Play.Label("UI Root/NormalPop(Clone)/label"));
@@ -107,6 +111,162 @@ public class RewardTests
         GameObject.Find(give + "Frame/ItemNums/InputItemNums").GetComponent<UIInput>().value = count;
         Play.Click(give + "DonateBtn");
         return Play.Label("UI Root/NormalPop(Clone)/label");
+    }
+
+    // Job 45: a newcomer (newUserPanTimes 1: no turn taken today) gets the turntable at first entry instead of the sign-in: one turn a day
+    // (slot 2 of day 2: 3000 gold); the hall's turntable button opens it again, on tomorrow's page, no turn left today
+    [Fact]
+    public void TurnTable_NewcomerTurnsOnceADay()
+    {
+        Play.StartToHall(PlayerWith("{\"newUserPanTimes\": 1}"));
+        string view = "UI Root/UITurnTable(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UITurnTable(Clone)") != null);
+        Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
+        Assert.Equal("1", Play.Label(view + "Today/Times"));
+
+        Play.Click(view + "Today/Center/Button");
+        Assert.Equal("3000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.3万");
+        Assert.Equal("0", Play.Label(view + "Today/Times"));
+
+        Play.Click("UI Root/GetItemAni(Clone)/SureBtn");
+        Assert.Null(GameObject.Find("UI Root/UITurnTable(Clone)"));   // no turn left: the turntable closes
+        Play.Click(Hall + "Btn_TurnTable");
+        Assert.Null(GameObject.Find(view + "Today/Center"));           // it opens on tomorrow's page
+        Play.RunUntil(() => GameObject.Find(view + "TodayBtn") != null);
+        Play.Click(view + "TodayBtn");
+        Assert.Equal("0", Play.Label(view + "Today/Times"));
+        Play.Click(view + "Today/Center/Button");
+        Assert.Equal("TEXT_TURNTABLE_012", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // Job 49: the lucky-packet button shows this round's packets; opening the closed big one gives 8888 gold
+    [Fact]
+    public void LuckyPackets_FromTheHall_OpenThisRoundsPacket()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_LuckyPacket");
+        string packets = "UI Root/LuckyPacket(Clone)/Packets/";
+        Play.RunUntil(() => GameObject.Find("UI Root/LuckyPacket(Clone)") != null);
+        Transform fan = GameObject.Find("UI Root/LuckyPacket(Clone)/Packets").transform;
+        Play.RunUntil(() => fan.childCount == 2 && fan.GetChild(1).gameObject.activeSelf);   // they fan out one by one
+        Assert.Equal("12:00", Play.Label(packets + "1/Units/top_NotOpen/time"));
+        Assert.NotNull(GameObject.Find(packets + "2/Units/top_Gained"));    // already taken
+
+        Play.Click(packets + "1/Units");
+        Assert.Equal("8888", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.9万");
+        Assert.Null(GameObject.Find("UI Root/LuckyPacket(Clone)"));
+    }
+
+    // Job 48, online gift boxes: after a minute online the hall's box offers box 1 (1000 gold); a non-VIP player takes
+    // it single (the double is a purchase)
+    [Fact]
+    public void Welfare_OnlineBox_AfterAMinuteOnline()
+    {
+        Play.StartToHall();
+        for (int i = 0; i < 60 * 30 && Play.Label(Hall + "Btn_OnlineBox/time") != "GainAward"; i++)
+            Engine.RunFrame();
+        Assert.Equal("GainAward", Play.Label(Hall + "Btn_OnlineBox/time"));
+
+        Play.Click(Hall + "Btn_OnlineBox");
+        string boxes = "UI Root/OnlineAward(Clone)/FucntionView/Grid/";
+        Assert.Equal("TEXT_ONLINE_03", Play.Label(boxes + "0/TimeLab"));    // box 0 taken before
+        Assert.Equal("TEXT_ONLINE_02", Play.Label(boxes + "1/TimeLab"));    // box 1 may be taken
+        Play.Click("UI Root/OnlineAward(Clone)/GetButton");
+        Play.Click("UI Root/OnlineDoubleAward(Clone)/Container/NormalButton");
+        Assert.Equal("1000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.1万");
+    }
+
+    // Job 48, level-up award: the hall's level gift shows what level 6 brings
+    [Fact]
+    public void Welfare_LevelAward_ShowsTheNextLevelsGifts()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_LevelAward");
+        Assert.Equal("6000", Play.Label("UI Root/UILevelAward(Clone)/Grid/Item(Clone)/Num"));
+    }
+
+    // Job 48, next-day gift: the day after, the hall's gift button offers it; a non-VIP player takes it single
+    [Fact]
+    public void Welfare_NextDayGift_TakenTheDayAfter()
+    {
+        Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.getTomorrowGiftInfo\": {\"body\": " +
+            "{\"result\": 0, \"isShow\": true, \"status\": 1, \"award\": {\"1001\": 5000, \"8201\": 2}}}}}");
+        Play.Click(Hall + "Btn_Tomorrow");
+        string gift = "UI Root/UITomorrow(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UITomorrow(Clone)") != null);
+        Assert.Equal("TEXT_UITOMMROW_07", Play.Label(gift + "Description"));
+        Play.Click(gift + "SingleButton");
+        Assert.Equal("5000", FirstAward());
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.5万");
+        Assert.Null(GameObject.Find("UI Root/UITomorrow(Clone)"));
+    }
+
+    // Job 48, novice award: a new player (level 1, no experience) is shown what he starts with, and its quick start
+    // sits him down in a fishing room
+    [Fact]
+    public void Welfare_NoviceAward_QuickStartsANewPlayer()
+    {
+        Play.StartToHall(PlayerWith("{\"level\": 1, \"exp\": 0}"));
+        string award = "UI Root/UINoviceAward(Clone)/";
+        Play.RunUntil(() => GameObject.Find("UI Root/UINoviceAward(Clone)") != null);
+        Play.RunUntil(() => Play.Label(award + "Grid/1001/baseTf1") == "100000");
+        Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
+        Play.Click(award + "QuickStart");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/baseTf3/money") == "100000");
+    }
+
+    // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
+    // then shows the WeChat account to withdraw through
+    [Fact]
+    public void RedPacketForNew_OpenTheCashPacket_BindAPhoneToWithdraw()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_RedPacket");
+        string view = "UI Root/UIRedPacketForNewbee(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "Packets/1/Title") == "在线10分钟");
+        Assert.NotNull(GameObject.Find(view + "Packets/1/Complete"));
+        Assert.Equal("1/2", Play.Label(view + "Packets/3/Progress"));     // days logged in
+
+        Play.Click(view + "Content/OpenButton");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_REDPOCKETFORNEW_WITHDRAWCASHTIP");
+
+        Play.Click(view + "WithDraw");
+        string phone = "UI Root/UIWithDrawPhoneNumber(Clone)/";
+        Play.RunUntil(() => GameObject.Find(phone + "Affirm") != null);
+        Engine.RunFrame();                                                 // its buttons are wired in Start
+        Play.Type(phone + "Phone", "13800138000");
+        Play.Type(phone + "PhoneAgain", "13800138000");
+        Play.Click(phone + "Affirm");
+        Play.RunUntil(() => Play.Label("UI Root/UIWithDrawDesc(Clone)/WeChat") == "bydr_kefu");
+        Assert.Null(GameObject.Find("UI Root/UIWithDrawPhoneNumber(Clone)"));
+    }
+
+    // Job 50, invite: the invited friends who count, and the packet they earned
+    [Fact]
+    public void RedPacketForNew_InvitedFriendsEarnAPacket()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_RedPacket");
+        Play.RunUntil(() => GameObject.Find("UI Root/UIRedPacketForNewbee(Clone)/MorePacket") != null);
+        Play.Click("UI Root/UIRedPacketForNewbee(Clone)/MorePacket");
+        string invite = "UI Root/UIInvite(Clone)/";
+        Play.RunUntil(() => Play.Label(invite + "Num") == "TEXT_REDPOCKETFORNEW_INVITENUM1/3");
+        Assert.Equal("TEXT_REDPOCKETFORNEW_INVITEGET", Play.Label(invite + "Get/Label"));
+        Play.Click(invite + "Get");
+        Play.RunUntil(() => Play.Label(invite + "Get/Label") == "TEXT_PACKET_01");   // taken
+    }
+
+    // The stand-in's player with other values in his player info (newEntry answered with them)
+    static string PlayerWith(string fields)
+    {
+        var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
+        JsonNode entry = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options)["routes"]["connector.entryHandler.newEntry"];
+        foreach (var field in JsonNode.Parse(fields).AsObject())
+            entry["body"]["playerInfo"][field.Key] = field.Value.DeepClone();
+        return new JsonObject { ["routes"] = new JsonObject { ["connector.entryHandler.newEntry"] = entry.DeepClone() } }.ToJsonString();
     }
 
     // The award pop (GetItemAni) brings its items in one by one: the count shown on the first
