@@ -204,7 +204,7 @@ public class SocialTests
         Play.Click("UI Root/MainViewV1(Clone)/1003");
         Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001/RoomInfo/RoomName")));
         Play.Click("UI Root/RegularRoomList(Clone)/Tween/Rooms/1001");
-        string gun = "UI Root/RegularRoom(Clone)/Players/Player_0/baseTf0/Gun_6001(Clone)";
+        string gun = "UI Root/RegularRoom(Clone)/Players/Player_0/Cannon/Gun_6001(Clone)";
         Play.RunUntil(() => Shown(gun));
         string bubble = "UI Root/UIActionPop(Clone)/ChatBox(Clone)/";
 
