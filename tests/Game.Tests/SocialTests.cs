@@ -74,9 +74,10 @@ public class SocialTests
         Assert.Equal("x888", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
     }
 
-    // 54 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励
+    // 54 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励,
+    // 会长在公会设置里改宣言 (hUpdateGuild)
     [Fact]
-    public void Guild_ApplyOrCreate_SeeTheMembers_AndClaimATaskAward()
+    public void Guild_ApplyOrCreate_SeeTheMembers_ClaimATaskAward_AndChangeTheSettings()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Guild");
@@ -108,11 +109,17 @@ public class SocialTests
         Play.Click(task + "Btn");
         Play.RunUntil(() => Shown(task + "Status3"));          // 已领奖
         Play.RunUntil(() => Shown("UI Root/GetItemAni(Clone)"));
+
+        Play.Click("UI Root/UIGuildHall(Clone)/Btns/Setting");
+        Play.Type("UI Root/UIGuildSetting(Clone)/Declaration", "一起发财");
+        Play.Click("UI Root/UIGuildSetting(Clone)/Confirm");
+        Play.RunUntil(() => Play.Label("UI Root/UIGuildHall(Clone)/GuildInfo/Declaration") == "一起发财");
+        Assert.Equal("POPS_GUILD_OPERATE_SUCCESS", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 55 好友招募: 招募界面显示好友和亲密度, 招募店用亲密度换金币礼包; 亲密度不够的钻石礼包不卖
+    // 55 好友招募: 招募界面显示好友和亲密度, 招募店用亲密度换金币礼包; 亲密度不够的钻石礼包不卖; 兑换记录
     [Fact]
-    public void FriendRecruitment_BuyGoodsWithIntimacy_AndTooDearIsRefused()
+    public void FriendRecruitment_BuyGoodsWithIntimacy_AndTooDearIsRefused_AndTheRecordShows()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_FriendRecruitment");
@@ -130,6 +137,12 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));
         Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
         Play.RunUntil(() => Shown("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)"));
+
+        Play.Click(store + "RecordBtn");
+        string record = store + "RecordView/ScrollView/Grid/RecordItem(Clone)/";
+        Play.RunUntil(() => Play.Label(record + "Name") == "5000金币");
+        Assert.Equal("2025-12-10 20:30", Play.Label(record + "Time"));
+        Assert.Equal("100", Play.Label(record + "Num"));
     }
 
     // 56 邀请好友: 邀请码和已邀请人数, 领取邀请满 1 人的宝箱; 填写邀请人的邀请码领取感谢奖励, 只能领一次
@@ -194,6 +207,23 @@ public class SocialTests
         Play.Find(chat + "Input").GetComponent<UIInput>().value = "再说一句";
         Play.Click(chat + "Commit");
         Assert.Equal("TEXT_ITEM_ERROR_10", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // 57 世界聊天没有喇叭: 发言时用 10 钻石买一个 (商城 30037) 并用掉, 进入冷却
+    [Fact]
+    public void WorldChat_WithNoHorn_BuysOne()
+    {
+        Play.StartToHall(Play.PushesInTheHall("[{\"route\": \"onModifyBag\", \"body\": {\"3101\": 0}}]"));
+        Play.RunUntil(() => Singleton<Bag>.Instance().GetItemNum(3101) == 0);
+        string chat = "UI Root/UIWorldChat(Clone)/";
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
+        Assert.True(Shown(chat + "Buy"));
+        Play.Type(chat + "Input", "大家好");
+        Play.Click(chat + "Commit");
+        Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Diamond/Label") == "490");
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
+        Play.RunUntil(() => Play.Find(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);   // 用掉后冷却
     }
 
     // 57 房间里的聊天: 点自己的炮台 → 聊天 → 表情, 自己座位旁的气泡里放这个表情; 再发一句快捷语, 气泡里是这句话
