@@ -85,12 +85,17 @@ public class UIInput : MonoBehaviour
     public string defaultText = "";
     public GameObject selectOnTab;
     public bool isSelected;
+    public UILabel label;   // shows what is typed
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     public string value
     {
         get { return mValue; }
-        set { mValue = value ?? ""; }
+        set
+        {
+            mValue = value ?? "";
+            if (label != null) label.text = mValue;
+        }
     }
 }
 

@@ -75,6 +75,7 @@ public class ActivityTests
         OpenActivityCentre();
         ShowPage("102201", "page_1022/m_labTime");
         Assert.Equal("x100000", Play.Label(Pages + "page_1022/m_labHaveNum"));
+        Assert.True(Shows(Pages + "page_1022/m_rankPage", "渔夫甲") && Shows(Pages + "page_1022/m_rankPage", "300"));   // the rank row's name and score
         ClaimAndClose("page_1022/m_tfBreak1", "500");
 
         ShowPage("102301", "page_1023/m_labTime");
@@ -90,9 +91,10 @@ public class ActivityTests
         ClaimAndClose("page_1036/m_trBtn1", "1000");
     }
 
-    // The pages that send ActivityRotatingDisk themselves: flipping a card, forging a shield
+    // The pages that send ActivityRotatingDisk themselves: flipping a card (and its ranking), forging a shield; the
+    // forge page's stone exchange (ActivityExchange) sends the count typed, refused where the diamonds don't cover it
     [Fact]
-    public void RotatingDiskPages_FlipACardAndForgeAShield()
+    public void RotatingDiskPages_FlipACardAndForgeAShield_AndExchangeStones()
     {
         OpenActivityCentre();
         ShowPage("102602", "page_1026/mActiveTime");
@@ -100,6 +102,8 @@ public class ActivityTests
         Play.Click(Pages + "page_1026/mPageZero/mFlipOneBtn");
         Play.RunUntil(() => Shows("UI Root/GetItemAniFor1026(Clone)", "1000"));
         Play.Click("UI Root/GetItemAniFor1026(Clone)/SureBtn");
+        Play.Click(Pages + "page_1026/mToggleGroup/1");
+        Assert.True(Shows(Pages + "page_1026/mPageOne", "渔夫甲") && Shows(Pages + "page_1026/mPageOne", "x50000"));   // name, award
 
         ShowPage("103701", "page_1037/mActiveTime");
         Assert.Equal("5", Play.Label(Pages + "page_1037/mPageZero/mMyStone"));
@@ -108,6 +112,14 @@ public class ActivityTests
         Assert.Equal("10", Play.Label(Pages + "page_1037/mPageZero/mShieldPoint"));
         Assert.Equal("5", Play.Label(Pages + "page_1037/mPageZero/mShieldRank"));
         Play.RunUntil(() => AwardShown("2000"));                                                          // the gold restored
+
+        Play.Click(Pages + "page_1037/mPageZero/mExchangeBtn");
+        Play.Type("UI Root/UIExchangeStone(Clone)/Input", "60");                                           // 600 diamonds, 500 held
+        Play.Click("UI Root/UIExchangeStone(Clone)/Confirm");
+        Assert.Equal("ChangeInfoTip-1", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Play.Type("UI Root/UIExchangeStone(Clone)/Input", "10");
+        Play.Click("UI Root/UIExchangeStone(Clone)/Confirm");
+        Play.RunUntil(() => Play.Label(Pages + "page_1037/mPageZero/mMyStone") == "15");
     }
 
     // requestExchange in the mystery shop: the times typed, the award that many times
