@@ -230,12 +230,10 @@ public class AccountTests
         Assert.True(Application.quitRequested);
     }
 
+    // The host's key command: the key held for a frame, then let go
     static void PressBack()
     {
-        Input.SetKey(KeyCode.Escape, true);
-        Engine.RunFrame();
-        Input.SetKey(KeyCode.Escape, false);
-        Engine.RunFrame();
+        Play.Command("key Escape");
     }
 
     static void OpenAccountView()

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using XLua;
 using Xunit;
-using LuaAPI = XLua.LuaDLL.Lua;
 
 // H. The activity centre, from the hall's activity button (data: stubs/GameServer/data.json, "H. Activity centre").
 public class ActivityTests
@@ -31,6 +29,7 @@ public class ActivityTests
     public void ActivityCentre_ListsTheOpenActivities_AndTheRechargeGiftIsClaimed()
     {
         OpenActivityCentre();
+        Assert.Equal("activity.activityHandler.getActivityIdAndName", Play.Command("lua RequestPro getOpenActivityList").Trim());   // its route, as Lua reads it
         Assert.Equal("充值豪礼", Play.Label(Centre + "/m_gridTitleGrid/100401/Label"));
         Assert.Equal("重生", Play.Label(Centre + "/m_gridTitleGrid/103701/Label"));
         Assert.NotNull(GameObject.Find(Centre + "/m_gridTitleGrid/100401/new"));
@@ -181,16 +180,11 @@ public class ActivityTests
         Play.RunUntil(() => !string.IsNullOrEmpty(Play.Label(Pages + "page_1004/m_labMoney")));
     }
 
-    // What the hot-fix Lua does through the generated wrapper (XLua.CSObjectWrap.ActiveMgrWrap), as Lua calls it:
-    // activeMgr.OpenWebActive = value
+    // What the hot-fix Lua does through the generated wrapper (XLua.CSObjectWrap.ActiveMgrWrap), as the host's lua command
+    // calls it: activeMgr.OpenWebActive = value
     static void LuaSetsOpenWebActive(bool value)
     {
-        IntPtr L = new IntPtr(1);
-        XLua.CSObjectWrap.ActiveMgrWrap.__Register(L);
-        LuaAPI.lua_settop(L, 0);
-        ObjectTranslatorPool.Instance.Find(L).Push(L, Singleton<ActiveMgr>.Instance());
-        LuaAPI.lua_pushboolean(L, value);
-        ((XLua.LuaDLL.lua_CSFunction)XLua.Utils.GetRegistered(L, typeof(ActiveMgr), false, XLua.Utils.SETTER_IDX, "OpenWebActive"))(L);
+        Play.Command("lua ActiveMgr OpenWebActive " + (value ? "true" : "false"));
         Assert.Equal(value, Singleton<ActiveMgr>.Instance().OpenWebActive);
     }
 

@@ -199,6 +199,7 @@ public class FishingTests
         Play.Click(Room + "collider");
         const string relief = "UI Root/BenefitValuePops(Clone)/";
         Play.RunUntil(() => Play.Label(relief + "m_labGold") == "x2000");
+        Assert.Contains("collider is disabled", Play.Command("click " + relief + "m_click"));   // the host delivers no click while it counts down
         Play.RunUntil(() => GameObject.Find(relief + "m_endWait") != null, 30);    // 5 秒后才能领
         Play.Click(relief + "m_click");
         Assert.Null(GameObject.Find(relief.TrimEnd('/')));

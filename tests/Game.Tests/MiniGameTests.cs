@@ -73,6 +73,31 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
+    // Job 35 with the host's commands: level 1's squares are UISinglePop(Clone)[n], 7 a column from the bottom (columns 0 and
+    // 4 red, 1 and 5 yellow). Each chain presses a square, drags over the two above and lets go; the three above fall in
+    // its place, so two chains a column, four of each colour, finish the level: its finish is sent, the success view shows the score
+    [Fact]
+    public void Job35_PopLevel1IsPlayedWithTheHostsPressOverAndRelease_AndFinished()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf1");
+        Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
+        Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);
+        PopGameMain main = Singleton<PopGameMgr>.Instance().main;
+        const string square = "UI Root/UIPopGameMgr(Clone)/PopPool/UISinglePop(Clone)";
+        foreach (int n in new[] { 0, 3, 28, 31, 7, 10, 35, 38 })
+        {
+            Play.Command("press " + square + "[" + n + "]");
+            Play.Command("over " + square + "[" + (n + 1) + "]");
+            Play.Command("over " + square + "[" + (n + 2) + "]");
+            Play.Command("release " + square + "[" + (n + 2) + "]");
+            Play.RunUntil(() => main.status == EN_POP_GAME_STUTAS.WAITING || main.status == EN_POP_GAME_STUTAS.GAMEEND);
+        }
+        Play.RunUntil(() => GameObject.Find("UI Root/PopChallengeSucceed(Clone)") != null, 60);   // eliminationFinishLevel answered
+        Assert.Equal(Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"), Play.Label("UI Root/PopChallengeSucceed(Clone)/baseTf1"));
+    }
+
     [Fact]
     public void WaterMarginSpin_FourAxesFromTheLeft_CelebrateThoseFourCellsAndPayTheWin()
     {

@@ -81,6 +81,19 @@ public static class Play
         Engine.RunFrame();
     }
 
+    // Types a command to the host (Program.Command), then a frame runs, as the host runs them between commands; gives what
+    // the command printed.
+    public static string Command(string command)
+    {
+        TextWriter console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { Program.Command(command); }
+        finally { Console.SetOut(console); }
+        Engine.RunFrame();
+        return printed.ToString();
+    }
+
     public static string Label(string path)
     {
         GameObject go = Find(path);

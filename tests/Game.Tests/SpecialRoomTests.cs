@@ -170,9 +170,9 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label(room + "Players/Player_0/baseTf0/PaoTai_15(Clone)/baseTf3") == "500");
     }
 
-    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名
+    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名; 按住加号炮值变
     [Fact]
-    public void CashCowTableIsChosenAndSatAt()
+    public void CashCowTableIsChosenAndSatAt_AndTheGunValueIsPressedUp()
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_NuclearWar");
@@ -185,5 +185,12 @@ public class SpecialRoomTests
         Play.Click(tables + "PeopleList/0/Join");
         Play.RunUntil(() => Play.Label("UI Root/CashCowRoom(Clone)/Top/Table/Label") == "摇钱树一号桌");
         Assert.Equal(1100, Singleton<GameMgr>.Instance().RoomId);
+
+        //按住炮值的加号 (主机的 press/release), 服务器回新炮值 (changeGunValue)
+        const string gun = "UI Root/CashCowRoom(Clone)/Players/Player_0/baseTf0/PaoTai_18(Clone)/";
+        Assert.Equal("100", Play.Label(gun + "baseTf3"));
+        Play.Command("press " + gun + "baseTf1");
+        Play.RunUntil(() => Play.Label(gun + "baseTf3") == "200");
+        Play.Command("release " + gun + "baseTf1");
     }
 }
