@@ -22,22 +22,30 @@ public class UIToggle : MonoBehaviour
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
+    // Toggles of one group (not 0) are tabs: turning one on turns the others off, and the one on stays on.
+    public int group;
+    // The value before Start (as the prefab holds it).
+    public bool startsActive;
+
     private bool mIsActive;
     private bool mStarted;
 
     // Before Start the value is only held; from Start on, each change runs onChange (Start runs it once for the first value).
     public bool value
     {
-        get { return mIsActive; }
+        get { return mStarted ? mIsActive : startsActive; }
         set
         {
-            if (!mStarted) mIsActive = value;
-            else if (mIsActive != value) Set(value);
+            if (!mStarted) startsActive = value;
+            else if (mIsActive != value && (group == 0 || value)) Set(value);
         }
     }
 
     private void Set(bool state)
     {
+        if (state && group != 0)
+            foreach (UIToggle other in Object.FindObjectsOfType<UIToggle>())
+                if (other != this && other.group == group && other.mIsActive) other.Set(false);
         mIsActive = state;
         UIToggle before = current;
         current = this;
@@ -49,7 +57,7 @@ public class UIToggle : MonoBehaviour
     {
         if (mStarted) return;
         mStarted = true;
-        Set(mIsActive);
+        Set(startsActive);
     }
 
     // A click flips the toggle.
