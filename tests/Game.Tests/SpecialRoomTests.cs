@@ -45,6 +45,23 @@ public class SpecialRoomTests
         Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
     }
 
+    // 32 九层塔: 挑战当前的第三层, 进入九层塔渔场 (房主身边的空位可邀请), 开炮
+    [Fact]
+    public void NineTowerChallengeEntersTheTowerRoomAtItsLayer()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NineTower");
+        Play.RunUntil(() => Play.Label("UI Root/UINineTowerEntry(Clone)/Towers/Grid/3/Layer1") == "第三层");
+        Play.Click("UI Root/UINineTowerEntry(Clone)/Challenge");
+        const string room = "UI Root/RegularRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(room + "Players/Player_0/PlayerInfo/money") == "100000");
+        Assert.Equal(1090, Singleton<GameMgr>.Instance().RoomId);
+        Assert.Equal(3, Singleton<NineTowerMgr>.Instance().SelfNineInfo.CurLayer);
+        Assert.True(Play.Find(room + "NineTw/0") == null);     //自己的座位
+        Assert.True(Play.Find(room + "NineTw/1") != null);
+        Shoot(room);
+    }
+
     // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行
     [Fact]
     public void MatchRoomEntryShowsTheDayRankAndOpensTheWeekRank()
@@ -89,6 +106,31 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Find(create + "SucView") != null);
         Assert.True(Play.Find(create + "CreateView") == null);
         Assert.True(Play.Find(create + "SucView/RoomCode") == null);
+    }
+
+    // 31 龙巢: 看排行; 进入龙穴列表, 输入私人龙穴的口令进入龙穴, 开炮
+    [Fact]
+    public void DragonNestRankAndListAreShownAndANestIsJoinedByItsCode()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1016");
+        const string entry = "UI Root/UIDragonNestEntry(Clone)/";
+        Play.Click(entry + "Btn_Rank");
+        const string rank = "UI Root/UIDragonNestRank(Clone)/";
+        Play.RunUntil(() => Play.Label(rank + "RankList/Grid/1/Name") == "屠龙者");
+        Assert.Equal("520000", Play.Label(rank + "RankList/Grid/2/Score"));
+        Play.Click(rank + "Close");
+
+        Play.Click(entry + "Btn_EnterNest");
+        const string list = "UI Root/UIDragonNestList(Clone)/";
+        Play.RunUntil(() => Play.Label(list + "NestList/Grid/1/People") == "2/4");
+        Play.Click(list + "Btn_InputNum");
+        foreach (char key in "731905") Play.Click(list + "InputNum/Keyboard/" + key);
+        Play.Click(list + "InputNum/Confirm");
+        const string room = "UI Root/DragonNestRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(room + "baseTf9") == "731905");
+        Assert.Equal(1080, Singleton<GameMgr>.Instance().RoomId);
+        Shoot(room);
     }
 
     // 27 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
@@ -170,7 +212,64 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label(room + "Players/Player_0/baseTf0/PaoTai_15(Clone)/baseTf3") == "500");
     }
 
-    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名
+    // 29 核战场 1070: 选台界面选空座入座, 开炮; 福袋开启, 房间的福袋按钮打开福袋
+    [Fact]
+    public void NuclearWarSeatIsPickedAndTheRoomShootsAndOpensTheLuckyBag()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_NuclearWar");
+        Play.Click("UI Root/PanelHebaosle(Clone)/Btn_JiJiaKuangSha");
+        Play.Click("UI Root/NuclearWarSelectTab(Clone)/PeopleList/0/Join");
+        const string room = "UI Root/NuclearWarRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(room + "Players/Player_0/baseTf0/PaoTai_15(Clone)/baseTf3") == "100");
+        Assert.Equal(107001, Singleton<GameMgr>.Instance().TableId);
+        Shoot(room);
+
+        Play.Click(room + "m_trNuclearBtn");
+        const string bag = "UI Root/UINuclearFuDai(Clone)/";
+        Play.RunUntil(() => Play.Label(bag + "m_fdPrimary/m_labCurrentPrice") == "6");
+        Assert.Equal("30", Play.Label(bag + "m_fdHigh/m_labCurrentPrice"));
+    }
+
+    // 29 核战场: 限时充能 (全屏炸弹换核弹), 核弹换核能, 换方向再用核能换核弹
+    [Fact]
+    public void NuclearEnergyIsChargedAndConvertedBothWays()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_LimitEnergy");
+        const string energy = "UI Root/UILimitedEnergy(Clone)/";
+        Play.RunUntil(() => Play.Label(energy + "BombNum") == "20");
+        Play.Click(energy + "Btn_Convert");
+        Play.RunUntil(() => Singleton<Bag>.Instance().GetItemNum(4021) == 1);
+        Play.Click(energy + "Close");
+
+        Play.Click(Hall + "Btn_NuclearWar");
+        Play.Click("UI Root/PanelHebaosle(Clone)/m_btnConvertNuclear");
+        const string convert = "UI Root/UINuclearEnergyConvert(Clone)/";
+        Play.Click(convert + "Btn_Convert");                   //核弹换核能
+        Play.RunUntil(() => Singleton<GameMgr>.Instance().Self.NuclearEnergy == 500000UL);
+        Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4021));
+        Play.Click(convert + "Tab_Bullet");                    //核能换核弹
+        Play.Click(convert + "Btn_Convert");
+        Play.RunUntil(() => Singleton<Bag>.Instance().GetItemNum(4021) == 1);
+        Assert.Equal(0UL, Singleton<GameMgr>.Instance().Self.NuclearEnergy);
+    }
+
+    // 29 核战场: 背包里的核弹碎片打开合成, 合成核弹
+    [Fact]
+    public void NuclearPiecesAreComposedFromTheBag()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "Btn_Bag");
+        Play.Click("UI Root/PlayerMsg(Clone)/Bag/ItemList/Grid/4");
+        Play.Click("UI Root/PlayerMsg(Clone)/Bag/Detail/Use");
+        const string compose = "UI Root/UINuclearCompose(Clone)/";
+        Assert.Equal("3", Play.Label(compose + "PieceNum"));
+        Play.Click(compose + "Btn_Compose");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_NUCLEARCOMPOSE_MESSAGE_03");
+    }
+
+    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名; 用核能开炮, 按住炮值 + 加炮值
     [Fact]
     public void CashCowTableIsChosenAndSatAt()
     {
@@ -183,7 +282,23 @@ public class SpecialRoomTests
         Assert.True(Play.Find(tables + "PeopleList/0/Icon") == null);
 
         Play.Click(tables + "PeopleList/0/Join");
-        Play.RunUntil(() => Play.Label("UI Root/CashCowRoom(Clone)/Top/Table/Label") == "摇钱树一号桌");
+        const string room = "UI Root/CashCowRoom(Clone)/";
+        Play.RunUntil(() => Play.Label(room + "Top/Table/Label") == "摇钱树一号桌");
         Assert.Equal(1100, Singleton<GameMgr>.Instance().RoomId);
+        Shoot(room);
+
+        string gun = room + "Players/Player_0/baseTf0/PaoTai_18(Clone)/";
+        UICamera.Notify(GameObject.Find(gun + "baseTf1"), "OnPress", true);
+        Play.RunUntil(() => Play.Label(gun + "baseTf3") == "200");
+        UICamera.Notify(GameObject.Find(gun + "baseTf1"), "OnPress", false);
+    }
+
+    // 点渔场开一炮: 自己的炮打出一颗新子弹 (gunShoot 随之发出)
+    static void Shoot(string room)
+    {
+        var before = new System.Collections.Generic.List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
+        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
+        Play.Click(room + "collider");
+        Assert.Contains(Object.FindObjectsOfType<UIBullet>(), b => !before.Contains(b));
     }
 }
