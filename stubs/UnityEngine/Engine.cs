@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): the frame loop (Engine.RunFrame/Reset), life-cycle calls by reflection, coroutines, Invoke, Time.
+// Stand-in for the Unity engine (UnityEngine): the frame loop (Engine.RunFrame/Reset; physics after FixedUpdate), life-cycle calls by reflection, coroutines, Invoke, Time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ namespace UnityEngine
             BeforeFrame?.Invoke();
             SceneManager.Poll();
             foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate");
+            Physics.Step();
             ResumeCoroutines(c => c.waitOn is WaitForFixedUpdate);
             foreach (MonoBehaviour mb in tracked.ToArray())
                 if (mb.running && !mb.started && !mb.destroyed) { mb.started = true; Call(mb, "Start"); }
@@ -47,7 +48,7 @@ namespace UnityEngine
             for (int round = 0; objects.Count > 0 && round < 10; round++)
                 foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null) go.DestroyNow();
             objects.Clear(); tracked.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
-            Time.Reset(); Input.Reset(); Random.Reset(); Resources.Reset(); SceneManager.Reset(); PlayerPrefs.Reset();
+            Time.Reset(); Input.Reset(); Physics.Reset(); Random.Reset(); Resources.Reset(); SceneManager.Reset(); PlayerPrefs.Reset();
             Application.isPlaying = false;
         }
 

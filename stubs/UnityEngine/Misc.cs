@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Application, Screen, SystemInfo, Input (set by the host), Debug, PlayerPrefs (a file), GUI bits, Physics and enums.
+// Stand-in for the Unity engine (UnityEngine): Application, Screen, SystemInfo, Input (set by the host), Debug, PlayerPrefs (a file), GUI bits, Physics (trigger overlaps of box colliders each frame, Raycast) and enums.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -158,7 +158,7 @@ namespace UnityEngine
         static string systemCopyBuffer { get; set; } = "";
     }
 
-    // ---- physics (nothing to hit) ----
+    // ---- physics: box colliders on active objects, by their world boxes ----
     public struct Ray
     {
         public Vector3 origin, direction;
@@ -172,7 +172,82 @@ namespace UnityEngine
     }
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        // One step a frame: when two enabled colliders on active objects start to overlap, OnTriggerEnter(other) goes to the scripts on both objects.
+        internal static void Step()
+        {
+            var boxes = Boxes(-1);
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                    if (boxes[i].c.gameObject != boxes[j].c.gameObject && Overlap(boxes[i], boxes[j]))
+                        now.Add((boxes[i].c, boxes[j].c));
+            foreach (var (a, b) in now)
+                if (!touching.Contains((a, b)))
+                {
+                    Enter(a, b);
+                    Enter(b, a);
+                }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+        static void Enter(Collider self, Collider other)
+        {
+            foreach (MonoBehaviour mb in self.gameObject.GetComponents<MonoBehaviour>())
+                if (self.enabled && other.enabled && self.gameObject.live && other.gameObject.live) Engine.CallMessage(mb, "OnTriggerEnter", other);
+        }
+        internal static void Reset() => touching.Clear();
+
+        // The enabled box colliders on active objects of the mask's layers, with their world bounds: the corners (center +- size/2) through the transform.
+        static List<(BoxCollider c, Vector3 min, Vector3 max)> Boxes(int layerMask)
+        {
+            var boxes = new List<(BoxCollider, Vector3, Vector3)>();
+            foreach (GameObject go in Engine.SceneObjects())
+                if (go.live && (layerMask & (1 << go.layer)) != 0)
+                    foreach (BoxCollider c in go.GetComponents<BoxCollider>())
+                    {
+                        if (!c.enabled) continue;
+                        var min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+                        Vector3 max = -min;
+                        for (int k = 0; k < 8; k++)
+                        {
+                            var corner = new Vector3((k & 1) - 0.5f, (k >> 1 & 1) - 0.5f, (k >> 2 & 1) - 0.5f);
+                            Vector3 p = c.transform.TransformPoint(c.center + Vector3.Scale(corner, c.size));
+                            min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                            max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+                        }
+                        boxes.Add((c, min, max));
+                    }
+            return boxes;
+        }
+        static bool Overlap((BoxCollider c, Vector3 min, Vector3 max) a, (BoxCollider c, Vector3 min, Vector3 max) b) =>
+            a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+
+        // The nearest box the ray meets within maxDistance (slab test; a ray that starts inside a box meets it at once).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            float best = 0;
+            foreach (var (c, min, max) in Boxes(layerMask))
+            {
+                float near = 0, far = float.MaxValue;
+                for (int axis = 0; axis < 3 && near <= far; axis++)
+                {
+                    float o = ray.origin[axis], d = ray.direction[axis];
+                    if (Math.Abs(d) < 1e-6f) { if (o < min[axis] || o > max[axis]) far = -1; continue; }
+                    float t1 = (min[axis] - o) / d, t2 = (max[axis] - o) / d;
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near <= far && near <= maxDistance && (hitInfo.collider == null || near < best))
+                {
+                    best = near;
+                    hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * near };
+                }
+            }
+            return hitInfo.collider != null;
+        }
     }
     public struct LayerMask
     {

@@ -59,8 +59,8 @@ namespace UnityEngine
             var prefab = new GameObject(name, true) { placeholder = true };
             string layout = FindFile(path + ".prefab");
             if (layout != null) Lay(prefab, layout);
-            Type script = ScriptType(name);
-            if (script != null && prefab.GetComponent(script, false) == null) prefab.AddComponent(script);
+            Type script = ScriptType(name);   // the script named like the prefab, on its root unless the layout puts it on a child
+            if (script != null && prefab.GetComponentInChildren(script, true) == null) prefab.AddComponent(script);
             cache[path + "|prefab"] = prefab;
             return prefab;
         }
@@ -70,7 +70,7 @@ namespace UnityEngine
         // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
         // leaves empty), or its plain value (text, number, enum name), or for an asset field (material, texture, ...) its path
         // as Resources.Load takes it, as the prefab's inspector holds them; "enabled": false for a component left unticked;
-        // "child/path": false is a child that the prefab holds inactive.
+        // "child/path": false is a child that the prefab holds inactive; "child/path:Transform": {"localPosition": [x, y, z]} where it sits.
         static void Lay(GameObject prefab, string file)
         {
             var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -84,6 +84,12 @@ namespace UnityEngine
                 }
                 int colon = script.Name.LastIndexOf(':');
                 GameObject go = colon < 0 ? prefab : prefab.transform.Find(script.Name.Substring(0, colon)).gameObject;
+                if (script.Name.EndsWith(":Transform"))
+                {
+                    float[] p = script.Value.GetProperty("localPosition").Deserialize<float[]>();
+                    go.transform.localPosition = new Vector3(p[0], p[1], p[2]);
+                    continue;
+                }
                 Type type = ScriptType(script.Name.Substring(colon + 1));
                 go.placeholder = false;
                 Component c = go.GetComponent(type) ?? go.AddComponent(type);
