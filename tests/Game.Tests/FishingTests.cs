@@ -44,15 +44,42 @@ public class FishingTests
         Assert.NotNull(GameObject.Find(Hall + "Money"));
     }
 
-    // 17. 点屏幕开炮 (gunShoot), 子弹碰到鱼 (hurtFish), 服务器推送捕获 (onDeleteFish): 鱼死, 炮台金币是服务器给的数
+    // 17. 鱼沿路径游进来; 朝它点一下开炮: 服务器按座位回开炮后的金币 (gunShoot), 子弹沿炮管飞去碰到鱼 (hurtFish),
+    //     服务器推送捕获 (onDeleteFish): 炮台金币是服务器给的数, 死鱼回收
     [Fact]
-    public void AShotThatHitsAFishCatchesItAndTheBatteryShowsTheServersGold()
+    public void AShotAtASwimmingFishCatchesItAndTheBatteryShowsTheServersGold()
     {
         GameObject fish = SitDownWithAFish();
-        ShootAndHit(fish);
+        float start = fish.transform.position.x;
+        Play.RunUntil(() => fish.transform.position.x > start + 1);
+        Shoot(Room, fish);
+        Play.RunUntil(() => Play.Label(Battery + "money") == "99999");
         Play.RunUntil(() => Play.Label(Battery + "money") == "100002");
-        Assert.True(fish.GetComponent<NormalFish>().IsFishDead);
+        Play.RunUntil(() => !fish.activeInHierarchy);
+        Assert.False(FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101));
     }
+
+    // 17. Boss 房: Boss 来了 (onOutBoss), 沿路径游; 打中它 (hurtFish), 服务器推送捕获 (onCatchBoss), 炮台金币是服务器给的数
+    [Fact]
+    public void ABossSwimsInAndIsCaughtByAShot()
+    {
+        Play.StartToHall(BossComes);
+        Play.Click(Hall + "1001");
+        Play.RunUntil(() => Play.Label("UI Root/BossSelectRoom(Clone)/Cards/0/BossName") == "黄金巨鲨");
+        Play.Click("UI Root/BossSelectRoom(Clone)/Cards/0/Btn_Challenge");
+        Play.RunUntil(() => FishPoolMngr.Instance() != null && FishPoolMngr.Instance().CurBoss != null);
+        GameObject boss = FishPoolMngr.Instance().CurBoss;
+        float start = boss.transform.position.x;
+        Play.RunUntil(() => boss.transform.position.x < start - 0.5f);
+        Shoot("UI Root/BOSSRoom(Clone)/", boss);
+        Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_0/baseTf3/money") == "150000");
+    }
+
+    // 场景载入后美人鱼 Boss (2002) 游进 Boss 房; 打中 Boss 就捕获
+    const string BossComes = @"{""routes"": {
+        ""gameFrame.playerHandler.loadSceneDone roomID=2001"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onOutBoss"", ""body"": {""bossID"": 2002, ""restTime"": 300000, ""partNum"": 4}}]},
+        ""gameFrame.frameHandler.hurtFish roomID=2001"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onCatchBoss"",
+            ""body"": {""chairID"": 0, ""gold"": 150000, ""score"": 0, ""award"": 50000, ""exp"": 200}}]}}}";
 
     // 17. Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
     [Fact]
@@ -123,6 +150,32 @@ public class FishingTests
         Assert.Equal("20", Play.Label(Room + "baseTf5/FixScreen/Cost"));     // 没有时显示钻石价
         Play.Click(Room + "baseTf5/FixScreen");
         Play.RunUntil(() => Play.Label("UI Root/FixScreenCD(Clone)/Time") == "10");
+    }
+
+    // 19. 锁定: 没有就用钻石买来用, 再点到的鱼 (引擎的射线) 被锁定
+    [Fact]
+    public void TheLockLocksTheFishTappedOn()
+    {
+        SitDownWithAFish();
+        Play.RunUntil(() => FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(201));
+        GameObject fish = FishPoolMngr.Instance().mFish_ID_Dictionary[201];
+        UIPlayer me = Singleton<GameMgr>.Instance().UIPlayerList[0];
+        Play.Click(Room + "baseTf3");
+        Play.RunUntil(() => me.LockFishSkill.isLockState);
+        Input.SetMouse(fish.transform.position, false);
+        Play.Click(Room + "collider");
+        Assert.Same(fish.GetComponent<NormalFish>(), me.LockFishSkill.lockFish);
+    }
+
+    // 19. 全屏炸弹有 5 个以上: 点开选择条, 一次用 10 个 (useMultiProps), 用了进入冷却
+    [Fact]
+    public void TenFullScreenBombsAreUsedFromTheSelectBar()
+    {
+        SitDownWithAFish();
+        const string ten = Room + "baseTf5/FullScreenBomb/SelectBar/Grid/10";
+        Play.Click(Room + "baseTf5/FullScreenBomb");
+        Play.Click(ten);
+        Play.RunUntil(() => GameObject.Find(ten + "/CD").GetComponent<UISprite>().fillAmount > 0);
     }
 
     // 19. 钻石也不够: 提示缺钻石, 不买不用
@@ -210,9 +263,9 @@ public class FishingTests
     [Fact]
     public void TheEnergyCannonGivenByACatchFiresTheGunSkill()
     {
-        GameObject fish = SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.hurtFish"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
+        GameObject fish = SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.hurtFish chairID=0"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
             ""body"": {""chairID"": 0, ""gold"": 100002, ""totalBet"": 3, ""gunValue"": 1, ""skillID"": 600101, ""skillValue"": 5, ""FishList"": [{""fishID"": 101, ""gold"": 3, ""fishBet"": 3}]}}]}}}");
-        ShootAndHit(fish);
+        Shoot(Room, fish);
         const string skill = Room + "Right/BulletSkill/";
         Play.RunUntil(() => Play.Find(skill + "m_skillCanClick") != null);
         Play.Click(skill + "m_skillCanClick");
@@ -221,16 +274,11 @@ public class FishingTests
         Play.RunUntil(() => Play.Find(skill + "m_skillCanUse") == null);
     }
 
-    // 开一炮, 子弹的触发器碰到鱼身上标了 fish 的碰撞体 (引擎的物理做的事)
-    static void ShootAndHit(GameObject fish)
+    // 朝游着的目标点一下, 点开炮: 子弹沿炮管飞去, 碰到目标 (引擎的物理)
+    static void Shoot(string room, GameObject target)
     {
-        var robotsBullets = new List<UIBullet>(Object.FindObjectsOfType<UIBullet>());
-        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
-        Play.Click(Room + "collider");
-        UIBullet bullet = System.Array.Find(Object.FindObjectsOfType<UIBullet>(), b => !robotsBullets.Contains(b));
-        Assert.NotNull(bullet);
-        fish.tag = "fish";
-        bullet.OnTriggerEnter(fish.GetComponent<BoxCollider>());
+        Input.SetMouse(target.transform.position, false);
+        Play.Click(room + "collider");
     }
 
     // 入座 (快速开始), 等服务器在 loadSceneDone 后放出的 101 号鱼

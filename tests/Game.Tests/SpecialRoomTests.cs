@@ -23,6 +23,26 @@ public class SpecialRoomTests
         Assert.Equal("每周前十名瓜分彩金池", Play.Label(rank + "FishKingInfo/Award"));
     }
 
+    // 33 鱼王: 渔场里游出鱼王 (onAddFish 68), 提示鱼王来了; 问本场的鱼王信息 (FishKingRoomInfo), 有剩余时间就显示
+    [Fact]
+    public void AFishKingSwimsIntoTheRoomAndItsRoomInfoIsShown()
+    {
+        Play.StartToHall(FishKingComes);
+        Play.Click(Hall + "Btn_QuickStart");
+        Play.RunUntil(() => FishPoolMngr.Instance() != null && FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(301));
+        GameObject king = FishPoolMngr.Instance().mFish_ID_Dictionary[301];
+        float start = king.transform.position.x;
+        Play.RunUntil(() => king.transform.position.x > start + 0.5f);
+        Assert.Equal("bosscoming_68", Play.Find("UI Root/FishFormationCome(Clone)/baseTf9").GetComponent<UISprite>().spriteName);
+        Play.RunUntil(() => Play.Find("UI Root/UIFishKingRoomInfo(Clone)") != null);
+    }
+
+    // 场景载入后游出一条黄金鱼王; 本场鱼王还剩 60 秒
+    const string FishKingComes = @"{""routes"": {
+        ""gameFrame.playerHandler.loadSceneDone"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onAddFish"",
+            ""body"": {""fishIDs"": [301], ""fishType"": 68, ""fishPath"": 0, ""runTime"": 60, ""liveTime"": 0, ""createTime"": 1700000000000, ""timeStamp"": 1700000000000}}]},
+        ""plaza.plazaHandler.requestFishKingRoomInfo"": {""body"": {""result"": 0, ""leftSecond"": 60}}}}";
+
     // 32 九层塔: 大厅进入口, 领取已通关的鱼王层宝箱, 看周排行
     [Fact]
     public void NineTowerEntryClaimsAFinishedLayerBoxAndShowsTheRank()
