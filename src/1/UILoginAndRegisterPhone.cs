@@ -286,6 +286,7 @@ public class UILoginAndRegisterPhone : UIPopView
 		if(account.Length < 5 || account.Length > 50)
 		{
 			Singleton<UIPopsMgr>.Instance().CreateNormalPop("Tip_Account_Null");
+			return;
 		}
 
 		if(!AccountMgr.CheckPassWord(password, true))

@@ -46,6 +46,19 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_NormalLogIn"));     // back at the login buttons
     }
 
+    // Job 3: the phone view's account login refuses a too short account without logging in
+    [Fact]
+    public void PhoneViewLogin_RefusesATooShortAccount()
+    {
+        OpenPhoneView();
+        Play.Type(Phone + "m_accountInput", "abc");
+        Play.Type(Phone + "m_passwordInput", "abc123");
+        Play.Click(Phone + "m_loginBtn");
+        Assert.Equal("Tip_Account_Null", Play.Label(Tip));
+        Assert.NotNull(GameObject.Find(Phone + "m_loginBtn"));                   // still in the view
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+    }
+
     // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download, no hot-fix address), goes
     // Loading -> Login and shows the version and channel there
     [Fact]
@@ -155,17 +168,19 @@ public class AccountTests
         Assert.Equal(0, MonoSingleton<Main>.Instance().Uid);
     }
 
-    // Job 7: the server goes away in the hall: the reconnecting tip shows, the client connects again and re-enters
-    // (reconnectEntry), the tip goes and the hall stays
+    // Job 7: the server goes away in the hall: the reconnecting tip counts down and retries; a server back within the
+    // countdown is re-entered (reconnectEntry), the tip goes and the hall stays; one that stays down ends in a pop
     [Fact]
-    public void Reconnect_AfterTheServerDropsTheConnection()
+    public void Reconnect_RetriesWithinTheCountdown_ThenGivesUp()
     {
+        const string Reconnecting = "UI Root/ReconnectingTip(Clone)";
         Play.StartToHall();
-        Play.RestartServer();
-        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") != null);
-        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") == null);
+        Play.RestartServer(() => Play.Label(Reconnecting + "/tip/time") == "54");     // down past the first retry
+        Play.RunUntil(() => GameObject.Find(Reconnecting) == null);
         Assert.Equal(GameStatus.GameStatus_Reconnected, MonoSingleton<Main>.Instance().GameStatus);
         Assert.Equal("10.0万", Play.Label("UI Root/MainViewV1(Clone)/Money/Label"));
+
+        Play.RestartServer(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "GameStatus_ReconnectFailed");
     }
 
     // Job 7: the server kicks the player out of the hall (onKickByServer): a tip, then back to the login

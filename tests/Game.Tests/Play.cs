@@ -146,9 +146,11 @@ public static class Play
     }
 
     // Stops the game-server stand-in and starts it again on its port: open connections drop, as when the server goes away.
-    public static void RestartServer()
+    // With downUntil, the program runs while the server is down until that holds.
+    public static void RestartServer(Func<bool> downUntil = null)
     {
         server.StopAsync().GetAwaiter().GetResult();
+        if (downUntil != null) RunUntil(downUntil, 60);
         server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
     }
 

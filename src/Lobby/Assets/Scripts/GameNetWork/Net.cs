@@ -69,21 +69,27 @@ public class Net : MonoSingleton<Net>
     /// </summary>
     public void Connect(string host, int port)
     {
+        Connect(host, port, false);
+    }
+
+    void Connect(string host, int port, bool reconnect)
+    {
         Close();
         m_host = host;
         m_port = port;
         Connection conn = m_conn = new Connection();
-        conn.sending = Open(conn, host, port);
+        conn.sending = Open(conn, host, port, reconnect);
     }
 
     /// <summary>
-    /// 断线重连：显示重连界面，重新连接上次的服务器，连上后 Main 发送 reconnectEntry
+    /// 断线重连：显示重连界面，重新连接上次的服务器，连上后 Main 发送 reconnectEntry；
+    /// 连不上不发 ON_CONNECT_FAILED，由重连界面（UIReconnectView）倒计时内再次重连
     /// </summary>
     public void Reconnect()
     {
         MonoSingleton<Main>.Instance().GameStatus = GameStatus.GameStatus_Reconnecting;
         Singleton<UIPopsMgr>.Instance().OnNetEx();
-        Connect(m_host, m_port);
+        Connect(m_host, m_port, true);
     }
 
     /// <summary>
@@ -223,7 +229,7 @@ public class Net : MonoSingleton<Net>
         m_received.Enqueue(new Received { conn = conn, id = id, route = route, body = body });
     }
 
-    async Task Open(Connection conn, string host, int port)
+    async Task Open(Connection conn, string host, int port, bool reconnect)
     {
         using (CancellationTokenSource timeout = new CancellationTokenSource(TimeSpan.FromSeconds(CONNECT_TIMEOUT)))
         {
@@ -233,9 +239,12 @@ public class Net : MonoSingleton<Net>
             }
             catch (Exception)
             {
-                JsonObject failed = new JsonObject();
-                failed["type"] = timeout.IsCancellationRequested ? 1 : 2;
-                Enqueue(conn, 0, ON_CONNECT_FAILED, failed);
+                if (!reconnect)
+                {
+                    JsonObject failed = new JsonObject();
+                    failed["type"] = timeout.IsCancellationRequested ? 1 : 2;
+                    Enqueue(conn, 0, ON_CONNECT_FAILED, failed);
+                }
                 throw;
             }
         }
