@@ -84,10 +84,15 @@ namespace FrameWork
                 _HOTFIX_WEB = value;
             }
         }
+        public static string CDN_URL;
         public static string CDN_URL_PRE
         {
             get
             {
+                if (!string.IsNullOrEmpty(CDN_URL))
+                {
+                    return CDN_URL;
+                }
                 if (MonoSingleton<SDKManager>.Instance().ChannelID == 1)
                 {
                     return string.Format("http://192.168.1.102:10080/source/update/cdn/FishProjectResources_");
@@ -209,6 +214,7 @@ namespace FrameWork
             LAUGUAGEFILE = reader["Define", "Language"].ToString();
             OpenTimeDebug = Convert.ToBoolean(reader["Define", "OpenTimeDebug"]);
             ReadLocalCDN = Convert.ToBoolean(reader["CheckDefine", "get"]);
+            CDN_URL = reader["Define", "CDN"].ToString();
             CODE = reader["Define", "Code"].ToString();
             Application.runInBackground = Convert.ToBoolean(reader["Define", "RunInBackGround"]);
             Screen.sleepTimeout = SleepTimeout.NeverSleep;

@@ -74,8 +74,10 @@ namespace GameServer
                     context.Response.StatusCode = 404;
                     return;
                 }
-                context.Response.ContentType = "application/json; charset=utf-8";
-                await context.Response.WriteAsync(body.ToJsonString());
+                // a string body is a text file (agreement, language table, hot-fix file): sent as it is
+                bool text = body.GetValueKind() == JsonValueKind.String;
+                context.Response.ContentType = text ? "text/plain; charset=utf-8" : "application/json; charset=utf-8";
+                await context.Response.WriteAsync(text ? (string)body : body.ToJsonString());
             });
             app.StartAsync().GetAwaiter().GetResult();
             return app;

@@ -1,4 +1,3 @@
-using SimpleJson;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +8,7 @@ public class AccountTests
     const string Account = "UI Root/UILogInAndRegister(Clone)/";
     const string Tip = "UI Root/NormalPop(Clone)/label";
 
-    // Job 3: with the phone register switched off (CDN version switch), the account button opens the account view;
+    // Job 3: with the phone register switched off (the CDN's version switch), the account button opens the account view;
     // a new account is registered, confirmed in the user agreement, and logs into the hall
     [Fact]
     public void AccountRegister_RegistersAndLogsIntoTheHall()
@@ -71,6 +70,29 @@ public class AccountTests
         Assert.Equal("版本:2.0.19", Play.Label("UI Root/UILoginView/info/VersionLb"));
         Assert.Equal("3", Play.Label("UI Root/UILoginView/info/ChannelLb"));
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
+    }
+
+    // Job 1: with the settings' get=false the start reads the CDN's version.txt; an update there (hotFix type 1) shows
+    // the update board
+    [Fact]
+    public void Launch_FromTheCdn_ShowsTheUpdateBoard()
+    {
+        Play.Boot(CdnVersion("\"hotFix\": {\"type\": 1, \"content\": \"2.0.20 已发布\"}"), true);
+        Play.RunUntil(() => Play.Label("UI Root/UINoticeVersionBoard(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
+    }
+
+    // Job 1: the hot-fix (its address from the CDN's version.txt) downloads its list and files: the agreement shows the
+    // downloaded text, and the hall's labels the texts of the downloaded language table
+    [Fact]
+    public void HotFix_DownloadsTheAgreementAndTheLanguageTable()
+    {
+        Play.StartToLogin(fromCdn: true);
+        Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_Open");
+        Assert.StartsWith("用户协议（热更新）", Play.Label("UI Root/UIUserAgreement(Clone)/baseTf4"));
+        Play.Click("UI Root/UILogIn(Clone)/Checkbox");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Btn_LevelAward/name") == "6级礼包");
     }
 
     // Job 1: a new version announced by the game server (onUpdateVersion) pops the update notice in the hall
@@ -253,10 +275,15 @@ public class AccountTests
         Engine.RunFrame();
     }
 
+    // The CDN's version.txt (read at the start with the settings' get=false): the login at the stand-in, and more
+    static string CdnVersion(string more)
+    {
+        return "{\"http\": {\"/ConfigurationFiles/version/version.txt\": {\"ip\": \"$host:$port\", " + more + "}}}";
+    }
+
     static void OpenAccountView()
     {
-        Play.StartToLogin();
-        Singleton<VersionSwitch>.Instance().SetVersionSwitch((JsonObject)SimpleJson.SimpleJson.DeserializeObject("{\"ShowPhoneRegister\":false}"));
+        Play.StartToLogin(CdnVersion("\"versionSwitch\": {\"ShowPhoneRegister\": false}"), true);
         Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Play.Click("UI Root/UILogIn(Clone)/Checkbox");
         Play.Click("UI Root/UILogIn(Clone)/Btn_NormalLogIn");

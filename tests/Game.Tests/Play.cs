@@ -16,9 +16,9 @@ public static class Play
     // a fresh start: the world is reset and the start's registries emptied, as in a new process. The stand-in takes
     // a free port, which the login is pointed at as the GM command -setip would (the settings name 5100). With
     // answers, the login goes to a stand-in with those answers put in (Serve).
-    public static void StartToHall(string answers = null)
+    public static void StartToHall(string answers = null, bool fromCdn = false)
     {
-        StartToLogin(answers);
+        StartToLogin(answers, fromCdn);
         LoginAsTourist();
     }
 
@@ -32,21 +32,12 @@ public static class Play
     }
 
     // The start up to the login screen, where the user agreement is shown on top of the login buttons. Once the loading
-    // has read the settings, the login and its notice and marquee files go to the stand-in (with the answers, Serve).
-    public static void StartToLogin(string answers = null)
+    // has read the settings, the CDN (notice and marquee files) and the login go to the stand-in (with the answers,
+    // Serve). fromCdn: as the settings' get=false, the loading reads version.txt there (addresses, version switch,
+    // update notice, hot-fix address: the shipped data's hot-fix then runs).
+    public static void StartToLogin(string answers = null, bool fromCdn = false)
     {
-        if (server == null)
-        {
-            port = FreePort();
-            server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
-        }
-        Engine.Reset();
-        PlayerPrefs.DeleteAll();
-        ClearRegistries();
-        ResourceMgr.ResourceNoticeURL = null;
-        Program.Boot();
-        RunUntil(() => ResourceMgr.ResourceNoticeURL != null);
-        if (answers == null) PointAt(port); else Serve(answers);
+        Boot(answers, fromCdn);
         RunUntil(() => GameObject.Find("UI Root/UIUserAgreement(Clone)") != null);
         // The last session's player, room and lists go, as in a new process (GameMgr and the managers outlive the world):
         // the program's own logout, here where its world is up and it is already at the login.
@@ -63,11 +54,34 @@ public static class Play
         UIDefine.Register();
     }
 
+    // The program's start (a fresh install) up to the CDN check, with the CDN and the login at the stand-in.
+    public static void Boot(string answers = null, bool fromCdn = false)
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+        foreach (string kind in new[] { "config", "texture", "active" })   // what an earlier start's hot-fix wrote
+        {
+            string hotFixed = Path.Combine(Application.persistentDataPath, kind);
+            if (Directory.Exists(hotFixed)) Directory.Delete(hotFixed, true);
+        }
+        ClearRegistries();
+        ResourceMgr.ResourceNoticeURL = null;
+        Program.Boot();
+        RunUntil(() => GameObject.Find("UI Root/UILoadingView") != null);
+        FrameWork.Define.CDN_URL = "http://127.0.0.1:" + StandIn(answers) + "/";
+        FrameWork.Define.ReadLocalCDN = !fromCdn;
+        RunUntil(() => ResourceMgr.ResourceNoticeURL != null);
+        PointAt(StandIn(answers));
+    }
+
     static void ClearRegistries()
     {
         UIDefine.uiDic.Clear();
-        foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>) })
-            ((System.Collections.IDictionary)registry.GetField("uiDic", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
+        const System.Reflection.BindingFlags Static = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+        // also the loaded language table and the hot-fixes done, empty in a new process
+        foreach (var registry in new[] { typeof(ResLoadManager<EN_PREFAB_TYPE, Transform>).GetField("uiDic", Static), typeof(ResLoadManager<EN_MUSIC_TYPE, AudioClip>).GetField("uiDic", Static),
+                 typeof(Localization).GetField("mDictionary", Static), typeof(HotFix).GetField("checkFixOver", Static), typeof(HotFix).GetField("alreadyCheckThisTime", Static) })
+            ((System.Collections.IDictionary)registry.GetValue(null)).Clear();
         UIActionBase.ClearAction();     // the hall's pop-up queues (static), empty in a new process
         UIPopBase.ClearAction();
     }
@@ -108,11 +122,25 @@ public static class Play
     }
 
     // Points the login at another game-server stand-in, whose data are data.json with the given answers put in (a
-    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). StartToLogin calls it
-    // with its answers; called after StartToLogin, the notice the login read stays. The stand-in stays up for later calls
-    // with the same answers.
+    // JSON object shaped as data.json: {"http": {path: body}, "routes": {route: {"body", "pushes"}}}). StartToLogin goes
+    // there with its answers; called after StartToLogin, the notice the login read stays.
     public static void Serve(string answers)
     {
+        PointAt(StandIn(answers));
+    }
+
+    // The port of the stand-in with these answers (none: data.json), started on first use; it stays up for later calls.
+    static int StandIn(string answers)
+    {
+        if (answers == null)
+        {
+            if (server == null)
+            {
+                port = FreePort();
+                server = GameServer.Program.Start(port, Path.Combine(AppContext.BaseDirectory, "data.json"));
+            }
+            return port;
+        }
         if (!others.TryGetValue(answers, out int otherPort))
         {
             var options = new System.Text.Json.JsonDocumentOptions { CommentHandling = System.Text.Json.JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -125,15 +153,13 @@ public static class Play
             otherPort = others[answers] = FreePort();
             GameServer.Program.Start(otherPort, file);
         }
-        PointAt(otherPort);
+        return otherPort;
     }
 
-    // The login (as the GM command -setip does) and the notice and marquee files (as the local settings do) at a stand-in.
+    // The login at a stand-in, as the GM command -setip does.
     static void PointAt(int standIn)
     {
         FrameWork.Define.WEB_SERVER_URL = "127.0.0.1:" + standIn;
-        ResourceMgr.ResourceNoticeURL = FrameWork.Define.LOGIN_URL + FrameWork.Define.CDN_NOTICE_URL_POS;
-        ResourceMgr.ResourcePMDURL = FrameWork.Define.LOGIN_URL + FrameWork.Define.CDN_PMD_URL_POS;
     }
 
     public static int FreePort()
