@@ -1,4 +1,3 @@
-using SimpleJson;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +8,7 @@ public class AccountTests
     const string Account = "UI Root/UILogInAndRegister(Clone)/";
     const string Tip = "UI Root/NormalPop(Clone)/label";
 
-    // Job 3: with the phone register switched off (CDN version switch), the account button opens the account view;
+    // Job 3: with the phone register switched off (the CDN's version switch), the account button opens the account view;
     // a new account is registered, confirmed in the user agreement, and logs into the hall
     [Fact]
     public void AccountRegister_RegistersAndLogsIntoTheHall()
@@ -46,6 +45,19 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_NormalLogIn"));     // back at the login buttons
     }
 
+    // Job 3: the phone view's account login refuses a too short account without logging in
+    [Fact]
+    public void PhoneViewLogin_RefusesATooShortAccount()
+    {
+        OpenPhoneView();
+        Play.Type(Phone + "m_accountInput", "abc");
+        Play.Type(Phone + "m_passwordInput", "abc123");
+        Play.Click(Phone + "m_loginBtn");
+        Assert.Equal("Tip_Account_Null", Play.Label(Tip));
+        Assert.NotNull(GameObject.Find(Phone + "m_loginBtn"));                   // still in the view
+        Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
+    }
+
     // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download, no hot-fix address), goes
     // Loading -> Login and shows the version and channel there
     [Fact]
@@ -58,6 +70,29 @@ public class AccountTests
         Assert.Equal("版本:2.0.19", Play.Label("UI Root/UILoginView/info/VersionLb"));
         Assert.Equal("3", Play.Label("UI Root/UILoginView/info/ChannelLb"));
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
+    }
+
+    // Job 1: with the settings' get=false the start reads the CDN's version.txt; an update there (hotFix type 1) shows
+    // the update board
+    [Fact]
+    public void Launch_FromTheCdn_ShowsTheUpdateBoard()
+    {
+        Play.Boot(CdnVersion("\"hotFix\": {\"type\": 1, \"content\": \"2.0.20 已发布\"}"), true);
+        Play.RunUntil(() => Play.Label("UI Root/UINoticeVersionBoard(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
+    }
+
+    // Job 1: the hot-fix (its address from the CDN's version.txt) downloads its list and files: the agreement shows the
+    // downloaded text, and the hall's labels the texts of the downloaded language table
+    [Fact]
+    public void HotFix_DownloadsTheAgreementAndTheLanguageTable()
+    {
+        Play.StartToLogin(fromCdn: true);
+        Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_Open");
+        Assert.StartsWith("用户协议（热更新）", Play.Label("UI Root/UIUserAgreement(Clone)/baseTf4"));
+        Play.Click("UI Root/UILogIn(Clone)/Checkbox");
+        Play.Click("UI Root/UILogIn(Clone)/Btn_QuickLogIn");
+        Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Btn_LevelAward/name") == "6级礼包");
     }
 
     // Job 1: a new version announced by the game server (onUpdateVersion) pops the update notice in the hall
@@ -155,17 +190,19 @@ public class AccountTests
         Assert.Equal(0, MonoSingleton<Main>.Instance().Uid);
     }
 
-    // Job 7: the server goes away in the hall: the reconnecting tip shows, the client connects again and re-enters
-    // (reconnectEntry), the tip goes and the hall stays
+    // Job 7: the server goes away in the hall: the reconnecting tip counts down and retries; a server back within the
+    // countdown is re-entered (reconnectEntry), the tip goes and the hall stays; one that stays down ends in a pop
     [Fact]
-    public void Reconnect_AfterTheServerDropsTheConnection()
+    public void Reconnect_RetriesWithinTheCountdown_ThenGivesUp()
     {
+        const string Reconnecting = "UI Root/ReconnectingTip(Clone)";
         Play.StartToHall();
-        Play.RestartServer();
-        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") != null);
-        Play.RunUntil(() => GameObject.Find("UI Root/ReconnectingTip(Clone)") == null);
+        Play.RestartServer(() => Play.Label(Reconnecting + "/tip/time") == "54");     // down past the first retry
+        Play.RunUntil(() => GameObject.Find(Reconnecting) == null);
         Assert.Equal(GameStatus.GameStatus_Reconnected, MonoSingleton<Main>.Instance().GameStatus);
         Assert.Equal("10.0万", Play.Label("UI Root/MainViewV1(Clone)/Money/Label"));
+
+        Play.RestartServer(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "GameStatus_ReconnectFailed");
     }
 
     // Job 7: the server kicks the player out of the hall (onKickByServer): a tip, then back to the login
@@ -236,10 +273,15 @@ public class AccountTests
         Play.Command("key Escape");
     }
 
+    // The CDN's version.txt (read at the start with the settings' get=false): the login at the stand-in, and more
+    static string CdnVersion(string more)
+    {
+        return "{\"http\": {\"/ConfigurationFiles/version/version.txt\": {\"ip\": \"$host:$port\", " + more + "}}}";
+    }
+
     static void OpenAccountView()
     {
-        Play.StartToLogin();
-        Singleton<VersionSwitch>.Instance().SetVersionSwitch((JsonObject)SimpleJson.SimpleJson.DeserializeObject("{\"ShowPhoneRegister\":false}"));
+        Play.StartToLogin(CdnVersion("\"versionSwitch\": {\"ShowPhoneRegister\": false}"), true);
         Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Play.Click("UI Root/UILogIn(Clone)/Checkbox");
         Play.Click("UI Root/UILogIn(Clone)/Btn_NormalLogIn");
