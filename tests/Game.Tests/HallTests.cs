@@ -333,6 +333,7 @@ public class HallTests
         Assert.NotNull(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfHotBuy"));
         Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
         Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
+        Assert.Null(GameObject.Find(Hall + "Btn_Supply"));     // no supply pack for this player (dailySupplyPackage)
     }
 
     // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out

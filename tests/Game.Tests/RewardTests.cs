@@ -123,6 +123,7 @@ public class RewardTests
         Play.RunUntil(() => GameObject.Find("UI Root/UITurnTable(Clone)") != null);
         Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
         Assert.Equal("1", Play.Label(view + "Today/Times"));
+        Play.RunUntil(() => Play.Label(view + "Winners/0/Label") == "TEXT_TURNTABLE_008");   // the ticker: panRewardBigHistory's winner
 
         Play.Click(view + "Today/Center/Button");
         Assert.Equal("3000", FirstAward());
@@ -257,6 +258,8 @@ public class RewardTests
         string draw = "UI Root/UIPearlLuckDraw(Clone)/";
         Play.RunUntil(() => Play.Label(draw + "Turn") == "1/3");
         Assert.Equal("4000", Play.Label(draw + "Gain/Count1"));
+        Play.RunUntil(() => Play.Label(draw + "Ticker/0/Name") == "Lucky");               // the lucky players (action 4)
+        Assert.Equal("x8000", Play.Label(draw + "Ticker/0/Award2"));
         Play.Click(draw + "GuessBig");
         Play.RunUntil(() => GameObject.Find(draw + "Oyster/Pearls/6") == null);
         Assert.NotNull(GameObject.Find(draw + "Oyster/Pearls/5"));

@@ -78,6 +78,98 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
+    // Jobs 39, 40: the first entry offers the five-yuan phone bill (goods 11001) and the small gifts (goods 2003, 2004); each
+    // purchase checks the goods table's row and runs to the payment order: unpaid
+    [Fact]
+    public void FiveYuanBillAndSmallGift_PurchasesEndUnpaid()
+    {
+        const string Unpaid = "网络未连接,请连接后重试！";
+        Play.StartToHall("""
+            {"routes": {
+              "gameFrame.playerHandler.fetchFiveHfInfo": {"body": {"result": 0, "data": {"progress": 1, "goodsID": 11001, "price": 5, "donate": {"1001": 50000}}}},
+              "gameFrame.getRewardHandler.getSmallGifts": {"body": {"result": 0, "data": {
+                "2003": {"goodsId": 2003, "price": 1, "buyTimes": 0, "maxBuyTimes": 1, "awards": {"1001": 20000}},
+                "2004": {"goodsId": 2004, "price": 6, "buyTimes": 0, "maxBuyTimes": 1, "awards": {"1001": 80000}}}}}}}
+            """);
+        Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
+        Assert.Equal("50000金币", Play.Label("UI Root/FiveYuanBill(Clone)/_lbGoldNum"));
+        Play.Click("UI Root/FiveYuanBill(Clone)/_btnBuy");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == Unpaid);
+        Play.RunUntil(() => GameObject.Find("UI Root/NormalPop(Clone)") == null);
+
+        Play.Click("UI Root/FiveYuanBill(Clone)/_btnClose");
+        Play.RunUntil(() => Play.Label("UI Root/UISmallGift(Clone)/m_one/m_lbTip") == "仅限1次");
+        Play.Click("UI Root/UISmallGift(Clone)/m_one/m_btnBuy");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == Unpaid);
+        Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
+    }
+
+    // Job 39, the supply pack: offered by the server (dailySupplyPackage), its hall button opens it with its price and awards
+    [Fact]
+    public void SupplyPack_TheHallButtonShowsTheServersOffer()
+    {
+        Play.StartToHall("""
+            {"routes": {"gameFrame.frameHandler.dailySupplyPackage": {"body": {"result": 0, "data": {"isFinish": 0, "remainingTime": 3600,
+              "step": 1, "goodsID": 10001, "price": 6, "orgPrice": 30, "awardList": {"1001": 100000, "4014": 3}}}}}}
+            """);
+        Play.Click(Hall + "Btn_Supply");
+        Assert.Equal("原价:30元", Play.Label("UI Root/SupplyGiftBag(Clone)/_lbOrgPrice"));
+        Assert.Equal(2, GameObject.Find("UI Root/SupplyGiftBag(Clone)/_grid").transform.childCount);
+        Assert.Equal("100000", Play.Label("UI Root/SupplyGiftBag(Clone)/_grid/_item(Clone)/_lbNum"));
+    }
+
+    // Job 39, the daily super gift: open today (dailyValueBag), its hall button shows a VIP-0 player the 6-yuan gear's awards;
+    // the 88-yuan gear is chosen and bought: the payment order, unpaid
+    [Fact]
+    public void DailySuperGift_ShowsTheGearsAwards_AndItsPurchaseEndsUnpaid()
+    {
+        const string Gift = "UI Root/UIDaySuperGift(Clone)/";
+        Play.StartToHall("""
+            {"routes": {"gameFrame.playerHandler.dailyValueBag": {"body": {"result": 0, "data": {"isOpened": true, "goods": {
+              "7001": {"price": 6, "times": 0, "first": {"1001": 60000}, "second": {"2001": 60}, "ex": {"4014": 1}, "desc": "6元超值礼包"},
+              "7002": {"price": 88, "times": 0, "first": {"1001": 880000}, "second": {"2001": 880}, "ex": {"4014": 5}, "desc": "88元超值礼包"},
+              "7003": {"price": 888, "times": 0, "first": {"1001": 8880000}, "second": {"2001": 8880}, "ex": {"4021": 1}, "desc": "888元超值礼包"}}}}}}}
+            """);
+        Play.Click(Hall + "Btn_DayGift");
+        Play.RunUntil(() => Play.Label(Gift + "First/Grid/0/baseTf2") == "60000");
+        Assert.Equal("60", Play.Label(Gift + "Second/Grid/0/baseTf2"));
+
+        Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
+        Play.Click(Gift + "Gears/88");
+        Assert.Equal("88万", Play.Label(Gift + "First/Grid/0/baseTf2"));
+        Play.Click(Gift + "Buy");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
+    }
+
+    // Job 40: the fifteen-yuan phone-bill missions (the first done) and the phone-bill pack (ready) show on the hall; the done
+    // mission's award is claimed (getFifteenHf), then the pack's, its last (fetchHuaFeiPackage): its button goes
+    [Fact]
+    public void FifteenYuanMissionsAndPhoneBillPack_AwardsAreClaimed()
+    {
+        const string Missions = "UI Root/UIFifteenCost(Clone)/baseTf1/";
+        Play.StartToHall("""
+            {"routes": {
+              "gameFrame.getRewardHandler.fifteenHfMission": {"body": {"result": 0, "missions": {
+                "1": {"status": 1, "status_login": 1, "status_level": 1, "progress_login": 1, "progress_level": 5},
+                "2": {"status": 0, "status_login": 0, "status_level": 0, "progress_login": 1, "progress_level": 5}}}},
+              "gameFrame.getRewardHandler.getFifteenHf": {"body": {"result": 0, "award": {"8201": 50}}},
+              "gameFrame.getRewardHandler.fetchHuaFeiPackage": {"body": {"result": 0, "data": {"award": {"8201": 10}, "status": 1, "next": 1}}},
+              "gameFrame.getRewardHandler.fetchHuaFeiPackage isGetReward=true": {"body": {"result": 2, "data": {"award": {"8201": 10}, "status": 2, "next": 2}}}}}
+            """);
+        Play.Click(Hall + "Btn_FifteenCost");
+        Play.RunUntil(() => Play.Label(Missions + "2/baseTf5") == "1/7");      // days logged in of the second mission's 7
+        Assert.Equal("5元话费", Play.Label(Missions + "1/baseTf2"));
+        Play.Click(Missions + "1/baseTf0");
+        Play.RunUntil(() => Play.Label("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)/baseTf1") == "50");
+        Play.Click("UI Root/GetItemAni(Clone)/SureBtn");
+        Play.Click("UI Root/UIFifteenCost(Clone)/baseTf0");
+
+        Assert.Equal("GainAward", Play.Label(Hall + "Btn_Huafei/Tip"));
+        Play.Click(Hall + "Btn_Huafei");
+        Play.RunUntil(() => Play.Label("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)/baseTf1") == "10");
+        Assert.Null(GameObject.Find(Hall + "Btn_Huafei"));
+    }
+
     // Phone-bill state for jobs 40: the five-yuan bill paid (progress 2), so its phone bill waits to be claimed
     const string FiveBillPaid = "\"gameFrame.playerHandler.fetchFiveHfInfo\": {\"body\": {\"result\": 0, \"data\": {\"progress\": 2, \"goodsID\": 11001, \"price\": 5}}}";
 

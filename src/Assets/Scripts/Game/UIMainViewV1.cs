@@ -97,6 +97,7 @@ using UnityEngine;
             _supplyCDTime = _btnSupply.Find("cdTime").GetComponent<UILabel>();
             checkNewPlayAccRechangeInfo();
             checkFiveYuanBillInfo(false);
+            checkSupplyInfo();
 
             MonoSingleton<UIPopSeriesMgr>.Instance().TransformTarget = _btnFiveYuanBill;
         }
@@ -328,6 +329,39 @@ using UnityEngine;
         private void onSupplyGift(GameObject obj = null)
         {
             MonoSingleton<UIMgr>.Instance().CreateUI(EN_UI_TYPE.SUPPLYGIFTBAG).GetComponent<UISupplyGiftBag>().initView(_supplyInfo);
+        }
+
+        /// <summary>
+        /// 检查补给包是否需要出现
+        /// </summary>
+        public void checkSupplyInfo()
+        {
+            JsonObject _object = new JsonObject();
+            _object["type"] = 0;
+            _object["step"] = 1;
+            Singleton<ActivityGiftMgr>.Instance().requestGetSupplyPackage(_object, res =>
+            {
+                if (res == null)
+                    return;
+                Clock.StopClock(EN_CLOCK_TYPE.SUPPLYCDTIME);
+                if (res.result == 0 && !res.supplyInfo.isFinish)
+                {
+                    _supplyInfo = res.supplyInfo;
+                    Utils.SetActive(_btnSupply, true);
+                    Utils.Notify((UIGameMsgType.UINotify_Refresh_Grid), 1);
+                    if (res.supplyInfo.remainingTimeSec > 0)
+                    {
+                        Clock.CreateClock(EN_CLOCK_TYPE.SUPPLYCDTIME, res.supplyInfo.remainingTimeSec, null, onSupplyTimeOver, null, false);
+                        Utils.Register(UIGameMsgType.UINotify_Fresh_Time, this, onRefreshSupplyTime);
+                    }
+                }
+                else
+                {
+                    _supplyInfo = null;
+                    Utils.SetActive(_btnSupply, false);
+                    Utils.Notify((UIGameMsgType.UINotify_Refresh_Grid), 1);
+                }
+            });
         }
 
         private void onRefreshSupplyTime(object obj)
