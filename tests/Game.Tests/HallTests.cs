@@ -218,6 +218,37 @@ public class HallTests
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.Icon);
     }
 
+    // Job 12: on a channel with self accounts (0, QA: ChannelID in DefineConfig) the profile opens the safe centre: a phone
+    // is bound with an SMS code, then the password is changed on the bound phone's page
+    [Fact]
+    public void SafeCentre_BindsAPhone_ThenChangesThePassword()
+    {
+        const string Safe = "UI Root/UISafeCenter(Clone)/";
+        const string Pop = "UI Root/OneButtonPop(Clone)/Frame/";
+        Play.StartToHall();
+        MonoSingleton<SDKManager>.Instance().ChannelID = 0;     // as DefineConfig's ChannelID|0 (or the GM -setchannelid)
+        Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
+        Play.Click(Profile + "Right/Safecenter");
+        Assert.Equal("CecurityCenter15", Play.Label(Safe + "Account/Title"));          // no phone bound yet
+        Play.Click(Safe + "Account/PhoneNum");
+        Play.Type(Safe + "Bind/MobileNum", "13800138000");
+        Play.Click(Safe + "Bind/IdentifyCode/getIndentifyCode");
+        Play.Type(Safe + "Bind/IdentifyCode", "1234");
+        Play.Click(Safe + "Bind/Modify");
+        Play.RunUntil(() => Play.Label(Pop + "TipText") == "CecurityCenter19");
+        Play.Click(Pop + "ensure");
+        Assert.Equal("CecurityCenter17", Play.Label(Safe + "Account/Title"));
+
+        Play.Click(Safe + "Account/ModifyPassWord");
+        Play.Type(Safe + "ModifyPassWord/MobileNum", "13800138000");
+        Play.Type(Safe + "ModifyPassWord/IdentifyCode", "5678");
+        Play.Type(Safe + "ModifyPassWord/OldPassWord", "guest-password");
+        Play.Type(Safe + "ModifyPassWord/PassWord", "abc123");
+        Play.Type(Safe + "ModifyPassWord/IdentifyPassWord", "abc123");
+        Play.Click(Safe + "ModifyPassWord/Modify");
+        Play.RunUntil(() => Play.Label(Pop + "TipText") == "TEXT_SAFECENTERCODE_18");
+    }
+
     // Job 11: the settings button: music off is kept when the view opens again; a CD-key is exchanged (a used one is
     // refused); the fish wiki lists the normal fish with their rates
     [Fact]
@@ -299,6 +330,27 @@ public class HallTests
         Assert.Equal("50000", Play.Label(Record + "baseTf16"));
     }
 
+    // Job 14: a server broadcast of a catch (onLoopMsg type 200) runs in the marquee as its paomadeng template words it; the
+    // broadcast record lists the server's other catches by their broadcast type (quanfubobao)
+    [Fact]
+    public void Marquee_TemplatedCatch_AndTheRecordsRows()
+    {
+        const string Record = "UI Root/BroadcastRecord(Clone)/";
+        Play.StartToHall("""
+            {"routes": {
+              "gameFrame.frameHandler.autoMessage": {"body": {"result": 0}, "pushes": [{"route": "onLoopMsg",
+                "body": {"type": 200, "data": {"uid": "10002", "nickName": "渔王", "fishType": 68, "award": {"1001": 50000}, "vip_level": 3}}}]},
+              "plaza.plazaHandler.fullServiceBroadcast": {"body": {"result": 0, "data": {"firstInfo2": {},
+                "showList2": [{"uid": "10003", "nickName": "海神", "vip_level": 1, "fishType": 68, "loopType": 200, "award": {"1001": 30000}}]}}}}}
+            """);
+        Play.RunUntil(() => Play.Label("UI Root/PaoMaDeng(Clone)/Bg/Label/Label") == "恭喜渔王捕获FishKing_Gold，获得 金币X50000");
+
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Broad");
+        Play.RunUntil(() => Play.Label(Record + "baseTf2/0/baseTf2") == "海神");
+        Assert.Equal("FishKing_Gold", Play.Label(Record + "baseTf2/0/baseTf3"));
+        Assert.Equal("30000", Play.Label(Record + "baseTf2/0/baseTf4"));
+    }
+
     // Job 15: a new player's first marquee brings the guide to the broadcast record button (the guide's state goes to
     // the server); pressing that button opens the record and ends the guide
     [Fact]
@@ -334,6 +386,31 @@ public class HallTests
         Assert.Null(GameObject.Find(Hall + "Btn_Charge/m_tfTab(Clone)/m_tfLimitime"));
         Assert.NotNull(GameObject.Find("UI Root/DailySignTask(Clone)"));
         Assert.Null(GameObject.Find(Hall + "Btn_Supply"));     // no supply pack for this player (dailySupplyPackage)
+    }
+
+    // Job 9: a new player's cumulative recharge follows the sign-in at the first entry: the seven days' awards (day 1
+    // charged, its award waiting; day 2 wants a charge) and day 8's big gift; day 1's award is claimed
+    [Fact]
+    public void NewPlayerRecharge_AfterTheSignIn_ClaimsTheChargedDay()
+    {
+        const string View = "UI Root/NewPlayAccRecharge(Clone)/";
+        Play.StartToHall("""
+            {"routes": {
+              "gameFrame.frameHandler.newPlayerCumulativeRecharge": {"body": {"result": 0, "data": {"isFinish": 0, "remainingTime": 86400,
+                "rechargeDays": 1, "passDay": 1, "isRechargeToday": 0, "awardDays": [1, 0, 0, 0, 0, 0, 0, 0], "awardList": {"1": {"1001": 10000},
+                "2": {"1001": 20000}, "3": {"2001": 30}, "4": {"1001": 40000}, "5": {"4014": 2}, "6": {"1001": 60000}, "7": {"2001": 70}, "8": {"8201": 100}}}}},
+              "gameFrame.frameHandler.newPlayerCumulativeRecharge type=2": {"body": {"result": 0, "data": {"isFinish": 0,
+                "awardDays": [2, 0, 0, 0, 0, 0, 0, 0], "award": {"1001": 10000}}}}}}
+            """);
+        Play.Click("UI Root/DailySignTask(Clone)/CloseBtn");
+        Play.RunUntil(() => GameObject.Find(View + "Days/Day_1/_tfCan") != null);
+        Assert.NotNull(GameObject.Find(View + "Days/Day_2/_tfWant"));
+        Assert.Equal("20000", Play.Label(View + "Days/Day_2/_lbNum"));
+        Assert.Equal("必得话费券哦", Play.Label(View + "_lbTipDes"));
+
+        Play.Click(View + "Days/Day_1");
+        Play.RunUntil(() => GameObject.Find(View + "Days/Day_1/_tfHas") != null);
+        Play.RunUntil(() => Play.Label("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)/baseTf1") == "10000");
     }
 
     // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
