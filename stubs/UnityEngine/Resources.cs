@@ -12,6 +12,7 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
+        static readonly string[] imageExtensions = { ".png", ".jpg" };
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static Dictionary<string, Type> scripts;
         static readonly JsonSerializerOptions plainValues = new JsonSerializerOptions
@@ -24,13 +25,14 @@ namespace UnityEngine
 
         public static Object Load(string path) => Load(path, null);
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        // Text files load as TextAsset; GameObject/component types as a placeholder prefab; other asset types as blank instances.
+        // Text files load as TextAsset, untyped images as Texture2D; GameObject/component types as a placeholder prefab; other asset types as blank instances.
         public static Object Load(string path, Type systemTypeInstance)
         {
             string key = path + "|" + systemTypeInstance;
             if (cache.TryGetValue(key, out Object hit) && hit) return hit;
             string file = FindFile(path);
-            Type type = systemTypeInstance == null || systemTypeInstance == typeof(Object) ? (file != null ? typeof(TextAsset) : typeof(GameObject)) : systemTypeInstance;
+            Type type = systemTypeInstance == null || systemTypeInstance == typeof(Object)
+                ? (file != null ? typeof(TextAsset) : FindFile(path, imageExtensions) != null ? typeof(Texture2D) : typeof(GameObject)) : systemTypeInstance;
             string name = path.Substring(path.LastIndexOf('/') + 1);
             Object result = null;
             if (type == typeof(TextAsset))
@@ -130,8 +132,8 @@ namespace UnityEngine
             return scripts.TryGetValue(name, out Type type) ? type : null;
         }
 
-        // <output>/Resources/<path>.<text extension>, matching names without regard to case.
-        static string FindFile(string path)
+        // <output>/Resources/<path>.<text extension (or the ones given)>, matching names without regard to case.
+        static string FindFile(string path, string[] extensions = null)
         {
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
             string[] parts = path.Replace('\\', '/').Split('/', StringSplitOptions.RemoveEmptyEntries);
@@ -144,7 +146,7 @@ namespace UnityEngine
                     if (dir == null) return null;
                     continue;
                 }
-                var files = Directory.GetFiles(dir).Where(f => textExtensions.Contains(Path.GetExtension(f).ToLowerInvariant())
+                var files = Directory.GetFiles(dir).Where(f => (extensions ?? textExtensions).Contains(Path.GetExtension(f).ToLowerInvariant())
                     && string.Equals(Path.GetFileNameWithoutExtension(f), parts[i], StringComparison.OrdinalIgnoreCase)).ToList();
                 return files.FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == parts[i]) ?? files.FirstOrDefault();
             }

@@ -45,11 +45,11 @@ public class SpecialRoomTests
         Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
     }
 
-    // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行
+    // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行; 比赛场里开炮, 结算推送显示当日名次
     [Fact]
     public void MatchRoomEntryShowsTheDayRankAndOpensTheWeekRank()
     {
-        Play.StartToHall();
+        Play.StartToHall(RaceSettledAtTheFirstShot);
         Play.Click(Hall + "1014");
         const string entry = "UI Root/UINuclearRaceEntry(Clone)/";
         Play.RunUntil(() => Play.Label(entry + "DayRankList/Grid/1/Name") == "核弹王");
@@ -66,6 +66,36 @@ public class SpecialRoomTests
         Play.Click(entry + "Btn_Challenge");                   //免费挑战: 进入比赛场
         Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
         Assert.Equal(1060, Singleton<GameMgr>.Instance().RoomId);
+
+        Shoot("UI Root/RegularRoom(Clone)/");
+        const string settle = "UI Root/UINuclearRaceSettle(Clone)/";
+        Play.RunUntil(() => Play.Label(settle + "baseTf9") == "3");         //当日第3名
+        Play.RunUntil(() => Play.Label(settle + "baseTf3") == "0");         //再战的花费 (hRoomStatus): 免费
+        Assert.True(Play.Find(settle + "baseTf11") != null && Play.Find(settle + "baseTf12") == null);
+    }
+
+    const string RaceSettledAtTheFirstShot = "{\"routes\": {\"gameFrame.frameHandler.gunShoot roomID=1060\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onRaceCalculate\", "
+        + "\"body\": {\"finalScore\": 3600, \"vip_add\": 0.1, \"times_add\": 0, \"dailyRank\": {\"rank\": 3, \"score\": 12000, \"award\": {\"2001\": 10}}}}]}}}";
+
+    // 28 核弹竞速: 入口的奖励按钮打开排行奖励, 领取昨天第2名的奖励 (hGainRaceRankAward), 入口的红点消失
+    [Fact]
+    public void MatchRoomRankAwardIsClaimed()
+    {
+        Play.StartToHall();
+        Play.Click(Hall + "1014");
+        const string entry = "UI Root/UINuclearRaceEntry(Clone)/";
+        Play.RunUntil(() => Play.Find(entry + "Btn_Award/New") != null);
+        Play.Click(entry + "Btn_Award");
+        const string award = "UI Root/UINuclearRaceAward(Clone)/AwardList/Grid/";
+        Play.RunUntil(() => Play.Label(award + "31/Rank") == "2");
+        Assert.Equal("2026-12-09", Play.Label(award + "31/Date"));
+        Assert.True(Play.Find(award + "30/Gained") != null && Play.Find(award + "30/Weekly") != null);
+
+        Play.Click(award + "31/Btn_Gain");
+        Play.RunUntil(() => Play.Find(award + "31/Gained") != null);
+        Assert.True(Play.Find(award + "31/Btn_Gain") == null);
+        Assert.True(Play.Find(entry + "Btn_Award/New") == null);
+        Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
     }
 
     // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
@@ -113,7 +143,32 @@ public class SpecialRoomTests
         Assert.Equal(50000UL, Singleton<InviteRoomMgr>.Instance().CurrentLevelScore);   //鱼分12000: 下一档50000
     }
 
-    // 26 大奖赛: 大厅进大奖赛列表, 全天赛报名参赛, 进入大奖赛渔场
+    // 27 约战房: 输入别人的房间号加入; 错的号服务器不认, 对的号 (verifyInviteCode) 进房间, 开炮
+    [Fact]
+    public void InviteRoomIsJoinedByItsCodeAndAWrongCodeIsRefused()
+    {
+        Play.StartToHall();
+        JoinByCode("123456");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "邀请码不存在");
+        Assert.False(Singleton<GameMgr>.Instance().IsPlaying);
+
+        JoinByCode("520131");
+        Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
+        Assert.Equal(1050, Singleton<GameMgr>.Instance().RoomId);
+        Shoot("UI Root/RegularRoom(Clone)/");
+    }
+
+    static void JoinByCode(string code)
+    {
+        Play.Click(Hall + "1013");
+        Play.Click("UI Root/UIInviteRoomCreate(Clone)/CreateOrJoin/Btn_Join");
+        const string input = "UI Root/UIInputRoomNo(Clone)/";
+        foreach (char digit in code) Play.Click(input + "Keyboard/" + digit);
+        Assert.Equal(code.Substring(5), Play.Label(input + "RoomNo/5"));
+        Play.Click(input + "Btn_Confirm");
+    }
+
+    // 26 大奖赛: 大厅进大奖赛列表 (报名人数有推送), 全天赛报名参赛, 进入大奖赛渔场开炮
     [Fact]
     public void PrizeRoomSignUpEntersTheGrandPrix()
     {
@@ -121,15 +176,19 @@ public class SpecialRoomTests
         Play.Click(Hall + "1002");
         const string list = "UI Root/AwardSelectRoom(Clone)/";
         Play.RunUntil(() => Play.Label(list + "ListBg/UIGrid/1/m_labMatchName") == "金币大奖赛");
-        Assert.Equal("12", Play.Label(list + "ListBg/UIGrid/1/m_labMatcherNum"));
+        Play.RunUntil(() => Play.Label(list + "ListBg/UIGrid/1/MatcherNum") == "13");     //报名人数推送 (列表是12人)
+        Assert.DoesNotContain(GameObject.Find(list + "ListBg/UIGrid/1").GetComponentsInChildren<UILabel>(), l => l.text == "12");   //旧人数不留在别的标签上
+        Play.RunUntil(() => GameObject.Find(list + "ListBg/UIGrid/1/Award/AwardImg").GetComponent<UITexture>().mainTexture != null);
+        Assert.Equal("XianShiShiBai", GameObject.Find(list + "ListBg/UIGrid/1/Award/AwardImg").GetComponent<UITexture>().mainTexture.name);   //奖品图下载失败
 
         Play.Click(list + "ListBg/UIGrid/1/JoinBtn");
         Play.Click(list + "TipIsOrNot/Bg/Container/YesBtn");
         Play.RunUntil(() => Play.Label("UI Root/GrandPrix(Clone)/NameAndTime/RoomName") == "金币大奖赛");
         Assert.Equal(2101, Singleton<GameMgr>.Instance().RoomId);
+        Shoot("UI Root/GrandPrix(Clone)/");
     }
 
-    // 25 BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场
+    // 25 BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场, 机器人开炮
     [Fact]
     public void BossRoomListRefusesALockedRoomAndEntersTheOpenOne()
     {
@@ -146,9 +205,10 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Find("UI Root/BOSSRoom(Clone)") != null);
         Assert.Equal(2001, Singleton<GameMgr>.Instance().RoomId);
         Assert.Equal(GameType.Boss_room, Singleton<GameMgr>.Instance().RoomKindId);
+        Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_1/baseTf3/money") == "49999", 30);   //同桌机器人的炮由本客户端发出
     }
 
-    // 29 核战场 1070: 大厅进核弹场, 用强化石把核炮升到2级 (500倍), 再进战场, 炮台是500倍
+    // 29 核战场 1070: 大厅进核弹场, 用强化石把核炮升到2级 (500倍), 再进战场, 炮台是500倍; 机器人开炮
     [Fact]
     public void NuclearWarGunIsUpgradedWithStonesAndTakenIntoTheWar()
     {
@@ -168,6 +228,7 @@ public class SpecialRoomTests
         const string room = "UI Root/NuclearWarRoom(Clone)/";
         Play.RunUntil(() => Play.Label(room + "baseTf0") == "机甲狂鲨");
         Play.RunUntil(() => Play.Label(room + "Players/Player_0/baseTf0/PaoTai_15(Clone)/baseTf3") == "500");
+        Play.RunUntil(() => Object.FindObjectsOfType<UIBullet>().Length > 0, 30);     //同桌机器人的炮由本客户端发出
     }
 
     // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名
@@ -185,5 +246,15 @@ public class SpecialRoomTests
         Play.Click(tables + "PeopleList/0/Join");
         Play.RunUntil(() => Play.Label("UI Root/CashCowRoom(Clone)/Top/Table/Label") == "摇钱树一号桌");
         Assert.Equal(1100, Singleton<GameMgr>.Instance().RoomId);
+    }
+
+    // 点渔场开一炮 (gunShoot): 自己炮台的子弹多一颗
+    static void Shoot(string room)
+    {
+        UIPlayer self = Singleton<GameMgr>.Instance().UIPlayerList[Singleton<GameMgr>.Instance().Self.ChairId];
+        int bullets = self.BulletAmount;
+        Input.SetMouse(new Vector3(0f, 300f, 0f), false);
+        Play.Click(room + "collider");
+        Assert.Equal(bullets + 1, self.BulletAmount);
     }
 }
