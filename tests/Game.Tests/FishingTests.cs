@@ -73,13 +73,15 @@ public class FishingTests
         Play.RunUntil(() => boss.transform.position.x < start - 0.5f);
         Shoot("UI Root/BOSSRoom(Clone)/", boss);
         Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_0/baseTf3/money") == "150000");
+        Play.RunUntil(() => Play.Label("UI Root/UIBossRoomEndView(Clone)/BossSuccess/BossSuccess/MingCiLabel") == "1");   //Boss 房结算: 名次
     }
 
-    // 场景载入后美人鱼 Boss (2002) 游进 Boss 房; 打中 Boss 就捕获
+    // 场景载入后美人鱼 Boss (2002) 游进 Boss 房; 打中 Boss 就捕获, Boss 房结算 (名次和奖励)
     const string BossComes = @"{""routes"": {
         ""gameFrame.playerHandler.loadSceneDone roomID=2001"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onOutBoss"", ""body"": {""bossID"": 2002, ""restTime"": 300000, ""partNum"": 4}}]},
         ""gameFrame.frameHandler.hurtFish roomID=2001"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onCatchBoss"",
-            ""body"": {""chairID"": 0, ""gold"": 150000, ""score"": 0, ""award"": 50000, ""exp"": 200}}]}}}";
+            ""body"": {""chairID"": 0, ""gold"": 150000, ""score"": 0, ""award"": 50000, ""exp"": 200}},
+            {""route"": ""onGetBOSSAward"", ""body"": {""Award"": {""1001"": 50000}, ""score"": 100, ""rank"": 1}}]}}}";
 
     // 17. Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
     [Fact]
