@@ -133,7 +133,7 @@ public static class Program
             var m = Regex.Match(step, @"^(.*)\[(\d+)\]$");
             t = level.Where(c => c.name == (m.Success ? m.Groups[1].Value : step)).ElementAtOrDefault(m.Success ? int.Parse(m.Groups[2].Value) : 0);
             if (t == null) return null;
-            level = Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList();
+            level = Children(t);
         }
         return t.gameObject.activeInHierarchy ? t.gameObject : null;
     }
@@ -141,6 +141,11 @@ public static class Program
     static List<Transform> Roots()
     {
         return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToList();
+    }
+
+    static List<Transform> Children(Transform t)
+    {
+        return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList();
     }
 
     // Paths may hold spaces ("UI Root/..."): the path is the longest start of the line that names an object.
@@ -172,7 +177,7 @@ public static class Program
                 else if (c is UIInput input) parts.Add("input \"" + input.value + "\"");
             }
             Console.WriteLine(path + (parts.Count > 0 ? "  " + string.Join("  ", parts) : ""));
-            Show(Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList(), path + "/");
+            Show(Children(t), path + "/");
         }
     }
 

@@ -68,10 +68,11 @@ public static class Play
         ResourceMgr.ResourceNoticeURL = null;
         Program.Boot();
         RunUntil(() => GameObject.Find("UI Root/UILoadingView") != null);
-        FrameWork.Define.CDN_URL = "http://127.0.0.1:" + StandIn(answers) + "/";
+        int standIn = StandIn(answers);
+        FrameWork.Define.CDN_URL = "http://127.0.0.1:" + standIn + "/";
         FrameWork.Define.ReadLocalCDN = !fromCdn;
         RunUntil(() => ResourceMgr.ResourceNoticeURL != null);
-        PointAt(StandIn(answers));
+        PointAt(standIn);
     }
 
     static void ClearRegistries()
