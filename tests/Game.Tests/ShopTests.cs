@@ -220,13 +220,15 @@ public class ShopTests
         Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
     }
 
-    // Job 41: the voucher button opens the exchange tab with the goods vouchers buy; 10元话费 (100 vouchers) is refused
-    // with 30 in the bag; 5万 gold for 10 vouchers, once confirmed, goes to buyGoodsFromShop: the award shows and the
-    // bag push gives the gold and takes the vouchers
+    // Job 41, after the sign-in (its bag push is the whole bag: the vouchers stay): the voucher button opens the exchange
+    // tab with the goods vouchers buy; 10元话费 (100 vouchers) is refused with 30 in the bag; 5万 gold for 10 vouchers, once
+    // confirmed, goes to buyGoodsFromShop: the award shows and the bag push gives the gold and takes the vouchers
     [Fact]
     public void Job41_ExchangeShop_VouchersBuyGold()
     {
         Play.StartToHall();
+        Play.Click("UI Root/DailySignTask(Clone)/SignBtn");
+        Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.2万");
         Play.Click(Hall + "Btn_Voucher/CashLab");
         const string Goods = "UI Root/RechargeView(Clone)/ScrollView1/Grid/";
         Play.RunUntil(() => GameObject.Find("UI Root/RechargeView(Clone)/ScrollView1/Grid")?.transform.childCount == 2);   // goods 31001, 31002

@@ -272,11 +272,13 @@ public class SocialTests
         Assert.Equal("TEXT_CHAT_TIME_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 58 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励
+    // 58 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励; 先签到 (整个背包的推送, 碎片还在)
     [Fact]
     public void Puzzle_PutTheLastPiece_AndTakeTheAward()
     {
         Play.StartToHall();
+        Play.Click("UI Root/DailySignTask(Clone)/SignBtn");
+        Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Money/Label") == "10.2万");
         Play.Click("UI Root/MainViewV1(Clone)/Btn_Puzzle");
         string view = "UI Root/UIPuzzle(Clone)/";
         Play.RunUntil(() => Play.Label(view + "Select/grid/9/Label") == "1");

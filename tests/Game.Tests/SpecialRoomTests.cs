@@ -267,6 +267,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Find("UI Root/BOSSRoom(Clone)") != null);
         Assert.Equal(2001, Singleton<GameMgr>.Instance().RoomId);
         Assert.Equal(GameType.Boss_room, Singleton<GameMgr>.Instance().RoomKindId);
+        Play.RunUntil(() => Play.Find("UI Root/SynchroningFishs(Clone)") == null);     //场景载入后的第一条鱼关掉"同步鱼"提示
         Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_1/baseTf3/money") == "49999", 30);   //同桌机器人的炮由本客户端发出
     }
 
