@@ -104,9 +104,10 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
-    // Job 39, the supply pack: offered by the server (dailySupplyPackage), its hall button opens it with its price and awards
+    // Job 39, the supply pack: offered by the server (dailySupplyPackage), its hall button opens it with its price and awards;
+    // buying asks the server again and runs the goods it names (10001) to the payment order: unpaid
     [Fact]
-    public void SupplyPack_TheHallButtonShowsTheServersOffer()
+    public void SupplyPack_TheHallButtonShowsTheServersOffer_AndItsPurchaseEndsUnpaid()
     {
         Play.StartToHall("""
             {"routes": {"gameFrame.frameHandler.dailySupplyPackage": {"body": {"result": 0, "data": {"isFinish": 0, "remainingTime": 3600,
@@ -116,6 +117,11 @@ public class ShopTests
         Assert.Equal("原价:30元", Play.Label("UI Root/SupplyGiftBag(Clone)/_lbOrgPrice"));
         Assert.Equal(2, GameObject.Find("UI Root/SupplyGiftBag(Clone)/_grid").transform.childCount);
         Assert.Equal("100000", Play.Label("UI Root/SupplyGiftBag(Clone)/_grid/_item(Clone)/_lbNum"));
+
+        Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
+        Play.Click("UI Root/SupplyGiftBag(Clone)/_btnBuy");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
+        Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
     // Job 39, the daily super gift: open today (dailyValueBag), its hall button shows a VIP-0 player the 6-yuan gear's awards;
