@@ -75,6 +75,7 @@ public class ActivityTests
         ShowPage("102201", "page_1022/m_labTime");
         Assert.Equal("x100000", Play.Label(Pages + "page_1022/m_labHaveNum"));
         Assert.True(Shows(Pages + "page_1022/m_rankPage", "渔夫甲") && Shows(Pages + "page_1022/m_rankPage", "300"));   // the rank row's name and score
+        Assert.Equal("00500000", Labels(Pages + "page_1022/m_goldPool/m_trNumParent", ""));                 // the gold pool's digits
         ClaimAndClose("page_1022/m_tfBreak1", "500");
 
         ShowPage("102301", "page_1023/m_labTime");
@@ -144,7 +145,7 @@ public class ActivityTests
         Assert.Equal("120", Play.Label(Pages + "page_1029/m_labScoreToday"));
         Play.Click(Pages + "page_1029/m_trEliteBtn");
         Assert.Null(GameObject.Find(Pages + "page_1029/DaLao"));
-        Assert.True(Shows(Pages + "page_1029/m_rank", "渔夫甲"));
+        Assert.Equal("渔夫甲 新手渔场 500 3000 金币*50000", Labels(Pages + "page_1029/m_rank/m_gdParent/m_trRankItem(Clone)/m_trInfos", " "));
 
         ShowPage("103001", "page_1030/mActiveTime");
         Assert.Equal("30/100", Play.Label(Pages + "page_1030/mPageZero/mMissionGrid/0/mProgress"));
@@ -218,6 +219,12 @@ public class ActivityTests
     {
         GameObject go = GameObject.Find(path);
         return go != null && go.GetComponentsInChildren<UILabel>().Any(l => l.text == text);
+    }
+
+    // The texts of the labels under the object at path, in order
+    static string Labels(string path, string separator)
+    {
+        return string.Join(separator, GameObject.Find(path).GetComponentsInChildren<UILabel>().Select(l => l.text));
     }
 
     static void ClaimAndClose(string button, string num)
