@@ -51,11 +51,12 @@ public class SpecialRoomTests
         Play.Click(Hall + "Btn_NineTower");
         const string entry = "UI Root/UINineTowerEntry(Clone)/";
         Play.RunUntil(() => Play.Label(entry + "Towers/Grid/3/Layer1") == "第三层");
-        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Award/Box/Finished") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/1/Award") == null);      // 非鱼王层: 不显示宝箱
 
-        Play.Click(entry + "Towers/Grid/3/Box");
-        Play.RunUntil(() => Play.Find(entry + "Towers/Grid/3/Box/Gained") != null);
-        Assert.True(Play.Find(entry + "Towers/Grid/3/Box/Finished") == null);
+        Play.Click(entry + "Towers/Grid/3/Award/Box");
+        Play.RunUntil(() => Play.Find(entry + "Towers/Grid/3/Award/Box/Gained") != null);
+        Assert.True(Play.Find(entry + "Towers/Grid/3/Award/Box/Finished") == null);
         Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
 
         Play.Click(entry + "Rank");
