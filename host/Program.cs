@@ -187,7 +187,7 @@ public static class Program
     // false, numbers, else strings. The results are printed.
     static void Lua(string[] words)
     {
-        var type = typeof(UIInitView).Assembly.GetType(words[0]) ?? throw new ArgumentException("no type " + words[0]);
+        var type = typeof(UIInitView).Assembly.GetType(words[0]) ?? typeof(UIRoot).Assembly.GetType(words[0]) ?? throw new ArgumentException("no type " + words[0]);
         var translator = ObjectTranslatorPool.Instance.Find(L);
         XLua.LuaDLL.Lua.lua_settop(L, 0);
         var found = XLua.Utils.GetRegistered(L, type, true, XLua.Utils.CLS_IDX, words[1]);

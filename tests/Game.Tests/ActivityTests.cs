@@ -30,6 +30,7 @@ public class ActivityTests
     {
         OpenActivityCentre();
         Assert.Equal("activity.activityHandler.getActivityIdAndName", Play.Command("lua RequestPro getOpenActivityList").Trim());   // its route, as Lua reads it
+        Assert.Equal("CashLab (UnityEngine.Transform)", Play.Command("lua TweenRotation cachedTransform").Trim());   // a stand-in's (NGUI) type: the hall's voucher button's tween
         Assert.Equal("充值豪礼", Play.Label(Centre + "/m_gridTitleGrid/100401/Label"));
         Assert.Equal("重生", Play.Label(Centre + "/m_gridTitleGrid/103701/Label"));
         Assert.NotNull(GameObject.Find(Centre + "/m_gridTitleGrid/100401/new"));
