@@ -58,15 +58,13 @@ public class AccountTests
         Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
     }
 
-    // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download, no hot-fix address), goes
-    // Loading -> Login and shows the version and channel there
+    // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download), goes Loading -> Login and
+    // shows the version and channel there
     [Fact]
-    public void Launch_TakesTheLocalSettings_SkipsCdnAndHotFix_AndOpensTheLogin()
+    public void Launch_TakesTheLocalSettings_SkipsTheCdn_AndOpensTheLogin()
     {
         Play.StartToLogin();
         Assert.True(FrameWork.Define.ReadLocalCDN);
-        Assert.Equal(string.Empty, FrameWork.Define.HOTFIX_WEB);
-        Assert.Null(GameObject.Find("CONFIG_HOTFIX"));
         Assert.Equal("版本:2.0.19", Play.Label("UI Root/UILoginView/info/VersionLb"));
         Assert.Equal("3", Play.Label("UI Root/UILoginView/info/ChannelLb"));
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
@@ -81,12 +79,12 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/UINoticeVersionBoard(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
     }
 
-    // Job 1: the hot-fix (its address from the CDN's version.txt) downloads its list and files: the agreement shows the
-    // downloaded text, and the hall's labels the texts of the downloaded language table
+    // Job 1: the hot-fix (its address from the settings, as shipped) downloads its list and files: the agreement shows
+    // the downloaded text, and the hall's labels the texts of the downloaded language table
     [Fact]
     public void HotFix_DownloadsTheAgreementAndTheLanguageTable()
     {
-        Play.StartToLogin(fromCdn: true);
+        Play.StartToLogin();
         Play.Click("UI Root/UIUserAgreement(Clone)/baseTf10");
         Play.Click("UI Root/UILogIn(Clone)/Btn_Open");
         Assert.StartsWith("用户协议（热更新）", Play.Label("UI Root/UIUserAgreement(Clone)/baseTf4"));

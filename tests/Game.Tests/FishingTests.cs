@@ -187,7 +187,7 @@ public class FishingTests
         SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.requestSitDown"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""sitDownSuccess"",
             ""body"": {""roomID"": 1001, ""tableID"": 1, ""chairID"": 0, ""sceneID"": 1, ""list"": [{""uid"": 10001, ""chairID"": 0, ""gold"": 100000, ""diamond"": 5, ""level"": 5}]}}]}}}");
         Play.Click(Room + "baseTf5/FixScreen");
-        Assert.Equal("LACK_OF_ITEM", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("钻石不足", Play.Label("UI Root/NormalPop(Clone)/label"));
         for (int i = 0; i < 30; i++) Engine.RunFrame();
         Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
     }

@@ -229,15 +229,15 @@ public class HallTests
         MonoSingleton<SDKManager>.Instance().ChannelID = 0;     // as DefineConfig's ChannelID|0 (or the GM -setchannelid)
         Play.Click("UI Root/MainViewV1(Clone)/PlayerInfo/Face");
         Play.Click(Profile + "Right/Safecenter");
-        Assert.Equal("CecurityCenter15", Play.Label(Safe + "Account/Title"));          // no phone bound yet
+        Assert.Equal("当前账号：Guest10001", Play.Label(Safe + "Account/Title"));          // no phone bound yet
         Play.Click(Safe + "Account/PhoneNum");
         Play.Type(Safe + "Bind/MobileNum", "13800138000");
         Play.Click(Safe + "Bind/IdentifyCode/getIndentifyCode");
         Play.Type(Safe + "Bind/IdentifyCode", "1234");
         Play.Click(Safe + "Bind/Modify");
-        Play.RunUntil(() => Play.Label(Pop + "TipText") == "CecurityCenter19");
+        Play.RunUntil(() => Play.Label(Pop + "TipText")?.EndsWith("已绑定手机") == true);   // 账号<the guest account>已绑定手机
         Play.Click(Pop + "ensure");
-        Assert.Equal("CecurityCenter17", Play.Label(Safe + "Account/Title"));
+        Assert.Equal("当前账号：Guest10001，已绑定手机138****8000", Play.Label(Safe + "Account/Title"));
 
         Play.Click(Safe + "Account/ModifyPassWord");
         Play.Type(Safe + "ModifyPassWord/MobileNum", "13800138000");

@@ -32,9 +32,9 @@ public static class Play
     }
 
     // The start up to the login screen, where the user agreement is shown on top of the login buttons. Once the loading
-    // has read the settings, the CDN (notice and marquee files) and the login go to the stand-in (with the answers,
-    // Serve). fromCdn: as the settings' get=false, the loading reads version.txt there (addresses, version switch,
-    // update notice, hot-fix address: the shipped data's hot-fix then runs).
+    // has read the settings, the CDN (notice and marquee files), the hot-fix and the login go to the stand-in (with the
+    // answers, Serve). fromCdn: as the settings' get=false, the loading reads version.txt there (addresses, version switch,
+    // update notice, hot-fix address).
     public static void StartToLogin(string answers = null, bool fromCdn = false)
     {
         Boot(answers, fromCdn);
@@ -54,7 +54,7 @@ public static class Play
         UIDefine.Register();
     }
 
-    // The program's start (a fresh install) up to the CDN check, with the CDN and the login at the stand-in.
+    // The program's start (a fresh install) up to the CDN check, with the CDN, the hot-fix and the login at the stand-in.
     public static void Boot(string answers = null, bool fromCdn = false)
     {
         Engine.Reset();
@@ -70,6 +70,10 @@ public static class Play
         RunUntil(() => GameObject.Find("UI Root/UILoadingView") != null);
         int standIn = StandIn(answers);
         FrameWork.Define.CDN_URL = "http://127.0.0.1:" + standIn + "/";
+        // the settings' hot-fix address (shipped: the stand-in's port 5100) at this stand-in's port
+        var settings = ((System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, object>>)typeof(DefineReader)
+            .GetField("defineDic", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Singleton<DefineReader>.Instance()))["CheckDefine"];
+        settings["hotfixweb"] = System.Text.RegularExpressions.Regex.Replace(settings["hotfixweb"].ToString(), ":\\d+$", ":" + standIn);
         FrameWork.Define.ReadLocalCDN = !fromCdn;
         RunUntil(() => ResourceMgr.ResourceNoticeURL != null);
         PointAt(standIn);

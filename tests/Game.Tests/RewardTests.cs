@@ -123,7 +123,7 @@ public class RewardTests
         Play.RunUntil(() => GameObject.Find("UI Root/UITurnTable(Clone)") != null);
         Assert.Null(GameObject.Find("UI Root/DailySignTask(Clone)"));
         Assert.Equal("1", Play.Label(view + "Today/Times"));
-        Play.RunUntil(() => Play.Label(view + "Winners/0/Label") == "TEXT_TURNTABLE_008");   // the ticker: panRewardBigHistory's winner
+        Play.RunUntil(() => Play.Label(view + "Winners/0/Label") == "Lucky抽中话费券×3");   // the ticker: panRewardBigHistory's winner
 
         Play.Click(view + "Today/Center/Button");
         Assert.Equal("3000", FirstAward());
@@ -293,7 +293,7 @@ public class RewardTests
         Assert.Equal("1/2", Play.Label(view + "Packets/3/Progress"));     // days logged in
 
         Play.Click(view + "Content/OpenButton");
-        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_REDPOCKETFORNEW_WITHDRAWCASHTIP");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "获得1.5元红包");
 
         Play.Click(view + "WithDraw");
         string phone = "UI Root/UIWithDrawPhoneNumber(Clone)/";

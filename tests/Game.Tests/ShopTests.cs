@@ -70,7 +70,7 @@ public class ShopTests
         Play.Click(Hall + "Btn_Rookie");
         const string Package = "UI Root/RookiePackage(Clone)/UIFrame/";
         Assert.Equal(2, GameObject.Find(Package + "Package/PriGrid").transform.childCount);   // 10万 gold, 100 diamonds
-        Assert.Equal("TEXT_CHARGESUCCESS_11", Play.Label(Package + "TotalPrice/Label"));
+        Assert.Equal("40元", Play.Label(Package + "TotalPrice/Label"));
 
         Play.RunUntil(() => Singleton<AntiIndulgenceMgr>.Instance().playerType == AntiIndulgenceMgr.PlayerType.ADULT);
         Play.Click(Package + "PriPurchase");
@@ -233,10 +233,10 @@ public class ShopTests
         Assert.Equal("10", Play.Label(Goods + "1/CostNum"));
 
         Play.Click(Goods + "2/Buy");
-        Assert.Equal("EXCHANGEHINT_009", Play.Label("UI Root/NormalPop(Clone)/label"));    // not enough vouchers
+        Assert.Equal("话费券不足", Play.Label("UI Root/NormalPop(Clone)/label"));    // not enough vouchers
 
         Play.Click(Goods + "1/Buy");
-        Assert.Equal("TEXT_BEFORE_BUY_GOODS", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
+        Assert.Equal("花费话费券X10兑换金币X50000？", Play.Label("UI Root/TwoButtonPopView(Clone)/TweenRoot/TipMsg"));
         Play.Click("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure");
         Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "15.0万");
         Assert.NotNull(GameObject.Find("UI Root/GetItemAni(Clone)"));

@@ -131,7 +131,7 @@ public class SocialTests
         Play.RunUntil(() => Shown(store + "ScrollView/Grid/2"));
         Assert.Equal("500", Play.Label(store + "Total"));            // 玩家的亲密度
         Play.Click(store + "ScrollView/Grid/2/BuyBtn");               // 要 1000
-        Assert.Equal("EXCHANGEHINT_009", Play.Label("UI Root/NormalPop(Clone)/label"));
+        Assert.Equal("亲密度不足", Play.Label("UI Root/NormalPop(Clone)/label"));
 
         Play.Click(store + "ScrollView/Grid/1/BuyBtn");               // 要 100
         Play.RunUntil(() => Shown("UI Root/TwoButtonPopView(Clone)/TweenRoot/Ensure"));

@@ -158,11 +158,11 @@ public class SpecialRoomTests
         Assert.True(Play.Find(create + "SucView/RoomCode") == null);
     }
 
-    // 31 龙巢: 看排行; 进入龙穴列表, 输入私人龙穴的口令进入龙穴, 开炮
+    // 31 龙巢: 看排行; 进入龙穴列表, 输入私人龙穴的口令进入龙穴, 开炮; 龙穴结束, 恭喜弹窗显示名次
     [Fact]
     public void DragonNestRankAndListAreShownAndANestIsJoinedByItsCode()
     {
-        Play.StartToHall();
+        Play.StartToHall("{\"routes\": {\"gameFrame.playerHandler.loadSceneDone roomID=1080\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onDragonNestGameOver\", \"body\": {\"rankRecord\": [], \"myRecord\": {\"rank\": 2}, \"owner\": {}}}]}}}");
         Play.Click(Hall + "1016");
         const string entry = "UI Root/UIDragonNestEntry(Clone)/";
         Play.Click(entry + "Btn_Rank");
@@ -181,6 +181,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label(room + "baseTf9") == "731905");
         Assert.Equal(1080, Singleton<GameMgr>.Instance().RoomId);
         Shoot(room);
+        Play.RunUntil(() => Play.Label("UI Root/UIPopPassDragonNest(Clone)/baseTf1") == "第2名");
     }
 
     // 27 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
@@ -327,6 +328,7 @@ public class SpecialRoomTests
         Play.Click(Hall + "Btn_NuclearWar");
         Play.Click("UI Root/PanelHebaosle(Clone)/m_btnConvertNuclear");
         const string convert = "UI Root/UINuclearEnergyConvert(Clone)/";
+        Assert.Equal("50万", Play.Label(convert + "Amount/EnergyUnit"));   //一颗核弹的核能, 取自语言表
         Play.Click(convert + "Btn_Convert");                   //核弹换核能
         Play.RunUntil(() => Singleton<GameMgr>.Instance().Self.NuclearEnergy == 500000UL);
         Assert.Equal(0, Singleton<Bag>.Instance().GetItemNum(4021));
@@ -334,6 +336,9 @@ public class SpecialRoomTests
         Play.Click(convert + "Btn_Convert");
         Play.RunUntil(() => Singleton<Bag>.Instance().GetItemNum(4021) == 1);
         Assert.Equal(0UL, Singleton<GameMgr>.Instance().Self.NuclearEnergy);
+        Play.Click(convert + "Btn_Convert");                   //核能不够: 不换
+        Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "TEXT_NUCLEARWAR_TIP_4");
+        Assert.Equal(1, Singleton<Bag>.Instance().GetItemNum(4021));
     }
 
     // 29 核战场: 背包里的核弹碎片打开合成, 合成核弹
