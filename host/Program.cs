@@ -46,12 +46,19 @@ public static class Program
             uiRoot.AddComponent<UIRoot>();
             var camera = new GameObject("Camera");
             camera.transform.SetParent(uiRoot.transform);
-            camera.AddComponent<Camera>();
+            // NGUI's camera shows the root's pixels (its root is not scaled here), centred on the screen
+            var uiCamera = camera.AddComponent<Camera>();
+            uiCamera.orthographic = true;
+            uiCamera.orthographicSize = Screen.height / 2f;
             camera.AddComponent<UICamera>();
             var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(root.Name), uiRoot.transform);
             view.name = root.Name;
-            // The fishing scenes also hold the world camera that looks at the fish.
-            if (scene.name == "FishGame") new GameObject("MainCamera").AddComponent<Camera>();
+            // The fishing scenes also hold the world camera that looks at the fish: the main camera, orthographic, the
+            // screen's height 7.2 world units (the fishing world Define starts with, 12.8 x 7.2 on a 16:9 screen).
+            if (scene.name != "FishGame") return;
+            var world = new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
+            world.orthographic = true;
+            world.orthographicSize = 3.6f;
         };
         SceneManager.LoadScene("Boot");
     }

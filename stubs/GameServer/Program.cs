@@ -106,8 +106,8 @@ namespace GameServer
 
                 JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                 string route = (string)request["route"];
-                // a route listed as "<route> <field>=<value>" answers the requests whose body holds that value
-                JsonNode entry = changed[route] ?? (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + f.Value?.ToString()]).FirstOrDefault(e => e != null) ?? routes[route];
+                // a route listed as "<route> <field>=<value>" answers the requests whose body holds that value (a list or object as compact JSON)
+                JsonNode entry = changed[route] ?? (request["body"] as JsonObject)?.Select(f => routes[route + " " + f.Key + "=" + (f.Value is JsonValue ? f.Value.ToString() : f.Value?.ToJsonString())]).FirstOrDefault(e => e != null) ?? routes[route];
                 Console.WriteLine("ws " + route + (entry == null ? " (default)" : ""));
                 if (request["id"] != null)
                 {

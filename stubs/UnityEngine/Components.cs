@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): cameras, renderers, particles, animators, audio, colliders and assets (materials, textures, clips); they hold their values and draw nothing.
+// Stand-in for the Unity engine (UnityEngine): cameras (they map screen, viewport and world points as Unity's do), renderers, particles, animators, audio, colliders and assets (materials, textures, clips); they hold their values and draw nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,20 +7,35 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        // The first enabled camera on an active object.
-        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled);
+        // The first enabled camera tagged MainCamera on an active object.
+        public static Camera main => Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
         public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 1;
+        public float orthographicSize { get; set; } = 5;
         public float fieldOfView { get; set; } = 60;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
-        // Screen and world coordinates are the same here.
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-        public Vector3 ViewportToWorldPoint(Vector3 position) => new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
-        public Ray ScreenPointToRay(Vector3 position) => new Ray(position, Vector3.forward);
+        // As Unity maps them: the camera looks along its forward over the whole screen; the view is orthographicSize high
+        // (half) each side of its centre, or as the field of view opens at a point's depth, and as wide as the screen's aspect.
+        float Half(float z) => orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            float h = Half(position.z);
+            return transform.position + transform.rotation * new Vector3((position.x * 2 - 1) * h * Screen.width / Screen.height, (position.y * 2 - 1) * h, position.z);
+        }
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float h = Half(v.z);
+            return new Vector3((v.x / (h * Screen.width / Screen.height) + 1) / 2, (v.y / h + 1) / 2, v.z);
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+        public Vector3 WorldToScreenPoint(Vector3 position) => Vector3.Scale(WorldToViewportPoint(position), new Vector3(Screen.width, Screen.height, 1));
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, 0));
+            return new Ray(near, ScreenToWorldPoint(new Vector3(position.x, position.y, 1)) - near);
+        }
     }
 
     public class Renderer : Component

@@ -59,6 +59,29 @@ public class FishingTests
         Assert.False(FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101));
     }
 
+    // 17. 朝没有鱼的水面连开 15 炮, 每一炮都发给服务器 (gunShoot; 这里服务器不回自己这一座的炮, 它的日志记作 default): 在飞的子弹
+    //     满 11 颗时等打中鱼的回来; 没打中的在屏幕边上弹回, 留在渔场里
+    [Fact]
+    public void FifteenShotsAtOpenWaterEachGoAndTheMissesBounceAtTheScreensEdge()
+    {
+        SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.gunShoot chairID=0"": null}}");
+        UIPlayer me = Singleton<GameMgr>.Instance().UIPlayerList[0];
+        string sent = Play.Printed(() =>
+        {
+            for (int i = 0; i < 15; i++)
+            {
+                Play.RunUntil(() => me.BulletAmount < 11);
+                Input.SetMouse(new Vector3(1200, 400, 0), false);   // 右边, 鱼游的路线下面
+                Play.Click(Room + "collider");
+                for (int f = 0; f < 10; f++) Engine.RunFrame();
+            }
+            float later = Time.time + 5;
+            Play.RunUntil(() => Time.time > later);
+        });
+        Assert.Equal(15, System.Text.RegularExpressions.Regex.Matches(sent, @"ws gameFrame\.frameHandler\.gunShoot \(default\)").Count);
+        Assert.All(Object.FindObjectsOfType<UIBullet>(), b => Assert.True(Mathf.Abs(b.transform.position.x) < 6.5f && Mathf.Abs(b.transform.position.y) < 3.7f));
+    }
+
     // 17. Boss 房: Boss 来了 (onOutBoss), 沿路径游; 打中它 (hurtFish), 服务器推送捕获 (onCatchBoss), 炮台金币是服务器给的数
     [Fact]
     public void ABossSwimsInAndIsCaughtByAShot()
@@ -95,7 +118,7 @@ public class FishingTests
         Assert.Equal("icon_jinbi", GameObject.Find(tip + "baseTf6").GetComponent<UISprite>().spriteName);
     }
 
-    // 17. 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出
+    // 17. 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出; 一分钟后它还在开炮
     [Fact]
     public void ARobotAtTheTableShootsThroughThisClient()
     {
@@ -104,6 +127,9 @@ public class FishingTests
         Play.RunUntil(() => Play.Label(mate + "money") == "50000");
         Play.RunUntil(() => Play.Label(mate + "money") == "49999", 30);
         Assert.NotEmpty(Object.FindObjectsOfType<UIBullet>());
+        float minute = Time.time + 60;
+        Play.RunUntil(() => Time.time > minute);
+        Assert.Contains("ws gameFrame.frameHandler.gunShoot", Play.Printed(() => Play.RunUntil(() => Time.time > minute + 5)));
     }
 
     // 18. 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
@@ -164,7 +190,7 @@ public class FishingTests
         UIPlayer me = Singleton<GameMgr>.Instance().UIPlayerList[0];
         Play.Click(Room + "baseTf3");
         Play.RunUntil(() => me.LockFishSkill.isLockState);
-        Input.SetMouse(fish.transform.position, false);
+        Input.SetMouse(Camera.main.WorldToScreenPoint(fish.transform.position), false);
         Play.Click(Room + "collider");
         Assert.Same(fish.GetComponent<NormalFish>(), me.LockFishSkill.lockFish);
     }
@@ -262,25 +288,34 @@ public class FishingTests
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.AlmsTimes);
     }
 
-    // 21. 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill)
+    // 21. 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill): 技能炮弹飞向点到的
+    //     201 号鱼, 打中报给服务器 (hurtFishBySkill, 带这条鱼), 服务器推送捕获, 炮台金币是服务器给的数; 之后的普通炮照常 (gunShoot)
     [Fact]
     public void TheEnergyCannonGivenByACatchFiresTheGunSkill()
     {
         GameObject fish = SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.hurtFish chairID=0"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
-            ""body"": {""chairID"": 0, ""gold"": 100002, ""totalBet"": 3, ""gunValue"": 1, ""skillID"": 600101, ""skillValue"": 5, ""FishList"": [{""fishID"": 101, ""gold"": 3, ""fishBet"": 3}]}}]}}}");
+            ""body"": {""chairID"": 0, ""gold"": 100002, ""totalBet"": 3, ""gunValue"": 1, ""skillID"": 600101, ""skillValue"": 5, ""FishList"": [{""fishID"": 101, ""gold"": 3, ""fishBet"": 3}]}}]},
+          ""gameFrame.frameHandler.skillCal fishList=[{\""fishID\"":201,\""fishType\"":24}]"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""onDeleteFish"",
+            ""body"": {""chairID"": 0, ""gold"": 100032, ""totalBet"": 30, ""gunValue"": 1, ""FishList"": [{""fishID"": 201, ""gold"": 30, ""fishBet"": 30}]}}]}}}");
         Shoot(Room, fish);
         const string skill = Room + "Right/BulletSkill/";
         Play.RunUntil(() => Play.Find(skill + "m_skillCanClick") != null);
         Play.Click(skill + "m_skillCanClick");
         Assert.Equal("5", Play.Label(skill + "m_skillCanUse/Rate"));
-        Play.Click(Room + "collider");
+        Shoot(Room, FishPoolMngr.Instance().mFish_ID_Dictionary[201]);
         Play.RunUntil(() => Play.Find(skill + "m_skillCanUse") == null);
+        Play.RunUntil(() => Play.Label(Battery + "money") == "100032");
+        float skilling = Time.time + 3;     // 技能炮之后 3 秒才能开普通炮
+        Play.RunUntil(() => Time.time > skilling);
+        Input.SetMouse(new Vector3(640, 660, 0), false);
+        Play.Click(Room + "collider");
+        Play.RunUntil(() => Play.Label(Battery + "money") == "99999");
     }
 
-    // 朝游着的目标点一下, 点开炮: 子弹沿炮管飞去, 碰到目标 (引擎的物理)
+    // 朝游着的目标点一下 (它在屏幕上的点), 点开炮: 子弹沿炮管飞去, 碰到目标 (引擎的物理)
     static void Shoot(string room, GameObject target)
     {
-        Input.SetMouse(target.transform.position, false);
+        Input.SetMouse(Camera.main.WorldToScreenPoint(target.transform.position), false);
         Play.Click(room + "collider");
     }
 

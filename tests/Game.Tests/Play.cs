@@ -100,12 +100,20 @@ public static class Play
     // the command printed.
     public static string Command(string command)
     {
+        string printed = Printed(() => Program.Command(command));
+        Engine.RunFrame();
+        return printed;
+    }
+
+    // What is printed while run runs: the host's answers, the stand-in's log of what the program sent it ("ws <route>",
+    // "(default)" after a route its data does not answer).
+    public static string Printed(Action run)
+    {
         TextWriter console = Console.Out;
         var printed = new StringWriter();
         Console.SetOut(printed);
-        try { Program.Command(command); }
+        try { run(); }
         finally { Console.SetOut(console); }
-        Engine.RunFrame();
         return printed.ToString();
     }
 
@@ -161,7 +169,7 @@ public static class Play
             var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), null, options);
             foreach (var part in System.Text.Json.Nodes.JsonNode.Parse(answers).AsObject())
                 foreach (var entry in part.Value.AsObject())
-                    data[part.Key][entry.Key] = entry.Value.DeepClone();
+                    data[part.Key][entry.Key] = entry.Value?.DeepClone();   // null: not answered
             string file = Path.GetTempFileName();
             File.WriteAllText(file, data.ToJsonString());
             otherPort = others[answers] = FreePort();
