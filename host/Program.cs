@@ -53,9 +53,8 @@ public static class Program
             camera.AddComponent<UICamera>();
             var view = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(root.Name), uiRoot.transform);
             view.name = root.Name;
-            // The fishing scenes also hold the world camera that looks at the fish: the main camera, orthographic, the
+            // Each scene also holds its main camera; in the fishing scenes it looks at the fish: orthographic, the
             // screen's height 7.2 world units (the fishing world Define starts with, 12.8 x 7.2 on a 16:9 screen).
-            if (scene.name != "FishGame") return;
             var world = new GameObject("MainCamera") { tag = "MainCamera" }.AddComponent<Camera>();
             world.orthographic = true;
             world.orthographicSize = 3.6f;
