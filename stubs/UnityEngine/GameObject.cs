@@ -100,7 +100,7 @@ namespace UnityEngine
                 asset.name = name;
                 return asset;
             }
-            GameObject child = tr.Find(name).gameObject;
+            GameObject child = name.Length == 0 ? this : tr.Find(name).gameObject;   // "": the object itself
             return type == typeof(GameObject) ? child : (object)child.GetComponent(type);
         }
         internal void Attach(Component c)

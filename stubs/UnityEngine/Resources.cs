@@ -69,7 +69,7 @@ namespace UnityEngine
 
         // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
-        // refers to (relative to the script's object; a list of paths for an array or List field; null for one the prefab
+        // refers to (relative to the script's object, "" the object itself; a list of paths for an array or List field; null for one the prefab
         // leaves empty), or its plain value (text, number, enum name), or for an asset field (material, texture, ...) its path
         // as Resources.Load takes it, as the prefab's inspector holds them; "enabled": false for a component left unticked;
         // "child/path": false is a child that the prefab holds inactive; "child/path:Transform": {"localPosition": [x, y, z]} where it sits.

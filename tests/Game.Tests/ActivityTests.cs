@@ -150,6 +150,7 @@ public class ActivityTests
 
         ShowPage("103001", "page_1030/mActiveTime");
         Assert.Equal("30/100", Play.Label(Pages + "page_1030/mPageZero/mMissionGrid/0/mProgress"));
+        Assert.Equal("01000000", Labels(Pages + "page_1030/mPageZero/m_trNumParent", ""));   // the gold pool's digits
         Play.Click(Pages + "page_1030/mToggleGroup/1");
         Assert.Null(GameObject.Find(Pages + "page_1030/mPageZero"));
         Assert.Equal("渔夫甲", Play.Label(Pages + "page_1030/mPageOne/mRankGrid/0/mNick"));

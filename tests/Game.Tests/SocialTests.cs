@@ -72,6 +72,7 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0"));
         Assert.Equal("渔王", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Name"));
         Assert.Equal("x888", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Award/Num"));
+        Assert.Matches(@"^2025\.12\.\d\d \d\d:\d\d$", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Time"));   // its time, in the table's pattern
     }
 
     // 54 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励,
