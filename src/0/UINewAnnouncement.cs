@@ -26,7 +26,7 @@ public class UINewAnnouncement : UIActionBase
 
 	bool m_ResetAnnoun;
 
-	string m_FirstIndex;
+	string m_FirstIndex = string.Empty;
 
 	void Awake()
 	{
@@ -82,6 +82,8 @@ public class UINewAnnouncement : UIActionBase
 			var viplevel = Utils.GetInt(Utils.GetJson(json, k), "viplevel", 0);
 
 			var idList =  Utils.GetString(Utils.GetJson(json, k), "channelidList", String.Empty);
+
+			if(string.IsNullOrEmpty(idList)) return;
 
 			var arry = SimpleJson.SimpleJson.DeserializeObject<JsonArray>(idList);
 
