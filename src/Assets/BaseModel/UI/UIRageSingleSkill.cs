@@ -61,7 +61,7 @@ public class UIRageSingleSkill : MonoBehaviour
             Utils.SetActive(m_upStar.transform, Singleton<RageSkillMgr>.Instance().CheckUpGradeItem(m_type, m_CurSkill.level) && m_CurSkill.level!= temp.MaxLevel);
         }
 
-        Utils.SetActive(m_plag, skill != null && Singleton<GameMgr>.Instance().Self.CurRageSkill.type == m_type);
+        Utils.SetActive(m_plag, skill != null && Singleton<GameMgr>.Instance().Self.CurRageSkill != null && Singleton<GameMgr>.Instance().Self.CurRageSkill.type == m_type);
     }
 
     public void Init(EN_RAGESKILL_TYPE type = EN_RAGESKILL_TYPE.KUANG_NU_FEI_DAN, int level = 1, float energy = 0f, bool unLock= false, bool isFirstGuide = false,bool isSkipGuide = false)
