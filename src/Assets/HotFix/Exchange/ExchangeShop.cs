@@ -107,6 +107,11 @@ public class ExchangeShop :Singleton<ExchangeShop>
         {
             if (mMt.Type != 1 || mMt.NeedPhone)
             {
+                if (self.VIP < mMt.IsVIP)
+                {
+                    Singleton<UIPopsMgr>.Instance().CreateNormalPop("EXCHANGEHINT_009", "贵族等级");
+                    return;
+                }
                 ExchangeShopOfItem(mMt);
                 return;
             }
