@@ -199,6 +199,10 @@ public class UIGoldAward : MonoBehaviour
                 {
                     m_difNum.Add( m_maxLen - i - 1, t_num[t_num.Length - i - 1] );
                 }
+                else if (i >= t_num.Length && i < m_oldNumArry.Length)
+                {
+                    m_difNum.Add( m_maxLen - i - 1, '0' );
+                }
             }
         }    
         if (m_difNum.Count > 0)
