@@ -84,6 +84,9 @@ public class UIBindingPhoneNum : MonoBehaviour
         m_password.value = string.Empty;
         m_verificationCode.value = string.Empty;
         m_state = VerState.None;
+        m_time = 0;
+        m_countdown = 60;
+        OnChangeButtonState(m_state);
     }
 
     #endregion
