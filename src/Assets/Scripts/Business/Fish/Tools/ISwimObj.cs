@@ -185,7 +185,7 @@ public abstract class ISwimObj : MonoBehaviour
     /// <summary>
     /// 出屏幕不可见
     /// </summary>
-    private void OnBecameInVisible()
+    private void OnBecameInvisible()
     {
         mIsInScreen = false;
     }
