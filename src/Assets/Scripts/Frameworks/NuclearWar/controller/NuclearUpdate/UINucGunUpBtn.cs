@@ -220,6 +220,7 @@ public class UINucGunUpBtn : MonoBehaviour {
     void CloseBar()
     {
         m_isBarOpen = false;
+        m_OpenTimes = 0;
         m_tweenBg.PlayReverse();
         m_tweenContent.PlayReverse();
         Utils.SetActive(m_ptcLight, false);
