@@ -135,7 +135,8 @@ public class NewPlayAccRechangeInfo
             if (temp >= 0 && temp <= 7 && itemObj!=null)
             {
                Item item = Item.CreateItemFromJson(itemObj);
-               info.awardList.Insert(Utils.TryParseInt(k)-1, item);
+               while (info.awardList.Count <= temp) info.awardList.Add(null);
+               info.awardList[temp] = item;
             }
         });
         return info;
