@@ -63,6 +63,10 @@ public class ChatMgr : Singleton<ChatMgr>
         foreach (JsonObject jo in ja)
         {
             ChatMsgData msgData = new ChatMsgData(index, jo);
+            if (!this.m_msgDic.ContainsKey(msgData.Chanel))
+            {
+                this.m_msgDic[msgData.Chanel] = new List<ChatMsgData>();
+            }
             this.m_msgDic[msgData.Chanel].Add(msgData);
             index++;
         }
