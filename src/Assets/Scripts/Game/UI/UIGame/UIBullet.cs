@@ -84,10 +84,12 @@ public class UIBullet : MonoBehaviour
         {
             if (GameMgr.Instance().GetPlayer(self.ChairId) == null)
             {
+                DeSpawn();
                 return;
             }
             if (!GameMgr.Instance().GetPlayer(self.ChairId).IsRobot && !GameMgr.Instance().CheckUserPlayerChairId(self.ChairId))
             {
+                DeSpawn();
                 return;
             }
             OnHit(self.LockFishReference.gameObject);
