@@ -219,7 +219,7 @@ public class UILotteryTicket : UIPopBase
         }
         isMove = false;
         ShowRollBtn(!isMove);
-        OnStep(currentStep % stepCount, 0.5f);
+        OnStep(target % stepCount, 0.5f);
     }
 
     private void ShowRollBtn(bool istrue)
