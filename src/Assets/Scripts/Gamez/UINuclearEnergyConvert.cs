@@ -166,7 +166,7 @@ public class UINuclearEnergyConvert : UIPopView
 		{
 			num2 = (long)Singleton<GameMgr>.Instance().Self.NuclearEnergy / (m_EnergyUnit * 10000);
 		}
-		else if (num2 > 100)
+		if (num2 > 100)
 		{
 			num2 = 100L;
 			Singleton<UIPopsMgr>.Instance().CreateNormalPop(Localization.Get("TEXT_CONVERT_LIMIT"));
