@@ -82,7 +82,7 @@ public class UINuclearGun : MonoBehaviour
 
 	private void OnNuclearGunLevelUp(object obj)
 	{
-		if (m_player.IsPlayer)
+		if (base.gameObject.activeInHierarchy && m_player != null && m_player.IsPlayer)
 		{
 			m_player.CurGunRate = Singleton<NuclearWarMgr>.Instance().GetGunValueMax();
 			CheckPaoRage();
