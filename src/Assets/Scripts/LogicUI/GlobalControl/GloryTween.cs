@@ -75,6 +75,7 @@ public class GloryMgr : Singleton<GloryMgr>
 
         if(info == null || string.IsNullOrEmpty(info.vipAnimPath))
         {
+            isplay = false;
             return;
         }
 
