@@ -537,7 +537,9 @@ public class UIPuzzle : MonoBehaviour
 			return;
 		}
 
-		Singleton<PuzzleMgr>.Instance().PutIntoPanel(curPuzzleId, curIndex, () => OnNewPut(curPuzzleId, curIndex));
+		int puzzleId = curPuzzleId;
+		int index = curIndex;
+		Singleton<PuzzleMgr>.Instance().PutIntoPanel(puzzleId, index, () => OnNewPut(puzzleId, index));
 	}
 
 	private void OnChangeToggle(GameObject go)
