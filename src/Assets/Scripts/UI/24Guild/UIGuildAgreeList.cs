@@ -84,7 +84,7 @@ public class UIGuildAgreeList : UIPopView
     {
         if (m_list.Count <= 0) return;
 
-        UIPopsMgr.Instance().CreateAskPop(result ? "TIPS_GUILD_REFUSEALL" : "TIPS_GUILD_AGREEALL", delegate
+        UIPopsMgr.Instance().CreateAskPop(result ? "TIPS_GUILD_AGREEALL" : "TIPS_GUILD_REFUSEALL", delegate
         {
             int index = 0;
             var count = m_pool.Dic.Count;
