@@ -61,6 +61,7 @@ public class UIGuildBoxItem : MonoBehaviour
         GetComponent<BoxCollider>().enabled = false;//至获取到数据之前锁住宝箱，防止短时间切换不断连接服务器的情况，网络不好的情况服务端的数据需要逐条解析。
         GuildMgr.Instance().GetMissionBoxAward(m_itTaskBox.TemplateId, delegate(bool IsGetBoxAward)
         {
+            GetComponent<BoxCollider>().enabled = true;
             if (IsGetBoxAward)
             {
                 //获取成功切换状态
