@@ -81,7 +81,7 @@ public class UIBarrel : MonoBehaviour
 
     void OnChangeMoney(System.Object obj)
 	{
-		if (Singleton<GameMgr>.Instance().RoomId == 1050 && m_player.IsPlayer)
+		if (Singleton<GameMgr>.Instance().RoomId == 1050 && m_player != null && m_player.IsPlayer)
 		{
             if (m_player.Money < m_roomtm.MidGunValueMoney && m_player.CurGunRate > m_roomtm.MidGunValue && !m_isLocked)
             {
@@ -114,7 +114,7 @@ public class UIBarrel : MonoBehaviour
             {
                 SetLockState(true);
             }
-            else
+            else if (m_player.Money >= m_roomtm.MidGunValueMoney || m_player.CurGunRate <= m_roomtm.MidGunValue)
             {
                 SetLockState(false);
             }
@@ -1020,7 +1020,7 @@ public class UIBarrel : MonoBehaviour
     
     void RageGuide(System.Object obj)
     {
-        if (Singleton<GameMgr>.Instance().IsInRegularRooms && m_player.IsPlayer && Singleton<GameMgr>.Instance().Self.CurRageSkill != null)
+        if (Singleton<GameMgr>.Instance().IsInRegularRooms && m_player != null && m_player.IsPlayer && Singleton<GameMgr>.Instance().Self.CurRageSkill != null)
         {
             int times = (int)obj;
             string key = string.Empty;
