@@ -60,7 +60,7 @@ public class UINumAnim : MonoBehaviour {
                 temp += (ulong)i * (ulong)Math.Pow(10, i);
             }
         }
-        num = num - temp;
+        num = num > temp ? num - temp : 0;
         if (num <= 0)
         {
             label.text = "0";
