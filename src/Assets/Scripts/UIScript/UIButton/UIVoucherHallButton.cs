@@ -40,8 +40,7 @@ public class UIVoucherHallButton : MonoBehaviour
         Singleton<GameMgr>.Instance().Register(FrameWork.UIGameMsgType.UINotify_Item_Voucher, this, OnFreshInfo);
         Utils.Register(FrameWork.UIGameMsgType.UINotify_New_Item, this, ShowNew);
 
-        Utils.SetActive(transform, Singleton<VersionSwitch>.Instance().ShowVoucherCount);
-        Utils.SetActive(transform, Singleton<GameMgr>.Instance().RoomKindId != FrameWork.GameType.Nuclear_War);
+        Utils.SetActive(transform, Singleton<VersionSwitch>.Instance().ShowVoucherCount && Singleton<GameMgr>.Instance().RoomKindId != FrameWork.GameType.Nuclear_War);
     }
 
     void OnOpenExchangeView(object obj)
