@@ -64,9 +64,11 @@ public class MeiRenYu : BossObj
         }
 
         //MRY第一项测试
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A)) {
             CreateBossShadow();
         }
+#endif
     }
     #endregion
 
