@@ -17,7 +17,7 @@ public class UIActivityButton : MonoBehaviour
             Utils.Register(UIGameMsgType.UINotify_Refresh_ActiveNew, this, RefreshNew);
             RefreshNew();
         }
-        gameObject.SetActive(!Singleton<ServerSwitch>.Instance().OpenGreenMode);
+        gameObject.SetActive(Singleton<VersionSwitch>.Instance().OpenActive && !Singleton<ServerSwitch>.Instance().OpenGreenMode);
     }
     void OpenActive(Object obj)
     {
