@@ -13,7 +13,7 @@ public class UIDayGiftButton : MonoBehaviour
             {
                 Utils.SetActive(transform, Singleton<DaySupergiftMgr>.Instance().CurDailyGiftInfo.IsOpen);
                 Utils.Notify(UIGameMsgType.UINotify_Refresh_Grid, 1);
-                isOpen = true;
+                isOpen = false;
                 DayGiftButtonShake();
             }
             else
