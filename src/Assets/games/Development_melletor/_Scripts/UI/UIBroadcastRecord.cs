@@ -75,9 +75,9 @@ public class UIBroadcastRecord : UIPopView
 
             Utils.SetActive(m_tfHasRecord, true);
 
-            Utils.SetActive(m_tfNoRecordOne, string.IsNullOrEmpty(firstInfo.playerUid));
-            Utils.SetActive(m_tfNumone, !string.IsNullOrEmpty(firstInfo.playerUid));
-            if (!string.IsNullOrEmpty(firstInfo.playerUid))
+            Utils.SetActive(m_tfNoRecordOne, firstInfo == null || string.IsNullOrEmpty(firstInfo.playerUid));
+            Utils.SetActive(m_tfNumone, firstInfo != null && !string.IsNullOrEmpty(firstInfo.playerUid));
+            if (firstInfo != null && !string.IsNullOrEmpty(firstInfo.playerUid))
             {
                 m_labNum1Name.text = Utils.GetTextVipName(firstInfo.playerUid,firstInfo.nickName);
                 m_spNum1Icon.spriteName = Utils.GetFaceId(firstInfo.playerIcon);
