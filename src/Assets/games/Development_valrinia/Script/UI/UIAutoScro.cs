@@ -119,7 +119,7 @@ public class UIAutoScro : MonoBehaviour {
         Tp.enabled = false;
         Tp.Replay();
 
-        if (needCb)
+        if (needCb || Tp.onFinished.Count > 0)
         {
             Tp.SetOnFinished(() =>
             {
@@ -141,7 +141,7 @@ public class UIAutoScro : MonoBehaviour {
         if (this.gameObject.activeInHierarchy && m_canUpdate)
         {
             checkTime += Time.deltaTime;
-            if (checkTime >= time)
+            if (checkTime >= time && MsgData.Count > 0)
             {
                 checkTime = 0;
                 if (index > TPList.Count - 1)
