@@ -189,7 +189,13 @@ public class AccountMgr : GameData<AccountMgr, int, AccountInfo>
         {
             if (CurAccout == null) return;
             CurAccout.AuthenTime = value;
-            PlayerPrefs.SetInt(TIME + 1, value);
+            for (int i = m_accountNum; i >= 1; i--)
+            {
+                if (data.ContainsKey(i) && data[i] == CurAccout)
+                {
+                    PlayerPrefs.SetInt(TIME + i, value);
+                }
+            }
         }
     }
 
