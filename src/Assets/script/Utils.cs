@@ -393,6 +393,7 @@ public static class Utils
         int result = defualt;
         if (!int.TryParse(target, out result))
         {
+            result = defualt;
             Debuger.Log("@WARNING ParseIntError");
         }
         return result;
@@ -498,7 +499,7 @@ public static class Utils
         string errorString = string.Empty;
         foreach (var key in js)
         {
-            if (Convert.ToInt32(key.Value) == 0)
+            if (Convert.ToDecimal(key.Value) == 0)
                 continue;
             switch (key.Key)
             {
@@ -506,15 +507,15 @@ public static class Utils
                     if (player.Level < key.Value.TryParseInt())
                     {
                         errorString = Localization.Get("TEXT_UTILSLIMIT_01") + key.Value.TryParseInt();
+                        jumpRecharge = CHARGE_TYPE.Gold;
                     }
-                    jumpRecharge = CHARGE_TYPE.Gold;
                     break;
                 case "1002":
                     if (player.VIP < key.Value.TryParseInt())
                     {
                         errorString = Localization.Get("TEXT_UTILSLIMIT_02") + key.Value.TryParseInt();
+                        jumpRecharge = CHARGE_TYPE.Diamod;
                     }
-                    jumpRecharge = CHARGE_TYPE.Diamod;
                     break;
                 case "1003":
                     if (player.Money > key.Value.ToString().TryParseUlong())
@@ -643,7 +644,7 @@ public static class Utils
         string errorString = string.Empty;
         foreach (var key in js)
         {
-            if (Convert.ToInt32(key.Value) == 0)
+            if (Convert.ToDecimal(key.Value) == 0)
                 continue;
             switch (key.Key)
             {
@@ -923,7 +924,7 @@ public static class Utils
     public static DateTime ParseDateTime(this long target)
     {
         System.DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0,DateTimeKind.Utc));
-        TimeSpan toNow = TimeSpan.FromMilliseconds(target+28800000);
+        TimeSpan toNow = TimeSpan.FromMilliseconds(target);
         return dtStart + toNow;
     }
 
@@ -933,7 +934,7 @@ public static class Utils
         if (now.Year == time.Year)
         {
             // 今天的数据直接显示 时:分
-            if (now.Day == time.Day)
+            if (now.Month == time.Month && now.Day == time.Day)
                 return time.ToString(Localization.Get("TEXT_FORMAT_DATETIME_01"));
             // 昨天的数据显示 昨天 时:分
             return time.ToString(Localization.Get("TEXT_FORMAT_DATETIME_02"));
@@ -1420,7 +1421,7 @@ public static class Utils
             }
             else
             {
-                t = num / 100000f;
+                t = num / 1000000f;
                 strNum = string.Format("{0:n1}", t) + "M";
             }
         }
@@ -1837,8 +1838,8 @@ public static class Utils
             }
             else
             {
-                Dic[keyWords].transform.localPosition = localPosition;
                 Dic[keyWords].transform.parent = parent;
+                Dic[keyWords].transform.localPosition = localPosition;
             }
             Dic[keyWords].SetActive(true);
             if (!string.IsNullOrEmpty(gameobjectName))
