@@ -116,6 +116,7 @@ public class UICaiJinKuang : MonoBehaviour
             yield return new WaitForSeconds(timeOffset);
             currentTime += timeOffset;
         }
+        SetNum(target);
     }
     #endregion
 
