@@ -219,7 +219,7 @@ public class MatchRoomMgr : Singleton<MatchRoomMgr>
             GetMatchRoomAward msg = new GetMatchRoomAward(jo);
             if (action != null)
             {
-                action(true, msg.award);
+                action(Utils.GetInt(jo, "result", -1) == 0, msg.award);
             }
         }, true, true, string.Empty, null, 60f);
     }

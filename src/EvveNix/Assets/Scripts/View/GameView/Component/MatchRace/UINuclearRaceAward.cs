@@ -72,6 +72,10 @@ public class UINuclearRaceAward : UIPopView
     {
         Singleton<MatchRoomMgr>.Instance().GetNuclearRankAward(award.AwardId, delegate (bool res, Item item)
         {
+            if (!res)
+            {
+                return;
+            }
             award.Status = MatchAwardStatus.Gained;
             InitAwardList();
             Singleton<UIPopsMgr>.Instance().CreateAwardPop(item);
