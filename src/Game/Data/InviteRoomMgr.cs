@@ -441,7 +441,7 @@ public class InviteRoomMgr : Singleton<InviteRoomMgr>
                             break;
                         }
 
-                        if (index < RankingDataDic.Count || index < 4)
+                        if (index < RankingDataDic.Count && index < 4)
                         {
                             RankingDataDic[uid].percentage += Utils.TryParseFloat(string.Format("{0:F}", (float)RankingDataDic[uid].score / (float)totalScore * 100f * 0.9));
                             RankingDataDic[uid].awardAmount = Utils.TryParseUlong(string.Format("{0:0}", (float)TotalAwardAmount * RankingDataDic[uid].percentage * 0.01));
