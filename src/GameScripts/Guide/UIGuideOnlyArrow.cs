@@ -38,7 +38,7 @@ public class UIGuideOnlyArrow : MonoBehaviour
 
         ResetPos(vec3, moveSpace, pos);
 
-        Invoke("Close", times);
+        Invoke("CloseByTime", times);
     }
 
     public void ResetPos(Vector3 vec3, float moveSpace = 50f, EN_POS pos = EN_POS.NONE)
@@ -130,8 +130,13 @@ public class UIGuideOnlyArrow : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
+	private void CloseByTime()
+	{
+		Close(null);
+	}
+
     void OnDisable()
     {
-        CancelInvoke("Close");
+        CancelInvoke("CloseByTime");
     }
 }
