@@ -23,7 +23,9 @@ public class PaoMaDengTemplate : FrameWork.ITemplate
 		Type = Utils.GetInt( templateJson, "type", -1 );
 		Message = Localization.Get(Utils.GetString(templateJson, "message", string.Empty));
         show = Utils.GetBool(templateJson, "show", true);
-        Scene = (FrameWork.EN_SCENE_TYPE)Enum.Parse(typeof(FrameWork.EN_SCENE_TYPE), Utils.GetString(templateJson, "scene", string.Empty), true);
+        string scene = Utils.GetString(templateJson, "scene", string.Empty);
+        if (!string.IsNullOrEmpty(scene))
+            Scene = (FrameWork.EN_SCENE_TYPE)Enum.Parse(typeof(FrameWork.EN_SCENE_TYPE), scene, true);
 	}
 
 	#endregion
