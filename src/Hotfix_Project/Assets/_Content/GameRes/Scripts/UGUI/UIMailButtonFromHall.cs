@@ -35,12 +35,12 @@ public class UIMailButtonFromHall : UIOpenHelper
 
     private void OnTipNewEmail(object obj)
     {
-        if (m_tr.gameObject.activeInHierarchy)
+        if (!gameObject.activeInHierarchy)
         {
             return;
         }
         bool flag = System.Convert.ToBoolean(obj);
-        m_tr.SetActive(false);
+        m_tr.SetActive(!flag);
         if (flag)
         {
             if ((bool)m_objEnterMail)
