@@ -100,6 +100,7 @@ public class RoundOnPlayer : MonoBehaviour
 
     public void MidPlayRoundFlyTo(Item item, Vector3 endPos, int index, int totalindex, int chairId)
     {
+        mCurItem = item.ItemTemplateId;
         Utils.SetActive(transform.Find("BaseplateSp"), mCurItem == 8201 || mCurItem == 4014);
         transform.Find("Num").GetComponent<UILabel>().text = "X" + item.Num.ToString();
         GetComponent<TweenScale>().Replay();
