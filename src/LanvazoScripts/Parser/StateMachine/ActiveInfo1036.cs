@@ -76,6 +76,7 @@ public class ActiveInfo1036
         public static List<Item> CreateListFromArray(JsonArray ja)
         {
             var items = new List<Item>();
+            if (ja == null) return items;
             ja.ForEach(item =>
             {
                 JsonObject js = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(item.ToString());
