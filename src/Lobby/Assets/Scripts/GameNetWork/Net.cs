@@ -137,7 +137,22 @@ public class Net : MonoSingleton<Net>
 
     public bool Request<T>(string route, JsonObject msg, Action<T> callback, bool showWaiting = false, bool isUIMsg = false, string waitKey = "", Action onTimeout = null, float maxWaitTime = 60f) where T : JsonObject
     {
-        return Request(route, msg, callback == null ? null : new Action<JsonObject>(js => callback((T)js)), showWaiting, isUIMsg, waitKey, onTimeout, maxWaitTime);
+        return Request(route, msg, callback == null ? null : new Action<JsonObject>(js => callback(ToType<T>(js))), showWaiting, isUIMsg, waitKey, onTimeout, maxWaitTime);
+    }
+
+    // 回复体是 JsonObject，需要派生类型时复制到新建的 T
+    private static T ToType<T>(JsonObject js) where T : JsonObject
+    {
+        T t = js as T;
+        if (t == null && js != null)
+        {
+            t = Activator.CreateInstance<T>();
+            foreach (KeyValuePair<string, object> kv in js)
+            {
+                t[kv.Key] = kv.Value;
+            }
+        }
+        return t;
     }
 
     public bool Request(string route, JsonObject msg, Action<JsonObject> callback, float timeOut, Action failCallback)
