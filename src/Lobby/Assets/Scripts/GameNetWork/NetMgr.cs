@@ -421,7 +421,7 @@ public class NetMgr : MonoSingleton<NetMgr>
                 break;
             case GuildEvent.Kinds.KickedOut:
                 if (mgr.SelfMemberInfo.GameID == guildEvent.Userid)
-                    mgr.IsGuildMember = true;
+                    mgr.IsGuildMember = false;
                 break;
         }
     }
@@ -2154,7 +2154,9 @@ public class NetMgr : MonoSingleton<NetMgr>
                         Fish info = new Fish();
                         info.ChairId = chairId;
                         info.FishId = Convert.ToInt32(f);
-                        GameObject childobj = fid_dictionary[fish.FishId];
+                        if (!fid_dictionary.ContainsKey(info.FishId))
+                            continue;
+                        GameObject childobj = fid_dictionary[info.FishId];
                         info.FishType = childobj.GetComponent<NormalFish>().FishType;
                         fishList.Add(info);
                     }
@@ -2401,7 +2403,9 @@ public class NetMgr : MonoSingleton<NetMgr>
                         Fish info = new Fish();
                         info.ChairId = chairId;
                         info.FishId = Convert.ToInt32(f);
-                        GameObject childobj = fid_dictionary[temp.FishId];
+                        if (!fid_dictionary.ContainsKey(info.FishId))
+                            continue;
+                        GameObject childobj = fid_dictionary[info.FishId];
                         info.FishType = childobj.GetComponent<NormalFish>().FishType;
                         fishList.Add(info);
                     }
