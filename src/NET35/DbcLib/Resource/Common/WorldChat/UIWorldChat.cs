@@ -159,7 +159,7 @@ public class UIWorldChat : MonoBehaviour
                 string msg = Singleton<SensitiveWordMgr>.Instance().Filter(mInput.value);
                 msg = ClearColor(msg);
                 msg = msg.Replace("\n", string.Empty);
-                json["chatMsg"] = string.Format("[{0}]" + Singleton<GameMgr>.Instance().Self.NickName + ":" + msg + "[-]", curColor);
+                json["chatMsg"] = string.Format("[{0}]{1}:{2}[-]", curColor, Singleton<GameMgr>.Instance().Self.NickName, msg);
                 mUseItem.StartUse(json, false, 1);
             }
             else
