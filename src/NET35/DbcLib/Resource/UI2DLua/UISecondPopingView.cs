@@ -46,7 +46,11 @@ public class UISecondPopingView : MonoBehaviour
 			                  "time",
 			                  0.2f,
 			                  "delay",
-			                  2.3f
+			                  2.3f,
+			                  "oncomplete",
+			                  "CloseOnEnd",
+			                  "oncompletetarget",
+			                  gameObject
 		                  );
 		iTween.ScaleTo (m_frame.gameObject, argss);
 	}
