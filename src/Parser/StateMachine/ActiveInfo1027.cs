@@ -91,7 +91,7 @@ public class ActiveInfo1027
                 VipRange range = new VipRange()
                 {
                     min = Utils.TryParseInt(arr[0]),
-                    max = Utils.TryParseInt(arr[1])
+                    max = arr.Length > 1 ? Utils.TryParseInt(arr[1]) : int.MaxValue
                 };
 
                 exchangeNumLimit.Add(range, Utils.GetInt(exchangeNumLimitJS, k, -1));
