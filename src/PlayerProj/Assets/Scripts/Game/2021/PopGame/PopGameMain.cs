@@ -1043,7 +1043,7 @@ namespace PopGame
             Debuger.Log("EndTouch");
             if (status == EN_POP_GAME_STUTAS.TOUCHING)
             {
-                StartCoroutine(IEndTouch());
+                StartCoroutine("IEndTouch");
             }
         }
 
