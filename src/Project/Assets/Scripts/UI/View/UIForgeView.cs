@@ -578,7 +578,7 @@ public class UIForgeView : UIPopView
 
     private void RechargeSucess(object obj)
     {
-        if (mLevelUpEquipment.Count > 0)
+        if (mLevelUpEquipment.Count > 0 && mLevelUpEquipment[0].ItemTemplateId == 2001)
         {
             mUILabelSpendCount.text = string.Format(Localization.Get("TEXT_BACKSLASH"),
                 Singleton<GameMgr>.Instance().Self.Diamond, mLevelUpEquipment[0].Num);
