@@ -480,6 +480,7 @@ public class EffectMngr : MonoBehaviour
         {
             if (!this._gameMgr.UIPlayerList.ContainsKey(pId))
             {
+                playerRoundDic[pId].Clear();
                 yield break;
             }
             UIPlayer uiPlayer = this._gameMgr.UIPlayerList[pId];
@@ -531,11 +532,13 @@ public class EffectMngr : MonoBehaviour
                 }
                 else
                 {
+                    playerRoundDic[pId].Clear();
                     yield break;
                 }
             }
             else
             {
+                playerRoundDic[pId].Clear();
                 yield break;
             }
         }
@@ -1139,7 +1142,7 @@ public class EffectMngr : MonoBehaviour
     public void ChangeDragonProgress()
     {
         DateTime now = DateTime.Now;
-        if ((Singleton<DragonNestMgr>.Instance().SitDownSendTime - now).Seconds < 3)
+        if ((now - Singleton<DragonNestMgr>.Instance().SitDownSendTime).TotalSeconds < 3)
         {
             Utils.Notify(UIGameMsgType.UINotify_Switch_Dragon_Syn, 1);
         }
