@@ -371,7 +371,7 @@ public class Formation : MonoBehaviour
         int c = 0;
         float rot_c = 0;
 
-        for (int i = 0; i < 76; i++)
+        for (int i = 0; i < 75; i++)
         {
             if (i == 25 || i == 45)
             {
