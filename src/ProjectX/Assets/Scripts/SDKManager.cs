@@ -406,7 +406,7 @@ public class SDKManager : MonoSingleton<SDKManager>
                 {
                     extraInfo3rd = Utils.GetJson(jobject, "extraInfo");
                 }
-                StartCoroutine(Buy_Register(mGt));
+                StartCoroutine(Buy_Register(mGt, mPayType));
                 mGt = null;
             }
             else
@@ -495,7 +495,8 @@ public class SDKManager : MonoSingleton<SDKManager>
                     {
                         yield break;
                     }
-                    StartCoroutine(Buy_Register(mGt));
+                    StartCoroutine(Buy_Register(mGt, mPayType));
+                    mGt = null;
                     break;
             }
         }
@@ -660,6 +661,7 @@ public class SDKManager : MonoSingleton<SDKManager>
     #region pay
 
     GoodsTemplate mGt;
+    string mPayType = string.Empty;
 
     public void Pay(GoodsTemplate gt, string payType = "")
     {
@@ -671,6 +673,7 @@ public class SDKManager : MonoSingleton<SDKManager>
                 if (loginMode == LoginMode.SDKTestLogin)
                 {
                     mGt = gt;
+                    mPayType = payType;
                     Singleton<TencentSDK>.Instance().Login(TencentLoginType.PayCheck);
                     return;
                 }
@@ -678,6 +681,7 @@ public class SDKManager : MonoSingleton<SDKManager>
 			else if (!hasLoginInSDK)
             {
                 mGt = gt;
+                mPayType = payType;
                 Login();
                 return;
             }
