@@ -432,7 +432,7 @@ public class RequestPro
 	public readonly static string SetAccountFreeze = "plaza.plazaHandler.frozenAccount";
 	public readonly static string GetAccountData = "gameFrame.playerHandler.getRealNameAuthFullInfo";
 	public readonly static string GetFiveHfFromJDKM = "gameFrame.playerHandler.getFiveHfFromJDKM";
-	public readonly static string getGameConfig = "ggameFrame.playerHandler.getGameConfig";
+	public readonly static string getGameConfig = "gameFrame.playerHandler.getGameConfig";
 	public readonly static string getPlayerBagInfo = "gameFrame.playerHandler.getPlayerBagInfo";
 
 	public readonly static string updateMyGun  = "gameFrame.skillHandler.updateMyGun";
