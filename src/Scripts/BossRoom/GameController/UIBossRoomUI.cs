@@ -78,6 +78,7 @@ public class UIBossRoomRank : MonoBehaviour
         if (_template == null)
         {
             Debuger.Log(Singleton<BossRoomMgr>.Instance().CurBossId);
+            return;
         }
         m_totlePart = _template.ShedNum;
         m_curPartNum = Singleton<BossRoomMgr>.Instance().PartNum;
@@ -94,6 +95,7 @@ public class UIBossRoomRank : MonoBehaviour
         Debuger.Log("OnInitTime===" + Singleton<BossRoomMgr>.Instance().BossRoomTime);
         m_curPartNum = Singleton<BossRoomMgr>.Instance().PartNum; 
         m_countDown.gameObject.SetActive(false);
+        m_isBossDie = false;
     }
 
     void OnFreshTime(System.Object obj)
