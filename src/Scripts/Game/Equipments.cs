@@ -77,6 +77,8 @@ public class Equipments : GameData<Equipments, int, Equipment>
 
 	public bool CanGetAwards(Equipment eq)
 	{
+		m_CanGetGunAward = false;
+		m_CanGetSkillAward = false;
 		GunAttitudeTemplate gunatt = null;
 		if (eq.EquipmentState == EquipmentState.NotHave) {
 			gunatt = TemplateMgr<GunAttitudeTemplateMgr, GunAttitudeTemplate>.Dic [Utils.TryParseInt (eq.GunTemplate.ID.ToString () + (eq.EquipmentGetAwardLevel + 2).ToString ())];
@@ -466,8 +468,12 @@ public class Equipments : GameData<Equipments, int, Equipment>
 						Utils.Notify(UIGameMsgType.UINotify_Equipment_View, false);
 					}
 				} else {
-					Singleton<UIPopsMgr>.Instance().CreateNormalPop(((BuyResult)result.result).ToString());
 					Debuger.Log(string.Format("the equipment {0} dose not exist!!!", id));
+				}
+			} else {
+				Singleton<UIPopsMgr>.Instance().CreateNormalPop(((BuyResult)result.result).ToString());
+				if (deleg != null && Check (id)) {
+					deleg(data[id].EquipmentState);
 				}
 			}
 		});
