@@ -402,7 +402,7 @@ public class HotFix : MonoBehaviour
 
 
                 PathList realPathlist = PathList.AnyasicPathList(www.text);
-                totalLength = m_clearOld ? realPathlist.totalSize : CaculateTotalSize(localPathList, realPathlist);
+                totalLength = CaculateTotalSize(localPathList, realPathlist);
                 NGUIDebug.Log("Tolal Lenth To DownLoad:" + totalLength);
 
                 RealFinish += delegate
@@ -568,6 +568,7 @@ public class HotFix : MonoBehaviour
                 if (m_hasLoadSecen) m_loadScene.SetPress((float)curLength / totalLength, string.Format(downLoadLoadStr, (float)curLength / (1024 * 1024), (float)totalLength / (1024 * 1024)));
                 if (curLength >= totalLength)
                 {
+                    m_fixSuccess = true;
                     CheckHotFixOver();
                 }
             }
