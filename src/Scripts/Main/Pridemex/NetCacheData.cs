@@ -21,10 +21,12 @@ public class NetCacheData
     public void Request(JsonObject message, Action<JsonObject> action, bool isCache = true)
     {
         float requestTime = Time.time;
+        bool refreshed = false;
         try
         {
             if (m_lastTime == -1f || !isCache || (requestTime - m_lastTime) > GuildConfig.CacheInterval || m_data == null)
             {
+                refreshed = true;
                 MonoSingleton<Net>.Instance().Request(m_request, message, js =>
                 {
                     m_data = js;
@@ -44,7 +46,10 @@ public class NetCacheData
         }
         finally
         {
-            m_lastTime = requestTime;
+            if (refreshed)
+            {
+                m_lastTime = requestTime;
+            }
         }
     }
 }
