@@ -77,6 +77,7 @@ public class Item
     {
         ItemTemplateId = _ItemTemplateId;
         Num = num;
+        ItemConfig = IsExist ? TemplateMgr<ItemTemplateMgr, ItemTemplate>.Dic[m_id] : null;
     }
 
     public static Item CreateItem(LuaTable table, bool active = false)
