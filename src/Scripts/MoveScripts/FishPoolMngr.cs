@@ -539,7 +539,7 @@ public class FishPoolMngr : MonoBehaviour {
             }
             index++;
         }
-        count = index * ft.FishExpMin;
+        count = valuelist.Count(o => o.GetComponent<NormalFish>().FishType == type) * ft.FishExpMin;
 
         return count;
     }
@@ -586,7 +586,7 @@ public class FishPoolMngr : MonoBehaviour {
             }
             index++;
         }
-        count = index * ft.FishExpMin;
+        count = valuelist.Count(o => o.GetComponent<NormalFish>().FishType == type) * ft.FishExpMin;
 
         return count;
     }
@@ -1591,7 +1591,6 @@ public class FishPoolMngr : MonoBehaviour {
    // 销毁鱼，清除鱼数组
 	public void DestroyFish(GameObject fish)
 	{
-        _maxRateFishDieCheck(fish);
 		int fishID = fish.GetComponent<ISwimObj>().FishId; 
 		
 		if (mFish_ID_Dictionary.ContainsKey(fishID) && fish.GetComponent<ISwimObj>().IsBoss == false)
@@ -1607,6 +1606,7 @@ public class FishPoolMngr : MonoBehaviour {
 		{
 			mCurBoss = null;
 		}
+        _maxRateFishDieCheck(fish);
 		PoolManager.Pools["FishPool"].Despawn(fish.transform);
 	}
     
