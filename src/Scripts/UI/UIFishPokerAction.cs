@@ -258,7 +258,15 @@ public class UIFishPokerAction : MonoBehaviour
         }
 
         m_cardNumber[1] = GetNumberFromList();
-        m_cardNumber[2] = random.Next(0, 13);
+
+        m_listNumber.Clear();
+        for (int i = 0; i < 13; i++)
+        {
+            if (i != m_cardNumber[0] && i != m_cardNumber[1])
+                m_listNumber.Add(i);
+        }
+
+        m_cardNumber[2] = GetNumberFromList();
 
         int color = GetColorFromList();
 
