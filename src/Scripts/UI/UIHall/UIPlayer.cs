@@ -694,14 +694,16 @@ public class UIPlayer : MonoBehaviour
 
     void OnChangeState(int skillId)
     {
+        StopCoroutine("RevertState");
+        if (m_state != PlayerState.None)
+            ClearState();
         m_state = PlayerState.Dizzy;
         m_canFire = false;
         OnStateEffect(m_state, skillId);
 
         if (m_state != PlayerState.None)
         {
-            StartCoroutine(RevertState(skillId));
-            StopCoroutine("RevertState");
+            StartCoroutine("RevertState", skillId);
         }
     }
 
