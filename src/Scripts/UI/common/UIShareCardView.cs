@@ -103,7 +103,7 @@ public class UIShareCardView : MonoBehaviour
             int templateId = msg.ContainsKey(Convert.ToString(template.TemplateId)) ? template.TemplateId : 10000;
 
             int count = template.Count;            
-            int progress = count + 1;
+            int progress = 0;
             if (templateId != 10000)
             {
                 JsonObject shareJson = msg[Convert.ToString(template.TemplateId)] as JsonObject;

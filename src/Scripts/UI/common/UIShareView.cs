@@ -94,7 +94,7 @@ public class UIShareView : MonoBehaviour
     private void RefreshShareView(System.Object o = null)
     {
        
-        if (!this.gameObject.activeInHierarchy)
+        if (o != null || !this.gameObject.activeInHierarchy)
         {
             return;
         }
@@ -119,7 +119,7 @@ public class UIShareView : MonoBehaviour
 
         ShareTemplate template = TemplateMgr<ShareTemplateMgr, ShareTemplate>.Dic[shareId];
         int count = template.Count;
-        int progress = count + 1;
+        int progress = 0;
         if (templateId != 10000)
         {
             JsonObject shareJson = m_shareJson[Convert.ToString(shareId)] as JsonObject;
