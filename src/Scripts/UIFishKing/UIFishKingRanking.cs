@@ -58,6 +58,7 @@ public class UIFishKingRanking : MonoBehaviour
         MonoSingleton<BackEventMgr>.Instance().PushStack(transform, OnClose);
 
         m_toggleGold.value = true;
+        m_fishType = (FishType)(-1);
         OnToggleClick(FishType.FishKing_Gold);
 
         changeMu = false;
