@@ -48,11 +48,11 @@ public class UIPacketCell : MonoBehaviour {
         if (!gameObject.activeInHierarchy) {
             return;
         }
-        m_packet = Singleton<LuckyPaketMgr>.Instance().Get(m_packet.Id);
-        if (m_packet == null) {
+        LuckyPacket packet = Singleton<LuckyPaketMgr>.Instance().Get(m_packet.Id);
+        if (packet == null) {
             return;
         }
-        InitPacket(m_packet);
+        InitPacket(packet);
     }
     #endregion
     #region init state 
