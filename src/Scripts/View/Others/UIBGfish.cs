@@ -53,16 +53,23 @@ public class UIBGfish : MonoBehaviour {
     IEnumerator OnDestroyFish()
     {
         yield return new WaitForSeconds(35);
-        m_call();
+        NotifySpawner();
         DestroyObject(this.gameObject);
         StopCoroutine("OnDestroy");
     }
 
     void OnDisable() {
         m_fish.gameObject.layer = m_olderlayer;
-        m_call();
+        NotifySpawner();
         StopCoroutine("OnDestroy");
         DestroyObject(this.gameObject);
+    }
+    private void NotifySpawner() {
+        if (m_call != null) {
+            System.Action call = m_call;
+            m_call = null;
+            call();
+        }
     }
     // 鱼移动
     void FishMove() {
@@ -70,7 +77,7 @@ public class UIBGfish : MonoBehaviour {
         if (m_transform.localPosition.x >= 760 || m_transform.localPosition.x <= -760 ||
                 m_transform.localPosition.y >= 400 || m_transform.localPosition.y <= -400) {
 
-            m_call();
+            NotifySpawner();
             StopCoroutine("OnDestroy");
             DestroyObject(this.gameObject);
          
