@@ -126,7 +126,7 @@ public class AIActionUseItemEnergy : AIAction
     {
         m_start = true;
         m_data.currentTime = 0f;
-        if (!m_isLink)
+        if (m_fireAction == null)
         {
             int seed = UnityEngine.Random.Range(0, 100) * 100;
             UnityEngine.Random.InitState(seed);
