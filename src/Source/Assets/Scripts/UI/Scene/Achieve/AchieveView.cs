@@ -91,7 +91,7 @@ public class AchieveView : UIPopView
 		count = 0;
 		foreach (AchieveTemplate timeTemplete in timeLimitTempleteArr)
 		{
-			m_height = -190 * (count / 5 + timeLimitTempleteArr.Count / 5) - 30;
+			m_height = gang.localPosition.y - 140 - 190 * (count / 5);
 			initAchieveItem(count, timeTemplete.TemplateId);
 			count++;
 		}
