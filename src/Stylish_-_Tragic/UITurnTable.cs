@@ -301,6 +301,11 @@ public class UITurnTable : UIActionBase
                 GainPanReward pr = new GainPanReward(o);
                 m_code = pr.code;
                 m_index = pr.index;
+                if (pr.code == TurnTableCode.FAIL)
+                {
+                    Singleton<UIPopsMgr>.Instance().CreateNormalPop("TEXT_TURNTABLE_013");
+                    return;
+                }
                 PlayRotate(pr.index + 1);
             });
         }
