@@ -335,6 +335,11 @@ public class RoomMgr : Singleton<RoomMgr>
                 m_majorRoom.RoomID = Convert.ToInt32(data["id"]);
             }
 
+            if (m_majorRoom == null)
+            {
+                continue;
+            }
+
             if (showUI)
             {
                 RoomTemplate template = TemplateMgr<RoomTemplateMgr, RoomTemplate>.Dic[m_majorRoom.RoomID];
