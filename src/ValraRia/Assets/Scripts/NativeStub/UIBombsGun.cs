@@ -322,6 +322,10 @@ public class UIBombsGun : MonoBehaviour
 
 	private void HitFish(Bullet bullet)
 	{
+		if (!FishPoolMngr.Instance().Fish_ID_Dictionary.ContainsKey(Singleton<DragonNestMgr>.Instance().DragonSyn.FishId))
+		{
+			return;
+		}
 		GameObject gameObject = FishPoolMngr.Instance().Fish_ID_Dictionary[Singleton<DragonNestMgr>.Instance().DragonSyn.FishId];
 		m_fishes.Clear();
 		m_nf = gameObject.GetComponent<NormalFish>();
