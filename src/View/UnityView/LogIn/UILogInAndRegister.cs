@@ -325,7 +325,7 @@ internal class UILogInAndRegister : UIPopView
         {
             m_CurrentAccountType = EN_ACCOUNT_TYPE.Account;
         }
-        else if (m_CurrentAccountType == EN_ACCOUNT_TYPE.DeviceId)
+        else if (m_CurrentAccountType == EN_ACCOUNT_TYPE.DeviceId || m_CurrentAccountType == EN_ACCOUNT_TYPE.Account)
         {
             m_CurrentAccountType = EN_ACCOUNT_TYPE.NickName;
         }
