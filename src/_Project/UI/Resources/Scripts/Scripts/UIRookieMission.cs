@@ -159,9 +159,9 @@ public class UIRookieMission : MonoBehaviour
 
         if (awards.Count == 1)
         {
-            Utils.SetIcon(m_awardIcon1, awards[0]);
-            Utils.ResizeSprit(m_awardIcon1, 36, 36);
-            m_awardNum1.text = awards[0].Num.ToString();
+            Utils.SetIcon(m_awardIcon, awards[0]);
+            Utils.ResizeSprit(m_awardIcon, 36, 36);
+            m_awardNum.text = awards[0].Num.ToString();
         }
         else if (awards.Count == 2)
         {
