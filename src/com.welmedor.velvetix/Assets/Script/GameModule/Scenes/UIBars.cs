@@ -81,8 +81,9 @@ public class UIBars : MonoBehaviour
 		m_pushButton.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 90f));
 		m_backButton.GetComponent<BoxCollider>().enabled = true;
 		yield return new WaitForSeconds(5f);
-		StopCoroutine(PushAnim());
-		StartCoroutine(PushAnim());
+		m_isPop = false;
+		StopCoroutine("PushAnim");
+		StartCoroutine("PushAnim");
 	}
 	
 	IEnumerator PushAnim()
