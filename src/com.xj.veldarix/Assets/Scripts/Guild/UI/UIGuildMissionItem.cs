@@ -170,6 +170,10 @@ public class UIGuildMissionItem : MonoBehaviour
                     //领取奖励成功后播放领取动画
 					Singleton<UIPopsMgr>.Instance().CreateAwardPop(m_itTask.Awards);
                 }
+                else
+                {
+                    m_bcMissionBtn.enabled = true;
+                }
               
             });
     }
