@@ -531,6 +531,8 @@ public class UIActiveBigRichMan : UIActiveBase
             switch (info.funcType)
             {
                 case 0:
+                case 5:
+                    OnStepToRoll();
                     break;
                 case 1:
                     popStr = info.value > 0 ? Localization.Get("TEXT_ACTIVEBIGRICH_TIP1") : Localization.Get("TEXT_ACTIVEBIGRICH_TIP2");
@@ -595,6 +597,12 @@ public class UIActiveBigRichMan : UIActiveBase
 
         if (step == 0)
         {
+            isMove = false;
+            if (!isAutoRoll)
+            {
+                ShowRollBtn(!isMove);
+            }
+            OnStepToRoll();
             yield break;
         }
         int currentMoveStep = 0;
