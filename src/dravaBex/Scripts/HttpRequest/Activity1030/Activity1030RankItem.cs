@@ -50,7 +50,8 @@ public class Activity1030RankItem : MonoBehaviour
         mNick.text = info.NickName;
         mVip.text = info.Vip + "";
         DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        DateTime dtResult = dtStart.Add(new TimeSpan((long)info.Time));
+        long stamp = (long)info.Time;
+        DateTime dtResult = dtStart.Add(stamp >= 100000000000L ? TimeSpan.FromMilliseconds(stamp) : TimeSpan.FromSeconds(stamp));
         mRefreshTime.text = dtResult.ToString("yyyy-MM-dd HH:mm:ss");
         mLuckyValue.text = info.Score.ToString();
         mAwardValue.text = info.Money.ToString();
