@@ -390,7 +390,6 @@ public class Main : MonoSingleton<Main>
                             Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Popup_Login_View, null);
                             break;
                     }
-                    js.maintainTime = 100000000L;
                     if (js.maintainTime > 0)
                     {
                         Singleton<PaoMaDengInfo>.Instance().mainTainTimer.Init(js.maintainTime);
