@@ -39,6 +39,7 @@ public class FishForFormation : MonoBehaviour
     public void InitNormalFish(FISH_FORMATION formationType, float x, float y, float rot, int index, FishType fishtype, int iPathId)
     {
         m_onlyOnceFlag = false;
+        firstIn = true;
         m_totalDs = 0;
         m_FishType = fishtype;
         m_iFishPathId = iPathId;
