@@ -137,10 +137,12 @@ public class UILabel : UIWidget
     public Color gradientTop = Color.white;
     public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
+    // This copy of NGUI shows a localization key set as the text in the key's text (the code sets keys, e.g.
+    // "TEXT_ONLINE_02" for 领取); a text that is no key shows as itself.
     public string text
     {
         get { return mText; }
-        set { mText = value ?? ""; }
+        set { mOldText = value ?? ""; mText = Localization.Get(mOldText) ?? ""; }
     }
 
     // The text as the code set it (this copy of NGUI keeps it beside the shown text).
