@@ -45,6 +45,15 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_NormalLogIn"));     // back at the login buttons
     }
 
+    // Job 3: the login-type switch goes from the default account type to nickname login
+    [Fact]
+    public void AccountLogin_TypeSwitchGoesToNicknameLogin()
+    {
+        OpenAccountView();
+        Play.Click(Account + "Toggle_NormalLogIn/AccountLabel/change");
+        Assert.Equal("TEXT_UILOGINANDRE_03", Play.Label(Account + "Toggle_NormalLogIn/AccountLabel/change/Label"));
+    }
+
     // Job 3: the phone view's account login refuses a too short account without logging in
     [Fact]
     public void PhoneViewLogin_RefusesATooShortAccount()

@@ -40,6 +40,16 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
+    // Job 34: the major room found further down the room list, after another kind of room, is still sat down in
+    [Fact]
+    public void Job34_WaterMarginRoomNotFirstInTheList_StillOpens()
+    {
+        Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.getRoomList kindID=1006\": {\"body\": {\"result\": 0, \"roomList\": [{\"id\": 1001, \"gameKind\": 1003}, {\"id\": 6001, \"gameKind\": 1006}]}}}}");
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+        Play.Click("UI Root/UISelectGames(Clone)/baseTf2");      // 水浒传
+        Play.RunUntil(() => GameObject.Find("UI Root/UIMajor(Clone)/Start") != null, 20, "the Water-Margin view did not open");
+    }
+
     // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps -> back
     [Fact]
     public void Job35_PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
