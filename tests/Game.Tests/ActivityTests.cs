@@ -92,6 +92,25 @@ public class ActivityTests
         ClaimAndClose("page_1036/m_trBtn1", "1000");
     }
 
+    // A roll that moves no step (from square 1 to 1) frees the roll button again: the next roll reaches the server
+    [Fact]
+    public void DicePage_ARollOfNoStep_LeavesTheRollButtonUsable()
+    {
+        Play.StartToHall("{\"routes\":{\"activity.activityHandler.rotatingDisk activityID=102301\":{\"body\":{\"result\":0,\"data\":"
+            + "{\"award\":{},\"remainCost\":{\"2001\":490},\"treasureNum\":1,\"lastPosition\":1,\"middlePosition\":[],\"currentPosition\":1}}}}}");
+        OpenActivityCentre(false);
+        ShowPage("102301", "page_1023/m_labTime");
+        Play.RunUntil(() => Play.Find(Pages + "page_1023/m_trPlayer") != null);                          // the piece on its square
+        Play.Click(Pages + "page_1023/m_trBtnRoll");
+        Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_ACTIVEBIGRICH_TIP90");   // moved 0 steps
+        float later = Time.time + 3;
+        Play.RunUntil(() => Time.time > later);
+        string said = null;   // the host's word on the click, then the stand-in's log of what was sent
+        string sent = Play.Printed(() => { said = Play.Command("click " + Pages + "page_1023/m_trBtnRoll"); Play.RunUntil(() => Time.time > later + 1); });
+        Assert.DoesNotContain("collider is disabled", said);
+        Assert.Contains("ws activity.activityHandler.rotatingDisk", said + sent);
+    }
+
     // The pages that send ActivityRotatingDisk themselves: flipping a card (and its ranking), forging a shield; the
     // forge page's stone exchange (ActivityExchange) sends the count typed, refused where the diamonds don't cover it
     [Fact]
@@ -134,6 +153,19 @@ public class ActivityTests
         Play.Type("UI Root/page_1027_tip1(Clone)/m_iptInput", "2");
         Play.Click("UI Root/page_1027_tip1(Clone)/m_trEnsure");
         Play.RunUntil(() => AwardShown("20000"));
+    }
+
+    // An item whose exchange limit names only a lowest VIP level ("2", no highest) is shown
+    [Fact]
+    public void MysteryShop_ShowsAnItemLimitedFromAVipLevelUp()
+    {
+        Play.StartToHall("{\"routes\":{\"activity.activityHandler.getPageActivityInfo activityID=102701\":{\"body\":{\"result\":0,\"data\":{"
+            + "\"desc\":{\"1\":\"\"},\"activeTime\":\"2025.12.01-2025.12.31\",\"activityID\":102701,\"materialInfo\":{\"3001\":20},\"exchangeNum\":{\"1\":0},"
+            + "\"exchangeNumLimit\":{\"1\":5},\"awardList\":{\"1\":{\"award\":{\"1001\":10000},\"condition\":{\"3001\":10},\"exchangeNumLimit\":{\"2\":5}}},"
+            + "\"exchangeRecord\":[]}}}}}");
+        OpenActivityCentre(false);
+        ShowPage("102701", "page_1027/m_labTime");
+        Assert.Equal("10000", Play.Label(Pages + "page_1027/m_gdItemParent/m_itemPrefab(Clone)/m_labNum"));
     }
 
     // The ranking pages: fisher elite (two lists), missions and ranking
