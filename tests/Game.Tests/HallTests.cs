@@ -330,6 +330,16 @@ public class HallTests
         Assert.Equal("50000", Play.Label(Record + "baseTf16"));
     }
 
+    // Job 14: an announcement that names no channels (no channelidList) opens filled all the same
+    [Fact]
+    public void Announcement_WithoutAChannelList_OpensFilled()
+    {
+        const string Notice = "UI Root/NewAnnouncement(Clone)/";
+        Play.StartToHall("{\"http\": {\"/ConfigurationFiles/notice/notice.txt\": {\"0\": {\"title\": \"公告\", \"content\": \"欢迎来到捕鱼\"}}}}");
+        Assert.Equal("公告", Play.Label(Notice + "baseTf5"));
+        Assert.Equal("欢迎来到捕鱼", Play.Label(Notice + "baseTf3"));
+    }
+
     // Job 14: a server broadcast of a catch (onLoopMsg type 200) runs in the marquee as its paomadeng template words it; the
     // broadcast record lists the server's other catches by their broadcast type (quanfubobao)
     [Fact]
@@ -411,6 +421,21 @@ public class HallTests
         Play.Click(View + "Days/Day_1");
         Play.RunUntil(() => GameObject.Find(View + "Days/Day_1/_tfHas") != null);
         Play.RunUntil(() => Play.Label("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)/baseTf1") == "10000");
+    }
+
+    // Job 9: the days' awards may come in any order (day 8's first): each shows in its place
+    [Fact]
+    public void NewPlayerRecharge_AwardsInAnyOrder_ShowInTheirPlaces()
+    {
+        const string View = "UI Root/NewPlayAccRecharge(Clone)/";
+        Play.StartToHall("""
+            {"routes": {"gameFrame.frameHandler.newPlayerCumulativeRecharge": {"body": {"result": 0, "data": {"isFinish": 0, "remainingTime": 86400,
+              "rechargeDays": 1, "passDay": 1, "isRechargeToday": 0, "awardDays": [1, 0, 0, 0, 0, 0, 0, 0], "awardList": {"8": {"8201": 100},
+              "2": {"1001": 20000}, "1": {"1001": 10000}, "3": {"2001": 30}, "4": {"1001": 40000}, "5": {"4014": 2}, "6": {"1001": 60000}, "7": {"2001": 70}}}}}}}
+            """);
+        Play.Click("UI Root/DailySignTask(Clone)/CloseBtn");
+        Play.RunUntil(() => Play.Label(View + "Days/Day_2/_lbNum") == "20000", 20, "the recharge view shows no day 2 award");
+        Assert.Equal("必得话费券哦", Play.Label(View + "_lbTipDes"));
     }
 
     // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out

@@ -186,6 +186,18 @@ public class SocialTests
         Assert.False(Shown("UI Root/GetItemAni(Clone)"));
     }
 
+    // 56 分享: 微信卡片的进度从 0 开始 (0/次数)
+    [Fact]
+    public void Share_TheWeChatCardStartsAtNoShares()
+    {
+        Play.StartToHall();
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Share");
+        Play.Click("UI Root/InviteFriends(Clone)/Btn/ShareBtn");
+        string card = "UI Root/ShareView(Clone)/Scroll View/Grid/m_sharePrefabs(Clone)/";
+        Play.RunUntil(() => Play.Label(card + "TitleLab") == "TEXT_SHARE_WECHAT");
+        Assert.Equal("分享0/1", Play.Label(card + "Sure/Label"));
+    }
+
     // 57 世界聊天: 发言用掉一个喇叭 (3101), 服务器收下后进入冷却, 冷却中不能再发; 空话不发
     [Fact]
     public void WorldChat_SpeakWithAHorn_ThenWaitForTheCooldown()
@@ -208,6 +220,20 @@ public class SocialTests
         Play.Find(chat + "Input").GetComponent<UIInput>().value = "再说一句";
         Play.Click(chat + "Commit");
         Assert.Equal("TEXT_ITEM_ERROR_10", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // 57 世界聊天: 带花括号的话也能发出, 用掉喇叭后冷却
+    [Fact]
+    public void WorldChat_ABraceInTheText_IsSent()
+    {
+        Play.StartToHall();
+        string chat = "UI Root/UIWorldChat(Clone)/";
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
+        Play.Type(chat + "Input", "a{b}");
+        Play.Click(chat + "Commit");
+        Assert.False(Shown("UI Root/UIWorldChat(Clone)"), "the chat view stays open: nothing sent");
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_WorldChat");
+        Play.RunUntil(() => Play.Find(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);
     }
 
     // 57 世界聊天没有喇叭: 发言时用 10 钻石买一个 (商城 30037) 并用掉, 进入冷却
