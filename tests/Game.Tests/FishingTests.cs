@@ -86,10 +86,7 @@ public class FishingTests
     [Fact]
     public void ABossSwimsInAndIsCaughtByAShot()
     {
-        Play.StartToHall(BossComes);
-        Play.Click(Hall + "1001");
-        Play.RunUntil(() => Play.Label("UI Root/BossSelectRoom(Clone)/Cards/0/BossName") == "黄金巨鲨");
-        Play.Click("UI Root/BossSelectRoom(Clone)/Cards/0/Btn_Challenge");
+        EnterTheBossRoom(BossComes);
         Play.RunUntil(() => FishPoolMngr.Instance() != null && FishPoolMngr.Instance().CurBoss != null);
         GameObject boss = FishPoolMngr.Instance().CurBoss;
         float start = boss.transform.position.x;
@@ -97,6 +94,22 @@ public class FishingTests
         Shoot("UI Root/BOSSRoom(Clone)/", boss);
         Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_0/baseTf3/money") == "150000");
         Play.RunUntil(() => Play.Label("UI Root/UIBossRoomEndView(Clone)/BossSuccess/BossSuccess/MingCiLabel") == "1");   //Boss 房结算: 名次
+    }
+
+    // 17. Boss 房: 来的 Boss (2003) 本地的 Boss 表里没有, Boss 战的剩余时间照样显示
+    [Fact]
+    public void ABossMissingFromTheBossTableStillShowsTheFightsTime()
+    {
+        EnterTheBossRoom(BossComes.Replace("2002", "2003"));
+        Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/m_rank/Tween/PopView/BossMsg/Time") == "04:59", 20, "the boss fight's time is not shown");
+    }
+
+    static void EnterTheBossRoom(string answers)
+    {
+        Play.StartToHall(answers);
+        Play.Click(Hall + "1001");
+        Play.RunUntil(() => Play.Label("UI Root/BossSelectRoom(Clone)/Cards/0/BossName") == "黄金巨鲨");
+        Play.Click("UI Root/BossSelectRoom(Clone)/Cards/0/Btn_Challenge");
     }
 
     // 场景载入后美人鱼 Boss (2002) 游进 Boss 房; 打中 Boss 就捕获, Boss 房结算 (名次和奖励)
@@ -235,6 +248,19 @@ public class FishingTests
         Play.Click(view + "UpButton");
         Play.RunUntil(() => Play.Label(view + "LastTime") == "15");
         Assert.NotNull(Play.Find(view + "Stars/Row/Star2"));
+    }
+
+    // 20. 还没装备狂暴技能就升星 (upgradeSkill): 照样弹出升星结果
+    [Fact]
+    public void ARageSkillUpgradedBeforeAnyIsEquippedShowsTheResult()
+    {
+        SitDownWithAFish();
+        Play.Click(Room + "RageDoor/Button");
+        const string view = "UI Root/UIRageSkill(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "SkillName") == "狂怒飞弹");
+        Play.Click(view + "Grid/KUANG_NU_FEI_DAN/Toggle");
+        Play.Click(view + "UpButton");
+        Play.RunUntil(() => Play.Find("UI Root/ForgePop(Clone)") != null, 20, "no upgrade result (ForgePop) shown");
     }
 
     // 22. 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高

@@ -136,6 +136,26 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
     }
 
+    // 28 核弹竞速: 服务器拒绝领奖 (hGainRaceRankAward 回 result 1): 奖励仍可领取, 不标为已领
+    [Fact]
+    public void MatchRoomRankAwardRefusedByTheServerStaysToClaim()
+    {
+        Play.StartToHall("{\"routes\": {\"plaza.plazaHandler.hGainRaceRankAward\": {\"body\": {\"result\": 1}}}}");
+        Play.Click(Hall + "1014");
+        Play.Click("UI Root/UINuclearRaceEntry(Clone)/Btn_Award");
+        const string award = "UI Root/UINuclearRaceAward(Clone)/AwardList/Grid/";
+        Play.RunUntil(() => Play.Label(award + "31/Rank") == "2");
+        string sent = Play.Printed(() =>
+        {
+            Play.Click(award + "31/Btn_Gain");
+            float answered = Time.time + 2;
+            Play.RunUntil(() => Time.time > answered);
+        });
+        Assert.Contains("ws plaza.plazaHandler.hGainRaceRankAward", sent);
+        Assert.True(Play.Find(award + "31/Btn_Gain") != null, "the refused award's claim button is gone");
+        Assert.True(Play.Find(award + "31/Gained") == null, "the refused award is shown as claimed");
+    }
+
     // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
     [Fact]
     public void DragonNestEntryCreatesAPublicNestAndAPrivateOneWantsDiamonds()
