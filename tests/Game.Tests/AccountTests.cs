@@ -1,14 +1,14 @@
 using UnityEngine;
 using Xunit;
 
-// Group A, account and session: each job from the program's start, as a person does it.
+// Account and session: each job from the program's start, as a person does it.
 public class AccountTests
 {
     const string Phone = "UI Root/UILogInAndRegisterPhone(Clone)/";
     const string Account = "UI Root/UILogInAndRegister(Clone)/";
     const string Tip = "UI Root/NormalPop(Clone)/label";
 
-    // Job 3: with the phone register switched off (the CDN's version switch), the account button opens the account view;
+    // With the phone register switched off (the CDN's version switch), the account button opens the account view;
     // a new account is registered, confirmed in the user agreement, and logs into the hall
     [Fact]
     public void AccountRegister_RegistersAndLogsIntoTheHall()
@@ -22,7 +22,7 @@ public class AccountTests
         Assert.Equal("player01", Singleton<AccountMgr>.Instance().LastLoginAccount);
     }
 
-    // Job 3: the login checks the account and password before asking, and shows the web server's refusal
+    // The login checks the account and password before asking, and shows the web server's refusal
     [Fact]
     public void AccountLogin_ChecksTheInput_AndShowsTheServersRefusal()
     {
@@ -45,7 +45,7 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_NormalLogIn"));     // back at the login buttons
     }
 
-    // Job 3: the login-type switch goes from the default account type to nickname login
+    // The login-type switch goes from the default account type to nickname login
     [Fact]
     public void AccountLogin_TypeSwitchGoesToNicknameLogin()
     {
@@ -54,7 +54,7 @@ public class AccountTests
         Assert.Equal("TEXT_UILOGINANDRE_03", Play.Label(Account + "Toggle_NormalLogIn/AccountLabel/change/Label"));
     }
 
-    // Job 3: the phone view's account login refuses a too short account without logging in
+    // The phone view's account login refuses a too short account without logging in
     [Fact]
     public void PhoneViewLogin_RefusesATooShortAccount()
     {
@@ -67,7 +67,7 @@ public class AccountTests
         Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
     }
 
-    // Job 1: the launch reads the local settings (DefineConfig get=true: no CDN download), goes Loading -> Login and
+    // The launch reads the local settings (DefineConfig get=true: no CDN download), goes Loading -> Login and
     // shows the version and channel there
     [Fact]
     public void Launch_TakesTheLocalSettings_SkipsTheCdn_AndOpensTheLogin()
@@ -79,7 +79,7 @@ public class AccountTests
         Assert.NotNull(GameObject.Find("UI Root/UILogIn(Clone)/Btn_QuickLogIn"));
     }
 
-    // Job 1: with the settings' get=false the start reads the CDN's version.txt; an update there (hotFix type 1) shows
+    // With the settings' get=false the start reads the CDN's version.txt; an update there (hotFix type 1) shows
     // the update board
     [Fact]
     public void Launch_FromTheCdn_ShowsTheUpdateBoard()
@@ -88,7 +88,7 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/UINoticeVersionBoard(Clone)/Frame/ScrollView/Content") == "2.0.20 已发布");
     }
 
-    // Job 1: the hot-fix (its address from the settings, as shipped) downloads its list and files: the agreement shows
+    // The hot-fix (its address from the settings, as shipped) downloads its list and files: the agreement shows
     // the downloaded text, and the hall's labels the texts of the downloaded language table
     [Fact]
     public void HotFix_DownloadsTheAgreementAndTheLanguageTable()
@@ -102,7 +102,7 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Btn_LevelAward/name") == "6级礼包");
     }
 
-    // Job 1: a new version announced by the game server (onUpdateVersion) pops the update notice in the hall
+    // A new version announced by the game server (onUpdateVersion) pops the update notice in the hall
     [Fact]
     public void UpdateNotice_FromTheServerShowsInTheHall()
     {
@@ -112,7 +112,7 @@ public class AccountTests
         Assert.Null(GameObject.Find("UI Root/UINoticeUpdata(Clone)"));
     }
 
-    // Job 4: the account button opens the phone view; a code is sent by SMS, the registration is confirmed in the
+    // The account button opens the phone view; a code is sent by SMS, the registration is confirmed in the
     // user agreement, then the new account logs in and reaches the hall
     [Fact]
     public void PhoneRegister_SendsTheCode_RegistersAndLogsIntoTheHall()
@@ -129,7 +129,7 @@ public class AccountTests
         Assert.Equal("13800000000", Singleton<AccountMgr>.Instance().LastLoginAccount);
     }
 
-    // Job 6: "forgot password" in the phone view finds the account's bound phone and opens the retrieval page; a code
+    // "Forgot password" in the phone view finds the account's bound phone and opens the retrieval page; a code
     // is sent by SMS and the new password is set
     [Fact]
     public void ForgotPassword_SendsTheCode_AndSetsTheNewPassword()
@@ -151,7 +151,7 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "TEXT_SAFECENTERCODE_16");
     }
 
-    // Job 8: the login asks for the agreement until it is accepted; the agreement reads page by page, the privacy
+    // The login asks for the agreement until it is accepted; the agreement reads page by page, the privacy
     // text opens from the login; accepting is kept
     [Fact]
     public void Agreement_IsAskedUntilAccepted_ReadsPageByPage_AndIsKept()
@@ -177,7 +177,7 @@ public class AccountTests
         Play.RunUntil(() => Play.Label("UI Root/MainViewV1(Clone)/Money/Label") == "10.0万");
     }
 
-    // Job 5: a desktop build has no QQ or WeChat sign-in; the SDK sign-in answers "not signed in" (its code 1, as the
+    // A desktop build has no QQ or WeChat sign-in; the SDK sign-in answers "not signed in" (its code 1, as the
     // native side sends it), which leaves the player at the login
     [Fact]
     public void SdkLogin_NoQQOrWeChatOnTheDesktop_AndNotSignedInStaysAtTheLogin()
@@ -197,7 +197,7 @@ public class AccountTests
         Assert.Equal(0, MonoSingleton<Main>.Instance().Uid);
     }
 
-    // Job 7: the server goes away in the hall: the reconnecting tip counts down and retries; a server back within the
+    // The server goes away in the hall: the reconnecting tip counts down and retries; a server back within the
     // countdown is re-entered (reconnectEntry), the tip goes and the hall stays; one that stays down ends in a pop
     [Fact]
     public void Reconnect_RetriesWithinTheCountdown_ThenGivesUp()
@@ -212,7 +212,7 @@ public class AccountTests
         Play.RestartServer(() => Play.Label("UI Root/OneButtonPop(Clone)/Frame/TipText") == "GameStatus_ReconnectFailed");
     }
 
-    // Job 7: the server kicks the player out of the hall (onKickByServer): a tip, then back to the login
+    // The server kicks the player out of the hall (onKickByServer): a tip, then back to the login
     [Fact]
     public void Kick_ShowsWhy_AndReturnsToTheLogin()
     {
@@ -224,7 +224,7 @@ public class AccountTests
         Assert.Null(Singleton<GameMgr>.Instance().Self);
     }
 
-    // Job 7: during maintenance the login shows the bulletin board with the server's times and text
+    // During maintenance the login shows the bulletin board with the server's times and text
     [Fact]
     public void Maintenance_ShowsTheBulletinBoard()
     {
@@ -239,7 +239,7 @@ public class AccountTests
         Assert.Equal(GameStatus.GameStatus_AccountUnLogin, MonoSingleton<Main>.Instance().GameStatus);
     }
 
-    // Job 7: a frozen account gets the restore panel at login; restoring asks the server (SetAccountFreeze)
+    // A frozen account gets the restore panel at login; restoring asks the server (SetAccountFreeze)
     [Fact]
     public void FrozenAccount_IsRestoredFromThePanel()
     {
@@ -255,7 +255,7 @@ public class AccountTests
         Assert.Null(GameObject.Find("UI Root/UIRestoreUidPanel(Clone)"));
     }
 
-    // Job 7: the back key in the hall asks to log out, then the login shows; the back key there asks to quit
+    // The back key in the hall asks to log out, then the login shows; the back key there asks to quit
     [Fact]
     public void BackKey_LogsOutOfTheHall_ThenQuitsFromTheLogin()
     {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// H. The activity centre, from the hall's activity button (data: stubs/GameServer/data.json, "H. Activity centre").
+// The activity centre, from the hall's activity button (data: stubs/GameServer/data.json, "Activity centre").
 public class ActivityTests
 {
     const string Centre = "UI Root/UIActivePage(Clone)";

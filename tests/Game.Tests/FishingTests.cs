@@ -4,7 +4,7 @@ using SimpleJson;
 using UnityEngine;
 using Xunit;
 
-// C. Fishing: choose a room and sit down, play, the room's tools.
+// Fishing: choose a room and sit down, play, the room's tools.
 public class FishingTests
 {
     const string Hall = "UI Root/MainViewV1(Clone)/";
@@ -12,7 +12,7 @@ public class FishingTests
     const string Room = "UI Root/RegularRoom(Clone)/";
     const string Battery = Room + "Players/Player_0/PlayerInfo/";
 
-    // 16. 普通场 → 房间列表 → 新手场: 入座后渔场里自己的炮台显示金币
+    // 普通场 → 房间列表 → 新手场: 入座后渔场里自己的炮台显示金币
     [Fact]
     public void ChoosingARegularRoomSitsThePlayerDownInTheFishingRoom()
     {
@@ -22,7 +22,7 @@ public class FishingTests
         Play.RunUntil(() => Play.Label(Battery + "money") == "100000");
     }
 
-    // 16. 快速开始: 进玩家够条件的最高房间 (1010: 3级, 1万金币; 1020 要 10 级)
+    // 快速开始: 进玩家够条件的最高房间 (1010: 3级, 1万金币; 1020 要 10 级)
     [Fact]
     public void QuickStartSitsDownInTheHighestRoomThePlayerMayEnter()
     {
@@ -32,7 +32,7 @@ public class FishingTests
         Assert.Equal(1010, PlayerPrefs.GetInt("LastEnterRoomQuick"));
     }
 
-    // 16. 等级不够的房间: 提示条件, 不入座
+    // 等级不够的房间: 提示条件, 不入座
     [Fact]
     public void ARoomAboveThePlayersLevelShowsTheLimitAndStaysInTheHall()
     {
@@ -44,7 +44,7 @@ public class FishingTests
         Assert.NotNull(GameObject.Find(Hall + "Money"));
     }
 
-    // 17. 鱼沿路径游进来; 朝它点一下开炮: 服务器按座位回开炮后的金币 (gunShoot), 子弹沿炮管飞去碰到鱼 (hurtFish),
+    // 鱼沿路径游进来; 朝它点一下开炮: 服务器按座位回开炮后的金币 (gunShoot), 子弹沿炮管飞去碰到鱼 (hurtFish),
     //     服务器推送捕获 (onDeleteFish): 炮台金币是服务器给的数, 死鱼回收
     [Fact]
     public void AShotAtASwimmingFishCatchesItAndTheBatteryShowsTheServersGold()
@@ -59,7 +59,7 @@ public class FishingTests
         Assert.False(FishPoolMngr.Instance().mFish_ID_Dictionary.ContainsKey(101));
     }
 
-    // 17. 朝没有鱼的水面连开 15 炮, 每一炮都发给服务器 (gunShoot; 这里服务器不回自己这一座的炮, 它的日志记作 default): 在飞的子弹
+    // 朝没有鱼的水面连开 15 炮, 每一炮都发给服务器 (gunShoot; 这里服务器不回自己这一座的炮, 它的日志记作 default): 在飞的子弹
     //     满 11 颗时等打中鱼的回来; 没打中的在屏幕边上弹回, 留在渔场里
     [Fact]
     public void FifteenShotsAtOpenWaterEachGoAndTheMissesBounceAtTheScreensEdge()
@@ -82,7 +82,7 @@ public class FishingTests
         Assert.All(Object.FindObjectsOfType<UIBullet>(), b => Assert.True(Mathf.Abs(b.transform.position.x) < 6.5f && Mathf.Abs(b.transform.position.y) < 3.7f));
     }
 
-    // 17. Boss 房: Boss 来了 (onOutBoss), 沿路径游; 打中它 (hurtFish), 服务器推送捕获 (onCatchBoss), 炮台金币是服务器给的数
+    // Boss 房: Boss 来了 (onOutBoss), 沿路径游; 打中它 (hurtFish), 服务器推送捕获 (onCatchBoss), 炮台金币是服务器给的数
     [Fact]
     public void ABossSwimsInAndIsCaughtByAShot()
     {
@@ -96,7 +96,7 @@ public class FishingTests
         Play.RunUntil(() => Play.Label("UI Root/UIBossRoomEndView(Clone)/BossSuccess/BossSuccess/MingCiLabel") == "1");   //Boss 房结算: 名次
     }
 
-    // 17. Boss 房: 来的 Boss (2003) 本地的 Boss 表里没有, Boss 战的剩余时间照样显示
+    // Boss 房: 来的 Boss (2003) 本地的 Boss 表里没有, Boss 战的剩余时间照样显示
     [Fact]
     public void ABossMissingFromTheBossTableStillShowsTheFightsTime()
     {
@@ -119,7 +119,7 @@ public class FishingTests
             ""body"": {""chairID"": 0, ""gold"": 150000, ""score"": 0, ""award"": 50000, ""exp"": 200}},
             {""route"": ""onGetBOSSAward"", ""body"": {""Award"": {""1001"": 50000}, ""score"": 100, ""rank"": 1}}]}}}";
 
-    // 17. Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
+    // Boss 鱼 (海龙王) 游进来: 提示 Boss 来了, 最高倍数和奖励
     [Fact]
     public void ABossFishComingInIsAnnouncedWithItsTopRate()
     {
@@ -131,7 +131,7 @@ public class FishingTests
         Assert.Equal("icon_jinbi", GameObject.Find(tip + "baseTf6").GetComponent<UISprite>().spriteName);
     }
 
-    // 17. 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出; 一分钟后它还在开炮
+    // 同桌的机器人由本客户端开炮 (gunShoot), 服务器广播回来的炮在它的炮台打出; 一分钟后它还在开炮
     [Fact]
     public void ARobotAtTheTableShootsThroughThisClient()
     {
@@ -145,7 +145,7 @@ public class FishingTests
         Assert.Contains("ws gameFrame.frameHandler.gunShoot", Play.Printed(() => Play.RunUntil(() => Time.time > minute + 5)));
     }
 
-    // 18. 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
+    // 炮倍: 加一档; 在最低档再减回到最高档 (新手场 1-100)
     [Fact]
     public void GunValueStepsUpAndWrapsFromTheLowestToTheHighest()
     {
@@ -159,7 +159,7 @@ public class FishingTests
         Assert.Equal("100", Play.Label(gun + "baseTf5"));
     }
 
-    // 18. 离开: 左边栏的返回, 确认后 leaveRoom, 回到大厅
+    // 离开: 左边栏的返回, 确认后 leaveRoom, 回到大厅
     [Fact]
     public void LeavingTheRoomGoesBackToTheHall()
     {
@@ -170,7 +170,7 @@ public class FishingTests
         Assert.False(Singleton<GameMgr>.Instance().IsPlaying);
     }
 
-    // 18. 换桌: 服务器给新桌, 离开 (leaveRoom) 再坐下, 渔场重新同步鱼
+    // 换桌: 服务器给新桌, 离开 (leaveRoom) 再坐下, 渔场重新同步鱼
     [Fact]
     public void ChangingTheTableLeavesAndSitsDownAgain()
     {
@@ -183,7 +183,7 @@ public class FishingTests
         Assert.Equal("100000", Play.Label(Battery + "money"));
     }
 
-    // 19. 道具: 背包里没有定屏, 用钻石买 (buyGoodsFromShop) 再用 (usePropOnTable): 全场定住, 倒计时
+    // 道具: 背包里没有定屏, 用钻石买 (buyGoodsFromShop) 再用 (usePropOnTable): 全场定住, 倒计时
     [Fact]
     public void AFreezeBoughtWhenShortStopsTheFishForItsTime()
     {
@@ -193,7 +193,7 @@ public class FishingTests
         Play.RunUntil(() => Play.Label("UI Root/FixScreenCD(Clone)/Time") == "10");
     }
 
-    // 19. 锁定: 没有就用钻石买来用, 再点到的鱼 (引擎的射线) 被锁定
+    // 锁定: 没有就用钻石买来用, 再点到的鱼 (引擎的射线) 被锁定
     [Fact]
     public void TheLockLocksTheFishTappedOn()
     {
@@ -208,7 +208,7 @@ public class FishingTests
         Assert.Same(fish.GetComponent<NormalFish>(), me.LockFishSkill.lockFish);
     }
 
-    // 19. 全屏炸弹有 5 个以上: 点开选择条, 一次用 10 个 (useMultiProps), 用了进入冷却
+    // 全屏炸弹有 5 个以上: 点开选择条, 一次用 10 个 (useMultiProps), 用了进入冷却
     [Fact]
     public void TenFullScreenBombsAreUsedFromTheSelectBar()
     {
@@ -219,7 +219,7 @@ public class FishingTests
         Play.RunUntil(() => GameObject.Find(ten + "/CD").GetComponent<UISprite>().fillAmount > 0);
     }
 
-    // 19. 钻石也不够: 提示缺钻石, 不买不用
+    // 钻石也不够: 提示缺钻石, 不买不用
     [Fact]
     public void AFreezeWithoutDiamondsToBuyItIsRefused()
     {
@@ -231,7 +231,7 @@ public class FishingTests
         Assert.Null(Play.Find("UI Root/FixScreenCD(Clone)"));
     }
 
-    // 20. 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能;
+    // 狂暴技能: 房间里的入口打开技能界面, 选中已解锁的狂怒飞弹装备 (changeSkill), 入口显示装备的技能;
     //     花 1000 金币升到 2 星 (upgradeSkill), 持续时间变长
     [Fact]
     public void ARageSkillIsChosenEquippedAndUpgraded()
@@ -250,7 +250,7 @@ public class FishingTests
         Assert.NotNull(Play.Find(view + "Stars/Row/Star2"));
     }
 
-    // 20. 还没装备狂暴技能就升星 (upgradeSkill): 照样弹出升星结果
+    // 还没装备狂暴技能就升星 (upgradeSkill): 照样弹出升星结果
     [Fact]
     public void ARageSkillUpgradedBeforeAnyIsEquippedShowsTheResult()
     {
@@ -263,7 +263,7 @@ public class FishingTests
         Play.RunUntil(() => Play.Find("UI Root/ForgePop(Clone)") != null, 20, "no upgrade result (ForgePop) shown");
     }
 
-    // 22. 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高
+    // 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高
     [Fact]
     public void TheForgeLevelsUpTheGun()
     {
@@ -281,7 +281,7 @@ public class FishingTests
         ""6001"": {""state"": 1, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600101]},
         ""6002"": {""state"": 0, ""lv"": 1, ""awardLv"": 0, ""skillAwardLv"": [], ""skillId"": [600201]}}}}}}";
 
-    // 23. 同桌互动: 点同桌的头像, 面板列出互动 (花费来自 animationSetting), 送鲜花 (playAnimation), 服务器广播的动画播放
+    // 同桌互动: 点同桌的头像, 面板列出互动 (花费来自 animationSetting), 送鲜花 (playAnimation), 服务器广播的动画播放
     [Fact]
     public void ATableMateGetsAFlowerAndTheAnimationPlays()
     {
@@ -296,7 +296,7 @@ public class FishingTests
         Assert.Null(Play.Find(board.TrimEnd('/')));
     }
 
-    // 24. 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
+    // 破产救济: 没有金币坐下, 开炮时弹出救济金 (gainAlms 报数额), 倒计时完领取, 金币到账
     [Fact]
     public void ShootingWithNoGoldLeftOffersTheReliefAndClaimsIt()
     {
@@ -314,7 +314,7 @@ public class FishingTests
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.AlmsTimes);
     }
 
-    // 21. 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill): 技能炮弹飞向点到的
+    // 能量炮: 捕鱼时服务器给了炮台技能 (onDeleteFish 的 skillID), 点技能, 下一炮是技能炮 (releaseGunSkill): 技能炮弹飞向点到的
     //     201 号鱼, 打中报给服务器 (hurtFishBySkill, 带这条鱼), 服务器推送捕获, 炮台金币是服务器给的数; 之后的普通炮照常 (gunShoot)
     [Fact]
     public void TheEnergyCannonGivenByACatchFiresTheGunSkill()

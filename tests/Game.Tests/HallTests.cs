@@ -190,7 +190,7 @@ public class HallTests
 
     const string Profile = "UI Root/PlayerMsg(Clone)/PlayerInfo/";
 
-    // Job 10: the hall's head opens the profile: nickname, id, level; the nickname is changed (the first time free)
+    // The hall's head opens the profile: nickname, id, level; the nickname is changed (the first time free)
     // and a sensitive word is refused; a new face is chosen
     [Fact]
     public void Profile_ShowsThePlayer_ChangesNicknameAndFace()
@@ -200,7 +200,7 @@ public class HallTests
         Assert.Equal("Guest10001", Play.Label(Profile + "Right/Name/name"));
         Assert.Equal("10001", Play.Label(Profile + "Right/ID/Content"));
         Assert.Equal("5", Play.Label(Profile + "Right/Level/CurLevel/level"));
-        Assert.Null(GameObject.Find(Profile + "Right/Safecenter"));            // no self accounts on this channel (job 12)
+        Assert.Null(GameObject.Find(Profile + "Right/Safecenter"));            // no self accounts on this channel
 
         Play.Click(Profile + "Right/Name/changeName");
         Play.RunUntil(() => Play.Label(Profile + "Pops/ChangeName/tip") == "TEXT_PLAYERMSG_CHANGENAME");
@@ -218,7 +218,7 @@ public class HallTests
         Assert.Equal(2, Singleton<GameMgr>.Instance().Self.Icon);
     }
 
-    // Job 12: on a channel with self accounts (0, QA: ChannelID in DefineConfig) the profile opens the safe centre: a phone
+    // On a channel with self accounts (0, QA: ChannelID in DefineConfig) the profile opens the safe centre: a phone
     // is bound with an SMS code, then the password is changed on the bound phone's page
     [Fact]
     public void SafeCentre_BindsAPhone_ThenChangesThePassword()
@@ -249,7 +249,7 @@ public class HallTests
         Play.RunUntil(() => Play.Label(Pop + "TipText") == "TEXT_SAFECENTERCODE_18");
     }
 
-    // Job 11: the settings button: music off is kept when the view opens again; a CD-key is exchanged (a used one is
+    // The settings button: music off is kept when the view opens again; a CD-key is exchanged (a used one is
     // refused); the fish wiki lists the normal fish with their rates
     [Fact]
     public void Settings_MusicIsKept_CDKeyIsExchanged_WikiListsTheFish()
@@ -282,7 +282,7 @@ public class HallTests
         Assert.Equal("100-300", Play.Label("UI Root/UIFishingWiki(Clone)/Fishes/Grid/NormalFishForWikiTemplate/Rate"));
     }
 
-    // Job 13: a player without real-name check opens the form from the profile; a wrong ID number is refused, a
+    // A player without real-name check opens the form from the profile; a wrong ID number is refused, a
     // valid name and ID number go to the server
     [Fact]
     public void RealName_FromTheProfile_ChecksTheIdNumber_AndSendsIt()
@@ -306,7 +306,7 @@ public class HallTests
     // A server message for the marquee, pushed in the hall
     static readonly string Marquee = Play.PushesInTheHall("[{\"route\": \"onLoopMsg\", \"body\": {\"channel\": -1, \"content\": \"今晚八点维护\"}}]");
 
-    // Job 14: an announcement on the server opens at the first entry and again from the hall's notice button; a server
+    // An announcement on the server opens at the first entry and again from the hall's notice button; a server
     // message runs in the marquee (onLoopMsg); the broadcast button shows the server's top catch
     [Fact]
     public void Announcement_Marquee_BroadcastRecord()
@@ -330,7 +330,7 @@ public class HallTests
         Assert.Equal("50000", Play.Label(Record + "baseTf16"));
     }
 
-    // Job 14: an announcement that names no channels (no channelidList) opens filled all the same
+    // An announcement that names no channels (no channelidList) opens filled all the same
     [Fact]
     public void Announcement_WithoutAChannelList_OpensFilled()
     {
@@ -340,7 +340,7 @@ public class HallTests
         Assert.Equal("欢迎来到捕鱼", Play.Label(Notice + "baseTf3"));
     }
 
-    // Job 14: a server broadcast of a catch (onLoopMsg type 200) runs in the marquee as its paomadeng template words it; the
+    // A server broadcast of a catch (onLoopMsg type 200) runs in the marquee as its paomadeng template words it; the
     // broadcast record lists the server's other catches by their broadcast type (quanfubobao)
     [Fact]
     public void Marquee_TemplatedCatch_AndTheRecordsRows()
@@ -361,7 +361,7 @@ public class HallTests
         Assert.Equal("30000", Play.Label(Record + "baseTf2/0/baseTf4"));
     }
 
-    // Job 15: a new player's first marquee brings the guide to the broadcast record button (the guide's state goes to
+    // A new player's first marquee brings the guide to the broadcast record button (the guide's state goes to
     // the server); pressing that button opens the record and ends the guide
     [Fact]
     public void NewcomerGuide_PointsAtTheMarquee_UntilItsButtonIsPressed()
@@ -379,7 +379,7 @@ public class HallTests
         Assert.Equal(GuidePage.None, Singleton<GuideMgr>.Instance().m_curGuidePage);
     }
 
-    // Job 9: the hall shows the player (head: nickname, level, VIP; gold, diamonds), the server's tabs on the hall
+    // The hall shows the player (head: nickname, level, VIP; gold, diamonds), the server's tabs on the hall
     // buttons and, at the first entry, the pop-up queue (daily sign first); the server's pushes update the hall
     [Fact]
     public void Hall_ShowsThePlayerTabsAndPopUps_AndFollowsThePushes()
@@ -398,7 +398,7 @@ public class HallTests
         Assert.Null(GameObject.Find(Hall + "Btn_Supply"));     // no supply pack for this player (dailySupplyPackage)
     }
 
-    // Job 9: a new player's cumulative recharge follows the sign-in at the first entry: the seven days' awards (day 1
+    // A new player's cumulative recharge follows the sign-in at the first entry: the seven days' awards (day 1
     // charged, its award waiting; day 2 wants a charge) and day 8's big gift; day 1's award is claimed
     [Fact]
     public void NewPlayerRecharge_AfterTheSignIn_ClaimsTheChargedDay()
@@ -423,7 +423,7 @@ public class HallTests
         Play.RunUntil(() => Play.Label("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)/baseTf1") == "10000");
     }
 
-    // Job 9: the days' awards may come in any order (day 8's first): each shows in its place
+    // The days' awards may come in any order (day 8's first): each shows in its place
     [Fact]
     public void NewPlayerRecharge_AwardsInAnyOrder_ShowInTheirPlaces()
     {
@@ -438,7 +438,7 @@ public class HallTests
         Assert.Equal("必得话费券哦", Play.Label(View + "_lbTipDes"));
     }
 
-    // Job 11: deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
+    // Deleting the account in the help page asks twice, freezes it on the server (SetAccountFreeze) and logs out
     // (the next login of a frozen account gets the restore panel: AccountTests.FrozenAccount_IsRestoredFromThePanel)
     [Fact]
     public void DeleteAccount_AsksTwice_FreezesIt_AndLogsOut()

@@ -21,9 +21,9 @@ public class MiniGameTests
         + "{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false},{\"isWin\":false}],"
         + "\"fullAward\":38,\"maxAward\":1,\"winGold\":3600,\"gold\":11800,\"mary\":[]}";
 
-    // Job 34: hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win -> back
+    // Hall -> mini-games -> Water-Margin (room list, sit down, the MajorGame scene) -> a spin pays its line win -> back
     [Fact]
-    public void Job34_WaterMarginFromTheHall_ASpinPaysTheLineWin()
+    public void WaterMarginFromTheHall_ASpinPaysTheLineWin()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
@@ -40,9 +40,9 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
-    // Job 34: the major room found further down the room list, after another kind of room, is still sat down in
+    // The major room found further down the room list, after another kind of room, is still sat down in
     [Fact]
-    public void Job34_WaterMarginRoomNotFirstInTheList_StillOpens()
+    public void WaterMarginRoomNotFirstInTheList_StillOpens()
     {
         Play.StartToHall("{\"routes\": {\"gameFrame.frameHandler.getRoomList kindID=1006\": {\"body\": {\"result\": 0, \"roomList\": [{\"id\": 1001, \"gameKind\": 1003}, {\"id\": 6001, \"gameKind\": 1006}]}}}}");
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
@@ -50,9 +50,9 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UIMajor(Clone)/Start") != null, 20, "the Water-Margin view did not open");
     }
 
-    // Job 35: hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps -> back
+    // Hall -> mini-games -> pop game (room list, sit down, the PopGame scene) -> level 1 -> a chain of three scores, a tool adds steps -> back
     [Fact]
-    public void Job35_PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
+    public void PopGameFromTheHall_Level1AChainOfThreeScoresAndAToolAddsSteps()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
@@ -83,11 +83,11 @@ public class MiniGameTests
         Play.RunUntil(() => GameObject.Find("UI Root/UISelectGames(Clone)") != null && !Singleton<GameMgr>.Instance().IsPlaying);
     }
 
-    // Job 35 with the host's commands: level 1's squares are UISinglePop(Clone)[n], 7 a column from the bottom (columns 0 and
+    // The pop game with the host's commands: level 1's squares are UISinglePop(Clone)[n], 7 a column from the bottom (columns 0 and
     // 4 red, 1 and 5 yellow). Each chain presses a square, drags over the two above and lets go; the three above fall in
     // its place, so two chains a column, four of each colour, finish the level: its finish is sent, the success view shows the score
     [Fact]
-    public void Job35_PopLevel1IsPlayedWithTheHostsPressOverAndRelease_AndFinished()
+    public void PopLevel1IsPlayedWithTheHostsPressOverAndRelease_AndFinished()
     {
         Play.StartToHall();
         Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");

@@ -5,12 +5,12 @@ using FrameWork;
 using UnityEngine;
 using Xunit;
 
-// Group F, economy and rewards (jobs 42-50): each job from the hall, as a person does it.
+// Economy and rewards: each job from the hall, as a person does it.
 public class RewardTests
 {
     const string Hall = "UI Root/MainViewV1(Clone)/";
 
-    // Job 44: the hall pops the sign-in at first entry; signing claims today's award (day 2: 2000 gold)
+    // The hall pops the sign-in at first entry; signing claims today's award (day 2: 2000 gold)
     [Fact]
     public void DailySign_FromTheHall_ClaimsTodaysGold()
     {
@@ -26,7 +26,7 @@ public class RewardTests
         Assert.Equal("TEXT_SIGN_SIGNED", Play.Label(view + "SignBtn/Label"));
     }
 
-    // Job 43: the mail button lists the mails; reading mail 1 and claiming its attachment brings 5000 gold;
+    // The mail button lists the mails; reading mail 1 and claiming its attachment brings 5000 gold;
     // the one-key delete removes the read ones
     [Fact]
     public void Mail_FromTheHall_ReadClaimAndDelete()
@@ -54,7 +54,7 @@ public class RewardTests
         Assert.Equal("TEXT_DEL_MAIL_VIC", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // Job 42: the bag button opens the bag tab of the player view: an item's details, using the nuclear pieces
+    // The bag button opens the bag tab of the player view: an item's details, using the nuclear pieces
     // (the compose view), giving full-screen bombs to another player (a VIP-1 player may give)
     [Fact]
     public void Bag_FromTheHall_DetailsUseAndGive()
@@ -113,7 +113,7 @@ public class RewardTests
         return Play.Label("UI Root/NormalPop(Clone)/label");
     }
 
-    // Job 45: a newcomer (newUserPanTimes 1: no turn taken today) gets the turntable at first entry instead of the sign-in: one turn a day
+    // A newcomer (newUserPanTimes 1: no turn taken today) gets the turntable at first entry instead of the sign-in: one turn a day
     // (slot 2 of day 2: 3000 gold); the hall's turntable button opens it again, on tomorrow's page, no turn left today
     [Fact]
     public void TurnTable_NewcomerTurnsOnceADay()
@@ -141,7 +141,7 @@ public class RewardTests
         Assert.Equal("TEXT_TURNTABLE_012", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // Job 49: the lucky-packet button shows this round's packets; opening the closed big one gives 8888 gold
+    // The lucky-packet button shows this round's packets; opening the closed big one gives 8888 gold
     [Fact]
     public void LuckyPackets_FromTheHall_OpenThisRoundsPacket()
     {
@@ -160,7 +160,7 @@ public class RewardTests
         Assert.Null(GameObject.Find("UI Root/LuckyPacket(Clone)"));
     }
 
-    // Job 48, online gift boxes: after a minute online the hall's box offers box 1 (1000 gold); a non-VIP player takes
+    // Online gift boxes: after a minute online the hall's box offers box 1 (1000 gold); a non-VIP player takes
     // it single (the double is a purchase)
     [Fact]
     public void Welfare_OnlineBox_AfterAMinuteOnline()
@@ -180,7 +180,7 @@ public class RewardTests
         Play.RunUntil(() => Play.Label(Hall + "Money/Label") == "10.1万");
     }
 
-    // Job 48, level-up award: the hall's level gift shows what level 6 brings
+    // Level-up award: the hall's level gift shows what level 6 brings
     [Fact]
     public void Welfare_LevelAward_ShowsTheNextLevelsGifts()
     {
@@ -189,7 +189,7 @@ public class RewardTests
         Assert.Equal("6000", Play.Label("UI Root/UILevelAward(Clone)/Grid/Item(Clone)/Num"));
     }
 
-    // Job 48, next-day gift: the day after, the hall's gift button offers it; a non-VIP player takes it single
+    // Next-day gift: the day after, the hall's gift button offers it; a non-VIP player takes it single
     [Fact]
     public void Welfare_NextDayGift_TakenTheDayAfter()
     {
@@ -205,7 +205,7 @@ public class RewardTests
         Assert.Null(GameObject.Find("UI Root/UITomorrow(Clone)"));
     }
 
-    // Job 48, novice award: a new player (level 1, no experience) is shown what he starts with, and its quick start
+    // Novice award: a new player (level 1, no experience) is shown what he starts with, and its quick start
     // sits him down in a fishing room
     [Fact]
     public void Welfare_NoviceAward_QuickStartsANewPlayer()
@@ -219,7 +219,7 @@ public class RewardTests
         Play.RunUntil(() => Play.Label("UI Root/RegularRoom(Clone)/Players/Player_0/PlayerInfo/money") == "100000");
     }
 
-    // Job 46: in a fishing room the lottery bar offers the level the bonus points reach (600: 白银, 500); the six cards
+    // In a fishing room the lottery bar offers the level the bonus points reach (600: 白银, 500); the six cards
     // are dealt, turned and shuffled, the one picked shows its award (10000 gold) and the points are spent
     [Fact]
     public void Lottery_InTheRoom_PickACardForItsAward()
@@ -243,7 +243,7 @@ public class RewardTests
         Play.RunUntil(() => Play.Label(lottery + "Frame/SliderLabel/Label") == "[FF0000]100[-]/500");
     }
 
-    // Job 47: a pearl oyster caught in a fishing room (onLuckPearlOyster) offers its 2000 gold at stake: gambled, a guess
+    // A pearl oyster caught in a fishing room (onLuckPearlOyster) offers its 2000 gold at stake: gambled, a guess
     // "big" opens the oyster with 5 pearls (a win: the server's onLuckPearlOysterState)
     [Fact]
     public void PearlDraw_InTheRoom_GambleTheOystersGold()
@@ -265,7 +265,7 @@ public class RewardTests
         Assert.NotNull(GameObject.Find(draw + "Oyster/Pearls/5"));
     }
 
-    // Job 47: taking the oyster's gold instead brings the award the server sends (onGetAwards)
+    // Taking the oyster's gold instead brings the award the server sends (onGetAwards)
     [Fact]
     public void PearlDraw_TakeTheOystersGold()
     {
@@ -280,7 +280,7 @@ public class RewardTests
     const string OysterCaught = "{\"routes\": {\"gameFrame.playerHandler.loadSceneDone\": {\"body\": {\"result\": 0}, \"pushes\": " +
         "[{\"route\": \"onLuckPearlOyster\", \"body\": {\"gold\": 2000, \"gunValue\": 100, \"stakeItemId\": 1001, \"stakeIdList\": []}}]}}}";
 
-    // Job 50: the newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
+    // The newcomer red packet: mission 1 done, its cash packet opens; withdrawing asks first for a phone number,
     // then shows the WeChat account to withdraw through
     [Fact]
     public void RedPacketForNew_OpenTheCashPacket_BindAPhoneToWithdraw()
@@ -306,7 +306,7 @@ public class RewardTests
         Assert.Null(GameObject.Find("UI Root/UIWithDrawPhoneNumber(Clone)"));
     }
 
-    // Job 50, invite: the invited friends who count, and the packet they earned
+    // Invite: the invited friends who count, and the packet they earned
     [Fact]
     public void RedPacketForNew_InvitedFriendsEarnAPacket()
     {

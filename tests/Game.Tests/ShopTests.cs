@@ -2,16 +2,16 @@ using FrameWork;
 using UnityEngine;
 using Xunit;
 
-// Economy and rewards (jobs 36-41): shop and recharge, VIP, month card, gift packs, phone-bill rewards, exchange shop.
+// Economy and rewards: shop and recharge, VIP, month card, gift packs, phone-bill rewards, exchange shop.
 // Real-money purchases run to the payment order, which nothing answers: they end unpaid, nothing is granted.
 public class ShopTests
 {
     const string Hall = "UI Root/MainViewV1(Clone)/";
 
-    // Job 36: the charge button opens the shop on its gold tab; a gold pack (6 yuan) goes through the daily-charge
+    // The charge button opens the shop on its gold tab; a gold pack (6 yuan) goes through the daily-charge
     // query and the charge status to the payment order, which is not answered: the player is told, no gold is added
     [Fact]
-    public void Job36_ShopGoldPack_RunsToThePaymentOrderAndEndsUnpaid()
+    public void ShopGoldPack_RunsToThePaymentOrderAndEndsUnpaid()
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_Charge");
@@ -23,10 +23,10 @@ public class ShopTests
         Assert.Equal("10.0万", Play.Label(Hall + "Money/Label"));
     }
 
-    // Job 37: the VIP button opens the VIP levels at the next level (1), with how much more charge it takes; paging on
+    // The VIP button opens the VIP levels at the next level (1), with how much more charge it takes; paging on
     // shows level 2 and its privileges from the VIP tables
     [Fact]
-    public void Job37_VipLevels_ShowTheNextLevelAndPageToTheNextPrivileges()
+    public void VipLevels_ShowTheNextLevelAndPageToTheNextPrivileges()
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_Vip");
@@ -41,10 +41,10 @@ public class ShopTests
         Assert.NotNull(GameObject.Find(Vip + "MidFrame/Left"));
     }
 
-    // Job 38: the month-card button shows the week and month cards; the player holds the month card (20 days left,
+    // The month-card button shows the week and month cards; the player holds the month card (20 days left,
     // today's award open), so its button claims: getAward, and the award pop shows the card's daily gold and diamonds
     [Fact]
-    public void Job38_MonthCard_TheHeldCardClaimsTodaysAward()
+    public void MonthCard_TheHeldCardClaimsTodaysAward()
     {
         Play.StartToHall();
         Play.Click(Hall + "Btn_MonthCard");
@@ -58,10 +58,10 @@ public class ShopTests
         Play.RunUntil(() => GameObject.Find("UI Root/GetItemAni(Clone)/Award/Items")?.transform.childCount == 2);
     }
 
-    // Job 39, the rookie package: active for this player (activated now, 3 days), its hall button opens it with its
+    // The rookie package: active for this player (activated now, 3 days), its hall button opens it with its
     // goods and price; buying checks the package is still the player's and runs to the payment order: unpaid
     [Fact]
-    public void Job39_RookiePackage_ShowsItsGoodsAndItsPurchaseEndsUnpaid()
+    public void RookiePackage_ShowsItsGoodsAndItsPurchaseEndsUnpaid()
     {
         Play.StartToLogin();
         Play.Serve("{\"routes\": {\"gameFrame.playerHandler.getRookiePackageID\": {\"body\": {\"result\": 0, \"id\": 60001, \"activateTime\": "
@@ -78,7 +78,7 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
-    // Jobs 39, 40: the first entry offers the five-yuan phone bill (goods 11001) and the small gifts (goods 2003, 2004); each
+    // The first entry offers the five-yuan phone bill (goods 11001) and the small gifts (goods 2003, 2004); each
     // purchase checks the goods table's row and runs to the payment order: unpaid
     [Fact]
     public void FiveYuanBillAndSmallGift_PurchasesEndUnpaid()
@@ -104,7 +104,7 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
-    // Job 39, the supply pack: offered by the server (dailySupplyPackage), its hall button opens it with its price and awards;
+    // The supply pack: offered by the server (dailySupplyPackage), its hall button opens it with its price and awards;
     // buying asks the server again and runs the goods it names (10001) to the payment order: unpaid
     [Fact]
     public void SupplyPack_TheHallButtonShowsTheServersOffer_AndItsPurchaseEndsUnpaid()
@@ -124,7 +124,7 @@ public class ShopTests
         Assert.Equal(100000UL, Singleton<GameMgr>.Instance().Self.Money);
     }
 
-    // Job 39, the daily super gift: open today (dailyValueBag), its hall button shows a VIP-0 player the 6-yuan gear's awards;
+    // The daily super gift: open today (dailyValueBag), its hall button shows a VIP-0 player the 6-yuan gear's awards;
     // the 88-yuan gear is chosen and bought: the payment order, unpaid
     [Fact]
     public void DailySuperGift_ShowsTheGearsAwards_AndItsPurchaseEndsUnpaid()
@@ -147,7 +147,7 @@ public class ShopTests
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "网络未连接,请连接后重试！");
     }
 
-    // Job 40: the fifteen-yuan phone-bill missions (the first done) and the phone-bill pack (ready) show on the hall; the done
+    // The fifteen-yuan phone-bill missions (the first done) and the phone-bill pack (ready) show on the hall; the done
     // mission's award is claimed (getFifteenHf), then the pack's, its last (fetchHuaFeiPackage): its button goes
     [Fact]
     public void FifteenYuanMissionsAndPhoneBillPack_AwardsAreClaimed()
@@ -176,13 +176,13 @@ public class ShopTests
         Assert.Null(GameObject.Find(Hall + "Btn_Huafei"));
     }
 
-    // Phone-bill state for jobs 40: the five-yuan bill paid (progress 2), so its phone bill waits to be claimed
+    // Phone-bill state: the five-yuan bill paid (progress 2), so its phone bill waits to be claimed
     const string FiveBillPaid = "\"gameFrame.playerHandler.fetchFiveHfInfo\": {\"body\": {\"result\": 0, \"data\": {\"progress\": 2, \"goodsID\": 11001, \"price\": 5}}}";
 
-    // Job 40: the five-yuan phone bill, paid: its hall button opens the claim; a mobile number sends requestGetRealHf,
+    // The five-yuan phone bill, paid: its hall button opens the claim; a mobile number sends requestGetRealHf,
     // the server tops it up, the player is told and the button goes
     [Fact]
-    public void Job40_PhoneBill_ClaimedToAMobileNumber()
+    public void PhoneBill_ClaimedToAMobileNumber()
     {
         Play.StartToLogin();
         Play.Serve("{\"routes\": {" + FiveBillPaid + ", \"gameFrame.playerHandler.requestGetRealHf\": {\"body\": {\"result\": 0, \"data\": {\"errCode\": 1}}}}}");
@@ -226,11 +226,11 @@ public class ShopTests
         Assert.Null(GameObject.Find(Hall + "Btn_FiveYuanBill"));
     }
 
-    // Job 41, after the sign-in (its bag push is the whole bag: the vouchers stay): the voucher button opens the exchange
+    // After the sign-in (its bag push is the whole bag: the vouchers stay): the voucher button opens the exchange
     // tab with the goods vouchers buy; 10元话费 (100 vouchers) is refused with 30 in the bag; 5万 gold for 10 vouchers, once
     // confirmed, goes to buyGoodsFromShop: the award shows and the bag push gives the gold and takes the vouchers
     [Fact]
-    public void Job41_ExchangeShop_VouchersBuyGold()
+    public void ExchangeShop_VouchersBuyGold()
     {
         Play.StartToHall();
         Play.Click("UI Root/DailySignTask(Clone)/SignBtn");

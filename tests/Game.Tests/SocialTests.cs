@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// G. Social and progress: each job from the start, through the hall button a person presses.
+// Social and progress: each job from the start, through the hall button a person presses.
 public class SocialTests
 {
     static bool Shown(string path)
@@ -9,7 +9,7 @@ public class SocialTests
         return Play.Find(path) != null;
     }
 
-    // 51 任务: 任务按钮打开任务界面, 领取已完成的每日任务后按钮变为已领取, 弹出奖励
+    // 任务: 任务按钮打开任务界面, 领取已完成的每日任务后按钮变为已领取, 弹出奖励
     [Fact]
     public void Missions_ClaimAFinishedDailyMission()
     {
@@ -25,7 +25,7 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)"));
     }
 
-    // 52 成就: 玩家信息的成就按钮打开成就界面 (同组只显示已得的最高级), 装备一个成就
+    // 成就: 玩家信息的成就按钮打开成就界面 (同组只显示已得的最高级), 装备一个成就
     [Fact]
     public void Achievements_ShowTheHighestOfAGroup_AndEquipOne()
     {
@@ -42,7 +42,7 @@ public class SocialTests
         Assert.False(Shown("UI Root/AchieveView(Clone)/Pops/achieveDetail"));
     }
 
-    // 53 排行榜: 捕鱼精英榜带彩金, 第一名分彩金池的 30% (rankAwardPool awardRate 1-1)
+    // 排行榜: 捕鱼精英榜带彩金, 第一名分彩金池的 30% (rankAwardPool awardRate 1-1)
     [Fact]
     public void Rankings_TheFirstOfTheBonusBoardGetsItsShareOfThePool()
     {
@@ -54,7 +54,7 @@ public class SocialTests
         Assert.Equal("24.0万", Play.Label("UI Root/Ranking(Clone)/CaiJin/LastWeekFirst/Award"));
     }
 
-    // 53 大佬榜: 膜拜一位大佬, 次数减一, 他的膜拜按钮消失; 膜拜记录里有他
+    // 大佬榜: 膜拜一位大佬, 次数减一, 他的膜拜按钮消失; 膜拜记录里有他
     [Fact]
     public void TycoonBoard_WorshipATycoon_UsesATurnAndShowsInTheRecord()
     {
@@ -75,7 +75,7 @@ public class SocialTests
         Assert.Matches(@"^2025\.12\.\d\d \d\d:\d\d$", Play.Label("UI Root/UIWorshipRecord(Clone)/ScrollView/Grid/0/Time"));   // its time, in the table's pattern
     }
 
-    // 54 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励,
+    // 公会: 不在公会时进入公会入口, 申请加入推荐的公会; 创建公会 (名字太短不行) 后进入公会大厅, 看成员, 领取公会任务奖励,
     // 会长在公会设置里改宣言 (hUpdateGuild)
     [Fact]
     public void Guild_ApplyOrCreate_SeeTheMembers_ClaimATaskAward_AndChangeTheSettings()
@@ -118,7 +118,7 @@ public class SocialTests
         Assert.Equal("POPS_GUILD_OPERATE_SUCCESS", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 55 好友招募: 招募界面显示好友和亲密度, 招募店用亲密度换金币礼包; 亲密度不够的钻石礼包不卖; 兑换记录
+    // 好友招募: 招募界面显示好友和亲密度, 招募店用亲密度换金币礼包; 亲密度不够的钻石礼包不卖; 兑换记录
     [Fact]
     public void FriendRecruitment_BuyGoodsWithIntimacy_AndTooDearIsRefused_AndTheRecordShows()
     {
@@ -146,7 +146,7 @@ public class SocialTests
         Assert.Equal("100", Play.Label(record + "Num"));
     }
 
-    // 56 邀请好友: 邀请码和已邀请人数, 领取邀请满 1 人的宝箱; 填写邀请人的邀请码领取感谢奖励, 只能领一次
+    // 邀请好友: 邀请码和已邀请人数, 领取邀请满 1 人的宝箱; 填写邀请人的邀请码领取感谢奖励, 只能领一次
     [Fact]
     public void InviteFriends_ClaimABox_AndThankTheInviterOnce()
     {
@@ -169,7 +169,7 @@ public class SocialTests
         Assert.Equal("Tip_No_Thankto_times", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 56 分享: 分享卡片分享到微信, ShareSDK 替身答没有分享: 不向服务器报分享, 没有奖励
+    // 分享: 分享卡片分享到微信, ShareSDK 替身答没有分享: 不向服务器报分享, 没有奖励
     [Fact]
     public void Share_ToWeChat_EndsNotShared()
     {
@@ -186,7 +186,7 @@ public class SocialTests
         Assert.False(Shown("UI Root/GetItemAni(Clone)"));
     }
 
-    // 56 分享: 微信卡片的进度从 0 开始 (0/次数)
+    // 分享: 微信卡片的进度从 0 开始 (0/次数)
     [Fact]
     public void Share_TheWeChatCardStartsAtNoShares()
     {
@@ -198,7 +198,7 @@ public class SocialTests
         Assert.Equal("分享0/1", Play.Label(card + "Sure/Label"));
     }
 
-    // 57 世界聊天: 发言用掉一个喇叭 (3101), 服务器收下后进入冷却, 冷却中不能再发; 空话不发
+    // 世界聊天: 发言用掉一个喇叭 (3101), 服务器收下后进入冷却, 冷却中不能再发; 空话不发
     [Fact]
     public void WorldChat_SpeakWithAHorn_ThenWaitForTheCooldown()
     {
@@ -222,7 +222,7 @@ public class SocialTests
         Assert.Equal("TEXT_ITEM_ERROR_10", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 57 世界聊天: 带花括号的话也能发出, 用掉喇叭后冷却
+    // 世界聊天: 带花括号的话也能发出, 用掉喇叭后冷却
     [Fact]
     public void WorldChat_ABraceInTheText_IsSent()
     {
@@ -236,7 +236,7 @@ public class SocialTests
         Play.RunUntil(() => Play.Find(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);
     }
 
-    // 57 世界聊天没有喇叭: 发言时用 10 钻石买一个 (商城 30037) 并用掉, 进入冷却
+    // 世界聊天没有喇叭: 发言时用 10 钻石买一个 (商城 30037) 并用掉, 进入冷却
     [Fact]
     public void WorldChat_WithNoHorn_BuysOne()
     {
@@ -253,7 +253,7 @@ public class SocialTests
         Play.RunUntil(() => Play.Find(chat + "Commit/CD").GetComponent<UISprite>().fillAmount > 0f);   // 用掉后冷却
     }
 
-    // 57 房间里的聊天: 点自己的炮台 → 聊天 → 表情, 自己座位旁的气泡里放这个表情; 再发一句快捷语, 气泡里是这句话
+    // 房间里的聊天: 点自己的炮台 → 聊天 → 表情, 自己座位旁的气泡里放这个表情; 再发一句快捷语, 气泡里是这句话
     [Fact]
     public void RoomChat_AnEmojiAndAQuickPhraseShowBySelfSeat()
     {
@@ -280,7 +280,7 @@ public class SocialTests
         Assert.False(Shown(bubble + "AniEmoji"));
     }
 
-    // 57 客服: 客服对话里有客服的问候, 玩家写的话发出后出现在对话里; 一分钟内不能再发
+    // 客服: 客服对话里有客服的问候, 玩家写的话发出后出现在对话里; 一分钟内不能再发
     [Fact]
     public void CustomerService_WriteToTheService()
     {
@@ -299,7 +299,7 @@ public class SocialTests
         Assert.Equal("TEXT_CHAT_TIME_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
     }
 
-    // 58 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励; 先签到 (整个背包的推送, 碎片还在)
+    // 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励; 先签到 (整个背包的推送, 碎片还在)
     [Fact]
     public void Puzzle_PutTheLastPiece_AndTakeTheAward()
     {

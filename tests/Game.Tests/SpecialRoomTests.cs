@@ -2,12 +2,12 @@ using FrameWork;
 using UnityEngine;
 using Xunit;
 
-// D. Special rooms (shared/jobs.md §3, jobs 25-33): from the hall, open the room's entry, do its main action.
+// Special rooms: from the hall, open the room's entry, do its main action.
 public class SpecialRoomTests
 {
     const string Hall = "UI Root/MainViewV1(Clone)/";
 
-    // 33 捕鱼王: 大厅显示下一条鱼王和倒计时, 点开看淘金排行
+    // 捕鱼王: 大厅显示下一条鱼王和倒计时, 点开看淘金排行
     [Fact]
     public void FishKingNextInfoInTheHallOpensTheWeeklyRank()
     {
@@ -23,7 +23,7 @@ public class SpecialRoomTests
         Assert.Equal("每周前十名瓜分彩金池", Play.Label(rank + "FishKingInfo/Award"));
     }
 
-    // 33 鱼王: 渔场里游出鱼王 (onAddFish 68), 提示鱼王来了; 问本场的鱼王信息 (FishKingRoomInfo), 有剩余时间就显示
+    // 鱼王: 渔场里游出鱼王 (onAddFish 68), 提示鱼王来了; 问本场的鱼王信息 (FishKingRoomInfo), 有剩余时间就显示
     [Fact]
     public void AFishKingSwimsIntoTheRoomAndItsRoomInfoIsShown()
     {
@@ -43,7 +43,7 @@ public class SpecialRoomTests
             ""body"": {""fishIDs"": [301], ""fishType"": 68, ""fishPath"": 0, ""runTime"": 60, ""liveTime"": 0, ""createTime"": 1700000000000, ""timeStamp"": 1700000000000}}]},
         ""plaza.plazaHandler.requestFishKingRoomInfo"": {""body"": {""result"": 0, ""leftSecond"": 60}}}}";
 
-    // 32 九层塔: 大厅进入口, 领取已通关的鱼王层宝箱, 看周排行
+    // 九层塔: 大厅进入口, 领取已通关的鱼王层宝箱, 看周排行
     [Fact]
     public void NineTowerEntryClaimsAFinishedLayerBoxAndShowsTheRank()
     {
@@ -66,7 +66,7 @@ public class SpecialRoomTests
         Assert.Equal("3", Play.Label(rank + "RankList/Grid/1/KillTime"));
     }
 
-    // 32 九层塔: 挑战当前的第三层, 进入九层塔渔场 (房主身边的空位可邀请), 开炮
+    // 九层塔: 挑战当前的第三层, 进入九层塔渔场 (房主身边的空位可邀请), 开炮
     [Fact]
     public void NineTowerChallengeEntersTheTowerRoomAtItsLayer()
     {
@@ -83,7 +83,7 @@ public class SpecialRoomTests
         Shoot(room);
     }
 
-    // 28 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行; 比赛场里开炮, 结算推送显示当日名次
+    // 核弹竞速: 大厅点比赛场, 入口显示当日排行和周冠军, 可免费挑战; 打开周排行; 比赛场里开炮, 结算推送显示当日名次
     [Fact]
     public void MatchRoomEntryShowsTheDayRankAndOpensTheWeekRank()
     {
@@ -115,7 +115,7 @@ public class SpecialRoomTests
     const string RaceSettledAtTheFirstShot = "{\"routes\": {\"gameFrame.frameHandler.gunShoot chairID=0\": {\"body\": {\"result\": 0}, \"pushes\": [{\"route\": \"onRaceCalculate\", "
         + "\"body\": {\"finalScore\": 3600, \"vip_add\": 0.1, \"times_add\": 0, \"dailyRank\": {\"rank\": 3, \"score\": 12000, \"award\": {\"2001\": 10}}}}]}}}";
 
-    // 28 核弹竞速: 入口的奖励按钮打开排行奖励, 领取昨天第2名的奖励 (hGainRaceRankAward), 入口的红点消失
+    // 核弹竞速: 入口的奖励按钮打开排行奖励, 领取昨天第2名的奖励 (hGainRaceRankAward), 入口的红点消失
     [Fact]
     public void MatchRoomRankAwardIsClaimed()
     {
@@ -136,7 +136,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Find("UI Root/GetItemAni(Clone)") != null);
     }
 
-    // 28 核弹竞速: 服务器拒绝领奖 (hGainRaceRankAward 回 result 1): 奖励仍可领取, 不标为已领
+    // 核弹竞速: 服务器拒绝领奖 (hGainRaceRankAward 回 result 1): 奖励仍可领取, 不标为已领
     [Fact]
     public void MatchRoomRankAwardRefusedByTheServerStaysToClaim()
     {
@@ -156,7 +156,7 @@ public class SpecialRoomTests
         Assert.True(Play.Find(award + "31/Gained") == null, "the refused award is shown as claimed");
     }
 
-    // 31 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
+    // 龙巢: 大厅进龙巢, 用7个龙魂召唤一个公开龙穴; 私人龙穴要2000钻石, 不够时提示
     [Fact]
     public void DragonNestEntryCreatesAPublicNestAndAPrivateOneWantsDiamonds()
     {
@@ -179,7 +179,7 @@ public class SpecialRoomTests
         Assert.True(Play.Find(create + "SucView/RoomCode") == null);
     }
 
-    // 31 龙巢: 看排行; 进入龙穴列表, 输入私人龙穴的口令进入龙穴, 开炮; 龙穴结束, 恭喜弹窗显示名次
+    // 龙巢: 看排行; 进入龙穴列表, 输入私人龙穴的口令进入龙穴, 开炮; 龙穴结束, 恭喜弹窗显示名次
     [Fact]
     public void DragonNestRankAndListAreShownAndANestIsJoinedByItsCode()
     {
@@ -205,7 +205,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label("UI Root/UIPopPassDragonNest(Clone)/baseTf1") == "第2名");
     }
 
-    // 27 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
+    // 约战房: 大厅进约战房, 用房卡创建房间, 显示邀请码
     [Fact]
     public void InviteRoomIsCreatedWithTheRoomCardAndShowsItsCode()
     {
@@ -227,7 +227,7 @@ public class SpecialRoomTests
         Assert.Equal(50000UL, Singleton<InviteRoomMgr>.Instance().CurrentLevelScore);   //鱼分12000: 下一档50000
     }
 
-    // 27 约战房: 输入别人的房间号加入; 错的号服务器不认, 对的号 (verifyInviteCode) 进房间, 开炮
+    // 约战房: 输入别人的房间号加入; 错的号服务器不认, 对的号 (verifyInviteCode) 进房间, 开炮
     [Fact]
     public void InviteRoomIsJoinedByItsCodeAndAWrongCodeIsRefused()
     {
@@ -252,7 +252,7 @@ public class SpecialRoomTests
         Play.Click(input + "Btn_Confirm");
     }
 
-    // 26 大奖赛: 大厅进大奖赛列表 (报名人数有推送), 全天赛报名参赛, 进入大奖赛渔场开炮
+    // 大奖赛: 大厅进大奖赛列表 (报名人数有推送), 全天赛报名参赛, 进入大奖赛渔场开炮
     [Fact]
     public void PrizeRoomSignUpEntersTheGrandPrix()
     {
@@ -272,7 +272,7 @@ public class SpecialRoomTests
         Shoot("UI Root/GrandPrix(Clone)/");
     }
 
-    // 25 BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场, 机器人开炮
+    // BOSS场: 大厅进BOSS房间列表, 等级不够的房间提示, 挑战开放的房间进入BOSS渔场, 机器人开炮
     [Fact]
     public void BossRoomListRefusesALockedRoomAndEntersTheOpenOne()
     {
@@ -293,7 +293,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label("UI Root/BOSSRoom(Clone)/Players/Player_1/baseTf3/money") == "49999", 30);   //同桌机器人的炮由本客户端发出
     }
 
-    // 29 核战场 1070: 大厅进核弹场, 用强化石把核炮升到2级 (500倍), 再进战场, 炮台是500倍; 机器人开炮
+    // 核战场 1070: 大厅进核弹场, 用强化石把核炮升到2级 (500倍), 再进战场, 炮台是500倍; 机器人开炮
     [Fact]
     public void NuclearWarGunIsUpgradedWithStonesAndTakenIntoTheWar()
     {
@@ -316,7 +316,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Object.FindObjectsOfType<UIBullet>().Length > 0, 30);     //同桌机器人的炮由本客户端发出
     }
 
-    // 29 核战场 1070: 选台界面选空座入座, 开炮; 福袋开启, 房间的福袋按钮打开福袋
+    // 核战场 1070: 选台界面选空座入座, 开炮; 福袋开启, 房间的福袋按钮打开福袋
     [Fact]
     public void NuclearWarSeatIsPickedAndTheRoomShootsAndOpensTheLuckyBag()
     {
@@ -335,7 +335,7 @@ public class SpecialRoomTests
         Assert.Equal("30", Play.Label(bag + "m_fdHigh/m_labCurrentPrice"));
     }
 
-    // 29 核战场: 限时充能 (全屏炸弹换核弹), 核弹换核能, 换方向再用核能换核弹
+    // 核战场: 限时充能 (全屏炸弹换核弹), 核弹换核能, 换方向再用核能换核弹
     [Fact]
     public void NuclearEnergyIsChargedAndConvertedBothWays()
     {
@@ -363,7 +363,7 @@ public class SpecialRoomTests
         Assert.Equal(1, Singleton<Bag>.Instance().GetItemNum(4021));
     }
 
-    // 29 核战场: 背包里的核弹碎片打开合成, 合成核弹
+    // 核战场: 背包里的核弹碎片打开合成, 合成核弹
     [Fact]
     public void NuclearPiecesAreComposedFromTheBag()
     {
@@ -377,7 +377,7 @@ public class SpecialRoomTests
         Play.RunUntil(() => Play.Label("UI Root/NormalPop(Clone)/label") == "TEXT_NUCLEARCOMPOSE_MESSAGE_03");
     }
 
-    // 30 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名; 用核能开炮, 按住加号炮值变
+    // 摇钱树 1100: 大厅进核弹场选摇钱树, 选空座入座, 渔场显示桌名; 用核能开炮, 按住加号炮值变
     [Fact]
     public void CashCowTableIsChosenAndSatAt_AndTheGunValueIsPressedUp()
     {
