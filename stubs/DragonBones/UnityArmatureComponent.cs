@@ -1,7 +1,7 @@
 // Stand-in for DragonBones (the skeletal animation runtime, Unity edition): an armature component plays a
 // named animation over frames and raises "complete" to its listeners when its plays are done. Animation
 // data is not loaded, so each play lasts PlayDuration seconds; nothing is drawn.
-// (The project's own src/Assets/Scripts/DragonBones/DragonBonesDefines.cs holds DragonBones' enums and interfaces.)
+// (The project's own src/DragonBones/DragonBonesDefines.cs holds DragonBones' enums and interfaces.)
 using System;
 using UnityEngine;
 
