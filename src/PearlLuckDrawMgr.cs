@@ -115,7 +115,7 @@ public class PearlLuckDrawMgr : Singleton<PearlLuckDrawMgr>
             if (!CheckResult(js))
                 return;
             Data.StakeItemId = itemId;
-            Data.StakeCount = itemId == 1001 ? 0 : count;
+            Data.StakeCount = itemId == SpecialItemId.Gold ? 0 : count;
             if (action != null)
                 action();
         });
