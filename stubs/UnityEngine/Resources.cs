@@ -67,7 +67,7 @@ namespace UnityEngine
             return prefab;
         }
 
-        // A view that a job needs ships its plainest form beside the data, <path>.prefab.json: per script, keyed
+        // A view can ship its plainest form beside the data, <path>.prefab.json: per script, keyed
         // "ClassName" (on the root) or "child/path:ClassName", per field, the child path or list of child paths it
         // refers to (relative to the script's object, "" the object itself; a list of paths for an array or List field; null for one the prefab
         // leaves empty), or its plain value (text, number, enum name), or for an asset field (material, texture, ...) its path
