@@ -303,7 +303,7 @@ public class UITurnTable : UIActionBase
                 m_index = pr.index;
                 if (pr.code == TurnTableCode.FAIL)
                 {
-                    Singleton<UIPopsMgr>.Instance().CreateNormalPop("TEXT_TURNTABLE_013");
+                    GetAward();
                     return;
                 }
                 PlayRotate(pr.index + 1);
