@@ -241,9 +241,9 @@ public class MissionMgr : GameData<MissionMgr, int, Mission>
                     Singleton<GameMgr>.Instance().Notify(UIGameMsgType.UINotify_Switch_MissTitle, jo);
                 }
             }
+            gm.Notify(UIGameMsgType.UINotify_Change_Mission_Status, data[mid]);
+            gm.Notify(UIGameMsgType.UINotify_Change_Mission_Progress, data[mid]);
         }
-        gm.Notify(UIGameMsgType.UINotify_Change_Mission_Status, data[mid]);
-        gm.Notify(UIGameMsgType.UINotify_Change_Mission_Progress, data[mid]);
     }
 
     void OnTipMissionFinished(string name)
