@@ -572,7 +572,7 @@ public static class Utils
                     break;
             }
         }
-        if (jumpRecharge != CHARGE_TYPE.None)
+        if (jumpRecharge != CHARGE_TYPE.None && showCharge)
         {
             if (jumpRecharge == CHARGE_TYPE.Shop)
             {
@@ -602,6 +602,11 @@ public static class Utils
             {
                 UIGameMsgType.UINotify_Open_RechargeView.Notify(jumpRecharge);
             }
+        }
+        else if (jumpRecharge == CHARGE_TYPE.None && !string.IsNullOrEmpty(errorString))
+        {
+            UIPopsMgr.Instance().CreateNormalPop(errorString);
+            return;
         }
 
         if (afterCheck != null)
