@@ -48,6 +48,10 @@ public class PopChallengeSucceed : MonoBehaviour
     Utils.SimplePool<PopItemIcon> mSimplePool;
     int mPassGameIntegral;
     int mCurAllIntegral;
+    /// <summary>
+    /// 刚通过的关卡
+    /// </summary>
+    int mLevel;
 
 
 
@@ -76,6 +80,7 @@ public class PopChallengeSucceed : MonoBehaviour
     /// </summary>
     public void InitPopSucceed(int Level, int CurScore, int GameTotalScore, List<Item> itemList, SimpleJson.JsonObject obj = null)
     {
+        mLevel = Level;
         mRankName.text = string.Format(Localization.Get("TEXT_POP_LEVEL"), Level);
         mGameScore.text = CurScore.ToString();
         mCurScore.text = GameTotalScore.ToString();
@@ -138,8 +143,14 @@ public class PopChallengeSucceed : MonoBehaviour
 
     private void OnBackGame(object obj)
     {
-        Singleton<PopGameMgr>.Instance().LeavelLevel();
-        Utils.SetActive(transform, false);
+        Utils.CheckLimitInPopGame(FrameWork.TemplateMgr<PopGameDataTemplateMgr, PopGameDataTemplate>.Dic[mLevel].Cost, true, (type) =>
+        {
+            if (type == FrameWork.CHARGE_TYPE.None)
+            {
+                Singleton<PopGameMgr>.Instance().EnterLevel(mLevel);
+                Utils.SetActive(transform, false);
+            }
+        });
     }
 
     private void OnNextLevelGame(object obj)
