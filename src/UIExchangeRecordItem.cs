@@ -34,7 +34,7 @@ public class UIExchangeRecordItem : MonoBehaviour
         else
         {
             m_labIncomeName.text = "我";
-            m_labConsumeName.text = Utils.GetString(Utils.GetJson(PlayerList, ExRecord.Uid.ToString()), "nickName", string.Empty);
+            m_labConsumeName.text = Utils.GetString(Utils.GetJson(PlayerList, ExRecord.Customer.ToString()), "nickName", string.Empty);
         }
 
     }
