@@ -156,11 +156,11 @@ public class UIRageSkill : UIPopView
     {
         m_isGuide = obj != null;
         Utils.SetActive(m_Effect, false);
+        CreatSkill();
         if (m_isGuide)
         {
             Guide((EN_RAGESKILL_TYPE)obj);
         }
-        CreatSkill();
     }
 
     void UIListener()
@@ -298,6 +298,8 @@ public class UIRageSkill : UIPopView
                 m_SliderLabel.text = string.Format("{0}/{1}", num, m_rageSkill.UpGradeConsume.Num);
                 m_itemId = m_rageSkill.UpGradeConsume.ItemTemplateId;
                 m_upLabel.text = "TEXT_RAGESKILL_008";
+                Utils.SetActive(m_MaterialIcon, true);
+                m_MaterialIcon.SetIcon(m_rageSkill.UpGradeConsume, 60);
                 if (num < m_rageSkill.UpGradeConsume.Num)
                 {
                     m_upLabel.color = Define.Gray;
@@ -305,8 +307,6 @@ public class UIRageSkill : UIPopView
                 }
                 else
                 {
-                    Utils.SetActive(m_MaterialIcon, true);
-                    m_MaterialIcon.SetIcon(m_rageSkill.UpGradeConsume, 60);
                     m_upLabel.color = new Color32(1, 99, 30, 255);
                     m_UpButton.color = Color.white;
                     UpstarGuide();
