@@ -225,6 +225,8 @@ public class UIGoldAward : MonoBehaviour
         }
     }
 
+    //编辑器里的滚动测试
+#if UNITY_EDITOR
     float time;
     private void Update()
     {
@@ -236,5 +238,6 @@ public class UIGoldAward : MonoBehaviour
             SetNum( m_Input );
         }
     }
+#endif
 
 }
