@@ -263,6 +263,31 @@ public class FishingTests
         Play.RunUntil(() => Play.Find("UI Root/ForgePop(Clone)") != null, 20, "no upgrade result (ForgePop) shown");
     }
 
+    // 金币不够升星: 材料图标照样显示要花的金币
+    [Fact]
+    public void ARageSkillShortOfGoldToUpgradeStillShowsTheMaterial()
+    {
+        SitDownWithAFish(@"{""routes"": {""gameFrame.frameHandler.requestSitDown"": {""body"": {""result"": 0}, ""pushes"": [{""route"": ""sitDownSuccess"",
+            ""body"": {""roomID"": 1001, ""tableID"": 1, ""chairID"": 0, ""sceneID"": 1, ""list"": [{""uid"": 10001, ""chairID"": 0, ""gold"": 500, ""level"": 5}]}}]}}}");
+        Play.Click(Room + "RageDoor/Button");
+        const string view = "UI Root/UIRageSkill(Clone)/";
+        Play.RunUntil(() => Play.Label(view + "Slider/Label") == "500/1000");
+        Assert.Equal("JinBi2", Play.Find(view + "Material").GetComponent<UISprite>().spriteName);
+    }
+
+    // 狂暴技能的引导 (引导框点开技能界面, 带上技能): 第一次打开时提示就在列表里那个技能上
+    [Fact]
+    public void TheRageSkillGuidePointsAtTheSkillInTheList()
+    {
+        SitDownWithAFish();
+        Utils.Notify(UIGameMsgType.UINotify_Open_RageSkill_View, EN_RAGESKILL_TYPE.KUANG_NU_FEI_DAN);   // as UIRageGuid's box does
+        const string view = "UI Root/UIRageSkill(Clone)/";
+        Play.RunUntil(() => Play.Find(view + "Guide/Hint1") != null);
+        // the skill's item in the list, with its script, as the player sees it
+        UIRageSingleSkill skill = System.Array.Find(Play.Find(view + "Grid").GetComponentsInChildren<UIRageSingleSkill>(), s => s.name == "KUANG_NU_FEI_DAN");
+        Assert.Equal(skill.transform.localPosition + new Vector3(0, 10, 0), Play.Find(view + "Guide/Hint1").transform.localPosition);
+    }
+
     // 炮台锻造: 大厅的锻造按钮打开, 新手炮台升到 2 级 (updateMyGun), 战力变高
     [Fact]
     public void TheForgeLevelsUpTheGun()

@@ -85,7 +85,8 @@ public class MiniGameTests
 
     // The pop game with the host's commands: level 1's squares are UISinglePop(Clone)[n], 7 a column from the bottom (columns 0 and
     // 4 red, 1 and 5 yellow). Each chain presses a square, drags over the two above and lets go; the three above fall in
-    // its place, so two chains a column, four of each colour, finish the level: its finish is sent, the success view shows the score
+    // its place, so two chains a column, four of each colour, finish the level: its finish is sent, the success view shows the score;
+    // trying again there plays level 1 once more
     [Fact]
     public void PopLevel1IsPlayedWithTheHostsPressOverAndRelease_AndFinished()
     {
@@ -106,6 +107,32 @@ public class MiniGameTests
         }
         Play.RunUntil(() => GameObject.Find("UI Root/PopChallengeSucceed(Clone)") != null, 60);   // eliminationFinishLevel answered
         Assert.Equal(Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Score"), Play.Label("UI Root/PopChallengeSucceed(Clone)/baseTf1"));
+
+        Play.Click("UI Root/PopChallengeSucceed(Clone)/baseTf3");
+        Play.RunUntil(() => Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Step") == "20", 20, "level 1 did not start again");
+        Assert.Equal("第1关", Play.Label("UI Root/UIPopGameMgr(Clone)/UISameTop/Info/Level"));
+    }
+
+    // The server puts a level's cost up to what the player lacks (exchange points): playing it again from the pause shows
+    // what is missing, and the level is not started
+    [Fact]
+    public void PopLevelAgain_ACostThePlayerLacks_IsShownAndTheLevelNotStarted()
+    {
+        PopGameDataTemplate level1 = TemplateMgr<PopGameDataTemplateMgr, PopGameDataTemplate>.Dic[1];
+        JsonObject tableCost = level1.Cost;
+        try
+        {
+            Play.StartToHall(@"{""routes"": {""gameFrame.eliminationHandler.eliminationStartLevel"": {""body"": {""result"": 0, ""selfRank"": {""score"": 0}, ""cost"": {""1201"": 1, ""2003"": 999}}}}}");
+            Play.Click("UI Root/MainViewV1(Clone)/Btn_SelectGame");
+            Play.Click("UI Root/UISelectGames(Clone)/baseTf1");
+            Play.Click("UI Root/UIPopGameSelect(Clone)/Grid/Level1");
+            Play.RunUntil(() => Singleton<PopGameMgr>.Instance().main != null && Singleton<PopGameMgr>.Instance().main.status == EN_POP_GAME_STUTAS.WAITING);
+            Play.Click("UI Root/UIPopGameMgr(Clone)/UISameTop/Buttons/Pause");
+            Play.Click("UI Root/PopPaseView(Clone)/baseTf2");
+            Assert.Equal(Localization.Get("TEXT_UTILSLIMIT_08") + 999, Play.Label("UI Root/NormalPop(Clone)/label"));
+            Assert.NotNull(Play.Find("UI Root/PopPaseView(Clone)"));      // still paused, not started again
+        }
+        finally { level1.AddInfoToTemplate(new JsonObject { { "cost", tableCost } }); }   // the table outlives this session
     }
 
     [Fact]

@@ -25,6 +25,23 @@ public class SocialTests
         Play.RunUntil(() => Shown("UI Root/GetItemAni(Clone)/Award/Items/m_ItemCrad(Clone)"));
     }
 
+    // 任务推送: 任务表里有、玩家的任务列表里没有的任务变了状态, 推送照样处理完, 不出错
+    [Fact]
+    public void Missions_APushForAMissionNotInTheListIsHandled()
+    {
+        var errors = new System.IO.StringWriter();
+        System.IO.TextWriter was = System.Console.Error;
+        System.Console.SetError(errors);
+        try
+        {
+            Play.StartToHall(@"{""routes"": {""gameFrame.missionHandler.getAllMissions"": {""body"": {""20002"": {""status"": 2, ""progress"": 10}},
+                ""pushes"": [{""route"": ""onMission"", ""body"": {""id"": 20001, ""status"": 1, ""progress"": 3}}]}}}");
+            for (int i = 0; i < 30; i++) Engine.RunFrame();
+        }
+        finally { System.Console.SetError(was); }
+        Assert.DoesNotContain("KeyNotFoundException", errors.ToString());
+    }
+
     // 成就: 玩家信息的成就按钮打开成就界面 (同组只显示已得的最高级), 装备一个成就
     [Fact]
     public void Achievements_ShowTheHighestOfAGroup_AndEquipOne()
@@ -297,6 +314,20 @@ public class SocialTests
         Play.Find(view + "Input").GetComponent<UIInput>().value = "还在吗";
         Play.Click(view + "Commit");
         Assert.Equal("TEXT_CHAT_TIME_LIMIT", Play.Label("UI Root/NormalPop(Clone)/label"));
+    }
+
+    // 拼图交换记录: 自己发起的那笔交换, 交换的另一方显示对方的昵称
+    [Fact]
+    public void PuzzleExchangeRecord_ATradeThePlayerPutUpNamesTheOtherParty()
+    {
+        Play.StartToHall(@"{""routes"": {""guild.guildHandler.hFetchPlayerDeal"": {""body"": {""result"": 0, ""deals"": [{""id"": 1, ""uid"": 10001,
+            ""date"": ""2026-12-01 10:00:00"", ""consume"": {""4101"": 1}, ""income"": {""4102"": 1}, ""customer"": 10002}],
+            ""players"": {""10001"": {""nickName"": ""Guest10001""}, ""10002"": {""nickName"": ""Amy""}}}}}}");
+        Play.Click("UI Root/MainViewV1(Clone)/Btn_Puzzle");
+        Play.Click("UI Root/UIPuzzle(Clone)/ChangeRecord");
+        string record = "UI Root/UIPuzzleExchange(Clone)/baseTf2/1/";
+        Play.RunUntil(() => Play.Label(record + "baseTf2") == "我");
+        Assert.Equal("Amy", Play.Label(record + "baseTf0"));
     }
 
     // 拼图: 八块已放好, 放入第九块后可以领奖, 领奖后弹出奖励; 先签到 (整个背包的推送, 碎片还在)
